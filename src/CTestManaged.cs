@@ -1,0 +1,6 @@
+/// <summary>
+/// This class is empty and has no members.
+/// </summary>
+internal class CTestManaged
+{
+}

@@ -1,0 +1,985 @@
+using System;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+using System.Text.RegularExpressions;
+
+using System.Runtime.InteropServices;
+namespace CryptoCrack
+{
+	public partial class Grandpre : System.Windows.Forms.Form
+	{
+        public System.Windows.Forms.TextBox txtTip;
+        private System.Windows.Forms.Label lblTip;
+        public System.Windows.Forms.Label lblLangInfo;
+        private System.Windows.Forms.Button btnTipLocation;
+        public System.Windows.Forms.Button cmdCancel;
+        public System.Windows.Forms.Button cmdOK;
+        private System.Windows.Forms.Label lblTipLocation;
+        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.TextBox txtCipherLocation;
+        public System.Windows.Forms.CheckBox chkShowRepeatedPairs;
+        public System.Windows.Forms.ComboBox cmbGrandpreTipLocation;
+		private int cipherLength;
+        private static int gridWidth;     //gridWidth: number of rows and columns of grid
+
+		private static  int lastUsedTipLocation = -1;
+        private static  string lastUsedTip = "";
+        private static  int lastUsedListCount;
+        private static  int lastUsedGridWidth;
+        private static  bool lastUsedShowRepeatedPairs;
+        private bool lowerCase;
+        private bool isFirstAccess;
+
+        //cipherText: Original cipher input
+        //tipText:                      Tip input, Capitals only
+        //keyedAlphabets(,):            Array of possible keywords for each grid row
+        //cipherPairs(,):               Array of rows,columns from grid for all cipher pairs '(row,column)'
+        //maxKeywords():                Number of possible keywords found for each grid row
+        //keywordGrid(,):               n x n array containing keywords
+        //gridFrequency(,):             Cipher row frequency table
+        private static string cipherText;
+        private static string tipText;
+        private static string alphabet;
+        private static  Array keyedAlphabets;
+        private static  Array cipherPairs;
+        private static  Array maxKeywords;
+        private static  Array keywordGrid;
+        private static  Array gridFrequency;
+        static private Array possibleKeysLeft = Array.CreateInstance(typeof(string), 2, 5000);
+        
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.Container components;
+
+        public Grandpre()
+		{
+            //This call is required by the Windows Form Designer.
+            InitializeComponent();
+        }
+
+        public  void  solveGrandpre(string  originalCipher,  int  tipLocation,  string  userKeyword,  int  parentLeft,  int  parentTop)
+		{
+			uint  uiSize;
+			char [] delimChars = new char[6]{' ', ',', ':', '-', '/', '\\'};
+			string [] keywordArray=null;
+			int max;
+			IntPtr ptr1;
+             unsafe
+             {
+                 sbyte* point;
+                 //Determine length of cipherText
+                 if (originalCipher.Length % 2 != 0)
+                 {
+                     max = originalCipher.Length;
+                     MessageBox.Show("Cipher length must be multiple of two.\nLength is " + max.ToString() + " characters."  , "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    
+
+                     return;
+                 }
+                 // The grid width is taken from the digits in use: a 9 with a 0 means digits 0-9
+                 // on a 10x10 grid, a 9 alone means 1-9, otherwise 1-8.
+                 if (originalCipher.Contains("9"))
+                 {
+                     if (originalCipher.Contains("0"))
+                     {
+                         gridWidth = 10;
+                     }
+                     else
+                     {
+                         gridWidth = 9;
+                     }
+                 }
+                 else
+                 {
+                     gridWidth = 8;
+                 }
+			
+                 if (userKeyword.Length > 0)
+                 {
+                     userKeyword = userKeyword.ToUpper();
+                     keywordArray = userKeyword.Split(delimChars);
+                     // Split yields one entry per delimiter-separated word, so exactly gridWidth
+                     // keywords are needed, one per grid row.
+                     if (keywordArray.GetUpperBound(0) > gridWidth - 1)
+                     {
+                         MessageBox.Show("Too many keywords entered for a " + Convert.ToString(gridWidth) + " x " + Convert.ToString(gridWidth) + " grid.", "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Information);
+
+                         return;
+                     }
+                     if (keywordArray.GetUpperBound(0) < gridWidth - 1)
+                     {
+                         MessageBox.Show("Not enough keywords entered for a " + Convert.ToString(gridWidth) + " x " + Convert.ToString(gridWidth) + " grid.", "Grandpre Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
+
+                         return;
+                     }
+                 }
+                 
+                 // The ANSI copy is used only to measure length up to its terminating null. It is
+                 // freed after the solve.
+                 ptr1 = Marshal.StringToHGlobalAnsi(originalCipher);
+                 //point is now a pointer to the first character (as SByte)
+                 point = (sbyte*)ptr1.ToPointer();
+                 sbyte* p = point;
+                 //loop through to set p to the null byte at the end of the string
+                 while (*p != 0)
+                 {
+                     p++;
+                 }
+                 //the size of the string will be the difference between the p and point pointers
+                 int ulTemp = (int)(p - point);
+                 cipherLength = ulTemp;
+                
+                 uiSize = (uint)(cipherLength + 1);
+                 void* ptr = Module1.allocateMemory(uiSize);
+             
+                 Module1.beginSolve();
+                 lowerCase = Options.getDefaultLowerCasePlaintext();
+			
+                 if (userKeyword.Length > 0)
+                 {
+                     // With user keywords the tip is not placed (-1); fillKeywordGrid then loads
+                     // the keywords row by row.
+                     initialiseKeywordGrid(-1);
+                     fillKeywordGrid(keywordArray);
+                     // readKeywords runs after fillKeywordGrid and recreates keyedAlphabets and
+                     // maxKeywords from the dictionary, using the keyword letters as the row
+                     // search patterns.
+                     readKeywords();
+                 }
+                 else
+                 {
+                     initialiseKeywordGrid(tipLocation);
+                     readKeywords();
+                 }
+                
+                 readCipherPairs(originalCipher);
+                 findKeywords();
+                 Module1.endSolve();
+                 IntPtr ptr2 = new IntPtr(point);
+                 Marshal.FreeHGlobal(ptr2);
+                 Module1.freeMemory(ptr);
+             }
+		}
+
+		public  void  initialiseSetup(string  cipher)
+		{
+			cipherText = string.Copy(cipher);
+            isFirstAccess = true;
+            //Find if it is 0-9 decrypt
+            if (cipherText.Contains("9"))
+            {
+                if (cipherText.Contains("0"))
+                {
+                    gridWidth = 10;
+                }
+                else
+                {
+                    gridWidth = 9;
+                }
+            }
+            else
+            {
+                gridWidth = 8;
+            }
+
+            //Restore last used tip and find its locations
+            if (lastUsedTip.Length > 0)
+            {
+                txtTip.Text = lastUsedTip;
+
+                cmbGrandpreTipLocation.Items.Clear();
+                // Restoring the last tip rescans the current cipher. If the number of hits differs
+                // from last time, the stored list count is reset to 0 so callers can tell the
+                // saved location no longer matches this list.
+                findTipLocations(isFirstAccess);
+                isFirstAccess = false;
+                if (cmbGrandpreTipLocation.Items.Count != lastUsedListCount)
+                {
+                    lastUsedListCount = 0;
+                }
+            }
+		}
+        public static string getLastUsedTip()
+		{
+			return lastUsedTip;
+		}
+		
+		public static int getLastUsedListCount()
+		{
+			return lastUsedListCount;
+		}
+		public static int getLastUsedTipLocation()
+		{
+			return lastUsedTipLocation;
+		}
+		
+		public static int getLastUsedGridWidth()
+		{
+			return lastUsedGridWidth;
+		}
+		
+		public static bool getLastUsedShowRepeatedPairs()
+		{
+			return lastUsedShowRepeatedPairs;
+		}
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+        private void  disposeComponents()
+		{
+			if (components != null)
+			{
+				components.Dispose();
+			}
+		}
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                disposeComponents();
+            }
+            base.Dispose(disposing);
+        }
+		
+		
+		private bool  findTipLocations(bool  isFirstAccess)
+		{
+			//For all potential start locations, verify a tip location
+			
+			int  TipHitPoint;
+			int  startCipherPosn;
+			int  i;
+			
+			tipText = "";
+			
+			//isFirstAccess: True if no tip locations found
+			//if not function returns false
+			
+			i = 0;
+			string TipLocation = (string) txtTip.Text.ToUpper();
+			if (0 < TipLocation.Length)
+			{
+				do 
+				{
+					// Only A-Z are kept, so spaces, digits and punctuation in the tip are dropped
+					// before matching.
+					if (TipLocation[i] >= 65 && TipLocation[i] <= 90)
+					{
+						tipText = tipText + TipLocation[i];
+					}
+					i++;
+				}
+				while(i < TipLocation.Length);
+			}
+			setLastUsedShowRepeatedPairs(chkShowRepeatedPairs.Checked);
+			cmbGrandpreTipLocation.Items.Clear();
+			TipHitPoint = 0;
+			// Only even offsets are tried, so every start lies on a pair boundary. The bound lets
+			// the last start take the whole tip; e.g. 20 digits and a 3-letter tip try 0, 2, ...,
+			// 14.
+			for (startCipherPosn = TipHitPoint; startCipherPosn < cipherText.Length + 1 - tipText.Length * 2; startCipherPosn += 2)
+			{
+				
+				//Reset grid
+				initialiseKeywordGrid(- 1);
+				//verify tip
+				if (isTipLocationValid(startCipherPosn))
+				{
+					// Positions are listed 1-based, and the preview handler subtracts 1 again.
+					cmbGrandpreTipLocation.Items.Add(Convert.ToString(startCipherPosn + 1));
+					
+					//Add first tip location to text box
+					if (isFirstAccess == true)
+					{
+						cmbGrandpreTipLocation.Text = Convert.ToString(startCipherPosn + 1);
+						isFirstAccess = false;
+					}
+					
+				}
+            }
+			
+			// True means no valid location was added; a caller that passes false gets false back
+			// even if nothing was found.
+			return isFirstAccess;
+		}
+		
+		
+		private bool  isTipLocationValid(int  startCipherPosn)
+		{
+			
+			bool  returnValue = true;
+			int  currentCipherPosn;
+			
+			System.Text.StringBuilder cipherWord = new System.Text.StringBuilder();
+			
+			int  x;
+			int  y;
+			string  tip;
+			int  clearTipPosn;
+			bool  repeatPairFound = false;
+			//Convert tip to temporary string
+			tip = string.Copy(tipText);
+
+			//Insert tip in grid
+			clearTipPosn = 0;
+			// Walks one cipher pair per tip letter, two digits per pair; e.g. tip "THE" at
+			// position 4 reads the pairs at offsets 4, 6 and 8.
+			for (currentCipherPosn = startCipherPosn; currentCipherPosn < tip.Length * 2 + startCipherPosn; currentCipherPosn += 2)
+			{
+				//read cipher pair
+				//Correct for grid index values
+				if (cipherText.Length > currentCipherPosn + 1)
+				{
+				// A 10-wide grid uses digits 0-9 as indices directly; 8- and 9-wide grids use
+				// 1-based digits, so "11" maps to cell (0,0).
+				if (gridWidth == 10)
+				{
+					x = int.Parse(cipherText.Substring(currentCipherPosn, 1));
+					y = int.Parse(cipherText.Substring(currentCipherPosn + 1, 1));
+				}
+				else
+				{
+					x = int.Parse(cipherText.Substring(currentCipherPosn, 1)) - 1;
+					y = int.Parse(cipherText.Substring(currentCipherPosn + 1, 1)) - 1;
+				}
+				
+                // An empty cell takes the tip letter; a filled cell must already hold the same
+                // letter, or the same pair would stand for two plaintext letters.
+                if (keywordGrid.GetValue(x, y) == "-")
+                {
+                    keywordGrid.SetValue(tip.Substring(clearTipPosn, 1), x, y);
+                }
+                else if ((string) keywordGrid.GetValue(x, y) != tip.Substring(clearTipPosn, 1))
+                {
+                    returnValue = false;
+                    //exit loop if letter invalid
+                    break; 
+                }
+				
+                // Each pair is stored with a trailing space, so the search is run on "ab " chunks;
+                // a match means the pair occurs earlier within this tip span.
+                if (cipherWord.ToString().Contains(cipherText.Substring(currentCipherPosn, 2)))
+                {
+                    repeatPairFound = true;
+                }
+				
+                cipherWord.Append(cipherText.Substring(currentCipherPosn, 2));
+                cipherWord.Append(" ");
+				}
+				clearTipPosn++;
+			}
+			
+			//if only want cipher words with repeated pairs then see if we found one
+			if (lastUsedShowRepeatedPairs == true && !repeatPairFound)
+			{
+				returnValue = false;
+			}
+			return returnValue;
+		}
+
+		private void  setLastUsedTip(string  tip)
+		{
+			lastUsedTip = tip;
+		}
+		
+		private void  setLastUsedTipLocation(int  tipLocation)
+		{
+			lastUsedTipLocation = tipLocation;
+		}
+		
+		private void  setLastUsedListCount(int  listCount)
+		{
+			lastUsedListCount = listCount;
+		}
+		
+		private void  setLastUsedShowRepeatedPairs(bool  ShowRepeatedPairs)
+		{
+			lastUsedShowRepeatedPairs = ShowRepeatedPairs;
+		}
+
+		private void  readKeywords()
+		{
+			
+			
+			int  maxWords;
+			int  col;
+			
+			//Initialise variables
+			col = gridWidth;
+			maxWords = Module1.getMaxWordCount(col, col, true, true);
+			maxKeywords = Array.CreateInstance(typeof(int), gridWidth);
+			keyedAlphabets = Array.CreateInstance(typeof(string), gridWidth, maxWords);
+			
+			//Puts all words into array keyedAlphabets
+			getSearchWords();
+		}
+		
+		private void  readCipherPairs(string  originalCipher)
+		{
+			
+			int  i;
+			int  row;
+			int  col;
+			
+			//Init arrays
+			cipherPairs = Array.CreateInstance(typeof(int), 2, cipherLength / 2);
+			gridFrequency = Array.CreateInstance(typeof(int), gridWidth, 2);
+			
+			//Initialise grid frequency table
+			for (i = 0; i < gridWidth; i++)
+			{
+				// Column 0 holds the row number and column 1 holds the count of cipher pairs using
+				// that row.
+				gridFrequency.SetValue(i, i, 0);
+			}
+			
+			//Read cipher pairs into array
+			//gridFrequency is an array of grid rows
+			for (i = 0; i < cipherLength; i += 2)
+			{
+                // Digits are read here as 1-based and converted to row/col, but the stored pairs
+                // add 1 back. decrypt then removes the offset again for grids narrower than 10.
+                row = int.Parse(originalCipher.Substring(i, 1)) - 1;
+                col = int.Parse(originalCipher.Substring(i + 1, 1)) - 1;
+				cipherPairs.SetValue(row + 1, 0, i / 2);
+				cipherPairs.SetValue(col + 1, 1, i / 2);
+				// With a 10-wide grid, digit 0 gives row -1, so the index is shifted by one to
+				// stay in range.
+				if (gridWidth == 10)
+				{
+                    //Increment grid frequency count
+                    gridFrequency.SetValue((int)gridFrequency.GetValue(row + 1, 1) + 1, row + 1, 1);
+                    
+				}
+				else
+				{
+					//Increment grid frequency count
+                    gridFrequency.SetValue((int)gridFrequency.GetValue(row, 1) + 1, row, 1);
+				}
+			}
+
+		}
+        
+		private void  initialiseKeywordGrid(int  tipLocation)
+		{
+			
+			//Creates initial empty grid, then
+			//calls function to insert tip and find possible keys
+			int  row;
+			int  col;
+			
+			keywordGrid = Array.CreateInstance(typeof(string), gridWidth, gridWidth);
+			
+			for (row = 0; row < gridWidth; row++)
+			{
+				for (col = 0; col < gridWidth; col++)
+				{
+					keywordGrid.SetValue("-", row, col);
+				}
+			}
+			
+			//If negative then no checking required
+			
+			//Check for false tip placement
+			if (tipLocation > - 1 && ! isTipLocationValid(tipLocation))
+			{
+                MessageBox.Show("Tip placement invalid.", "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Warning);   
+			}
+		}
+
+		private void  getSearchWords()
+		{
+			
+			//Retrieve words that match the pattern for row or column
+			
+			FileStream  srcFile;
+			bool  regFlag;
+			string  fileName;
+			int  fileType;
+			int  cnt2;
+			int  rowIndex;
+			int  maxWords;
+			int  maxWords2;
+			int  cnt1;
+			Regex  regEx;
+			System.Text.StringBuilder searchWord = new System.Text.StringBuilder();
+			string [] dictArrayNP= null;
+			string [] fileArray = null;
+			string  word = "";
+			string  notFoundWords = "";
+			bool  noPattFound = false;
+			string  dictDIR;
+			string  currUnit;
+			string inputWord;
+			
+				regFlag = false;
+				
+				rowIndex = 0;
+				while (rowIndex < gridWidth)
+				{
+					
+					maxWords = 0;
+					
+					searchWord.Length = 0;
+					int Limit = gridWidth;
+					if (0 < Limit)
+					{
+						for (cnt2 = 0; cnt2 < gridWidth; cnt2++)
+						{
+							// Each grid row becomes a pattern such as "-A--E---", where '-' is an
+							// unknown letter.
+							searchWord.Append(keywordGrid.GetValue(rowIndex, cnt2));
+						}
+					}
+					
+					//Create search pattern
+					regEx = new Regex(getSearchExpression(searchWord.ToString()), RegexOptions.Compiled | RegexOptions.IgnoreCase);
+					
+					dictDIR = Options.getDefaultDictionaryPath();
+					currUnit = Module1.getCurrentLanguage();
+					
+					//First phase: get words matching required search
+					//If none found in this phase then everything is tested
+					for (fileType = 0; fileType < 2; fileType++)
+					{
+						// regFlag starts false and flips after each file, so the first pass reads
+						// NonPat then Patt. The flag is not reset per row, so the file order
+						// alternates from row to row.
+						if (regFlag)
+						{
+							fileName = dictDIR + "\\" + currUnit + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
+						}
+						else
+						{
+							fileName = dictDIR + "\\" + currUnit + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
+						}
+						
+						if (File.Exists(fileName))
+						{
+							
+							//Open directory for file
+							using (srcFile = File.OpenRead(fileName))
+							{
+								fileArray = File.ReadAllLines(fileName);
+								//Get words matching search word
+								for (cnt1 = fileArray.GetLowerBound(0); cnt1 <= fileArray.GetUpperBound(0); cnt1++)
+								{
+									if (regEx.Match(fileArray[cnt1]).Success)
+									{
+										word = (string) fileArray[cnt1];
+										word = Module1.formatDictionaryWord(word);
+										keyedAlphabets.SetValue(word, rowIndex, maxWords);
+										maxWords++;
+									}
+									//allow other applications to continue to run after every 500 words
+									if (cnt1 - (cnt1 / 500 * 500) == 0)
+									{
+										Application.DoEvents();
+									}
+								}
+							}
+						}
+						
+						regFlag = (! regFlag);
+					}
+					
+					//If no matching words found then test all words
+					
+					if (maxWords == 0)
+					{
+						
+						for (fileType = 0; fileType < 2; fileType++)
+						{
+							
+							
+							if (fileType == 0)
+							{
+								fileName = dictDIR + "\\" + currUnit + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
+							}
+							else
+							{
+								fileName = dictDIR + "\\" + currUnit + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
+							}
+							
+							if (File.Exists(fileName))
+							{
+								using (srcFile = File.OpenRead(fileName))
+								{
+									//Read in whole file
+									dictArrayNP = File.ReadAllLines(fileName, Encoding.Default);
+									maxWords2 = dictArrayNP.GetLowerBound(0);
+									while (maxWords2 <= dictArrayNP.GetUpperBound(0))
+									{
+										inputWord = dictArrayNP[maxWords2];
+										inputWord = Module1.formatDictionaryWord(inputWord);
+										keyedAlphabets.SetValue(inputWord, rowIndex, maxWords);
+										maxWords++;
+										
+										//allow other applications to continue to run after every 500 words
+										if (maxWords2 - (maxWords2 / 500 * 500) == 0)
+										{
+											Application.DoEvents();
+										}
+										maxWords2++;
+									}
+								}
+							}
+						}
+						
+						noPattFound = true;
+						
+						
+						//Record search pattern for message
+						notFoundWords = notFoundWords + searchWord + " ";
+					}
+					
+					//Write index of maximum number of keyword to list
+					maxKeywords.SetValue(maxWords, rowIndex);
+					
+					rowIndex++;
+				}
+				
+				
+				if (noPattFound == true)
+				{
+					char [] charsToTrim= new char[0];
+                    MessageBox.Show("Keyword matching '" + (notFoundWords.TrimEnd(charsToTrim) + ("' not found in dictionary for given tip.\nAll dictionary words will be tested.")) , "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Information);
+				}
+		}
+		
+		private void  fillKeywordGrid(Array  userKeywords)
+		{
+			
+			//This function fills the keyword grid with the specified
+			//keyword array.
+			//It also ensures the keywordGrid is not null; avoids errors in searchwords for loop
+			
+			int  i;
+			int  j;
+			
+			keywordGrid = Array.CreateInstance(typeof(string), gridWidth, gridWidth);
+			
+			keyedAlphabets = Array.CreateInstance(typeof(string), gridWidth, 1);
+			
+			maxKeywords = Array.CreateInstance(typeof(int), gridWidth);
+			
+			//Fill grid
+			for (i = 0; i < gridWidth; i++)
+			{
+				
+				for (j = 0; j < gridWidth; j++)
+				{
+					// Only keywords exactly gridWidth long fill a grid row. Shorter or longer
+					// keywords leave that row as null entries, but are still stored as the row's
+					// single candidate.
+					if (userKeywords.GetValue(i).ToString().Length == gridWidth)
+					{
+						keywordGrid.SetValue(userKeywords.GetValue(i).ToString().Substring(j, 1), i, j);
+					}
+				}
+				//Move words into keyed alphabets
+				keyedAlphabets.SetValue(userKeywords.GetValue(i).ToString(), i, 0);
+				maxKeywords.SetValue(1, i);
+			}
+		}
+
+        private string  decrypt(Array  keywordTable)
+		{
+			
+			//Takes a list of cipher pairs, and keywords
+			//and generates a decrypted plain text word
+			
+			int  cipherPos;
+			int  col;
+			int  row;
+			System.Text.StringBuilder clearWord = new System.Text.StringBuilder();
+			
+			//Get letter from each cipher pair
+			for (cipherPos = 0; cipherPos < cipherPairs.GetLength(1); cipherPos++)
+			{
+				if (gridWidth == 10)
+				{
+                    row = (int)cipherPairs.GetValue(0, cipherPos);
+                    col = (int)cipherPairs.GetValue(1, cipherPos);
+				}
+				else
+				{
+                    // Pairs are stored 1-based, so the offset is removed except for 10-wide grids,
+                    // whose stored values are already shifted by one.
+                    row = (int)cipherPairs.GetValue(0, cipherPos) - 1;
+                    col = (int)cipherPairs.GetValue(1, cipherPos) - 1;
+				}
+				string alphabet = (string) keywordTable.GetValue(row);
+				// Each row alphabet must be at least gridWidth letters long, or Substring throws
+				// for high column numbers.
+				clearWord.Append(alphabet.Substring(col, 1));
+			}
+			
+			return clearWord.ToString().ToLower();
+		}
+
+        private string  getSearchExpression(string  searchText)
+		{
+			
+			//Sure word begins at start of line and last letter at the end!
+			string  modText;
+			string  redirectOut;
+			
+			// Anchoring makes the pattern match whole dictionary lines only, so a word must be
+			// exactly gridWidth letters.
+			modText = "^" + searchText + "$";
+			
+			//Unknown letters match any letter
+			redirectOut = modText.Replace("-", "[A-Z]");
+			
+			return redirectOut;
+            }
+
+        /// <summary>
+        /// Required method for Designer support.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.txtTip = new System.Windows.Forms.TextBox();
+            this.lblTip = new System.Windows.Forms.Label();
+            this.lblLangInfo = new System.Windows.Forms.Label();
+            this.btnTipLocation = new System.Windows.Forms.Button();
+            this.cmdCancel = new System.Windows.Forms.Button();
+            this.cmdOK = new System.Windows.Forms.Button();
+            this.chkShowRepeatedPairs = new System.Windows.Forms.CheckBox();
+            this.lblTipLocation = new System.Windows.Forms.Label();
+            this.cmbGrandpreTipLocation = new System.Windows.Forms.ComboBox();
+            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.txtCipherLocation = new System.Windows.Forms.TextBox();
+            this.groupBox1.SuspendLayout();
+            this.SuspendLayout();
+            //
+            // lblTip
+            //
+            this.lblTip.AutoSize = true;
+            this.lblTip.Location = new System.Drawing.Point(5, 27);
+            this.lblTip.Name = "lblTip";
+            this.lblTip.Size = new System.Drawing.Size(22, 13);
+            this.lblTip.Text = "Tip";
+            //
+            // txtTip
+            //
+            this.txtTip.Location = new System.Drawing.Point(33, 24);
+            this.txtTip.Name = "txtTip";
+            this.txtTip.Size = new System.Drawing.Size(232, 20);
+            this.txtTip.TabIndex = 1;
+            //
+            // chkShowRepeatedPairs
+            //
+            this.chkShowRepeatedPairs.AutoSize = true;
+            this.chkShowRepeatedPairs.BackColor = System.Drawing.SystemColors.Control;
+            this.chkShowRepeatedPairs.Checked = false;
+            this.chkShowRepeatedPairs.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkShowRepeatedPairs.Cursor = System.Windows.Forms.Cursors.Default;
+            this.chkShowRepeatedPairs.ForeColor = System.Drawing.SystemColors.ControlText;
+            this.chkShowRepeatedPairs.Location = new System.Drawing.Point(15, 60);
+            this.chkShowRepeatedPairs.Name = "chkShowRepeatedPairs";
+            this.chkShowRepeatedPairs.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.chkShowRepeatedPairs.Size = new System.Drawing.Size(129, 17);
+            this.chkShowRepeatedPairs.TabIndex = 2;
+            this.chkShowRepeatedPairs.Text = "Only show locations containing repeated pairs";
+            this.chkShowRepeatedPairs.UseVisualStyleBackColor = true;
+            //
+            // btnTipLocation
+            //
+            this.btnTipLocation.Location = new System.Drawing.Point(91, 96);
+            this.btnTipLocation.Name = "btnTipLocation";
+            this.btnTipLocation.Size = new System.Drawing.Size(80, 30);
+            this.btnTipLocation.TabIndex = 3;
+            this.btnTipLocation.Text = "Locate tip";
+            this.btnTipLocation.UseVisualStyleBackColor = true;
+            this.btnTipLocation.Click += new System.EventHandler(this.btnTipLocation_Click);
+            //
+            // lblTipLocation
+            //
+            this.lblTipLocation.AutoSize = true;
+            this.lblTipLocation.Location = new System.Drawing.Point(53, 148);
+            this.lblTipLocation.Name = "lblTipLocation";
+            this.lblTipLocation.Size = new System.Drawing.Size(62, 13);
+            this.lblTipLocation.Text = "Tip location";
+            //
+            // cmbGrandpreTipLocation
+            //
+            this.cmbGrandpreTipLocation.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbGrandpreTipLocation.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.cmbGrandpreTipLocation.FormattingEnabled = true;
+            this.cmbGrandpreTipLocation.Location = new System.Drawing.Point(122, 145);
+            this.cmbGrandpreTipLocation.Name = "cmbGrandpreTipLocation";
+            this.cmbGrandpreTipLocation.Size = new System.Drawing.Size(73, 21);
+            this.cmbGrandpreTipLocation.TabIndex = 4;
+            this.cmbGrandpreTipLocation.SelectedIndexChanged += new System.EventHandler(this.cmbGrandpreTipLocation_SelectedIndexChanged);
+            //
+            // txtCipherLocation
+            //
+            this.txtCipherLocation.Font = new System.Drawing.Font("Courier New", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
+            this.txtCipherLocation.Location = new System.Drawing.Point(12, 177);
+            this.txtCipherLocation.Multiline = true;
+            this.txtCipherLocation.Name = "txtCipherLocation";
+            this.txtCipherLocation.ReadOnly = true;
+            this.txtCipherLocation.ScrollBars = System.Windows.Forms.ScrollBars.Horizontal;
+            this.txtCipherLocation.Size = new System.Drawing.Size(252, 56);
+            this.txtCipherLocation.WordWrap = false;
+            this.txtCipherLocation.TabStop = false;
+            //
+            // lblLangInfo
+            //
+            this.lblLangInfo.AutoSize = true;
+            this.lblLangInfo.Location = new System.Drawing.Point(10, 270);
+            this.lblLangInfo.Name = "lblLangInfo";
+            this.lblLangInfo.Size = new System.Drawing.Size(232, 200);
+            this.lblLangInfo.Text = "It is recommended to use the 'EnglishSml' language file.";
+            this.lblLangInfo.Visible = false;
+            //
+            // cmdOK
+            //
+            this.cmdOK.BackColor = System.Drawing.SystemColors.Control;
+            this.cmdOK.Cursor = System.Windows.Forms.Cursors.Default;
+            this.cmdOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.cmdOK.Enabled = false;
+            this.cmdOK.ForeColor = System.Drawing.SystemColors.ControlText;
+            this.cmdOK.Location = new System.Drawing.Point(36, 295);
+            this.cmdOK.Name = "cmdOK";
+            this.cmdOK.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.cmdOK.Size = new System.Drawing.Size(80, 30);
+            this.cmdOK.TabIndex = 10;
+            this.cmdOK.Text = "OK";
+            this.cmdOK.UseVisualStyleBackColor = true;
+            this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
+            //
+            // cmdCancel
+            //
+            this.cmdCancel.BackColor = System.Drawing.SystemColors.Control;
+            this.cmdCancel.Cursor = System.Windows.Forms.Cursors.Default;
+            this.cmdCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.cmdCancel.ForeColor = System.Drawing.SystemColors.ControlText;
+            this.cmdCancel.Location = new System.Drawing.Point(164, 295);
+            this.cmdCancel.Name = "cmdCancel";
+            this.cmdCancel.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.cmdCancel.Size = new System.Drawing.Size(80, 30);
+            this.cmdCancel.TabIndex = 11;
+            this.cmdCancel.Text = "Cancel";
+            this.cmdCancel.UseVisualStyleBackColor = true;
+            this.cmdCancel.Click += new System.EventHandler(this.cmdCancel_Click);
+            //
+            // groupBox1
+            //
+            this.groupBox1.Controls.Add(this.cmbGrandpreTipLocation);
+            this.groupBox1.Controls.Add(this.lblTipLocation);
+            this.groupBox1.Controls.Add(this.btnTipLocation);
+            this.groupBox1.Controls.Add(this.lblTip);
+            this.groupBox1.Controls.Add(this.txtTip);
+            this.groupBox1.Controls.Add(this.txtCipherLocation);
+            this.groupBox1.Controls.Add(this.chkShowRepeatedPairs);
+            this.groupBox1.Location = new System.Drawing.Point(5, 18);
+            this.groupBox1.Name = "groupBox1";
+            this.groupBox1.Size = new System.Drawing.Size(276, 243);
+            this.groupBox1.TabIndex = 0;
+            this.groupBox1.Text = "Tip details";
+            //
+            // Grandpre
+            //
+            this.AcceptButton = this.cmdOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.cmdCancel;
+            this.ClientSize = new System.Drawing.Size(284, 340);
+            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.lblLangInfo);
+            this.Controls.Add(this.cmdCancel);
+            this.Controls.Add(this.cmdOK);
+            this.Name = "Grandpre";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            this.Text = "Grandpre Tip Locator";
+            this.groupBox1.ResumeLayout(false);
+            this.groupBox1.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private void cmdOK_Click(object sender, EventArgs e)
+        {
+            //Remember settings for next time
+            setLastUsedTip(txtTip.Text);
+            // This stores the index in the list, not the 1-based cipher position shown to the
+            // user.
+            setLastUsedTipLocation(cmbGrandpreTipLocation.SelectedIndex);
+            setLastUsedListCount(cmbGrandpreTipLocation.Items.Count);
+            setLastUsedShowRepeatedPairs(chkShowRepeatedPairs.Checked);
+            Close();
+        }
+
+        private void cmdCancel_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void btnTipLocation_Click(object sender, EventArgs e)
+        {
+            if (txtTip.Text.Length == 0)
+            {
+                MessageBox.Show("No tip entered.\nPlease enter a tip and try again.\n", "Grandpre Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            else
+            {
+                cmbGrandpreTipLocation.Items.Clear();
+                isFirstAccess = findTipLocations(isFirstAccess);
+                if (isFirstAccess)
+                {
+                    MessageBox.Show("Valid tip location not found.", "Grandpre Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+        }
+
+        private void cmbGrandpreTipLocation_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            //Show cipher pairs at the selected location with the tip letters beneath
+            System.Text.StringBuilder locationText = new System.Text.StringBuilder();
+            string space = " ";
+            int tipLocation = Convert.ToInt32(cmbGrandpreTipLocation.SelectedItem);
+            int cipherPosn;
+            int tipPosn;
+
+            // tipLocation is 1-based, so the loop starts at tipLocation-1 and shows one pair per
+            // tip letter.
+            for (cipherPosn = tipLocation - 1; cipherPosn < tipText.Length * 2 + tipLocation - 1; cipherPosn += 2)
+            {
+                locationText.Append(cipherText.Substring(cipherPosn, 2));
+                locationText.Append(space);
+            }
+            locationText.Append("\r\n");
+
+            // An even 1-based location is an odd 0-based offset, so the letter row is shifted by
+            // the extra characters to keep tip letters under their pairs.
+            if (tipLocation % 2 == 0)
+            {
+                locationText.Append(space);
+                locationText.Append(tipText.ToLower().Substring(0, 1));
+                locationText.Append(space);
+            }
+
+            for (tipPosn = 0; tipPosn < tipText.Length; tipPosn++)
+            {
+                // Each letter is followed by two spaces to match the three-character "nn " width
+                // of each pair above it.
+                locationText.Append(tipText.ToLower().Substring(tipPosn, 1));
+                locationText.Append(space);
+                locationText.Append(space);
+            }
+
+            txtCipherLocation.Text = locationText.ToString();
+            // OK is enabled only after a location is picked, so the stored location index refers
+            // to a real list entry.
+            cmdOK.Enabled = true;
+        }
+	}
+}

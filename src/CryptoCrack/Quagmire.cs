@@ -1,0 +1,590 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+
+namespace CryptoCrack
+{
+	public partial class Quagmire : Form
+	{
+		/// <summary>
+		/// Static, so the length set by initialiseSetup is shared by every instance and read by the
+		/// decrypt helpers.
+		/// </summary>
+		private static int cipherLength;
+
+		private int keyLength;
+
+		private int alphabetLength;
+
+		private int cipherType;
+
+		private unsafe int* keyAlignment;
+
+		private unsafe int** frequencyTable;
+
+		private unsafe int** shiftTablePtr;
+
+		private bool lowerCase;
+
+		private bool isFirstAccess;
+
+		private unsafe sbyte* plainAlphabetPtr;
+
+		private unsafe sbyte* cipherPtr;
+
+		private unsafe sbyte* plain;
+
+		/// <summary>
+		/// The lastUsed fields are static so the tip, location and period survive between openings
+		/// of the dialog.
+		/// </summary>
+		private static int setupPeriod;
+
+		private static int lastUsedTipLocation = -1;
+
+		private static int lastUsedListCount;
+
+		private static int lastUsedPeriod;
+
+		private static string lastUsedTip = "";
+
+		private static string setupCipher;
+
+		private static string tipText;
+
+		private static string[] setupValues = new string[50];
+
+		public TextBox txtTip;
+
+		private Label lblTip;
+
+		private Button btnTipLocation;
+
+		public Button cmdCancel;
+
+		public Button cmdOK;
+
+		private Label lblTipLocation;
+
+		private GroupBox groupBox1;
+
+		private Label label1;
+
+		public ComboBox cmbQuagmirePeriod;
+
+		private TextBox txtCipherLocation;
+
+		public ComboBox cmbQuagmireTipLocation;
+
+		private System.ComponentModel.Container components = null;
+
+		public Quagmire()
+		{
+			try
+			{
+				this.InitializeComponent();
+			}
+			catch
+			{
+				base.Dispose(true);
+				throw;
+			}
+		}
+
+		private void releaseComponents()
+		{
+			if (this.components != null)
+			{
+				this.components.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Must run before the dialog is shown, because the tip search and the alignment display
+		/// read setupCipher and cipherLength set here.
+		/// </summary>
+		public void initialiseSetup(string cipher)
+		{
+			Quagmire.setupCipher = string.Copy(cipher);
+			Quagmire.cipherLength = Quagmire.setupCipher.Length;
+			this.isFirstAccess = true;
+			if (Quagmire.lastUsedTip.Length > 0)
+			{
+				this.txtTip.Text = Quagmire.lastUsedTip;
+				this.cmbQuagmireTipLocation.Items.Clear();
+				this.isFirstAccess = this.findTipLocations(this.isFirstAccess);
+				this.isFirstAccess = false;
+				// A different match count means the cipher or tip no longer matches the saved
+				// state, so the saved list count is reset to zero.
+				if (this.cmbQuagmireTipLocation.Items.Count != Quagmire.lastUsedListCount)
+				{
+					Quagmire.lastUsedListCount = 0;
+				}
+			}
+		}
+
+		public static string getLastUsedTip()
+		{
+			return Quagmire.lastUsedTip;
+		}
+
+		public static int getLastUsedListCount()
+		{
+			return Quagmire.lastUsedListCount;
+		}
+
+		public static int getLastUsedTipLocation()
+		{
+			return Quagmire.lastUsedTipLocation;
+		}
+
+		public static int getLastUsedPeriod()
+		{
+			return Quagmire.lastUsedPeriod;
+		}
+
+		/// <summary>
+		/// Each cipher letter is looked up in key two entries at a time; when neither entry of a
+		/// pair matches, num3 advances by two.
+		/// </summary>
+		private unsafe void decrypt(sbyte* cipher, sbyte* key, sbyte* plain, int* plainScore)
+		{
+			int num = 0;
+			if (num < Quagmire.cipherLength)
+			{
+				sbyte* ptr = plain;
+				int num2 = (int)((cipher - plain) / sizeof(sbyte));
+				do
+				{
+					int num3 = 0;
+					sbyte b = ptr[num2];
+					do
+					{
+						if (b == key[num3])
+						{
+							break;
+						}
+						if (b == key[num3 + 1])
+						{
+							num3++;
+							break;
+						}
+						num3 += 2;
+					}
+					while (num3 < 26);
+					*ptr = this.plainAlphabetPtr[num3];
+					num++;
+					ptr++;
+				}
+				while (num < Quagmire.cipherLength);
+			}
+			// Writes a terminating zero, so plain needs room for cipherLength + 1 bytes.
+			plain[Quagmire.cipherLength] = 0;
+		}
+
+		/// <summary>
+		/// Uses one alignment per key position, cycling with period keyLength; e.g. with keyLength
+		/// 3, letters 0, 3 and 6 share keyAlignment[0].
+		/// </summary>
+		private unsafe void decryptDictionary(sbyte* key, sbyte* alphabet, sbyte* plain, int* plainScore, int offset)
+		{
+			int i = 0;
+			int num = 0;
+			while (i < Quagmire.cipherLength)
+			{
+				int num2 = this.cipherPtr[i];
+				int num3 = (int)(Module1.asjw(alphabet, num2) - alphabet) / sizeof(sbyte);
+				// Adding 32 turns the key letter from upper to lower case, so plainScore holds 0
+				// for 'a' up to 25 for 'z'.
+				plain[i] = (sbyte)(key[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
+				num++;
+				plainScore[i] = (int)plain[i] - 97;
+				if (num == this.keyLength)
+				{
+					num = 0;
+				}
+				i++;
+			}
+			plain[i] = 0;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		private bool findTipLocations([MarshalAs(UnmanagedType.U1)] bool isFirstAccess)
+		{
+			string text = "";
+			string text2 = this.txtTip.Text.ToUpper();
+			int num = 0;
+			while (num < text2.Length)
+			{
+				char c = text2[num];
+				if (c >= 'A' && c <= 'Z')
+				{
+					text += text2[num];
+				}
+				num++;
+			}
+			// Letters other than A to Z are dropped first, so the pattern of a tip with spaces
+			// still matches contiguous ciphertext.
+			string pattern = Quagmire.getPattern(text);
+			if (pattern == "")
+			{
+				return isFirstAccess;
+			}
+			Quagmire.tipText = string.Copy(text);
+			int i = 0;
+			// Tries every start where the whole tip fits; e.g. cipher length 100 and tip length 8
+			// gives starts 0 to 92.
+			if (i < Quagmire.setupCipher.Length + (1 - text.Length))
+			{
+				do
+				{
+					string ptn = Quagmire.setupCipher.Substring(i, text.Length);
+					string pattern2 = Quagmire.getPattern(ptn);
+					if (string.Compare(pattern, pattern2) == 0)
+					{
+						// Locations are listed 1-based; the selection handler subtracts one again.
+						this.cmbQuagmireTipLocation.Items.Add(Convert.ToString(i + 1));
+						if (isFirstAccess)
+						{
+							this.cmbQuagmireTipLocation.Text = Convert.ToString(i + 1);
+							isFirstAccess = false;
+						}
+					}
+					i++;
+				}
+				while (i < Quagmire.setupCipher.Length + (1 - text.Length));
+			}
+			return isFirstAccess;
+		}
+		
+		/// <summary>
+		/// Needs at least keyLength tip letters, since tipText[num] is read for num up to keyLength
+		/// - 1.
+		/// </summary>
+		private unsafe void getOffsetAlignments(sbyte* plainAlphabet, sbyte* cipherAlphabet, int tipLocation)
+		{
+			int num = 0;
+			if (num < this.keyLength)
+			{
+				int num2 = tipLocation - 1;
+				do
+				{
+					int num3 = (int)Quagmire.tipText[num];
+					int num4 = (int)(Module1.asjw(plainAlphabet, num3) - plainAlphabet) / sizeof(sbyte);
+					int num5 = (int)this.cipherPtr[num + num2];
+					int num6 = (int)(Module1.asjw(cipherAlphabet, num5) - cipherAlphabet) / sizeof(sbyte);
+					// Stored by cipher column so the value lines up with keyAlignment[num] in the
+					// decrypt helpers; e.g. plain index 4 over cipher index 1 gives (4 - 1 + 25) %
+					// 26 = 2.
+					this.keyAlignment[(num + num2) % this.keyLength] = (num4 - num6 + 25) % 26;
+					num++;
+				}
+				while (num < this.keyLength);
+			}
+		}
+
+		private void setLastUsedTip(string tip)
+		{
+			Quagmire.lastUsedTip = tip;
+		}
+
+		private void setLastUsedTipLocation(int tipLocation)
+		{
+			Quagmire.lastUsedTipLocation = tipLocation;
+		}
+
+		private void setLastUsedListCount(int listCount)
+		{
+			Quagmire.lastUsedListCount = listCount;
+		}
+
+		private void setLastUsedPeriod(int period)
+		{
+			Quagmire.lastUsedPeriod = period;
+		}
+
+		private unsafe void decryptUserKeywords(sbyte* plainKey, sbyte* cipherKey, sbyte* plain, int* plainScore, int offset)
+		{
+			int i = 0;
+			int num = 0;
+			while (i < Quagmire.cipherLength)
+			{
+				int num2 = this.cipherPtr[i];
+				int num3 = (int)(Module1.asjw(cipherKey, num2) - cipherKey) / sizeof(sbyte);
+				plain[i] = (sbyte)(plainKey[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
+				num++;
+				plainScore[i] = (int)plain[i] - 97;
+				if (num == this.keyLength)
+				{
+					num = 0;
+				}
+				i++;
+			}
+			plain[i] = 0;
+		}
+
+		private void InitializeComponent()
+		{
+			this.txtTip = new TextBox();
+			this.lblTip = new Label();
+			this.btnTipLocation = new Button();
+			this.cmdCancel = new Button();
+			this.cmdOK = new Button();
+			this.lblTipLocation = new Label();
+			this.cmbQuagmireTipLocation = new ComboBox();
+			this.groupBox1 = new GroupBox();
+			this.txtCipherLocation = new TextBox();
+			this.label1 = new Label();
+			this.cmbQuagmirePeriod = new ComboBox();
+			this.groupBox1.SuspendLayout();
+			this.SuspendLayout();
+			this.txtTip.Location = new Point(33, 24);
+			this.txtTip.Name = "txtTip";
+			this.txtTip.Size = new Size(232, 20);
+			this.txtTip.TabIndex = 0;
+			this.lblTip.AutoSize = true;
+			this.lblTip.Location = new Point(5, 27);
+			this.lblTip.Name = "lblTip";
+			this.lblTip.Size = new Size(22, 13);
+			this.lblTip.TabIndex = 1;
+			this.lblTip.Text = "Tip";
+			this.btnTipLocation.Location = new Point(91, 61);
+			this.btnTipLocation.Name = "btnTipLocation";
+			this.btnTipLocation.Size = new Size(80, 30);
+			this.btnTipLocation.TabIndex = 2;
+			this.btnTipLocation.Text = "Locate tip";
+			this.btnTipLocation.UseVisualStyleBackColor = true;
+			this.btnTipLocation.Click += new EventHandler(this.btnTipLocation_Click);
+			this.cmdCancel.BackColor = SystemColors.Control;
+			this.cmdCancel.Cursor = Cursors.Default;
+			this.cmdCancel.DialogResult = DialogResult.Cancel;
+			this.cmdCancel.ForeColor = SystemColors.ControlText;
+			this.cmdCancel.Location = new Point(164, 300);
+			this.cmdCancel.Name = "cmdCancel";
+			this.cmdCancel.RightToLeft = RightToLeft.No;
+			this.cmdCancel.Size = new Size(80, 30);
+			this.cmdCancel.TabIndex = 7;
+			this.cmdCancel.Text = "Cancel";
+			this.cmdCancel.UseVisualStyleBackColor = true;
+			this.cmdCancel.Click += new EventHandler(this.cmdCancel_Click);
+			this.cmdOK.BackColor = SystemColors.Control;
+			this.cmdOK.Cursor = Cursors.Default;
+			this.cmdOK.DialogResult = DialogResult.OK;
+			this.cmdOK.Enabled = false;
+			this.cmdOK.ForeColor = SystemColors.ControlText;
+			this.cmdOK.Location = new Point(38, 300);
+			this.cmdOK.Name = "cmdOK";
+			this.cmdOK.RightToLeft = RightToLeft.No;
+			this.cmdOK.Size = new Size(80, 30);
+			this.cmdOK.TabIndex = 6;
+			this.cmdOK.Text = "OK";
+			this.cmdOK.UseVisualStyleBackColor = true;
+			this.cmdOK.Click += new EventHandler(this.cmdOK_Click);
+			this.lblTipLocation.AutoSize = true;
+			this.lblTipLocation.Location = new Point(53, 113);
+			this.lblTipLocation.Name = "lblTipLocation";
+			this.lblTipLocation.Size = new Size(62, 13);
+			this.lblTipLocation.TabIndex = 8;
+			this.lblTipLocation.Text = "Tip location";
+			this.cmbQuagmireTipLocation.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.cmbQuagmireTipLocation.FlatStyle = FlatStyle.Popup;
+			this.cmbQuagmireTipLocation.FormattingEnabled = true;
+			this.cmbQuagmireTipLocation.Location = new Point(122, 110);
+			this.cmbQuagmireTipLocation.Name = "cmbQuagmireTipLocation";
+			this.cmbQuagmireTipLocation.Size = new Size(73, 21);
+			this.cmbQuagmireTipLocation.TabIndex = 9;
+			this.cmbQuagmireTipLocation.SelectedIndexChanged += new EventHandler(this.cmbQuagmireTipLocation_SelectedIndexChanged);
+			this.groupBox1.Controls.Add(this.txtCipherLocation);
+			this.groupBox1.Controls.Add(this.cmbQuagmireTipLocation);
+			this.groupBox1.Controls.Add(this.lblTipLocation);
+			this.groupBox1.Controls.Add(this.btnTipLocation);
+			this.groupBox1.Controls.Add(this.lblTip);
+			this.groupBox1.Controls.Add(this.txtTip);
+			this.groupBox1.Location = new Point(5, 66);
+			this.groupBox1.Name = "groupBox1";
+			this.groupBox1.Size = new Size(276, 213);
+			this.groupBox1.TabIndex = 10;
+			this.groupBox1.TabStop = false;
+			this.groupBox1.Text = "Tip details";
+			this.txtCipherLocation.Font = new Font("Courier New", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			this.txtCipherLocation.Location = new Point(13, 146);
+			this.txtCipherLocation.Multiline = true;
+			this.txtCipherLocation.Name = "txtCipherLocation";
+			this.txtCipherLocation.ReadOnly = true;
+			this.txtCipherLocation.ScrollBars = ScrollBars.Horizontal;
+			this.txtCipherLocation.Size = new Size(252, 56);
+			this.txtCipherLocation.TabIndex = 10;
+			this.txtCipherLocation.TabStop = false;
+			this.txtCipherLocation.WordWrap = false;
+			this.label1.AutoSize = true;
+			this.label1.Location = new Point(73, 30);
+			this.label1.Name = "label1";
+			this.label1.Size = new Size(69, 13);
+			this.label1.TabIndex = 11;
+			this.label1.Text = "Cipher period";
+			this.cmbQuagmirePeriod.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.cmbQuagmirePeriod.FlatStyle = FlatStyle.Popup;
+			this.cmbQuagmirePeriod.FormattingEnabled = true;
+			this.cmbQuagmirePeriod.Location = new Point(155, 27);
+			this.cmbQuagmirePeriod.Name = "cmbQuagmirePeriod";
+			this.cmbQuagmirePeriod.Size = new Size(53, 21);
+			this.cmbQuagmirePeriod.TabIndex = 12;
+			base.AcceptButton = this.cmdOK;
+			base.AutoScaleDimensions = new SizeF(6f, 13f);
+			base.AutoScaleMode = AutoScaleMode.Font;
+			base.CancelButton = this.cmdCancel;
+			base.ClientSize = new Size(284, 348);
+			base.Controls.Add(this.cmbQuagmirePeriod);
+			base.Controls.Add(this.label1);
+			base.Controls.Add(this.groupBox1);
+			base.Controls.Add(this.cmdCancel);
+			base.Controls.Add(this.cmdOK);
+			base.Name = "Quagmire";
+			base.StartPosition = FormStartPosition.Manual;
+			base.Text = "Quagmire Tip Locator";
+			this.groupBox1.ResumeLayout(false);
+			this.groupBox1.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		private void cmdCancel_Click(object sender, EventArgs e)
+		{
+			base.Close();
+		}
+
+		private void btnTipLocation_Click(object sender, EventArgs e)
+		{
+			if (this.txtTip.Text.Length == 0)
+			{
+				MessageBox.Show("No tip entered.\nPlease enter a tip and try again.\n", "Quagmire Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
+			else
+			{
+				// Spaces are removed before comparing against the period, so only letters count
+				// toward the minimum tip length.
+				if (this.txtTip.Text.Replace(" ", "").Length >= Convert.ToInt32(this.cmbQuagmirePeriod.Text))
+				{
+					this.cmbQuagmireTipLocation.Items.Clear();
+					this.isFirstAccess = this.findTipLocations(this.isFirstAccess);
+					if (this.cmbQuagmireTipLocation.Items.Count == 0)
+					{
+						MessageBox.Show("No valid tip location found.", "Quagmire Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					}
+					return;
+				}
+				MessageBox.Show("Tip length must be longer than the cipher period.\nPlease enter a longer tip and try again.\n", "Quagmire Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
+		}
+
+		private void cmdOK_Click(object sender, EventArgs e)
+		{
+			this.setLastUsedTip(this.txtTip.Text);
+			// Saves indexes, not the displayed texts, for the location and period.
+			this.setLastUsedTipLocation(this.cmbQuagmireTipLocation.SelectedIndex);
+			this.setLastUsedListCount(this.cmbQuagmireTipLocation.Items.Count);
+			this.setLastUsedPeriod(this.cmbQuagmirePeriod.SelectedIndex);
+			base.Close();
+		}
+
+		private void cmbQuagmireTipLocation_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (this.cmbQuagmirePeriod.Text == "")
+			{
+				return;
+			}
+			StringBuilder stringBuilder = new StringBuilder();
+			string value = " ";
+			int num = Convert.ToInt32(this.cmbQuagmireTipLocation.SelectedItem) - 1;
+			int num2 = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
+			bool flag = false;
+			// Rounds the tip start down to a period boundary so the cipher is shown in whole
+			// blocks; e.g. start 7 with period 5 gives 5.
+			int num3 = num / num2 * num2;
+			int i = (Quagmire.tipText.Length + num) / num2 * num2;
+			if ((Quagmire.tipText.Length + num) % num2 != 0)
+			{
+				// Rounds the end up to the next period boundary when the tip ends inside a block.
+				i = num2 + i;
+			}
+			// When the rounded end passes the cipher, the last partial block is added whole after
+			// the loop.
+			if (i >= Quagmire.cipherLength)
+			{
+				i = Quagmire.cipherLength - num2;
+				flag = true;
+			}
+			int num5;
+			int startIndex = num3;
+			if (num3 < i)
+			{
+				do
+				{
+					stringBuilder = stringBuilder.Append(Quagmire.setupCipher.Substring(startIndex, num2));
+					stringBuilder = stringBuilder.Append(value);
+					startIndex = num2 + startIndex;
+				}
+				while (startIndex < i);
+			}
+			if (flag)
+			{
+				stringBuilder = stringBuilder.Append(Quagmire.setupCipher.Substring(startIndex, Quagmire.cipherLength - startIndex));
+			}
+			stringBuilder = stringBuilder.AppendLine();
+			// The first tip line is indented by the start's offset within its block so each tip
+			// letter sits under its cipher letter; e.g. offset 2 with period 5 puts 3 letters in
+			// the first block.
+			int num6 = num % num2;
+			if (num6 != 0)
+			{
+				stringBuilder = stringBuilder.Append(Convert.ToChar(value), num6);
+				num5 = num2 - num6;
+				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(0, num5));
+				stringBuilder = stringBuilder.Append(value);
+			}
+			else
+			{
+				num5 = 0;
+			}
+			int startIndex2 = num5;
+			if (num5 < (Quagmire.tipText.Length - num5) / num2 * num2)
+			{
+				do
+				{
+					stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(startIndex2, num2));
+					stringBuilder = stringBuilder.Append(value);
+					startIndex2 = num2 + startIndex2;
+				}
+				while (startIndex2 < (Quagmire.tipText.Length - num5) / num2 * num2);
+			}
+			if (startIndex2 < Quagmire.tipText.Length)
+			{
+				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(startIndex2));
+			}
+			this.txtCipherLocation.Text = stringBuilder.ToString();
+			this.cmdOK.Enabled = true;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					this.releaseComponents();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+	}
+}
