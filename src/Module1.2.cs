@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 
+namespace CryptoCrack
+{
 internal partial class Module1
 {
     /// <summary>
@@ -1070,6 +1072,7 @@ internal partial class Module1
     }
     internal static unsafe void adyf(sbyte* _First, sbyte* _Last, std.ie _Pred)
     {
-        adym(_First, _Last, _Pred, 0);
+        adym(_First, _Last, _Pred, null);
     }
+}
 }

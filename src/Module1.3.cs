@@ -6,6 +6,8 @@ using System.Data;
 using System.DirectoryServices;
 using System.Windows.Forms;
  
+namespace CryptoCrack
+{
 internal partial class Module1 
 {
 /// <summary>
@@ -1535,4 +1537,5 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		}
 		return result != 0;
 	}
+}
 }

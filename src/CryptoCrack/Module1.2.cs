@@ -446,16 +446,16 @@ namespace CryptoCrack
 			switch (*(int*)((byte*)c + 20))
 			{
 			case 0:
-				result = ypy(cipher, key);
+				result = periodicVigenereLetter(cipher, key);
 				break;
 			case 1:
-				result = ypz(cipher, key);
+				result = periodicBeaufortLetter(cipher, key);
 				break;
 			case 2:
-				result = yqa(cipher, key);
+				result = periodicVariantLetter(cipher, key);
 				break;
 			case 3:
-				result = yqb(cipher, key);
+				result = periodicPortaLetter(cipher, key);
 				break;
 			}
 			return result;
@@ -1039,6 +1039,50 @@ namespace CryptoCrack
 		internal static bool agot()
 		{
 			return cys;
+		}
+
+		// Shared solver state: cyv running, cyt dictionary search; czm/czo progress maximum/value;
+		// czn number of square routes; cwn/cwp/cwr end-of-word column, "no child" value and next free
+		// node of the word trie; cze/czf plaintext/keyword language; czd the tip.
+		internal static bool cyv, cyt, cys, cyr, cyx, cyy;
+		internal static int czm, czn, czo, czl, czp, cwn = 26, cwp = -1, cwr;
+		internal static unsafe sbyte* cze, czf, cyq, cyp, cyo, czd;
+		// What the main window shows: the status text while a solve runs, and the best plaintext
+		// with its keys once the solve returns.
+		internal static string statusText = "";
+		internal static string solutionText = "";
+
+		internal static void agoe(string text)
+		{
+			statusText = text;
+		}
+		internal static void agoa()
+		{
+			cyv = true;
+			czo = 0;
+		}
+		internal static void agoi()
+		{
+			cyv = false;
+			statusText = "";
+			czo = 0;
+		}
+		internal static unsafe void* anpp(uint size)
+		{
+			byte* buffer = (byte*)Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
+			for (uint i = 0; i < size; i++)
+			{
+				buffer[i] = 0;
+			}
+			return buffer;
+		}
+		internal static unsafe void amfn(void* buffer)
+		{
+			Marshal.FreeHGlobal((IntPtr)buffer);
+		}
+		internal static void publishSolution(string plaintext, string keys)
+		{
+			solutionText = plaintext + "\r\n\r\n" + keys;
 		}
 
 		/// <summary>

@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace CryptoCrack
+{
+	/// <summary>
+	/// The main window: the cipher, the user's keywords and the solved plaintext, the menus that start
+	/// every solver and tool, and the status bar and progress bar that show a running solve.
+	/// </summary>
+	public class MainForm : System.Windows.Forms.Form
+	{
+		internal System.Windows.Forms.TextBox txtCipher;
+		internal System.Windows.Forms.TextBox txtKeyword;
+		internal System.Windows.Forms.TextBox txtPlaintext;
+		internal System.Windows.Forms.ToolStripStatusLabel lblStatus;
+		internal System.Windows.Forms.ToolStripProgressBar progressBar;
+		internal System.Windows.Forms.ToolStripMenuItem mnuFile;
+		internal System.Windows.Forms.ToolStripMenuItem mnuOpen;
+		internal System.Windows.Forms.ToolStripSeparator mnuRecentSeparator;
+		internal System.Windows.Forms.ToolStripMenuItem mnuExit;
+		internal System.Windows.Forms.ToolStripMenuItem mnuSolve;
+		internal System.Windows.Forms.ToolStripMenuItem mnuStop;
+		internal System.Windows.Forms.ToolStripMenuItem mnuDictionarySearch;
+		internal System.Windows.Forms.ToolStripMenuItem mnuTools;
+		internal System.Windows.Forms.ToolStripMenuItem mnuDigraphFrequency;
+		internal System.Windows.Forms.ToolStripMenuItem mnuVarietyOfContacts;
+		internal System.Windows.Forms.ToolStripMenuItem mnuOptions;
+		private System.Windows.Forms.MenuStrip menuStrip;
+		private System.Windows.Forms.StatusStrip statusStrip;
+		private System.Windows.Forms.Label lblCipher;
+		private System.Windows.Forms.Label lblKeyword;
+		private System.Windows.Forms.Label lblPlaintext;
+		private System.Windows.Forms.Timer statusTimer;
+		private System.ComponentModel.IContainer components;
+
+		// The files opened most recently, newest first; the File menu lists them while MRUactive is set.
+		internal List<string> recentFiles = new List<string>();
+
+		public MainForm()
+		{
+			InitializeComponent();
+			applySettings();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.menuStrip = new System.Windows.Forms.MenuStrip();
+			this.mnuFile = new System.Windows.Forms.ToolStripMenuItem("&File");
+			this.mnuOpen = new System.Windows.Forms.ToolStripMenuItem("&Open...", null, new System.EventHandler(this.mnuOpen_Click), Keys.Control | Keys.O);
+			this.mnuRecentSeparator = new System.Windows.Forms.ToolStripSeparator();
+			this.mnuExit = new System.Windows.Forms.ToolStripMenuItem("E&xit", null, new System.EventHandler(this.mnuExit_Click));
+			this.mnuSolve = new System.Windows.Forms.ToolStripMenuItem("&Solve");
+			this.mnuStop = new System.Windows.Forms.ToolStripMenuItem("S&top", null, new System.EventHandler(this.mnuStop_Click));
+			this.mnuDictionarySearch = new System.Windows.Forms.ToolStripMenuItem("&Dictionary search", null, new System.EventHandler(this.mnuDictionarySearch_Click));
+			this.mnuTools = new System.Windows.Forms.ToolStripMenuItem("&Tools");
+			this.mnuDigraphFrequency = new System.Windows.Forms.ToolStripMenuItem("&Digraph Frequency Count", null, new System.EventHandler(this.mnuDigraphFrequency_Click));
+			this.mnuVarietyOfContacts = new System.Windows.Forms.ToolStripMenuItem("&Variety of Contacts", null, new System.EventHandler(this.mnuVarietyOfContacts_Click));
+			this.mnuOptions = new System.Windows.Forms.ToolStripMenuItem("&Options", null, new System.EventHandler(this.mnuOptions_Click));
+			this.statusStrip = new System.Windows.Forms.StatusStrip();
+			this.lblStatus = new System.Windows.Forms.ToolStripStatusLabel();
+			this.progressBar = new System.Windows.Forms.ToolStripProgressBar();
+			this.lblCipher = new System.Windows.Forms.Label();
+			this.txtCipher = new System.Windows.Forms.TextBox();
+			this.lblKeyword = new System.Windows.Forms.Label();
+			this.txtKeyword = new System.Windows.Forms.TextBox();
+			this.lblPlaintext = new System.Windows.Forms.Label();
+			this.txtPlaintext = new System.Windows.Forms.TextBox();
+			this.statusTimer = new System.Windows.Forms.Timer(this.components);
+			this.menuStrip.SuspendLayout();
+			this.statusStrip.SuspendLayout();
+			this.SuspendLayout();
+			//
+			// menuStrip
+			//
+			this.mnuFile.DropDownItems.Add(this.mnuOpen);
+			this.mnuFile.DropDownItems.Add(this.mnuRecentSeparator);
+			this.mnuFile.DropDownItems.Add(this.mnuExit);
+			this.mnuSolve.DropDownItems.Add(new System.Windows.Forms.ToolStripSeparator());
+			this.mnuSolve.DropDownItems.Add(this.mnuDictionarySearch);
+			this.mnuSolve.DropDownItems.Add(this.mnuStop);
+			this.mnuTools.DropDownItems.Add(this.mnuDigraphFrequency);
+			this.mnuTools.DropDownItems.Add(this.mnuVarietyOfContacts);
+			this.menuStrip.Items.Add(this.mnuFile);
+			this.menuStrip.Items.Add(this.mnuSolve);
+			this.menuStrip.Items.Add(this.mnuTools);
+			this.menuStrip.Items.Add(this.mnuOptions);
+			this.mnuRecentSeparator.Visible = false;
+			this.mnuDictionarySearch.Checked = true;
+			//
+			// statusStrip
+			//
+			this.lblStatus.Spring = true;
+			this.lblStatus.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.progressBar.Size = new System.Drawing.Size(200, 16);
+			this.statusStrip.Items.Add(this.lblStatus);
+			this.statusStrip.Items.Add(this.progressBar);
+			//
+			// cipher, keyword and plaintext
+			//
+			this.lblCipher.AutoSize = true;
+			this.lblCipher.Location = new System.Drawing.Point(8, 30);
+			this.lblCipher.Text = "Cipher text";
+			this.txtCipher.Location = new System.Drawing.Point(8, 48);
+			this.txtCipher.Size = new System.Drawing.Size(624, 150);
+			this.txtCipher.Multiline = true;
+			this.txtCipher.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+			this.txtCipher.Font = new System.Drawing.Font(FontFamily.GenericMonospace, 10F);
+			this.txtCipher.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			this.lblKeyword.AutoSize = true;
+			this.lblKeyword.Location = new System.Drawing.Point(8, 206);
+			this.lblKeyword.Text = "Keywords";
+			this.txtKeyword.Location = new System.Drawing.Point(8, 224);
+			this.txtKeyword.Size = new System.Drawing.Size(624, 20);
+			this.txtKeyword.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			this.lblPlaintext.AutoSize = true;
+			this.lblPlaintext.Location = new System.Drawing.Point(8, 252);
+			this.lblPlaintext.Text = "Plaintext";
+			this.txtPlaintext.Location = new System.Drawing.Point(8, 270);
+			this.txtPlaintext.Size = new System.Drawing.Size(624, 170);
+			this.txtPlaintext.Multiline = true;
+			this.txtPlaintext.ReadOnly = true;
+			this.txtPlaintext.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+			this.txtPlaintext.WordWrap = false;
+			this.txtPlaintext.Font = new System.Drawing.Font(FontFamily.GenericMonospace, 10F);
+			this.txtPlaintext.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			//
+			// statusTimer: shows the runtime's status text and progress while a solve runs
+			//
+			this.statusTimer.Interval = 200;
+			this.statusTimer.Tick += new System.EventHandler(this.statusTimer_Tick);
+			this.statusTimer.Enabled = true;
+			//
+			// MainForm
+			//
+			this.ClientSize = new System.Drawing.Size(640, 472);
+			this.Controls.Add(this.txtPlaintext);
+			this.Controls.Add(this.lblPlaintext);
+			this.Controls.Add(this.txtKeyword);
+			this.Controls.Add(this.lblKeyword);
+			this.Controls.Add(this.txtCipher);
+			this.Controls.Add(this.lblCipher);
+			this.Controls.Add(this.statusStrip);
+			this.Controls.Add(this.menuStrip);
+			this.MainMenuStrip = this.menuStrip;
+			this.KeyPreview = true;
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MainForm_KeyDown);
+			this.Name = "MainForm";
+			this.StartPosition = FormStartPosition.CenterScreen;
+			this.menuStrip.ResumeLayout(false);
+			this.statusStrip.ResumeLayout(false);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		/// <summary>
+		/// Takes the settings into the window and the solver runtime; called on start and after Options.
+		/// </summary>
+		internal void applySettings()
+		{
+			this.Text = Options.getDefaultTitle();
+			Module1.agnl(Options.getDefaultKeywordLang());
+			Module1.agnj(Options.getDefaultPlainLang());
+			Module1.agnn(48);
+			mnuDictionarySearch.Checked = true;
+			Module1.agoq(true);
+			updateRecentFiles();
+		}
+
+		/// <summary>
+		/// The distinct characters of a cipher, white space left out, in sorted order.
+		/// </summary>
+		internal static string getValidChars(string cipher)
+		{
+			return new string(cipher.Where(c => !char.IsWhiteSpace(c)).Distinct().OrderBy(c => c).ToArray());
+		}
+
+		/// <summary>
+		/// The cipher box's text with its line breaks turned into spaces.
+		/// </summary>
+		internal string cipherText()
+		{
+			return txtCipher.Text.Replace("\r\n", " ").Replace("\n", " ").Trim();
+		}
+
+		/// <summary>
+		/// Shows the best plaintext and keys that the last solve published.
+		/// </summary>
+		internal void showSolution()
+		{
+			txtPlaintext.Text = Module1.solutionText;
+			Module1.solutionText = "";
+		}
+
+		private void statusTimer_Tick(object sender, EventArgs e)
+		{
+			lblStatus.Text = Module1.statusText;
+			int maximum = Math.Max(Module1.agoc(), 0);
+			progressBar.Maximum = maximum;
+			progressBar.Value = Math.Min(Math.Max(Module1.agng(), 0), maximum);
+		}
+
+		private void MainForm_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Escape)
+			{
+				Module1.agmt();
+			}
+		}
+
+		private void mnuStop_Click(object sender, EventArgs e)
+		{
+			Module1.agmt();
+		}
+
+		private void mnuDictionarySearch_Click(object sender, EventArgs e)
+		{
+			mnuDictionarySearch.Checked = !mnuDictionarySearch.Checked;
+			Module1.agoq(mnuDictionarySearch.Checked);
+		}
+
+		private void mnuOpen_Click(object sender, EventArgs e)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.InitialDirectory = Options.getDefaultCipherPath();
+				dialog.Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					openCipherFile(dialog.FileName);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Loads a cipher file into the cipher box and puts it first in the recent files.
+		/// </summary>
+		internal void openCipherFile(string fileName)
+		{
+			txtCipher.Text = File.ReadAllText(fileName);
+			recentFiles.Remove(fileName);
+			recentFiles.Insert(0, fileName);
+			updateRecentFiles();
+		}
+
+		private void updateRecentFiles()
+		{
+			int separator = mnuFile.DropDownItems.IndexOf(mnuRecentSeparator);
+			while (mnuFile.DropDownItems[separator + 1] != mnuExit)
+			{
+				mnuFile.DropDownItems.RemoveAt(separator + 1);
+			}
+			int count = Options.getDefaultMRUactive() ? Math.Min(recentFiles.Count, Options.getDefaultMaxMRU()) : 0;
+			for (int i = 0; i < count; i++)
+			{
+				string fileName = recentFiles[i];
+				ToolStripMenuItem item = new ToolStripMenuItem("&" + (i + 1) + " " + fileName, null, (sender, e) => openCipherFile(fileName));
+				mnuFile.DropDownItems.Insert(separator + 1 + i, item);
+			}
+			mnuRecentSeparator.Visible = count > 0;
+		}
+
+		private void mnuExit_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		private void mnuDigraphFrequency_Click(object sender, EventArgs e)
+		{
+			new DigraphFreq().showDigraphs(cipherText(), getValidChars(cipherText()), 2, Left, Top);
+		}
+
+		private void mnuVarietyOfContacts_Click(object sender, EventArgs e)
+		{
+			new DigraphFreq().showDigraphs(cipherText(), getValidChars(cipherText()), 1, Left, Top);
+		}
+
+		private void mnuOptions_Click(object sender, EventArgs e)
+		{
+			using (Options options = new Options())
+			{
+				options.Left = Left + 30;
+				options.Top = Top + 30;
+				options.ShowDialog(this);
+			}
+			Options.setDefaultOptionSettings();
+			applySettings();
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CryptoCrack;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void MainWindowComesUpWithTheSettingsAndTheRuntime()
+		{
+			TestEnvironment.Setup("THE");
+			using (var window = new MainForm())
+			{
+				Assert.Equal("Test Title", window.Text);
+				Assert.Equal("English", Module1.agnm());
+				Assert.Equal("English", Module1.agnk());
+				Assert.Equal(48, Module1.agno());
+				Assert.True(Module1.agor());
+				Assert.True(window.mnuDictionarySearch.Checked);
+			}
+		}
+
+		[Fact]
+		public void OptionsSavesAChangedSettingThatIsReadAgain()
+		{
+			TestEnvironment.Setup("THE");
+			using (var options = new Options())
+			{
+				int entry = Array.FindIndex(Options.tempDefaultSettings, s => s.key == "MaxMRU");
+				Options.tempDefaultSettings[entry].value = "7";
+				var ok = (Button)typeof(Options).GetField("btnOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
+				options.Show();
+				ok.PerformClick();
+			}
+			Options.setDefaultOptionSettings();
+			Assert.Equal(7, Options.getDefaultMaxMRU());
+			Assert.Contains("MaxMRU=7", System.IO.File.ReadAllText(TestEnvironment.IniFile));
+		}
+
+		[Fact]
+		public void OpenedCipherFilesAreListedAsRecentFiles()
+		{
+			TestEnvironment.Setup("THE");
+			string file = System.IO.Path.Combine(TestEnvironment.Folder, "cipher.txt");
+			System.IO.File.WriteAllText(file, "ABCDE FGHIJ");
+			using (var window = new MainForm())
+			{
+				window.openCipherFile(file);
+				Assert.Equal("ABCDE FGHIJ", window.txtCipher.Text);
+				Assert.Contains(window.mnuFile.DropDownItems.Cast<ToolStripItem>(), i => i.Text.EndsWith(file));
+			}
+		}
+	}
+}
