@@ -15,7 +15,7 @@ namespace Security.Tests
 	/// </summary>
 	internal static class TestEnvironment
 	{
-		internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "SecurityTests");
+		internal static readonly string Folder = Path.Combine(Application.StartupPath, "TestData");
 		internal static string IniFile => Path.Combine(Application.StartupPath, "Cryptocrack.ini");
 
 		internal static void Setup(params string[] words)
