@@ -1149,6 +1149,8 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 			*pln2 = (sbyte)((int)(*pln2) + 97);
 		}
 	}
+    // run/stop flag of the Sudoku solver
+    internal static bool gSolveSudoku;
     internal unsafe static void agro()
 	{
 		Module1.beo = 0;

@@ -81,7 +81,7 @@ namespace CryptoCrack
             // The buffer holds at most one kept byte per source byte plus the 0 terminator, except
             // that each Æ becomes two bytes in 26-letter mode, so a sample rich in Æ can write
             // past the allocation.
-            sbyte* sourceBuffer = (sbyte*)Module1.askc((uint)srcFile.Length + 1);
+            sbyte* sourceBuffer = (sbyte*)Module1.anpp((uint)srcFile.Length + 1);
 
 			// init arrays
             singleFreq = Array.CreateInstance(typeof(Double), 29);
@@ -148,7 +148,7 @@ namespace CryptoCrack
 			calculateFrequency(sourceBuffer, flags);
 
 			// free source file buffer memory
-            Module1.askb(sourceBuffer);
+            Module1.amfn(sourceBuffer);
             var result = false;
 
 			// Every save overwrites result, so the success message reflects only the last file
@@ -215,17 +215,20 @@ namespace CryptoCrack
                 if (flags > 0) {
 					countDoubleLetters(secondChar, thirdChar);
 					countTripleLetters(firstChar, secondChar, thirdChar);
-					countQuadLetters(firstChar, secondChar, thirdChar, fourthChar);
-					countFiveLetters(firstChar, secondChar, thirdChar, fourthChar, fifthChar);
+					if (fourthChar != 0) {
+						countQuadLetters(firstChar, secondChar, thirdChar, fourthChar);
+					}
+					if (fifthChar != 0) {
+						countFiveLetters(firstChar, secondChar, thirdChar, fourthChar, fifthChar);
+					}
                 }
 				firstChar = secondChar;
 				secondChar = thirdChar;
 				thirdChar = fourthChar;
 				fourthChar = fifthChar;
-				// Near the end the window holds the terminator 0 and later slots, so the last
-				// n-grams that reach past the end are never counted; e.g. the final tetragraph and
-				// pentagraph of the text are dropped when fifthChar becomes 0.
-				fifthChar = (byte)sourceFile[pos];
+				// Near the end the window fills with the terminator 0, and no byte past it is read;
+				// the n-grams that would reach past the end are not counted.
+				fifthChar = (fifthChar == 0) ? (byte)0 : (byte)sourceFile[pos];
 
 				pos++;                                         // next char in source file
 
@@ -233,9 +236,8 @@ namespace CryptoCrack
 					System.Windows.Forms.Application.DoEvents();                       // update progressbar
                 }
 
-				// The loop stops as soon as the newest byte is the terminator, before the n-grams
-				// containing it are counted.
-				if (fifthChar == 0) {
+				// The loop stops once the last letter has been counted as a single.
+				if (thirdChar == 0) {
 					break;
 				}
 			}
@@ -1063,7 +1065,7 @@ namespace CryptoCrack
 			String sourceFile = sourceFileTextBox.Text;
 			String targetFile = targetFolderTextBox.Text;
 			// Appending the separator lets the save methods join folder and file name directly; an
-			// empty folder leaves only the separator, which the check below rejects.
+			// empty folder leaves only the separator.
 			targetFile += @"\";			// complete path of destination directory
 
 			int selectedLanguage = languageDataFilesComboBox.SelectedIndex;
@@ -1076,9 +1078,9 @@ namespace CryptoCrack
 			if (Pentagraph.Checked == trueVal) {options += 16;}
 			if (standardAlphabet.Checked == trueVal) {options += 32;}
 
-			// Only the source and target are checked; with no language chosen SelectedIndex is -1
-			// and the plain 26 letters are used.
-			if (!String.IsNullOrEmpty(sourceFile) && targetFile != @"\") {
+			// Only the source and target are checked, and they must exist; with no language chosen
+			// SelectedIndex is -1 and the plain 26 letters are used.
+			if (File.Exists(sourceFile) && Directory.Exists(targetFolderTextBox.Text)) {
 				// The work runs synchronously on the UI thread between these calls; buttons are
 				// disabled so the handlers cannot start a second run during DoEvents.
 				preCreateFiles();

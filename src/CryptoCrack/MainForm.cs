@@ -180,6 +180,9 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuSudoku.Click += new System.EventHandler(this.mnuSudoku_Click);
+			this.mnuParser.Click += new System.EventHandler(this.mnuParser_Click);
+			this.mnuCreateDataFiles.Click += new System.EventHandler(this.mnuCreateDataFiles_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -385,5 +388,34 @@ namespace CryptoCrack
 			Options.setDefaultOptionSettings();
 			applySettings();
 		}
-	}
+
+		private void mnuSudoku_Click(object sender, EventArgs e)
+		{
+			Sudoku sudoku = new Sudoku();
+			sudoku.Left = Left + 30;
+			sudoku.Top = Top + 30;
+			sudoku.Show();
+		}
+
+		private void mnuParser_Click(object sender, EventArgs e)
+		{
+			using (Parser parser = new Parser())
+			{
+				parser.Left = Left + 30;
+				parser.Top = Top + 30;
+				parser.InitialiseSetup();
+				parser.ShowDialog(this);
+			}
+		}
+
+		private void mnuCreateDataFiles_Click(object sender, EventArgs e)
+		{
+			using (CreateDataFiles createDataFiles = new CreateDataFiles())
+			{
+				createDataFiles.Left = Left + 30;
+				createDataFiles.Top = Top + 30;
+				createDataFiles.ShowDialog(this);
+			}
+		}
+}
 }

@@ -257,6 +257,7 @@ namespace CryptoCrack
             this.sudokuClose.Text = "Close";
             this.sudokuClose.UseVisualStyleBackColor = true;
             this.sudokuClose.Click += new System.EventHandler(this.sudokuClose_Click);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Sudoku_FormClosing);
             // 
             // sudokuTextBox
             // 
@@ -394,7 +395,7 @@ namespace CryptoCrack
                 else
                 {
                     //check for valid sudoku characters
-                    if (!Module1.checkForValidCharacters(s, 11))
+                    if (!Module1.agph(s, 11))
                     {
                         MessageBox.Show("Sudoku puzzle contains invalid characters.\nOnly letters and numbers can be entered." + "\n", "Sudoku Solver", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
@@ -429,6 +430,12 @@ namespace CryptoCrack
         private void sudokuClose_Click(object sender, System.EventArgs e)
         {
             Close();
+        }
+
+        private void Sudoku_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            // ends a running solve, whose recursion would otherwise go on into the disposed cells
+            Module1.gSolveSudoku = false;
         }
 
         private void Sudoku_Load(object sender, EventArgs e)

@@ -40,5 +40,28 @@ namespace Security.Tests
 				"[Misc]", "PairedGridLetter=I", "MissingGridLetter=J", "TipScoreIncrease=10", "" }));
 			Options.setDefaultOptionSettings();
 		}
+
+		/// <summary>
+		/// Runs an action and closes each message box it shows, as a user pressing its default button
+		/// would; returns the texts of the message boxes.
+		/// </summary>
+		internal static System.Collections.Generic.List<string> AnswerMessageBoxes(Action action)
+		{
+			var texts = new System.Collections.Generic.List<string>();
+			using (var timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						texts.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box));
+						box.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
+			return texts;
+		}
 	}
 }
