@@ -180,6 +180,12 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuWordSearchWildcard.Click += new System.EventHandler(this.mnuWordSearchWildcard_Click);
+			this.mnuWordSearchPattern.Click += new System.EventHandler(this.mnuWordSearchPattern_Click);
+			this.mnuWordSearchAnagram.Click += new System.EventHandler(this.mnuWordSearchAnagram_Click);
+			this.mnuWordSearchLetterOrder.Click += new System.EventHandler(this.mnuWordSearchLetterOrder_Click);
+			this.mnuWordSearchNGram.Click += new System.EventHandler(this.mnuWordSearchNGram_Click);
+			this.mnuWordBreaks.Click += new System.EventHandler(this.mnuWordBreaks_Click);
 			this.mnuSudoku.Click += new System.EventHandler(this.mnuSudoku_Click);
 			this.mnuParser.Click += new System.EventHandler(this.mnuParser_Click);
 			this.mnuCreateDataFiles.Click += new System.EventHandler(this.mnuCreateDataFiles_Click);
@@ -416,6 +422,53 @@ namespace CryptoCrack
 				createDataFiles.Top = Top + 30;
 				createDataFiles.ShowDialog(this);
 			}
+		}
+
+		/// <summary>
+		/// Opens the word search dialog; the caption's first word picks the mode and the part in
+		/// brackets the dictionary language.
+		/// </summary>
+		internal WordSearch showWordSearch(string mode, string example)
+		{
+			WordSearch wordSearch = new WordSearch();
+			wordSearch.Left = Left + 30;
+			wordSearch.Top = Top + 30;
+			wordSearch.Text = mode + "... [" + Module1.agnk() + "]";
+			wordSearch.searchExample.Text = example;
+			wordSearch.Show();
+			return wordSearch;
+		}
+
+		private void mnuWordSearchWildcard_Click(object sender, EventArgs e)
+		{
+			showWordSearch("Word Search", "Example: C?T or TH* (? or - one letter, * any letters)");
+		}
+
+		private void mnuWordSearchPattern_Click(object sender, EventArgs e)
+		{
+			showWordSearch("Pattern Word Search", "Example: THAT");
+		}
+
+		private void mnuWordSearchAnagram_Click(object sender, EventArgs e)
+		{
+			showWordSearch("Anagram Search", "Example: TSAR");
+		}
+
+		private void mnuWordSearchLetterOrder_Click(object sender, EventArgs e)
+		{
+			showWordSearch("Letter Order Search", "Example: CAT");
+		}
+
+		private void mnuWordSearchNGram_Click(object sender, EventArgs e)
+		{
+			showWordSearch("n-Gram Search", "Example: QU");
+		}
+
+		private void mnuWordBreaks_Click(object sender, EventArgs e)
+		{
+			Module1.agoa();
+			txtPlaintext.Text = WordSearch.getWordBreaks(txtPlaintext.Text);
+			Module1.agoi();
 		}
 }
 }

@@ -81,6 +81,42 @@ namespace CryptoCrack
 			}
 		}
 
+		/// <summary>
+		/// Lists the dictionary words that hold searchText. Such a word is at least as long as it,
+		/// so the files from its length up to 30 letters are read.
+		/// </summary>
+		private static void getNGrams(string searchText)
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
+			for (int length = searchText.Length; length <= 30 && !searchStopped; length++)
+			{
+				foreach (string fileType in new string[] { "\\NonPat", "\\Patt" })
+				{
+					string text = defaultDictionaryPath + "\\" + language + fileType + Convert.ToString(length) + ".txt";
+					if (File.Exists(text))
+					{
+						string[] array = File.ReadAllLines(text);
+						for (int i = 0; i < array.Length && !searchStopped; i++)
+						{
+							if (array[i].Contains(searchText))
+							{
+								stringBuilder = stringBuilder.AppendLine(array[i]);
+								numberFound = numberFound + 1;
+							}
+							// lets the Stop button set searchStopped
+							if (i % 500 == 0)
+							{
+								Application.DoEvents();
+							}
+						}
+					}
+				}
+			}
+			stringBuilder = stringBuilder.AppendLine().Append("Found ").Append(numberFound).AppendLine(numberFound == 1 ? " match" : " matches");
+			wordSearchResult = stringBuilder.ToString();
+		}
+
 		private static void getSearchWords(string searchText)
 		{
 			// With a '*' wildcard the match can be any length, so every file from 3 to 30 letters
@@ -594,7 +630,7 @@ namespace CryptoCrack
 		public static unsafe string getWordBreaks(string solution)
 		{
 			bool flag = true;
-			string text = null;
+			string text = "";
 			int num = 21;
 			string text2 = solution.ToUpper();
 			uint num2 = (uint)(solution.Length + 1);
@@ -620,8 +656,7 @@ namespace CryptoCrack
 				}
 				num6++;
 			}
-			// text stays null when solution holds no A–Z letter, so the Length read here needs at
-			// least one letter.
+			// text is empty when solution holds no A–Z letter.
 			int num7 = text.Length;
 			uint num8 = (uint)(num7 + 1);
 			int num9;
@@ -651,10 +686,10 @@ namespace CryptoCrack
 				ptr3[num13] = 0;
 			}
 			// The longest word tried is 20 letters, or fewer for short input; the count uses
-			// solution's full length, not only its letters.
-			if (21 > text2.Length)
+			// the letters of solution, so that every window stays inside them.
+			if (21 > num7)
 			{
-				num = text2.Length;
+				num = num7;
 			}
 			Module1.agob(num - 2);
 			int num14 = num - 1;
