@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 
 using System.Runtime;
 using System.Windows.Forms;
@@ -38,14 +40,14 @@ internal partial class CTools
 
 		outputText = "";
 		freqCount = Array.CreateInstance(typeof(int), maximumPeriods + 1);
-		Module1.setProgressMaximum(8);
+		Module1.agob(8);
 		do
 		{
 			// Once the report passes 100000 characters, the remaining passes do no searching.
 			if (outputText.Length < 100000)
 			{
-				Module1.setProgressValue(endLen - 21);
-				Module1.sendToStatusbar("Searching word length " + Convert.ToString(ia));
+				Module1.agnf(endLen - 21);
+				Module1.agoe("Searching word length " + Convert.ToString(ia));
 				Application.DoEvents();
 				// loop through ciphertext looking for repeats
 				var loopTo = cipher.Length - ia - 1;
@@ -110,7 +112,7 @@ internal partial class CTools
 						while (search > 0);
 					}
 					Application.DoEvents();
-					if (!Module1.hitEsc())
+					if (!Module1.agop())
 						break;
 				}
 			}
@@ -120,8 +122,8 @@ internal partial class CTools
 			endLen += 1;
 		}
 		while (endLen < 29);
-		Module1.setProgressValue(8);
-		Module1.sendToStatusbar("");
+		Module1.agnf(8);
+		Module1.agoe("");
 		Application.DoEvents();
 	}
 
@@ -208,7 +210,7 @@ internal partial class CTools
 
 	/// <summary>
 	/// Builds nine statistics, in score slots 0 to 8, and lists cipher types by deviation from the
-	/// language reference data. Nothing is written if the data cannot be read.
+	/// language reference data. The output is left empty if the data cannot be read.
 	/// </summary>
 	public static void UnknownCipherID(string cipher, string validCipherChars, string plaintextLanguage)
 	{
@@ -221,6 +223,7 @@ internal partial class CTools
 		int temp = 0;
 		scores = Array.CreateInstance(typeof(int), 9);
 
+		outputText = "";
 		if (readStatisticsData(plaintextLanguage))
 		{
 			deviations = Array.CreateInstance(typeof(int), average.GetUpperBound(1) + 1);
@@ -292,6 +295,63 @@ internal partial class CTools
 				string si = Convert.ToString(cipherName.GetValue(i));
 				outputText += string.Concat(si.PadRight(temp, '.'), deviations.GetValue(i)) + "\r\n";
 			}
+		}
+	}
+
+	/// <summary>
+	/// Reads &lt;LanguagePath&gt;\&lt;language&gt;\Statistics.txt, false when it is missing. Lines starting
+	/// with '#' are comments; the others are tab-separated and named by their first field: "Type", the
+	/// cipher name, then the average and standard deviation of each of the nine statistics in score
+	/// order; "LogDigraph" and "DigraphDiscrepancy", a first letter A to Z and the 26 values of the
+	/// digraphs it begins, second letter A to Z.
+	/// </summary>
+	private static bool readStatisticsData(string language)
+	{
+		string fileName = CryptoCrack.Options.getDefaultLanguagePath() + "\\" + language + "\\Statistics.txt";
+		if (!File.Exists(fileName))
+			return false;
+		var types = new System.Collections.Generic.List<string[]>();
+		avgLogDigraph = Array.CreateInstance(typeof(double), 26, 26);
+		avgDigraphDiscrepancy = Array.CreateInstance(typeof(double), 26, 26);
+		foreach (string line in File.ReadAllLines(fileName))
+		{
+			string[] fields = line.Split('\t');
+			if (fields[0] == "Type")
+				types.Add(fields);
+			else if (fields[0] == "LogDigraph" || fields[0] == "DigraphDiscrepancy")
+			{
+				Array table = fields[0] == "LogDigraph" ? avgLogDigraph : avgDigraphDiscrepancy;
+				for (int second = 0; second < 26; second++)
+					table.SetValue(double.Parse(fields[second + 2], CultureInfo.InvariantCulture), fields[1][0] - 'A', second);
+			}
+		}
+		cipherName = Array.CreateInstance(typeof(string), types.Count);
+		average = Array.CreateInstance(typeof(double), 9, types.Count);
+		standardDeviation = Array.CreateInstance(typeof(double), 9, types.Count);
+		for (int type = 0; type < types.Count; type++)
+		{
+			cipherName.SetValue(types[type][1], type);
+			for (int statistic = 0; statistic < 9; statistic++)
+			{
+				average.SetValue(double.Parse(types[type][2 * statistic + 2], CultureInfo.InvariantCulture), statistic, type);
+				standardDeviation.SetValue(double.Parse(types[type][2 * statistic + 3], CultureInfo.InvariantCulture), statistic, type);
+			}
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// For each cipher type, how far the scores lie from its averages: the mean over the statistics of
+	/// |score - average| / standard deviation, times 100 (100 = one standard deviation on average).
+	/// </summary>
+	private static void getDeviations(Array scores, Array deviations)
+	{
+		for (int type = 0; type <= deviations.GetUpperBound(0); type++)
+		{
+			double sum = 0;
+			for (int statistic = 0; statistic <= scores.GetUpperBound(0); statistic++)
+				sum += Math.Abs((int)scores.GetValue(statistic) - (double)average.GetValue(statistic, type)) / (double)standardDeviation.GetValue(statistic, type);
+			deviations.SetValue(Convert.ToInt32(sum * 100 / scores.Length), type);
 		}
 	}
 }
