@@ -180,6 +180,8 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuKasiski.Click += new System.EventHandler(this.mnuKasiski_Click);
+			this.mnuUnknown.Click += new System.EventHandler(this.mnuUnknown_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +386,47 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuKasiski_Click(object sender, EventArgs e)
+		{
+			Form2 form = new Form2 { Size = new Size(640, 600), Text = "Kasiski Examination", StartPosition = FormStartPosition.Manual, Left = Left + 30, Top = Top + 30 };
+			form.Form2TextBox.Text = kasiski();
+			form.Show(this);
+		}
+
+		/// <summary>
+		/// The repeats of the cipher with their spacing factors; Esc or Stop ends the search early.
+		/// </summary>
+		internal string kasiski()
+		{
+			Module1.agoa();
+			CTools.Kasiski(cipherText(), getValidChars(cipherText()));
+			Module1.agoi();
+			return CTools.getOutputText();
+		}
+
+		private void mnuUnknown_Click(object sender, EventArgs e)
+		{
+			string result = identifyCipher();
+			if (result.Length == 0)
+			{
+				Module1.agoe("No statistics data for " + Module1.agnk());
+				return;
+			}
+			Form2 form = new Form2 { Size = new Size(400, 600), Text = "Cipher Type Identification", StartPosition = FormStartPosition.Manual, Left = Left + 30, Top = Top + 30 };
+			form.Form2TextBox.Text = result;
+			form.Show(this);
+		}
+
+		/// <summary>
+		/// The cipher's statistics and the cipher types, most likely first, from the plaintext language's
+		/// reference data; empty when there is none.
+		/// </summary>
+		internal string identifyCipher()
+		{
+			CTools.UnknownCipherID(cipherText(), getValidChars(cipherText()), Module1.agnk());
+			return CTools.getOutputText();
 		}
 	}
 }
