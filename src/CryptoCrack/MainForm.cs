@@ -472,7 +472,7 @@ namespace CryptoCrack
 			txtPlaintext.Text = WordSearch.getWordBreaks(txtPlaintext.Text);
 			Module1.agoi();
 		}
-}
+
 		private void mnuKasiski_Click(object sender, EventArgs e)
 		{
 			Form2 form = new Form2 { Size = new Size(640, 600), Text = "Kasiski Examination", StartPosition = FormStartPosition.Manual, Left = Left + 30, Top = Top + 30 };
