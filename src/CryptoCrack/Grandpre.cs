@@ -133,9 +133,9 @@ namespace CryptoCrack
                  cipherLength = ulTemp;
                 
                  uiSize = (uint)(cipherLength + 1);
-                 void* ptr = Module1.allocateMemory(uiSize);
+                 void* ptr = Module1.anpp(uiSize);
              
-                 Module1.beginSolve();
+                 Module1.agoa();
                  lowerCase = Options.getDefaultLowerCasePlaintext();
 			
                  if (userKeyword.Length > 0)
@@ -157,10 +157,10 @@ namespace CryptoCrack
                 
                  readCipherPairs(originalCipher);
                  findKeywords();
-                 Module1.endSolve();
+                 Module1.agoi();
                  IntPtr ptr2 = new IntPtr(point);
                  Marshal.FreeHGlobal(ptr2);
-                 Module1.freeMemory(ptr);
+                 Module1.amfn(ptr);
              }
 		}
 
@@ -411,7 +411,7 @@ namespace CryptoCrack
 			
 			//Initialise variables
 			col = gridWidth;
-			maxWords = Module1.getMaxWordCount(col, col, true, true);
+			maxWords = Module1.agow(col, col, true, true);
 			maxKeywords = Array.CreateInstance(typeof(int), gridWidth);
 			keyedAlphabets = Array.CreateInstance(typeof(string), gridWidth, maxWords);
 			
@@ -541,7 +541,7 @@ namespace CryptoCrack
 					regEx = new Regex(getSearchExpression(searchWord.ToString()), RegexOptions.Compiled | RegexOptions.IgnoreCase);
 					
 					dictDIR = Options.getDefaultDictionaryPath();
-					currUnit = Module1.getCurrentLanguage();
+					currUnit = Module1.agnm();
 					
 					//First phase: get words matching required search
 					//If none found in this phase then everything is tested
@@ -572,7 +572,7 @@ namespace CryptoCrack
 									if (regEx.Match(fileArray[cnt1]).Success)
 									{
 										word = (string) fileArray[cnt1];
-										word = Module1.formatDictionaryWord(word);
+										word = Module1.agpt(word);
 										keyedAlphabets.SetValue(word, rowIndex, maxWords);
 										maxWords++;
 									}
@@ -616,7 +616,7 @@ namespace CryptoCrack
 									while (maxWords2 <= dictArrayNP.GetUpperBound(0))
 									{
 										inputWord = dictArrayNP[maxWords2];
-										inputWord = Module1.formatDictionaryWord(inputWord);
+										inputWord = Module1.agpt(inputWord);
 										keyedAlphabets.SetValue(inputWord, rowIndex, maxWords);
 										maxWords++;
 										
@@ -721,6 +721,94 @@ namespace CryptoCrack
 			}
 			
 			return clearWord.ToString().ToLower();
+		}
+
+		private void  findKeywords()
+		{
+			
+			//Tries every candidate keyword of one row while the other rows keep their best
+			//keywords, most used rows first, and repeats until a whole pass finds no better
+			//plaintext. The best plaintext and its row keywords are published.
+			
+			int  i;
+			int  j;
+			int  row;
+			int  score;
+			int  bestScore;
+			int  trials;
+			bool  improved;
+			string  plain;
+			string  bestPlain;
+			string  bestWord;
+			int [] rowOrder = new int[gridWidth];
+			int [] rowCount = new int[gridWidth];
+			string [] keywords = new string[gridWidth];
+			
+			trials = 0;
+			for (i = 0; i < gridWidth; i++)
+			{
+				rowOrder[i] = (int) gridFrequency.GetValue(i, 0);
+				rowCount[i] = (int) gridFrequency.GetValue(i, 1);
+				keywords[i] = (string) keyedAlphabets.GetValue(i, 0);
+				trials += (int) maxKeywords.GetValue(i);
+			}
+			Array.Sort(rowCount, rowOrder);
+			Array.Reverse(rowOrder);
+			Module1.agob(trials);
+			
+			//Load word list for scoring
+			Module1.afmq(Module1.agnk());
+			
+			unsafe
+			{
+				sbyte* plainText = (sbyte*) Module1.anpp((uint)(cipherPairs.GetLength(1) + 1));
+				bestScore = int.MinValue;
+				bestPlain = "";
+				do
+				{
+					improved = false;
+					trials = 0;
+					for (i = 0; i < gridWidth && Module1.agop(); i++)
+					{
+						row = rowOrder[i];
+						bestWord = keywords[row];
+						for (j = 0; j < (int) maxKeywords.GetValue(row) && Module1.agop(); j++)
+						{
+							keywords[row] = (string) keyedAlphabets.GetValue(row, j);
+							plain = decrypt(keywords);
+							for (int k = 0; k < plain.Length; k++)
+							{
+								plainText[k] = (sbyte) plain[k];
+							}
+							score = Module1.afms(plainText);
+							if (score > bestScore)
+							{
+								bestScore = score;
+								bestPlain = plain;
+								bestWord = keywords[row];
+								improved = true;
+								Module1.agoe("Score " + Convert.ToString(score) + ": " + string.Join(" ", keywords));
+							}
+							trials++;
+							//allow other applications to continue to run after every 200 trials
+							if (trials % 200 == 0)
+							{
+								Module1.agnf(trials);
+								Application.DoEvents();
+							}
+						}
+						keywords[row] = bestWord;
+					}
+				}
+				while (improved && Module1.agop());
+				Module1.amfn(plainText);
+			}
+			
+			if (! lowerCase)
+			{
+				bestPlain = bestPlain.ToUpper();
+			}
+			Module1.publishSolution(bestPlain, string.Join(" ", keywords));
 		}
 
         private string  getSearchExpression(string  searchText)
