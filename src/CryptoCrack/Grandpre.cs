@@ -151,7 +151,14 @@ namespace CryptoCrack
                  }
                  else
                  {
-                     initialiseKeywordGrid(tipLocation);
+                     // An invalid tip placement ends the solve: the grid would be half filled
+                     if (!initialiseKeywordGrid(tipLocation))
+                     {
+                         Module1.agoi();
+                         Marshal.FreeHGlobal(ptr1);
+                         Module1.amfn(ptr);
+                         return;
+                     }
                      readKeywords();
                  }
                 
@@ -465,7 +472,7 @@ namespace CryptoCrack
 
 		}
         
-		private void  initialiseKeywordGrid(int  tipLocation)
+		private bool  initialiseKeywordGrid(int  tipLocation)
 		{
 			
 			//Creates initial empty grid, then
@@ -489,7 +496,9 @@ namespace CryptoCrack
 			if (tipLocation > - 1 && ! isTipLocationValid(tipLocation))
 			{
                 MessageBox.Show("Tip placement invalid.", "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Warning);   
+				return false;
 			}
+			return true;
 		}
 
 		private void  getSearchWords()
@@ -1020,9 +1029,12 @@ namespace CryptoCrack
             else
             {
                 cmbGrandpreTipLocation.Items.Clear();
-                isFirstAccess = findTipLocations(isFirstAccess);
+                // Every search starts afresh: the first location found is picked, and none found
+                // leaves nothing that OK could store
+                isFirstAccess = findTipLocations(true);
                 if (isFirstAccess)
                 {
+                    cmdOK.Enabled = false;
                     MessageBox.Show("Valid tip location not found.", "Grandpre Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
