@@ -180,6 +180,7 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuGrandpre.Click += new System.EventHandler(this.mnuGrandpre_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +385,35 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuGrandpre_Click(object sender, EventArgs e)
+		{
+			using (Grandpre dialog = new Grandpre())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				dialog.initialiseSetup(new string(cipherText().Where(char.IsDigit).ToArray()));
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveGrandpre(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves the cipher's digits from the tip location picked in the dialog (its list holds 1-based
+		/// cipher positions) or from the keywords typed in; no location picked, no solve.
+		/// </summary>
+		internal void solveGrandpre(Grandpre dialog)
+		{
+			if (dialog.cmbGrandpreTipLocation.SelectedIndex < 0)
+			{
+				return;
+			}
+			int tipLocation = Convert.ToInt32(dialog.cmbGrandpreTipLocation.SelectedItem) - 1;
+			dialog.solveGrandpre(new string(cipherText().Where(char.IsDigit).ToArray()), tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }

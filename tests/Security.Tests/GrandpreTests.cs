@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CryptoCrack;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class GrandpreTests
+	{
+		// "the enemy will attack the northern bridge at dawn tomorrow send every available unit to the river
+		// crossing" on an 8x8 grid whose rows are the eight keywords below; each letter takes one of its cells.
+		private const string Cipher =
+			"15 35 44 25 77 67 73 12 42 43 75 24 55 33 88 14 64 65 33 35 86 18 37 13 15 35 86 13 77 74\r\n" +
+			"13 82 21 11 67 55 88 21 46 42 18 33 37 31 37 13 13 57 42 28 44 77 21 44 56 86 58 12 14 56\r\n" +
+			"32 82 75 32 45 83 44 22 77 43 15 88 37 33 35 25 58 16 56 86 58 64 13 17 53 28 63 18 78";
+		private const string Plaintext = "theenemywillattackthenorthernbridgeatdawntomorrowsendeveryavailableunittotherivercrossing";
+		private const string Keywords = "GYRATION DUPLEXES MATCHBOX ZWIEBACK DISFAVOR QUICKIES JUMBLING FILMIEST";
+
+		private static void setupDictionary()
+		{
+			TestEnvironment.Setup((Keywords + " THE ENEMY WILL ATTACK NORTHERN BRIDGE DAWN TOMORROW SEND EVERY AVAILABLE UNIT RIVER CROSSING").Split(' '));
+		}
+
+		// Opens the tip locator on the main window's cipher as Solve > Grandpre does, and locates the tip.
+		private static Grandpre locateTip(MainForm window, string tip)
+		{
+			var dialog = new Grandpre();
+			dialog.initialiseSetup(new string(window.cipherText().Where(char.IsDigit).ToArray()));
+			dialog.Show();
+			dialog.chkShowRepeatedPairs.Checked = true;
+			dialog.txtTip.Text = tip;
+			((Button)typeof(Grandpre).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			return dialog;
+		}
+
+		// Runs the action and answers every message box it shows; returns their texts.
+		private static List<string> answerMessages(Action action)
+		{
+			var texts = new List<string>();
+			using (var timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+						box.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
+			return texts;
+		}
+
+		[Fact]
+		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAndTheRowWords()
+		{
+			setupDictionary();
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Cipher;
+				using (var dialog = locateTip(window, "northern bridge"))
+				{
+					// "northern" starts at the 22nd pair, digit 43; 149 also fits the tip
+					Assert.Equal(new[] { "43", "149" }, dialog.cmbGrandpreTipLocation.Items.Cast<string>());
+					dialog.cmbGrandpreTipLocation.SelectedIndex = 0;
+					Assert.True(dialog.cmdOK.Enabled);
+					Assert.Empty(answerMessages(() => window.solveGrandpre(dialog)));
+				}
+				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
+				Assert.False(Module1.agop());
+			}
+		}
+
+		[Fact]
+		public void KeywordsTypedInDecryptOnlyWhenOneIsGivenPerRow()
+		{
+			setupDictionary();
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Cipher;
+				using (var dialog = locateTip(window, "northern bridge"))
+				{
+					dialog.cmbGrandpreTipLocation.SelectedIndex = 1;
+					window.txtKeyword.Text = "GYRATION DUPLEXES MATCHBOX ZWIEBACK DISFAVOR QUICKIES JUMBLING";
+					Assert.Equal(new[] { "Not enough keywords entered for a 8 x 8 grid." }, answerMessages(() => window.solveGrandpre(dialog)));
+					window.txtKeyword.Text = Keywords + " ANYTHING";
+					Assert.Equal(new[] { "Too many keywords entered for a 8 x 8 grid." }, answerMessages(() => window.solveGrandpre(dialog)));
+					Assert.Equal("", window.txtPlaintext.Text);
+					// the typed keywords decrypt whatever location was picked
+					window.txtKeyword.Text = Keywords.ToLower().Replace(' ', '/');
+					Assert.Empty(answerMessages(() => window.solveGrandpre(dialog)));
+				}
+				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
+		public void ATipThatIsNotFoundLeavesNothingToSolve()
+		{
+			setupDictionary();
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Cipher;
+				using (var dialog = locateTip(window, "northern bridge"))
+				{
+					Assert.True(dialog.cmdOK.Enabled);
+					var button = (Button)typeof(Grandpre).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+					// five different letters never hold a repeated pair
+					dialog.txtTip.Text = "wrong";
+					Assert.Equal(new[] { "Valid tip location not found." }, answerMessages(() => button.PerformClick()));
+					Assert.False(dialog.cmdOK.Enabled);
+					window.solveGrandpre(dialog);
+				}
+				Assert.Equal("", window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
+		public void AnInvalidTipPlacementEndsTheSolve()
+		{
+			setupDictionary();
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Cipher;
+				Module1.solutionText = "";
+				using (var dialog = locateTip(window, "northern bridge"))
+				{
+					// the pairs from digit 11 on do not fit the tip
+					string digits = new string(window.cipherText().Where(char.IsDigit).ToArray());
+					Assert.Equal(new[] { "Tip placement invalid." }, answerMessages(() => dialog.solveGrandpre(digits, 10, "", 0, 0)));
+				}
+				Assert.Equal("", Module1.solutionText);
+				Assert.False(Module1.agop());
+			}
+		}
+	}
+}
