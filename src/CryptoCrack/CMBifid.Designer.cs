@@ -829,6 +829,65 @@ namespace CryptoCrack
 
         #endregion
 
+        #region testPossibleKeywords
+
+        /*
+        * *************************************************************************
+        * 
+        *        testPossibleKeywords:
+        *
+        *        This code decrypts the cipher with every pair of possible cipher
+        *        and plain squares, scores each plain text and keeps the best pair
+        *        for the table and the main window.
+        *
+        * *************************************************************************
+        */
+
+        unsafe void testPossibleKeywords(int leftCount, int rightCount, string plainKey)
+        {
+            int leftIndex, rightIndex, score;
+            int bestScore = int.MinValue;
+            string bestPlain = "", bestKeywords = "";
+
+            lowerCase = Options.getDefaultLowerCasePlaintext();
+            isSucceeded = false;
+            Module1.afmq(Module1.agnk());
+            Module1.agob(leftCount);
+
+            leftIndex = 0;
+            while (leftIndex < leftCount && Module1.agop())
+            {
+                rightIndex = 0;
+                while (rightIndex < rightCount)
+                {
+                    decrypt(possibleKeysLeft.GetValue(1, leftIndex).ToString(), possibleKeysRight.GetValue(1, rightIndex).ToString(), 5);
+                    score = Module1.afms(plainPtr);
+                    if (score > bestScore)
+                    {
+                        bestScore = score;
+                        bestPlain = new string(plainPtr);
+                        bestKeyLeft = possibleKeysLeft.GetValue(1, leftIndex).ToString();
+                        bestKeyRight = possibleKeysRight.GetValue(1, rightIndex).ToString();
+                        bestKeywords = "Cipher keyword: " + possibleKeysLeft.GetValue(0, leftIndex).ToString() + " (" + bestKeyLeft + ")\r\n" +
+                            "Plain keyword: " + possibleKeysRight.GetValue(0, rightIndex).ToString() + " (" + bestKeyRight + ")";
+                        isSucceeded = true;
+                    }
+                    rightIndex += 1;
+                }
+
+                leftIndex += 1;
+                Module1.agnf(leftIndex);
+                System.Windows.Forms.Application.DoEvents();
+            }
+
+            if (isSucceeded)
+            {
+                Module1.publishSolution(lowerCase ? bestPlain : bestPlain.ToUpper(), bestKeywords);
+            }
+        }
+
+        #endregion
+
         #region showTable
 
         /*
