@@ -257,7 +257,7 @@ namespace CryptoCrack
                 this.cmbCMBifidTipLocation.Items.Clear();     
                 this.cmbCMBifidPeriod.Text = Convert.ToString(getLastUsedPeriod());
 
-                findTipLocations(isFirstAccess, getLastUsedPeriod() + Options.getDefaultMinDictKeyLen());
+                findTipLocations(isFirstAccess, getLastUsedPeriod());
                 isFirstAccess = false;
 
                 if (this.cmbCMBifidTipLocation.Items.Count != lastUsedListCount)
@@ -1284,7 +1284,7 @@ namespace CryptoCrack
             }
             else
             {
-                bottomRowIndicator = String.Copy(topRowIndicator);
+                bottomRowIndicator = topRowIndicator.Substring(0, cipherLength - cipherLoopLength) + sourceCoords.Substring(cipherLoopLength % 2, cipherLoopLength);
             }
         }
 
@@ -1590,6 +1590,7 @@ namespace CryptoCrack
                 // Process based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
                 {
+                    givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
                     keyWord2 = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
                     if ((0 < square.GetUpperBound(1)))
                     {
@@ -1629,7 +1630,7 @@ namespace CryptoCrack
                 else
                 {
                     // test the keyed alphabets built from the dictionary words
-                    for (i = 0; i < keyedAlphabets.GetUpperBound(1); i++)
+                    for (i = 0; i <= keyedAlphabets.GetUpperBound(1); i++)
                     {
                         if (Module1.agop())
                         {
@@ -2240,7 +2241,7 @@ namespace CryptoCrack
             setLastUsedTip(this.txtTip.Text);
             setLastUsedTipLocation(this.cmbCMBifidTipLocation.SelectedIndex);
             setLastUsedListCount(this.cmbCMBifidTipLocation.Items.Count);
-            setLastUsedPeriod(this.cmbCMBifidPeriod.SelectedIndex);
+            setLastUsedPeriod(Convert.ToInt32(this.cmbCMBifidPeriod.Text));
             setLastUsedShowTable(this.chkShowTable.Checked);
             this.Close();
         }
