@@ -180,6 +180,7 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuCMBifid.Click += new System.EventHandler(this.mnuCMBifid_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +385,36 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuCMBifid_Click(object sender, EventArgs e)
+		{
+			using (CMBifid dialog = new CMBifid())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				for (int period = 3; period <= 15; period++)
+				{
+					dialog.cmbCMBifidPeriod.Items.Add(Convert.ToString(period));
+				}
+				dialog.initialiseSetup(cipherText());
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveCMBifid(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves the cipher with the period and tip location chosen in the tip locator and the keywords
+		/// in the keyword box ("cipher key,plain key"), then shows the best plaintext and keys.
+		/// </summary>
+		internal void solveCMBifid(CMBifid dialog)
+		{
+			int period = Convert.ToInt32(dialog.cmbCMBifidPeriod.Text);
+			int tipLocation = Convert.ToInt32(dialog.cmbCMBifidTipLocation.Text) - 1;
+			dialog.solveCMBifid(cipherText(), period, tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }
