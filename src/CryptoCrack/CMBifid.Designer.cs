@@ -257,7 +257,7 @@ namespace CryptoCrack
                 this.cmbCMBifidTipLocation.Items.Clear();     
                 this.cmbCMBifidPeriod.Text = Convert.ToString(getLastUsedPeriod());
 
-                findTipLocations(isFirstAccess, getLastUsedPeriod() + Options.getDefaultMinDictKeyLen());
+                findTipLocations(isFirstAccess, getLastUsedPeriod());
                 isFirstAccess = false;
 
                 if (this.cmbCMBifidTipLocation.Items.Count != lastUsedListCount)
@@ -829,6 +829,65 @@ namespace CryptoCrack
 
         #endregion
 
+        #region testPossibleKeywords
+
+        /*
+        * *************************************************************************
+        * 
+        *        testPossibleKeywords:
+        *
+        *        This code decrypts the cipher with every pair of possible cipher
+        *        and plain squares, scores each plain text and keeps the best pair
+        *        for the table and the main window.
+        *
+        * *************************************************************************
+        */
+
+        unsafe void testPossibleKeywords(int leftCount, int rightCount, string plainKey)
+        {
+            int leftIndex, rightIndex, score;
+            int bestScore = int.MinValue;
+            string bestPlain = "", bestKeywords = "";
+
+            lowerCase = Options.getDefaultLowerCasePlaintext();
+            isSucceeded = false;
+            Module1.afmq(Module1.agnk());
+            Module1.agob(leftCount);
+
+            leftIndex = 0;
+            while (leftIndex < leftCount && Module1.agop())
+            {
+                rightIndex = 0;
+                while (rightIndex < rightCount)
+                {
+                    decrypt(possibleKeysLeft.GetValue(1, leftIndex).ToString(), possibleKeysRight.GetValue(1, rightIndex).ToString(), 5);
+                    score = Module1.afms(plainPtr);
+                    if (score > bestScore)
+                    {
+                        bestScore = score;
+                        bestPlain = new string(plainPtr);
+                        bestKeyLeft = possibleKeysLeft.GetValue(1, leftIndex).ToString();
+                        bestKeyRight = possibleKeysRight.GetValue(1, rightIndex).ToString();
+                        bestKeywords = "Cipher keyword: " + possibleKeysLeft.GetValue(0, leftIndex).ToString() + " (" + bestKeyLeft + ")\r\n" +
+                            "Plain keyword: " + possibleKeysRight.GetValue(0, rightIndex).ToString() + " (" + bestKeyRight + ")";
+                        isSucceeded = true;
+                    }
+                    rightIndex += 1;
+                }
+
+                leftIndex += 1;
+                Module1.agnf(leftIndex);
+                System.Windows.Forms.Application.DoEvents();
+            }
+
+            if (isSucceeded)
+            {
+                Module1.publishSolution(lowerCase ? bestPlain : bestPlain.ToUpper(), bestKeywords);
+            }
+        }
+
+        #endregion
+
         #region showTable
 
         /*
@@ -1225,7 +1284,7 @@ namespace CryptoCrack
             }
             else
             {
-                bottomRowIndicator = String.Copy(topRowIndicator);
+                bottomRowIndicator = topRowIndicator.Substring(0, cipherLength - cipherLoopLength) + sourceCoords.Substring(cipherLoopLength % 2, cipherLoopLength);
             }
         }
 
@@ -1531,6 +1590,7 @@ namespace CryptoCrack
                 // Process based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
                 {
+                    givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
                     keyWord2 = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
                     if ((0 < square.GetUpperBound(1)))
                     {
@@ -1570,7 +1630,7 @@ namespace CryptoCrack
                 else
                 {
                     // test the keyed alphabets built from the dictionary words
-                    for (i = 0; i < keyedAlphabets.GetUpperBound(1); i++)
+                    for (i = 0; i <= keyedAlphabets.GetUpperBound(1); i++)
                     {
                         if (Module1.agop())
                         {
@@ -2181,7 +2241,7 @@ namespace CryptoCrack
             setLastUsedTip(this.txtTip.Text);
             setLastUsedTipLocation(this.cmbCMBifidTipLocation.SelectedIndex);
             setLastUsedListCount(this.cmbCMBifidTipLocation.Items.Count);
-            setLastUsedPeriod(this.cmbCMBifidPeriod.SelectedIndex);
+            setLastUsedPeriod(Convert.ToInt32(this.cmbCMBifidPeriod.Text));
             setLastUsedShowTable(this.chkShowTable.Checked);
             this.Close();
         }
