@@ -57,7 +57,7 @@ namespace CryptoCrack
             {
                 MessageBox.Show("Keyed alphabet must be 25 or 36 characters long.", "Keyed Alphabet Finder", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
-            else if (!Module1.checkUniqueChars(keyedAlphabet))
+            else if (!checkUniqueChars(keyedAlphabet))
             {
                 MessageBox.Show("Keyed alphabet contains repeated characters.", "Keyed Alphabet Finder", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -65,13 +65,13 @@ namespace CryptoCrack
             {
                 if (num == 0x19)
                 {
-                    if (!Module1.checkPureAlph(keyedAlphabet, 1))
+                    if (!Module1.agph(keyedAlphabet, 1))
                     {
                         MessageBox.Show("Keyword '" + keyedAlphabet + "' contains invalid characters for this type of cipher.\nKeywords must contain only letters.", "Checkerboard Cipher", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                 }
-                else if ((num == 0x24) && !Module1.checkPureAlph(keyedAlphabet, 3))
+                else if ((num == 0x24) && !Module1.agph(keyedAlphabet, 3))
                 {
                     MessageBox.Show("Keyword '" + keyedAlphabet + "' contains invalid characters for this type of cipher.\nKeywords must contain only letters.", "Checkerboard Cipher", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -82,43 +82,43 @@ namespace CryptoCrack
                 bestScore = 0;
                 // The caller's route limit is saved here and put back at the end, so this search
                 // leaves the shared setting as it found it.
-                int num3 = Module1.getMaxRoutes();
+                int num3 = Module1.agno();
                 // The first pass uses 8 routes, and gridWidth must be set before the rotations
                 // below run.
                 maximumRoutes = 8;
-                Module1.setMaxRoutes(maximumRoutes);
+                Module1.agnn(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
                 if (num == 0x19)
                 {
-                    keywordRoutes25 = Module1.KeywordRoutes(0x19);
+                    keywordRoutes25 = Module1.agox(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.KeywordRoutes(num);
+                    keywordRoutes36 = Module1.agox(num);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
                 rotateSquare(keyedAlphabet);
                 // The second pass repeats the same search with 48 routes.
                 maximumRoutes = 0x30;
-                Module1.setMaxRoutes(maximumRoutes);
+                Module1.agnn(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
                 if (num == 0x19)
                 {
-                    keywordRoutes25 = Module1.KeywordRoutes(0x19);
+                    keywordRoutes25 = Module1.agox(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.KeywordRoutes(num);
+                    keywordRoutes36 = Module1.agox(num);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
                 rotateSquare(keyedAlphabet);
-                Module1.setMaxRoutes(num3);
+                Module1.agnn(num3);
             }
         }
 
@@ -147,6 +147,59 @@ namespace CryptoCrack
                 }
             }
             return string.Join("", array);
+        }
+
+        /// <summary>
+        /// Every order of the gridWidth rows and columns, in lexicographic order from 0,1,2...,
+        /// is laid out by rotateGrid and tested against every route, inverted.
+        /// </summary>
+        private static unsafe void rotateSquare(string keyedAlph)
+        {
+            int i, j, swap;
+            int gridWidth = KeyedAlphFinder.gridWidth;
+            int* colKey = stackalloc int[gridWidth];
+            for (i = 0; i < gridWidth; i++)
+            {
+                colKey[i] = i;
+            }
+            while (true)
+            {
+                KeyedAlphFinder.testRoutes(KeyedAlphFinder.rotateGrid(keyedAlph, colKey), 1);
+                for (i = gridWidth - 2; i >= 0 && colKey[i] > colKey[i + 1]; i--)
+                {
+                }
+                if (i < 0)
+                {
+                    break;
+                }
+                for (j = gridWidth - 1; colKey[j] < colKey[i]; j--)
+                {
+                }
+                swap = colKey[i];
+                colKey[i] = colKey[j];
+                colKey[j] = swap;
+                for (i = i + 1, j = gridWidth - 1; i < j; i++, j--)
+                {
+                    swap = colKey[i];
+                    colKey[i] = colKey[j];
+                    colKey[j] = swap;
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when no character occurs twice in the keyed alphabet.
+        /// </summary>
+        private static bool checkUniqueChars(string keyedAlph)
+        {
+            for (int i = 1; i < keyedAlph.Length; i++)
+            {
+                if (keyedAlph.IndexOf(keyedAlph[i]) < i)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>

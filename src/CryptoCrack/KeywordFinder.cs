@@ -84,7 +84,7 @@ namespace CryptoCrack
             }
 
             // The progress bar maximum depends only on how many letters are being permuted.
-            Module1.progressBarMax(Module1.getMaxKeywordTrials(sortedUnusedLetters.Length));
+            Module1.agob(getMaxKeywordTrials(sortedUnusedLetters.Length));
             Application.DoEvents();
 
             // keyTrials is reset here. highScore, numberFound and keywordResult are not reset on
@@ -97,6 +97,69 @@ namespace CryptoCrack
         public static string getAllSolutions()
         {
             return keywordResult;
+        }
+
+        internal static string getAlphabet()
+        {
+            return "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+        }
+
+        /// <summary>
+        /// The number of orders of n letters, n!, or int.MaxValue where n! does not fit in an int.
+        /// </summary>
+        private static int getMaxKeywordTrials(int n)
+        {
+            return n > 12 ? int.MaxValue : Module1.agpc(n);
+        }
+
+        /// <summary>
+        /// Puts every order of the sorted letters into the '-' holes of the keyed alphabet, in
+        /// lexicographic order, and scores each complete alphabet with keywordType3Finder.
+        /// </summary>
+        unsafe private static void permuteKey(string sortedLetters, string keyedAlphabet, int type)
+        {
+            int i, j, n = sortedLetters.Length;
+            sbyte swap;
+            sbyte* letters = stackalloc sbyte[n + 1];
+            for (i = 0; i < n; i++)
+            {
+                letters[i] = (sbyte)sortedLetters[i];
+            }
+            letters[n] = 0;
+
+            while (Module1.agop())
+            {
+                keywordType3Finder(insertCharsIntoKey(letters, keyedAlphabet));
+                keyTrials = keyTrials + 1;
+                if (keyTrials % 1000 == 0)
+                {
+                    Module1.agnf(keyTrials);
+                    Application.DoEvents();
+                }
+
+                // Next order: find the last letter smaller than its successor, swap it with the
+                // last letter greater than it, and reverse the letters after it.
+                for (i = n - 2; i >= 0 && letters[i] >= letters[i + 1]; i--)
+                {
+                }
+                if (i < 0)
+                {
+                    break;
+                }
+                for (j = n - 1; letters[j] <= letters[i]; j--)
+                {
+                }
+                swap = letters[i];
+                letters[i] = letters[j];
+                letters[j] = swap;
+                for (i = i + 1, j = n - 1; i < j; i++, j--)
+                {
+                    swap = letters[i];
+                    letters[i] = letters[j];
+                    letters[j] = swap;
+                }
+            }
+            Module1.agnf(keyTrials);
         }
         
         /// <summary>
@@ -391,9 +454,9 @@ namespace CryptoCrack
 
             int startingLength = Options.getDefaultMinDictKeyLen();
             int endingLength = Options.getDefaultMaxDictKeyLen();
-            Module1.progressBarMax(Module1.getTotalNumberOfKeys(startingLength, endingLength, true, true));
+            Module1.agob(Module1.agow(startingLength, endingLength, true, true));
             string dictionaryDirectory = Options.getDefaultDictionaryPath();
-            string fileType = Module1.getFileTypeString();
+            string fileType = Module1.agnm();
             for (cl = startingLength; cl <= endingLength; cl++)
             {
                 // pattFile starts false and flips after each pass. The NonPat file is therefore
@@ -411,13 +474,13 @@ namespace CryptoCrack
                         currPath = dictionaryDirectory + "\\" + fileType + "\\NonPat" + Convert.ToString(cl) + ".txt";
                     }
 
-                    Module1.setChosenDictionaryPath(currPath);
+                    Module1.agoe(currPath);
 
                     if (System.IO.File.Exists(currPath))
                     {
-                        // getTermination returns true while the search may continue. False stops
+                        // agop returns true while the search may continue. False stops
                         // both the word loop and the file loop.
-                        if (Module1.getTermination())
+                        if (Module1.agop())
                         {
                             using (var fs = File.OpenRead(currPath))
                             {
@@ -495,11 +558,11 @@ namespace CryptoCrack
                                         // cost of DoEvents.
                                         if ((n - (n / 100 * 100)) == 0)
                                         {
-                                            Module1.progressBarSetValue(n);
+                                            Module1.agnf(n);
                                             Application.DoEvents();
                                         }
 
-                                        if (!Module1.getTermination())
+                                        if (!Module1.agop())
                                         {
                                             break;
                                         }
@@ -509,7 +572,7 @@ namespace CryptoCrack
                         }
                     }
 
-                    if (!Module1.getTermination())
+                    if (!Module1.agop())
                     {
                         break;
                     }
@@ -519,8 +582,8 @@ namespace CryptoCrack
 
             keywordResult = keywordResult + "Finished\r\n";
 
-            Module1.setChosenDictionaryPath("");
-            Module1.progressBarSetValue(n);
+            Module1.agoe("");
+            Module1.agnf(n);
             Application.DoEvents();
             return;
 
@@ -575,7 +638,7 @@ namespace CryptoCrack
             lblStatic.Text = "Ciphertext";
             lblVariable.Text = "Plaintext";
 
-            string alphabet = Module1.getAlphabet();
+            string alphabet = getAlphabet();
 
             lblStaticText.Text = alphabet.ToUpper();
             
@@ -611,7 +674,7 @@ namespace CryptoCrack
             lblStatic.Text = "Plaintext";
             lblVariable.Text = "Ciphertext";
 
-            string alphabet = Module1.getAlphabet();
+            string alphabet = getAlphabet();
 
             lblStaticText.Text = alphabet.ToLower();
 
@@ -644,7 +707,7 @@ namespace CryptoCrack
             lblStatic.Text = "Plaintext";
             lblVariable.Text = "Ciphertext";
 
-            string alphabet = Module1.getAlphabet();
+            string alphabet = getAlphabet();
 
             lblStaticText.Text = alphabet.ToLower();
 
