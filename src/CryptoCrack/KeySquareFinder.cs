@@ -58,6 +58,15 @@ namespace CryptoCrack
 			IEnumerator lineEnumerator1;
 			char[] lineDelim1;
 			string line;
+			// The groups are looked up in upper-case grids, and the 5x5 grid holds the missing
+			// letter's partner in its place.
+			searchRowText = searchRowText.ToUpper();
+			searchColText = searchColText.ToUpper();
+			if (gridType == 0)
+			{
+				searchRowText = searchRowText.Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
+				searchColText = searchColText.Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
+			}
 			// Clearing stops at slot 8, matching what testKeyedAlphabet reads; a tenth group
 			// entered would overflow nothing but is never tested.
 			for (i = 0; i < alignedText.GetUpperBound(1); i++)

@@ -29,8 +29,8 @@ namespace CryptoCrack
 
         /// <summary>
         /// Builds the plaintext and ciphertext strings from the known positions of the keyed
-        /// alphabet, where '-' marks an unsolved slot, and then searches the word lists. The keyed
-        /// alphabet must be at least as long as the straight alphabet, or indexing fails.
+        /// alphabet, where '-' marks an unsolved slot, and then searches the word lists. Slots past
+        /// the end of a shorter keyed alphabet count as unsolved.
         /// </summary>
         public static void keywordSearch(string straightAlphabet, string keyedAlphabet)
         {
@@ -42,7 +42,7 @@ namespace CryptoCrack
             // in step, so index i of plain always maps to index i of kw.
             kw = plain;
             keywordResult = "";
-            for (n = 0; n < straightAlphabet.Length; n++)
+            for (n = 0; n < straightAlphabet.Length && n < keyedAlphabet.Length; n++)
             {
                 if (keyedAlphabet[n] != '-')
                 {
@@ -51,7 +51,11 @@ namespace CryptoCrack
                 }
             }
 
-            searchDictionary(plain, kw);
+            // With no known letter pair there is nothing to test a word against.
+            if (plain.Length > 0)
+            {
+                searchDictionary(plain, kw);
+            }
             return;
         }
 
@@ -87,10 +91,16 @@ namespace CryptoCrack
             Module1.agob(getMaxKeywordTrials(sortedUnusedLetters.Length));
             Application.DoEvents();
 
-            // keyTrials is reset here. highScore, numberFound and keywordResult are not reset on
-            // this path, so they keep their values from earlier runs.
+            // The search state is reset here, so no result of an earlier run is kept.
             keyTrials = 0;
-            permuteKey(sortedUnusedLetters, keyedAlphabet, gridType);
+            highScore = 0;
+            numberFound = 0;
+            keywordResult = "";
+            // Only a keyed alphabet with a letter or '-' for every straight letter can be completed.
+            if (keyedAlphabet.Length == straightAlphabet.Length)
+            {
+                permuteKey(sortedUnusedLetters, keyedAlphabet, gridType);
+            }
             return;
         }
 
