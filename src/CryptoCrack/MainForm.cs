@@ -180,6 +180,9 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuKeywordFinder.Click += new System.EventHandler(this.mnuKeywordFinder_Click);
+			this.mnuKeyedAlphFinder.Click += new System.EventHandler(this.mnuKeyedAlphFinder_Click);
+			this.mnuKeySquareFinder.Click += new System.EventHandler(this.mnuKeySquareFinder_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +387,91 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuKeywordFinder_Click(object sender, EventArgs e)
+		{
+			using (KeywordFinder dialog = new KeywordFinder())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				dialog.setCipherText(cipherText());
+				// the plaintext box holds the plaintext, a blank line and the keys
+				dialog.setbestMatchText(txtPlaintext.Text.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None)[0].Replace("\r\n", " ").Replace("\n", " ").Trim());
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					findKeyword(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Searches for the keyword of the keyed alphabet the Keyword Finder shows, K1 and K2 through the
+		/// dictionary, K3 by permuting its unknown letters, and shows the candidates in a text window.
+		/// </summary>
+		internal Form2 findKeyword(KeywordFinder dialog)
+		{
+			Module1.agoa();
+			if (dialog.optK3.Checked)
+			{
+				KeywordFinder.keywordSearch(KeywordFinder.getAlphabet(), dialog.txtVariableText.Text, 3);
+			}
+			else
+			{
+				KeywordFinder.keywordSearch(KeywordFinder.getAlphabet(), dialog.txtVariableText.Text);
+			}
+			Module1.agoi();
+			return showResults("Keyword Finder", KeywordFinder.getAllSolutions());
+		}
+
+		private void mnuKeyedAlphFinder_Click(object sender, EventArgs e)
+		{
+			using (KeyedAlphFinder dialog = new KeyedAlphFinder())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				dialog.setbestMatchText(txtKeyword.Text.Trim());
+				dialog.ShowDialog(this);
+			}
+		}
+
+		private void mnuKeySquareFinder_Click(object sender, EventArgs e)
+		{
+			using (KeySquareFinder dialog = new KeySquareFinder())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					findKeySquares(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lists the dictionary keywords whose key square holds the Key Square Finder's row and column
+		/// groups, in a text window.
+		/// </summary>
+		internal Form2 findKeySquares(KeySquareFinder dialog)
+		{
+			int gridType = dialog.optGrid6.Checked ? 1 : dialog.optGrid7.Checked ? 2 : 0;
+			Module1.agoa();
+			KeySquareFinder.keyWordSearch(dialog.txtRow.Text, dialog.txtColumn.Text, gridType);
+			Module1.agoi();
+			return showResults("Key Square Finder", KeySquareFinder.getAllSolutions());
+		}
+
+		private Form2 showResults(string title, string text)
+		{
+			Form2 results = new Form2();
+			results.Text = title;
+			results.StartPosition = FormStartPosition.Manual;
+			results.Left = Left + 30;
+			results.Top = Top + 30;
+			results.Form2TextBox.Text = text;
+			results.Show();
+			results.Form2TextBox.DeselectAll();
+			return results;
 		}
 	}
 }
