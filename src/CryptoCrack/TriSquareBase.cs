@@ -177,8 +177,8 @@ namespace CryptoCrack
         charCount = (int)(cipherEndPtr - cipherTextPtr);
         cipherLength = charCount;
         cipherPtr = cipherTextPtr;
-        plainTextPtr = (sbyte*)Runtime.allocateMemory((uint)(charCount + 1));
-        Runtime.beginSolve();
+        plainTextPtr = (sbyte*)Module1.anpp((uint)(charCount + 1));
+        Module1.agoa();
         plainPtr = plainTextPtr;
         createKeyedAlphabets(userKeywords);
         bestKeyLeft = "";
@@ -197,31 +197,31 @@ namespace CryptoCrack
         {
           // Each step checks whether the solver is still running, so the user can stop it between
           // searches.
-          if (Runtime.isSolverRunning())
+          if (Module1.agop())
           {
-            Runtime.showStatus("Searching for left keys");
+            Module1.agoe("Searching for left keys");
             getLettersInSameRowCol(leftSqr, ref rowText, ref columnText, nextLeftRow, nextLeftColumn);
             getPossibleKeywords(rowText, columnText);
             numberOfLeftKeys = searchDictionary(possibleKeysLeft, userKeywords[0], "left");
           }
-          if (Runtime.isSolverRunning())
+          if (Module1.agop())
           {
-            Runtime.showStatus("Searching for top keys");
+            Module1.agoe("Searching for top keys");
             getLettersInSameRowCol(topSqr, ref rowText, ref columnText, nextTopRow, nextTopColumn);
             getPossibleKeywords(rowText, columnText);
             numberOfTopKeys = searchDictionary(possibleKeysTop, userKeywords[1], "top");
           }
         }
-        if (Runtime.isSolverRunning())
+        if (Module1.agop())
         {
-          Runtime.showStatus("Searching for base keys");
+          Module1.agoe("Searching for base keys");
           findBaseKeys(numberOfLeftKeys, numberOfTopKeys);
           getPossibleBaseKeywords(numberOfLeftKeys, numberOfTopKeys, userKeywords[2]);
         }
-        Runtime.endSolve();
+        Module1.agoi();
         cipherTextLocal = new IntPtr((void*)cipherTextPtr);
         Marshal.FreeHGlobal(cipherTextLocal);
-        Runtime.freeMemory((void*)plainTextPtr);
+        Module1.amfn((void*)plainTextPtr);
         if (getLastUsedShowTable() == true)
         {
           showTable(parentLeft, parentTop, tipLocation);
@@ -1063,15 +1063,15 @@ namespace CryptoCrack
       int totalWords = 0;
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Runtime.countDictionaryWords(keyMinimum, keyMaximum, true, true);
-      Runtime.setProgressMaximum(keyLength);
-      int patternCount = Runtime.getNumberOfPatterns();
+      int keyLength = Module1.agow(keyMinimum, keyMaximum, true, true);
+      Module1.agob(keyLength);
+      int patternCount = Module1.agno();
       // Dimension 0 holds the keyword and dimension 1 its 25-letter keyed alphabet. Only
       // GetUpperBound(1) entries are filled, so the last slot stays null and acts as the end
       // marker for getNumberOfKeys.
       int squareHeight = square.GetUpperBound(1) + 1;
       Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * squareHeight);
-      Array patternList = Runtime.getGridPatterns(25);
+      Array patternList = Module1.agox(25);
       if (givenKeyword.Length > 0)
       {
         // The alphabet has no J, which gives 25 letters for a 5x5 square.
@@ -1081,7 +1081,7 @@ namespace CryptoCrack
           square.SetValue(givenKeyword, 0, 0);
           square.SetValue(keywordAlphabet, 1, 0);
           tempWordCount = 1;
-          Runtime.showStatus("Possible " + squareName + " keyword: " + givenKeyword);
+          Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
         }
         altKeywordAlphabet = keywordAlphabet;
         // Pattern 0 is the keyed alphabet as it stands. Patterns 1 and up re-order its 25 letters
@@ -1098,7 +1098,7 @@ namespace CryptoCrack
             square.SetValue(givenKeyword, 0, tempWordCount);
             square.SetValue(keywordAlphabet, 1, tempWordCount);
             tempWordCount++;
-            Runtime.showStatus("Possible keyword: " + givenKeyword);
+            Module1.agoe("Possible keyword: " + givenKeyword);
           }
         }
       }
@@ -1107,7 +1107,7 @@ namespace CryptoCrack
       {
         for (int wordCount = 0; wordCount <= keyedAlphabets.GetUpperBound(1); wordCount++)
         {
-          if (Runtime.isSolverRunning())
+          if (Module1.agop())
           {
             keywordAlphabet = keyedAlphabets.GetValue(1, wordCount).ToString();
             if (testKeyedAlphabet(keywordAlphabet, 5))
@@ -1117,7 +1117,7 @@ namespace CryptoCrack
                 square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
                 square.SetValue(keywordAlphabet, 1, tempWordCount);
                 tempWordCount++;
-                Runtime.showStatus("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
+                Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
               }
             }
 
@@ -1136,7 +1136,7 @@ namespace CryptoCrack
                   square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
                   square.SetValue(keywordAlphabet, 1, tempWordCount);
                   tempWordCount++;
-                  Runtime.showStatus("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
+                  Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
                 }
               }
             }
@@ -1144,14 +1144,14 @@ namespace CryptoCrack
             // Progress is updated, and the UI pumped, only once every 200 words to limit overhead.
             if (totalWords - totalWords / 200 * 200 == 0)
             {
-              Runtime.setProgressValue(totalWords);
+              Module1.agnf(totalWords);
               Application.DoEvents();
             }
           }
         }
       }
-      Runtime.showStatus("");
-      Runtime.setProgressValue(totalWords);
+      Module1.agoe("");
+      Module1.agnf(totalWords);
       Application.DoEvents();
       return tempWordCount;
     }
@@ -1460,6 +1460,85 @@ namespace CryptoCrack
     }
 
     //-----------------------------------------------------------------------
+    /// <summary>
+    ///   Find the possible base keys, try each left, top and base key together and publish the
+    ///   plaintext that scores best.</summary>
+    /// <param name="leftCount">
+    ///   The number of possible left keys.</param>
+    /// <param name="topCount">
+    ///   The number of possible top keys.</param>
+    /// <param name="baseKeyword">
+    ///   The base keyword given by the user, or an empty string.</param>
+    private unsafe void getPossibleBaseKeywords(int leftCount, int topCount, string baseKeyword)
+    {
+      string rowText = null;
+      string columnText = null;
+      string leftKey;
+      string topKey;
+      string baseKey;
+      int basePosn;
+      int score;
+      int bestScore = int.MinValue;
+      string bestPlain = "";
+      string bestKeywords = "";
+      bool isLinkValid;
+      // The base square shares its rows with the left square and its columns with the top square.
+      getLettersInSameRowCol(baseSqr, ref rowText, ref columnText, nextLeftRow, nextTopColumn);
+      getPossibleKeywords(rowText, columnText);
+      int baseCount = searchDictionary(possibleKeysBase, baseKeyword, "base");
+      Module1.afmq(Module1.agnk());
+      Module1.agob(leftCount);
+      for (int leftKeyNum = 0; leftKeyNum < leftCount && Module1.agop(); leftKeyNum++)
+      {
+        leftKey = possibleKeysLeft.GetValue(1, leftKeyNum).ToString();
+        Module1.agoe("Testing left keyword: " + possibleKeysLeft.GetValue(0, leftKeyNum));
+        for (int topKeyNum = 0; topKeyNum < topCount; topKeyNum++)
+        {
+          topKey = possibleKeysTop.GetValue(1, topKeyNum).ToString();
+          for (int baseKeyNum = 0; baseKeyNum < baseCount; baseKeyNum++)
+          {
+            baseKey = possibleKeysBase.GetValue(1, baseKeyNum).ToString();
+            // Each link "left + base + top" puts the base letter in the row of the left letter and
+            // the column of the top letter. A base key given by the user is not tested.
+            isLinkValid = true;
+            if (baseKeyword.Length == 0)
+            {
+              foreach (string link in linkedLetters)
+              {
+                basePosn = baseKey.IndexOf(link[1]);
+                if (basePosn / 5 != leftKey.IndexOf(link[0]) / 5 || basePosn % 5 != topKey.IndexOf(link[2]) % 5)
+                {
+                  isLinkValid = false;
+                  break;
+                }
+              }
+            }
+            if (isLinkValid)
+            {
+              decrypt(leftKey, topKey, baseKey, 5);
+              score = Module1.afms(plainPtr);
+              if (score > bestScore)
+              {
+                bestScore = score;
+                bestPlain = new string(plainPtr);
+                bestKeyLeft = leftKey;
+                bestKeyTop = topKey;
+                bestKeyBase = baseKey;
+                bestKeywords = "Left key: " + possibleKeysLeft.GetValue(0, leftKeyNum) + "  Top key: " + possibleKeysTop.GetValue(0, topKeyNum) + "  Base key: " + possibleKeysBase.GetValue(0, baseKeyNum);
+              }
+            }
+          }
+        }
+        Module1.agnf(leftKeyNum + 1);
+        Application.DoEvents();
+      }
+      if (bestScore > int.MinValue)
+      {
+        Module1.publishSolution(bestPlain, bestKeywords);
+      }
+    }
+
+    //-----------------------------------------------------------------------
     private void createKeyedAlphabets(Array userKeywords)
     {
       string keyAction;
@@ -1480,8 +1559,8 @@ namespace CryptoCrack
       newCharacter = Options.getDefaultPairedGridLetter();
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Runtime.countDictionaryWords(keyMinimum, keyMaximum, true, true);
-      Runtime.setProgressMaximum(keyLength);
+      int keyLength = Module1.agow(keyMinimum, keyMaximum, true, true);
+      Module1.agob(keyLength);
       int keyCount = 0;
       for (wordCounter = 0; wordCounter <= userKeywords.GetUpperBound(0); wordCounter++)
       {
@@ -1505,7 +1584,7 @@ namespace CryptoCrack
         keyAction = userKeywords.GetValue(wordCounter).ToString();
         if (keyAction.Length > 0)
         {
-          keyAction = Runtime.cleanKeyword(keyAction);
+          keyAction = Module1.agpt(keyAction);
           if (keyAction.Contains(padCharacter))
           {
             keyAction = keyAction.Replace(padCharacter, newCharacter);
@@ -1521,7 +1600,7 @@ namespace CryptoCrack
           if (!WordListFileLoaded)
           {
             string keyPath = Options.getDefaultDictionaryPath();
-            string keyFile = Runtime.getDictionaryName();
+            string keyFile = Module1.agnm();
             for (int letterMax = keyMinimum; letterMax <= keyMaximum; letterMax++)
             {
               for (int sectionCounter = 0; sectionCounter < 2; sectionCounter++)
@@ -1536,7 +1615,7 @@ namespace CryptoCrack
                 {
                   filename = keyPath + "\\" + keyFile + "\\" + "NonPat" + Convert.ToString(letterMax) + ".txt";
                 }
-                Runtime.showStatus(filename);
+                Module1.agoe(filename);
                 if (File.Exists(filename))
                 using (FileStream wordListFileStream = File.OpenRead(filename))
                 {
@@ -1544,7 +1623,7 @@ namespace CryptoCrack
                   for (keyHeight = fileEntries.GetLowerBound(0); keyHeight <= fileEntries.GetUpperBound(0); keyHeight++)
                   {
                     keyAction = fileEntries[keyHeight];
-                    keyAction = Runtime.cleanKeyword(keyAction);
+                    keyAction = Module1.agpt(keyAction);
                     if (keyAction.Contains(padCharacter))
                     {
                       keyAction = keyAction.Replace(padCharacter, newCharacter);
@@ -1557,7 +1636,7 @@ namespace CryptoCrack
                     // Progress is updated once every 800 words.
                     if (wordTally - wordTally / 800 * 800 == 0)
                     {
-                      Runtime.setProgressValue(wordTally);
+                      Module1.agnf(wordTally);
                       Application.DoEvents();
                     }
                   }
@@ -1569,8 +1648,8 @@ namespace CryptoCrack
           WordListFileLoaded = true;
         }
       }
-      Runtime.showStatus("");
-      Runtime.setProgressValue(wordTally);
+      Module1.agoe("");
+      Module1.agnf(wordTally);
       Application.DoEvents();
     }
 
