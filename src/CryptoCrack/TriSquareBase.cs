@@ -377,8 +377,8 @@ namespace CryptoCrack
       plainPosn = 0;
       for (cipherPosn = cipherBase_0; cipherPosn < (paddedTipText.Length / 2) * 3 + cipherBase_0; cipherPosn += 3)
       {
-        // Groups that would run past the end of the ciphertext are skipped rather than failing,
-        // but plainPosn still advances.
+        // Every group holds a tip letter, so a group that would run past the end of the
+        // ciphertext means the tip does not fit at this location.
         if (cipherPosn < cipherText.Length)
         {
           plainGroup = String.Copy(paddedTipText.Substring(plainPosn, 2));
@@ -388,6 +388,11 @@ namespace CryptoCrack
             isLocationValid = false;
             break;
           }
+        }
+        else
+        {
+          isLocationValid = false;
+          break;
         }
         plainPosn += 2;
       }
@@ -1074,6 +1079,8 @@ namespace CryptoCrack
       Array patternList = Module1.agox(25);
       if (givenKeyword.Length > 0)
       {
+        // A typed keyword is cleaned like the dictionary words, with the missing letter made the paired one.
+        givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
         // The alphabet has no J, which gives 25 letters for a 5x5 square.
         keywordAlphabet = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
         if (square.GetUpperBound(1) > 0)
