@@ -180,6 +180,7 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuTriSquare.Click += new System.EventHandler(this.mnuTriSquare_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +385,31 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuTriSquare_Click(object sender, EventArgs e)
+		{
+			using (TriSquare dialog = new TriSquare())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				dialog.initialiseSetup(cipherText());
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveTriSquare(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves the cipher with the tip location chosen in the dialog (the list shows 1-based cipher
+		/// positions) and the keywords "left,top,base" of the keyword box, then shows the result.
+		/// </summary>
+		internal void solveTriSquare(TriSquare dialog)
+		{
+			int tipLocation = Convert.ToInt32(dialog.cmbTriSquareTipLocation.SelectedItem) - 1;
+			dialog.solveTriSquare(cipherText(), tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }
