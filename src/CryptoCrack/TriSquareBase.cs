@@ -2280,7 +2280,7 @@ namespace CryptoCrack
       else
       {
         cmbTriSquareTipLocation.Items.Clear();
-        isFirstAccess = findTipLocations(isFirstAccess);
+        isFirstAccess = findTipLocations(true);
         {
           if (isFirstAccess == true)
           {

@@ -77,7 +77,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void TipLocationsEndWithTheCipherAndCanBePicked()
+		public void EachLocatePreselectsALocationAndListsNoneRunningPastTheCipher()
 		{
 			TestEnvironment.Setup("THE");
 			using (var dialog = new TriSquare())
@@ -89,6 +89,7 @@ namespace Security.Tests
 				foreach (var (tip, last) in new[] { ("MANX", "82"), ("ANX", "84") })
 				{
 					LocateTip(dialog, tip);
+					Assert.Equal(0, dialog.cmbTriSquareTipLocation.SelectedIndex);
 					Assert.Equal(last, dialog.cmbTriSquareTipLocation.Items.Cast<string>().Last());
 					dialog.cmbTriSquareTipLocation.SelectedItem = last;
 				}
