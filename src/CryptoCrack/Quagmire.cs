@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
@@ -147,6 +149,147 @@ namespace CryptoCrack
 		}
 
 		/// <summary>
+		/// Solves a Quagmire of type 1 to 4 (cipher: letters A to Z only) from the tip placed at
+		/// tipLocation, 1-based as listed. Type 1 keys the plain alphabet, type 2 the cipher alphabet,
+		/// type 3 both with one keyword and type 4 each with its own keyword (plain keyword first);
+		/// an alphabet not keyed is the straight one. A keyword the user has not typed is searched
+		/// in the dictionary. The best scoring plaintext is published with its keywords and the
+		/// indicator, the cipher letters under plain A.
+		/// </summary>
+		public unsafe void solveQuagmire(string cipher, int type, int period, int tipLocation, string userKeyword, int parentLeft, int parentTop)
+		{
+			this.cipherType = type;
+			this.keyLength = period;
+			Quagmire.cipherLength = cipher.Length;
+			Module1.agoa();
+			Module1.agoe("Reading keywords");
+			// text is the plain keyword, text2 the cipher keyword. The first keyword typed keys the
+			// cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
+			// ",GARDEN" leaves the plain keyword to the dictionary.
+			string[] array = userKeyword.Trim().ToUpper().Split(new char[] { ' ', ',', ':', '-', '/', '\\' });
+			string text = Module1.agpt(array[0]);
+			string text2 = (array.Length > 1) ? Module1.agpt(array[1]) : "";
+			if (type == 2 || type == 3)
+			{
+				text2 = text;
+				text = "";
+			}
+			bool flag = (type == 2 || text.Length > 0) && (type == 1 || text2.Length > 0);
+			List<string> list = new List<string>();
+			if (!flag)
+			{
+				for (int i = Options.getDefaultMinDictKeyLen(); i <= Options.getDefaultMaxDictKeyLen(); i++)
+				{
+					foreach (string text3 in new string[] { "\\NonPat", "\\Patt" })
+					{
+						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.agnm() + text3 + Convert.ToString(i) + ".txt";
+						if (File.Exists(path))
+						{
+							foreach (string keyword in File.ReadAllLines(path))
+							{
+								list.Add(Module1.agpt(keyword));
+							}
+						}
+					}
+				}
+			}
+			// The keyword "" gives the straight alphabet.
+			List<string> list2 = (type == 1) ? new List<string> { "" } : ((text2.Length > 0) ? new List<string> { text2 } : list);
+			List<string> list3 = (type == 2) ? new List<string> { "" } : ((text.Length > 0) ? new List<string> { text } : list);
+			sbyte* ptr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			for (int i = 0; i < Quagmire.cipherLength; i++)
+			{
+				ptr[i] = (sbyte)cipher[i];
+			}
+			this.cipherPtr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			this.plain = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			int* plainScore = (int*)Module1.anpp((uint)(Quagmire.cipherLength * 4));
+			this.keyAlignment = (int*)Module1.anpp((uint)(period * 4));
+			sbyte* ptr2 = (sbyte*)Module1.anpp(27u);
+			sbyte* ptr3 = (sbyte*)Module1.anpp(27u);
+			this.plainAlphabetPtr = (sbyte*)Module1.anpp(27u);
+			void setAlphabet(sbyte* alphabet, string keyword)
+			{
+				string text4 = "";
+				foreach (char c in keyword + "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
+				{
+					if (c >= 'A' && c <= 'Z' && text4.IndexOf(c) < 0)
+					{
+						text4 += c;
+					}
+				}
+				for (int i = 0; i < 26; i++)
+				{
+					alphabet[i] = (sbyte)text4[i];
+				}
+			}
+			setAlphabet(this.plainAlphabetPtr, "");
+			Module1.agoe("Loading the plaintext dictionary");
+			Module1.afmq(Module1.agnk());
+			Module1.agob((int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
+			Module1.agoe("Searching keywords");
+			int num = int.MinValue;
+			int num2 = 0;
+			string text5 = "";
+			string keys = "";
+			for (int j = 0; j < list2.Count && Module1.agop(); j++)
+			{
+				setAlphabet(ptr3, list2[j]);
+				// Rewrites the cipher as the straight letters at the places of its letters in the
+				// cipher alphabet, so that every type is solved as a keyed plain alphabet over a
+				// straight one.
+				this.decrypt(ptr, ptr3, this.cipherPtr, plainScore);
+				List<string> list4 = (type == 3) ? new List<string> { list2[j] } : list3;
+				for (int k = 0; k < list4.Count && Module1.agop(); k++)
+				{
+					setAlphabet(ptr2, list4[k]);
+					this.getOffsetAlignments(ptr2, this.plainAlphabetPtr, tipLocation);
+					if (flag)
+					{
+						this.decryptUserKeywords(ptr2, this.plainAlphabetPtr, this.plain, plainScore, 0);
+					}
+					else
+					{
+						this.decryptDictionary(ptr2, this.plainAlphabetPtr, this.plain, plainScore, 0);
+					}
+					int score = Module1.afms(this.plain);
+					if (score > num)
+					{
+						num = score;
+						text5 = new string(this.plain);
+						// The indicator: in each column the cipher letter that plain A gives.
+						int num3 = (int)(Module1.asjw(ptr2, 65) - ptr2);
+						string text6 = "";
+						for (int m = 0; m < period; m++)
+						{
+							text6 += (char)ptr3[(num3 + 25 - this.keyAlignment[m]) % 26];
+						}
+						keys = "Plain keyword: " + list4[k] + "\r\nCipher keyword: " + list2[j] + "\r\nIndicator: " + text6;
+					}
+					num2++;
+					if (num2 % 200 == 0)
+					{
+						Module1.agnf(num2);
+						Application.DoEvents();
+					}
+				}
+			}
+			if (text5.Length > 0)
+			{
+				Module1.publishSolution(text5, keys);
+			}
+			Module1.agoi();
+			Module1.amfn(ptr);
+			Module1.amfn(this.cipherPtr);
+			Module1.amfn(this.plain);
+			Module1.amfn(plainScore);
+			Module1.amfn(this.keyAlignment);
+			Module1.amfn(ptr2);
+			Module1.amfn(ptr3);
+			Module1.amfn(this.plainAlphabetPtr);
+		}
+
+		/// <summary>
 		/// Each cipher letter is looked up in key two entries at a time; when neither entry of a
 		/// pair matches, num3 advances by two.
 		/// </summary>
@@ -156,11 +299,10 @@ namespace CryptoCrack
 			if (num < Quagmire.cipherLength)
 			{
 				sbyte* ptr = plain;
-				int num2 = (int)((cipher - plain) / sizeof(sbyte));
 				do
 				{
 					int num3 = 0;
-					sbyte b = ptr[num2];
+					sbyte b = cipher[num];
 					do
 					{
 						if (b == key[num3])
@@ -234,6 +376,7 @@ namespace CryptoCrack
 				return isFirstAccess;
 			}
 			Quagmire.tipText = string.Copy(text);
+			int num2 = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
 			int i = 0;
 			// Tries every start where the whole tip fits; e.g. cipher length 100 and tip length 8
 			// gives starts 0 to 92.
@@ -242,8 +385,21 @@ namespace CryptoCrack
 				do
 				{
 					string ptn = Quagmire.setupCipher.Substring(i, text.Length);
-					string pattern2 = Quagmire.getPattern(ptn);
-					if (string.Compare(pattern, pattern2) == 0)
+					// Only letters of the same period column share an alphabet, so the tip and the
+					// cipher must repeat alike within each column; across columns nothing is known.
+					bool flag = true;
+					for (int j = 0; j < num2; j++)
+					{
+						string text3 = "";
+						string text4 = "";
+						for (int k = j; k < text.Length; k += num2)
+						{
+							text3 += text[k];
+							text4 += ptn[k];
+						}
+						flag = flag && Quagmire.getPattern(text3) == Quagmire.getPattern(text4);
+					}
+					if (flag)
 					{
 						// Locations are listed 1-based; the selection handler subtracts one again.
 						this.cmbQuagmireTipLocation.Items.Add(Convert.ToString(i + 1));
@@ -258,6 +414,30 @@ namespace CryptoCrack
 				while (i < Quagmire.setupCipher.Length + (1 - text.Length));
 			}
 			return isFirstAccess;
+		}
+
+		/// <summary>
+		/// The letter-repeat pattern: each new letter gets the next of A, B, C..., a repeated letter
+		/// the one it got before, so "LETTER" gives "ABCCBD" and "" gives "".
+		/// </summary>
+		private static string getPattern(string text)
+		{
+			string text2 = "";
+			char c = 'A';
+			for (int i = 0; i < text.Length; i++)
+			{
+				int num = text.IndexOf(text[i]);
+				if (num < i)
+				{
+					text2 += text2[num];
+				}
+				else
+				{
+					text2 += c;
+					c++;
+				}
+			}
+			return text2;
 		}
 		
 		/// <summary>
