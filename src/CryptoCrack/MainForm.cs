@@ -180,6 +180,10 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuQuagmire1.Click += new System.EventHandler(this.mnuQuagmire_Click);
+			this.mnuQuagmire2.Click += new System.EventHandler(this.mnuQuagmire_Click);
+			this.mnuQuagmire3.Click += new System.EventHandler(this.mnuQuagmire_Click);
+			this.mnuQuagmire4.Click += new System.EventHandler(this.mnuQuagmire_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +388,36 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuQuagmire_Click(object sender, EventArgs e)
+		{
+			using (Quagmire dialog = new Quagmire())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				for (int period = 2; period <= 20; period++)
+				{
+					dialog.cmbQuagmirePeriod.Items.Add(period.ToString());
+				}
+				dialog.cmbQuagmirePeriod.SelectedIndex = Math.Max(Quagmire.getLastUsedPeriod(), 0);
+				dialog.initialiseSetup(new string(cipherText().ToUpper().Where(c => c >= 'A' && c <= 'Z').ToArray()));
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveQuagmire(dialog, mnuQuagmire.DropDownItems.IndexOf((ToolStripItem)sender) + 1);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves the Quagmire of the given type (1 to 4) with the period and tip location chosen in the dialog.
+		/// </summary>
+		internal void solveQuagmire(Quagmire dialog, int type)
+		{
+			int period = Convert.ToInt32(dialog.cmbQuagmirePeriod.Items[Quagmire.getLastUsedPeriod()]);
+			int tipLocation = Convert.ToInt32(dialog.cmbQuagmireTipLocation.Items[Quagmire.getLastUsedTipLocation()]);
+			dialog.solveQuagmire(new string(cipherText().ToUpper().Where(c => c >= 'A' && c <= 'Z').ToArray()), type, period, tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }
