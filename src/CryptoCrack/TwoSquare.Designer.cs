@@ -63,7 +63,7 @@ namespace CryptoCrack
                     return;
                 }
                 TwoSquare.missingLetter = Options.getDefaultMissingGridLetter();
-                TwoSquare.alphabet = Module1.getGridAlphabet(this.gridSize, TwoSquare.missingLetter);
+                TwoSquare.alphabet = Module1.agpr(this.gridSize, TwoSquare.missingLetter);
                 TwoSquare.squareGridSize = gridWidth * gridWidth;
             }
             this.gridSize = gridWidth;
@@ -86,11 +86,11 @@ namespace CryptoCrack
                 int num = (int)(ptr2 - ptr);
                 this.cipherLength = num;
                 this.cipherPtr = ptr;
-                sbyte* ptr3 = (sbyte*)Module1.allocateBuffer((uint)(num + 1));
-                Module1.startSolving();
+                sbyte* ptr3 = (sbyte*)Module1.anpp((uint)(num + 1));
+                Module1.agoa();
                 this.plainPtr = ptr3;
                 this.lowerCase = Options.getDefaultLowerCasePlaintext();
-                if (Module1.isDictionarySearch())
+                if (Module1.agor())
                 {
                     this.createKeyedAlphabets(array);
                 }
@@ -109,41 +109,41 @@ namespace CryptoCrack
                     num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
                     num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
                 }
-                else if (!Module1.isDictionarySearch())
+                else if (!Module1.agor())
                 {
                     this.bruteforce();
                 }
                 else if (this.isTipLocationValid(tipLocation))
                 {
-                    if (Module1.isRunning())
+                    if (Module1.agop())
                     {
-                        Module1.setStatusText("Searching for left keys");
+                        Module1.agoe("Searching for left keys");
                         this.getLettersInSameRowCol(TwoSquare.leftSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextLeftColumn);
                         this.getPossibleKeywords(searchRowText, searchColText);
                         num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
                     }
-                    if (Module1.isRunning())
+                    if (Module1.agop())
                     {
                         this.getLettersInSameRowCol(TwoSquare.rightSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextRightColumn);
-                        Module1.setStatusText("Searching for right keys");
+                        Module1.agoe("Searching for right keys");
                         this.getPossibleKeywords(searchRowText, searchColText);
                         num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
                     }
                 }
-                if (Module1.isRunning())
+                if (Module1.agop())
                 {
-                    Module1.setStatusText("Searching for best matches");
+                    Module1.agoe("Searching for best matches");
                     this.getKeyLettersInSameRow(num2, num3);
                     this.testPossibleKeywords(num2, num3, array[1]);
                 }
-                if (Module1.isDictionarySearch() && TwoSquare.getLastUsedShowTable())
+                if (Module1.agor() && TwoSquare.getLastUsedShowTable())
                 {
                     this.showTable(parentLeft, parentTop, tipLocation);
                 }
-                Module1.finishSolving();
+                Module1.agoi();
                 IntPtr ptr4 = new IntPtr((void*)ptr);
                 Marshal.FreeHGlobal(ptr4);
-                Module1.freeBuffer((void*)ptr3);
+                Module1.amfn((void*)ptr3);
             }
         }
 
@@ -1075,7 +1075,7 @@ namespace CryptoCrack
             Encoding encoding = Encoding.Default;
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
-            int numberOfKeywords = Module1.countDictionaryWords(minDictKeyLen, maxDictKeyLen, true, true);
+            int numberOfKeywords = Module1.agow(minDictKeyLen, maxDictKeyLen, true, true);
             int num = 0;
             int num2 = 0;
             int num3 = 0;
@@ -1115,8 +1115,8 @@ namespace CryptoCrack
                 string text = userKeywords.GetValue(num4).ToString();
                 if (text.Length > 0)
                 {
-                    Module1.getPatterns(TwoSquare.squareGridSize);
-                    text = Module1.formatKeyword(text);
+                    Module1.agox(TwoSquare.squareGridSize);
+                    text = Module1.agpt(text);
                     string text2;
                     if (this.gridSize == 5)
                     {
@@ -1135,11 +1135,11 @@ namespace CryptoCrack
                 {
                     if (!additionalDictionaryKeywordsGenerated)
                     {
-                        Module1.setProgressMaximum(numberOfKeywords);
+                        Module1.agob(numberOfKeywords);
                         int num10 = this.gridSize;
-                        Module1.getPatterns(num10 * num10);
+                        Module1.agox(num10 * num10);
                         string text3 = Options.getDefaultDictionaryPath();
-                        string text4 = Module1.getLanguage();
+                        string text4 = Module1.agnm();
                         for (int num12 = minDictKeyLen; num12 <= maxDictKeyLen; num12++)
                         {
                             for (int num13 = 0; num13 < 2; num13++)
@@ -1169,7 +1169,7 @@ namespace CryptoCrack
                                         ".txt"
                                     });
                                 }
-                                Module1.setStatusText(text5);
+                                Module1.agoe(text5);
                                 if (File.Exists(text5))
                                 {
                                     FileStream fileStream = File.OpenRead(text5);
@@ -1179,7 +1179,7 @@ namespace CryptoCrack
                                         for (int i = array4.GetLowerBound(0); i <= array4.GetUpperBound(0); i++)
                                         {
                                             text = array4[i];
-                                            text = Module1.formatKeyword(text);
+                                            text = Module1.agpt(text);
                                             string text6;
                                             if (this.gridSize == 5)
                                             {
@@ -1196,7 +1196,7 @@ namespace CryptoCrack
                                             num5++;
                                             if (num5 - num5 / 800 * 800 == 0)
                                             {
-                                                Module1.updateProgress(num5);
+                                                Module1.agnf(num5);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -1216,8 +1216,8 @@ namespace CryptoCrack
                     additionalDictionaryKeywordsGenerated = true;
                 }
             }
-            Module1.setStatusText("");
-            Module1.updateProgress(num5);
+            Module1.agoe("");
+            Module1.agnf(num5);
             Application.DoEvents();
         }
 
@@ -1230,9 +1230,9 @@ namespace CryptoCrack
                 do
                 {
                     sbyte b = this.cipherPtr[num];
-                    int num3 = (int)(Module1.findChar(bottomLeftKey, b) - bottomLeftKey);
+                    int num3 = (int)(Module1.asjw(bottomLeftKey, b) - bottomLeftKey);
                     sbyte b2 = this.cipherPtr[num + 1];
-                    int num4 = (int)(Module1.findChar(topRightKey, b2) - topRightKey);
+                    int num4 = (int)(Module1.asjw(topRightKey, b2) - topRightKey);
                     int gridSize = this.gridSize;
                     int num5 = num3 / gridSize;
                     int num6 = num4 / gridSize;
@@ -1506,22 +1506,22 @@ namespace CryptoCrack
             int num2 = 0;
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
-            Module1.setProgressMaximum(Module1.countDictionaryWords(minDictKeyLen, maxDictKeyLen, true, true));
-            int patternCount = Module1.getPatternCount();
+            Module1.agob(Module1.agow(minDictKeyLen, maxDictKeyLen, true, true));
+            int patternCount = Module1.agno();
             int num3;
             if (givenKeyword.Length > 0)
             {
                 num3 = 48;
-                Module1.setPatternCount(48);
+                Module1.agnn(48);
             }
             else
             {
-                num3 = Module1.getPatternCount();
+                num3 = Module1.agno();
             }
             int upperBound = square.GetUpperBound(1) + 1;
             Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * upperBound);
             int num5 = this.gridSize;
-            Array array2 = Module1.getPatterns(num5 * num5);
+            Array array2 = Module1.agox(num5 * num5);
             if (givenKeyword.Length > 0)
             {
                 string text;
@@ -1539,7 +1539,7 @@ namespace CryptoCrack
                     square.SetValue(givenKeyword, 0, 0);
                     square.SetValue(text, 1, 0);
                     num = 1;
-                    Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
+                    Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
                 }
                 string text2 = text;
                 int num6 = 1;
@@ -1563,13 +1563,13 @@ namespace CryptoCrack
                             square.SetValue(givenKeyword, 0, num);
                             square.SetValue(text, 1, num);
                             num++;
-                            Module1.setStatusText("Possible keyword: " + givenKeyword);
+                            Module1.agoe("Possible keyword: " + givenKeyword);
                         }
                         num6++;
                     }
                     while (num6 < num3);
                 }
-                Module1.setPatternCount(patternCount);
+                Module1.agnn(patternCount);
             }
             else
             {
@@ -1578,7 +1578,7 @@ namespace CryptoCrack
                 {
                     do
                     {
-                        if (Module1.isRunning())
+                        if (Module1.agop())
                         {
                             string text = TwoSquare.keyedAlphabets.GetValue(1, num8).ToString();
                             if (this.testKeyedAlphabet(text) && num < square.GetUpperBound(1))
@@ -1586,7 +1586,7 @@ namespace CryptoCrack
                                 square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
                                 square.SetValue(text, 1, num);
                                 num++;
-                                Module1.setStatusText("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
                             }
                             string text2 = text;
                             int num9 = 1;
@@ -1610,7 +1610,7 @@ namespace CryptoCrack
                                         square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
                                         square.SetValue(text, 1, num);
                                         num++;
-                                        Module1.setStatusText("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                        Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
                                     }
                                     num9++;
                                 }
@@ -1619,7 +1619,7 @@ namespace CryptoCrack
                             num2++;
                             if (num2 - num2 / 100 * 100 == 0)
                             {
-                                Module1.updateProgress(num2);
+                                Module1.agnf(num2);
                                 Application.DoEvents();
                             }
                         }
@@ -1628,8 +1628,8 @@ namespace CryptoCrack
                     while (num8 <= TwoSquare.keyedAlphabets.GetUpperBound(1));
                 }
             }
-            Module1.setStatusText("");
-            Module1.updateProgress(num2);
+            Module1.agoe("");
+            Module1.agnf(num2);
             Application.DoEvents();
             return num;
         }
@@ -2032,6 +2032,118 @@ namespace CryptoCrack
                 while (num < this.nextRow);
             }
             return result;
+        }
+
+        private unsafe void testPossibleKeywords(int leftCount, int rightCount, string rightKey)
+        {
+            if (leftCount == 0 || rightCount == 0)
+            {
+                return;
+            }
+            Module1.afmq(Module1.agnk());
+            Module1.agob(leftCount);
+            int bestScore = int.MinValue;
+            int bestLeft = 0;
+            int bestRight = 0;
+            for (int i = 0; i < leftCount && Module1.agop(); i++)
+            {
+                for (int j = 0; j < rightCount; j++)
+                {
+                    if (this.doRowsAlign(i, j))
+                    {
+                        this.decrypt(TwoSquare.possibleKeysLeft.GetValue(1, i).ToString(), TwoSquare.possibleKeysRight.GetValue(1, j).ToString());
+                        Module1._strlwr_s(this.plainPtr, (uint)(this.cipherLength + 1));
+                        int score = Module1.afms(this.plainPtr);
+                        if (score > bestScore)
+                        {
+                            bestScore = score;
+                            bestLeft = i;
+                            bestRight = j;
+                        }
+                    }
+                }
+                Module1.agnf(i + 1);
+                Application.DoEvents();
+            }
+            if (bestScore == int.MinValue)
+            {
+                return;
+            }
+            TwoSquare.bestKeyLeft = TwoSquare.possibleKeysLeft.GetValue(1, bestLeft).ToString();
+            TwoSquare.bestKeyRight = TwoSquare.possibleKeysRight.GetValue(1, bestRight).ToString();
+            this.decrypt(TwoSquare.bestKeyLeft, TwoSquare.bestKeyRight);
+            string plaintext = new string(this.plainPtr);
+            Module1.publishSolution(this.lowerCase ? plaintext.ToLower() : plaintext, "Left key: " + TwoSquare.possibleKeysLeft.GetValue(0, bestLeft) + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + TwoSquare.possibleKeysRight.GetValue(0, bestRight) + " " + TwoSquare.bestKeyRight);
+        }
+
+        private unsafe void bruteforce()
+        {
+            string alphabet = Module1.agpr(this.gridSize, Options.getDefaultMissingGridLetter());
+            int cells = alphabet.Length;
+            sbyte* left = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
+            sbyte* right = left + cells + 1;
+            Random random = new Random();
+            int bestScore = int.MinValue;
+            int trials = 0;
+            Module1.agoe("Brute force search");
+            Module1.afmq(Module1.agnk());
+            Module1.agob(100);
+            for (int restart = 0; restart < 100 && Module1.agop(); restart++)
+            {
+                for (int i = 0; i < cells; i++)
+                {
+                    int j = random.Next(i + 1);
+                    left[i] = left[j];
+                    left[j] = (sbyte)alphabet[i];
+                    j = random.Next(i + 1);
+                    right[i] = right[j];
+                    right[j] = (sbyte)alphabet[i];
+                }
+                this.decrypt(left, right);
+                int score = Module1.afms(this.plainPtr);
+                int failures = 0;
+                while (failures < 2000 && Module1.agop())
+                {
+                    sbyte* square = (random.Next(2) == 0) ? left : right;
+                    int a = random.Next(cells);
+                    int b = random.Next(cells);
+                    sbyte letter = square[a];
+                    square[a] = square[b];
+                    square[b] = letter;
+                    this.decrypt(left, right);
+                    int trial = Module1.afms(this.plainPtr);
+                    if (trial > score)
+                    {
+                        score = trial;
+                        failures = 0;
+                    }
+                    else
+                    {
+                        failures++;
+                        if (trial < score)
+                        {
+                            square[b] = square[a];
+                            square[a] = letter;
+                        }
+                    }
+                    trials++;
+                    if (trials % 1000 == 0)
+                    {
+                        Application.DoEvents();
+                    }
+                }
+                if (score > bestScore)
+                {
+                    bestScore = score;
+                    TwoSquare.bestKeyLeft = new string(left);
+                    TwoSquare.bestKeyRight = new string(right);
+                    this.decrypt(left, right);
+                    string plaintext = new string(this.plainPtr);
+                    Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + TwoSquare.bestKeyLeft + "\r\nRight key: " + TwoSquare.bestKeyRight);
+                }
+                Module1.agnf(restart + 1);
+            }
+            Module1.amfn((void*)left);
         }
 
         private void InitializeComponent()
