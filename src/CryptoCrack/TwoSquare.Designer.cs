@@ -63,7 +63,7 @@ namespace CryptoCrack
                     return;
                 }
                 TwoSquare.missingLetter = Options.getDefaultMissingGridLetter();
-                TwoSquare.alphabet = Module1.agpr(this.gridSize, TwoSquare.missingLetter);
+                TwoSquare.alphabet = Module1.agpr(gridWidth, TwoSquare.missingLetter);
                 TwoSquare.squareGridSize = gridWidth * gridWidth;
             }
             this.gridSize = gridWidth;
@@ -297,7 +297,7 @@ namespace CryptoCrack
                 int num4 = num + 2;
                 do
                 {
-                    if (TwoSquare.cipherText.Length > num4 + num3)
+                    if (TwoSquare.cipherText.Length >= num4 + num3)
                     {
                         TwoSquare.plainGroup = string.Copy(text.Substring(num3, 2));
                         TwoSquare.cipherGroup = string.Copy(TwoSquare.cipherText.Substring(num2, 2));
@@ -1435,14 +1435,14 @@ namespace CryptoCrack
             string text = "Left keywords";
             string text2 = "Right keywords";
             int num10 = text.Length + 3;
-            if (numberOfKeys >= 0 && TwoSquare.possibleKeysLeft.GetValue(0, numberOfKeys).ToString().Length + 3 > num10)
+            for (int k = 0; k <= numberOfKeys; k++)
             {
-                num10 = TwoSquare.possibleKeysLeft.GetValue(0, numberOfKeys).ToString().Length + 3;
+                num10 = Math.Max(num10, TwoSquare.possibleKeysLeft.GetValue(0, k).ToString().Length + 3);
             }
             int num11 = text2.Length + 3;
-            if (numberOfKeys2 >= 0 && TwoSquare.possibleKeysRight.GetValue(0, numberOfKeys2).ToString().Length + 3 > num11)
+            for (int k = 0; k <= numberOfKeys2; k++)
             {
-                num11 = TwoSquare.possibleKeysRight.GetValue(0, numberOfKeys2).ToString().Length + 3;
+                num11 = Math.Max(num11, TwoSquare.possibleKeysRight.GetValue(0, k).ToString().Length + 3);
             }
             stringBuilder = stringBuilder.Append(text);
             stringBuilder = stringBuilder.Append(' ', num10 - text.Length);
