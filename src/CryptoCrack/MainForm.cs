@@ -180,6 +180,8 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuTwoSquare5x5.Click += new System.EventHandler(this.mnuTwoSquare5x5_Click);
+			this.mnuTwoSquare6x6.Click += new System.EventHandler(this.mnuTwoSquare6x6_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +386,41 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuTwoSquare5x5_Click(object sender, EventArgs e)
+		{
+			showTwoSquare(5);
+		}
+
+		private void mnuTwoSquare6x6_Click(object sender, EventArgs e)
+		{
+			showTwoSquare(6);
+		}
+
+		private void showTwoSquare(int gridWidth)
+		{
+			using (TwoSquare dialog = new TwoSquare())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				dialog.initialiseSetup(cipherText(), gridWidth);
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveTwoSquare(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves with the tip location chosen in the dialog (its combo lists 1-based cipher positions)
+		/// and the keywords "LEFT,RIGHT" of the keyword box, then shows the best plaintext and keys.
+		/// </summary>
+		internal void solveTwoSquare(TwoSquare dialog)
+		{
+			int tipLocation = Convert.ToInt32(dialog.cmbTwoSquareTipLocation.Items[TwoSquare.getLastUsedTipLocation()]) - 1;
+			dialog.solveTwoSquare(cipherText(), TwoSquare.getLastUsedGridWidth(), tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }

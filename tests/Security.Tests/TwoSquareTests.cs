@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CryptoCrack;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class TwoSquareTests
+	{
+		private const string Alphabet = "ABCDEFGHIKLMNOPQRSTUVWXYZ";
+		private const string Plain = "THEREISNOTHINGMOREDIFFICULTTOTAKEINHANDMOREPERILOUSTOCONDUCTORMOREUNCERTAININITSSUCCESSX";
+		private static readonly string[] Words = { "THERE", "IS", "NOTHING", "MORE", "DIFFICULT", "TO", "TAKE", "IN", "HAND",
+			"PERILOUS", "CONDUCT", "OR", "UNCERTAIN", "ITS", "SUCCESS", "EXAMPLE", "KEYWORD", "SQUARE", "CIPHER" };
+
+		// The keyed square: the keyword's letters once each, then the rest of the alphabet.
+		private static string Square(string keyword)
+		{
+			return new string((keyword + Alphabet).Distinct().ToArray());
+		}
+
+		// Two Square: the first letter of a plaintext pair is in the left square, the second in the right.
+		// In one row the pair is swapped; else the first cipher letter is the right square's letter in the
+		// first letter's row and the second letter's column, the second cipher letter the left square's
+		// letter in the second letter's row and the first letter's column.
+		private static string Encrypt(string plain, string left, string right)
+		{
+			string cipher = "";
+			for (int i = 0; i < plain.Length; i += 2)
+			{
+				int a = left.IndexOf(plain[i]), b = right.IndexOf(plain[i + 1]);
+				if (a / 5 == b / 5)
+					cipher += plain[i + 1].ToString() + plain[i];
+				else
+					cipher += right[a / 5 * 5 + b % 5].ToString() + left[b / 5 * 5 + a % 5];
+			}
+			return cipher;
+		}
+
+		// The dialog as the user works it: type the tip, "Locate tip", pick the location, OK.
+		private static TwoSquare Locate(MainForm window, string tip, int position, bool showTable)
+		{
+			var dialog = new TwoSquare();
+			dialog.initialiseSetup(window.cipherText(), 5);
+			dialog.Show();
+			dialog.txtTip.Text = tip;
+			((Button)typeof(TwoSquare).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			Assert.Contains((position + 1).ToString(), dialog.cmbTwoSquareTipLocation.Items.Cast<string>());
+			dialog.cmbTwoSquareTipLocation.SelectedItem = (position + 1).ToString();
+			dialog.chkShowTable.Checked = showTable;
+			dialog.cmdOK.PerformClick();
+			return dialog;
+		}
+
+		private static string CloseTable()
+		{
+			Form2 table = Application.OpenForms.OfType<Form2>().Single();
+			string text = table.Form2TextBox.Text;
+			table.Close();
+			return text;
+		}
+
+		[Fact]
+		public void MainWindowLocatesTheTipAndFindsBothKeywordsInTheDictionary()
+		{
+			TestEnvironment.Setup(Words);
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD"));
+				window.solveTwoSquare(Locate(window, "difficult", Plain.IndexOf("DIFFICULT"), true));
+				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: EXAMPLE " + Square("EXAMPLE") + "\r\nRight key: KEYWORD " + Square("KEYWORD"), window.txtPlaintext.Text);
+				Assert.Contains("Table from best match", CloseTable());
+			}
+		}
+
+		[Fact]
+		public void BothKeywordsGivenDecryptOnAFreshDialog()
+		{
+			TestEnvironment.Setup(Words);
+			using (var window = new MainForm())
+			using (var dialog = new TwoSquare())
+			{
+				dialog.solveTwoSquare(Encrypt(Plain, Square("SQUARE"), Square("CIPHER")), 5, 0, "square,cipher", 0, 0);
+				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: SQUARE " + Square("SQUARE") + "\r\nRight key: CIPHER " + Square("CIPHER"), Module1.solutionText);
+			}
+		}
+
+		[Fact]
+		public void ATipThatCannotMeetTheLastCipherPairIsNotOfferedThere()
+		{
+			TestEnvironment.Setup(Words);
+			using (var window = new MainForm())
+			{
+				string cipher = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD"));
+				window.txtCipher.Text = cipher;
+				// a plaintext letter in the left square equal to the second cipher letter needs a swapped pair
+				string tip = cipher.Substring(cipher.Length - 1) + (cipher[cipher.Length - 2] == 'A' ? "B" : "A");
+				TwoSquare dialog = Locate(window, tip, 0, false);
+				Assert.DoesNotContain(cipher.Length - 1 + "", dialog.cmbTwoSquareTipLocation.Items.Cast<string>());
+			}
+		}
+
+		[Fact]
+		public void TheTableListsAGivenKeywordLongerThanTheDictionaryKeywords()
+		{
+			TestEnvironment.Setup(Words);
+			using (var window = new MainForm())
+			{
+				string keyword = "THEQUICKBROWNFOXLEAPSOVERTHELAZYDOG";
+				window.txtCipher.Text = Encrypt(Plain, Square(keyword), Square(keyword));
+				window.txtKeyword.Text = keyword + ",";
+				window.solveTwoSquare(Locate(window, "the", 0, true));
+				string table = CloseTable();
+				Assert.Contains(keyword, table);
+				Assert.Contains("SUCCESS", table);
+			}
+		}
+
+		[Fact]
+		public void BruteForcePublishesTheBestSquaresItFoundUntilStopped()
+		{
+			TestEnvironment.Setup(Words);
+			using (var window = new MainForm())
+			using (var timer = new Timer { Interval = 1000 })
+			{
+				string cipher = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD"));
+				window.txtCipher.Text = cipher;
+				TwoSquare dialog = Locate(window, "difficult", Plain.IndexOf("DIFFICULT"), false);
+				window.mnuDictionarySearch.PerformClick();
+				timer.Tick += (sender, e) => Module1.agmt();
+				timer.Start();
+				window.solveTwoSquare(dialog);
+				string[] lines = window.txtPlaintext.Text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+				string left = lines[2].Substring("Left key: ".Length), right = lines[3].Substring("Right key: ".Length);
+				Assert.Equal(Alphabet, new string(left.OrderBy(c => c).ToArray()));
+				Assert.Equal(Alphabet, new string(right.OrderBy(c => c).ToArray()));
+				Assert.Equal(cipher, Encrypt(lines[0].ToUpper(), left, right));
+			}
+		}
+	}
+}
