@@ -64,7 +64,6 @@ namespace CryptoCrack
                 }
                 TwoSquare.missingLetter = Options.getDefaultMissingGridLetter();
                 TwoSquare.alphabet = Module1.agpr(gridWidth, TwoSquare.missingLetter);
-                TwoSquare.squareGridSize = gridWidth * gridWidth;
             }
             this.gridSize = gridWidth;
             string defaultMissingGridLetter = Options.getDefaultMissingGridLetter();
@@ -1115,7 +1114,7 @@ namespace CryptoCrack
                 string text = userKeywords.GetValue(num4).ToString();
                 if (text.Length > 0)
                 {
-                    Module1.agox(TwoSquare.squareGridSize);
+                    Module1.agox(this.gridSize * this.gridSize);
                     text = Module1.agpt(text);
                     string text2;
                     if (this.gridSize == 5)

@@ -39,10 +39,10 @@ namespace Security.Tests
 		}
 
 		// The dialog as the user works it: type the tip, "Locate tip", pick the location, OK.
-		private static TwoSquare Locate(MainForm window, string tip, int position, bool showTable)
+		private static TwoSquare Locate(MainForm window, string tip, int position, bool showTable, int width = 5)
 		{
 			var dialog = new TwoSquare();
-			dialog.initialiseSetup(window.cipherText(), 5);
+			dialog.initialiseSetup(window.cipherText(), width);
 			dialog.Show();
 			dialog.txtTip.Text = tip;
 			((Button)typeof(TwoSquare).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
@@ -75,14 +75,18 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void BothKeywordsGivenDecryptOnAFreshDialog()
+		public void BothKeywordsGivenDecryptOnAFreshDialogAndLeaveTheTipTableAsItWas()
 		{
 			TestEnvironment.Setup(Words);
 			using (var window = new MainForm())
-			using (var dialog = new TwoSquare())
 			{
-				dialog.solveTwoSquare(Encrypt(Plain, Square("SQUARE"), Square("CIPHER")), 5, 0, "square,cipher", 0, 0);
+				string cipher = Encrypt(Plain, Square("SQUARE"), Square("CIPHER"));
+				new TwoSquare().solveTwoSquare(cipher, 5, 0, "square,cipher", 0, 0);
 				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: SQUARE " + Square("SQUARE") + "\r\nRight key: CIPHER " + Square("CIPHER"), Module1.solutionText);
+				// a 6x6 solve with both keywords, then the tip is located again in a 6x6 table
+				new TwoSquare().solveTwoSquare(cipher, 6, 0, "square,cipher", 0, 0);
+				window.txtCipher.Text = cipher;
+				Locate(window, "difficult", Plain.IndexOf("DIFFICULT"), false, 6);
 			}
 		}
 
