@@ -101,8 +101,8 @@ namespace CryptoCrack
 			cipherLength = (int)(cipherChrPtr - cipherPtr);
 
 			//Allocate memory to plainPtr.
-			plainPtr = (sbyte*)SolverModule.arrAlloc((uint)(cipherLength + 1));
-			SolverModule.arrFree();
+			plainPtr = (sbyte*)Module1.anpp((uint)(cipherLength + 1));
+			Module1.agoa();
 
 			//Perform preliminary procedures: get same rows/columns; get possible squares keys.
 			if ((usrKeysArray[0].Length > 0) && (usrKeysArray[1].Length > 0)) {
@@ -113,7 +113,7 @@ namespace CryptoCrack
 				hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 				vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 				testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
-			} else if ((SolverModule.arrRead() == false)) {
+			} else if ((Module1.agor() == false)) {
 				//No dictionary words. Proceed with brute force attack like Bifid.
 				bruteForce(cipherPtr, period);
 			} else {
@@ -127,32 +127,32 @@ namespace CryptoCrack
 				// below depends on.
 				if (isTipLocationValid(tipLocation)) {
 					getSameRows();
-					if ((SolverModule.arrResult())) {
-						SolverModule.arrMark("Searching for horizontal keys");
+					if ((Module1.agop())) {
+						Module1.agoe("Searching for horizontal keys");
 						hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 					}
-					if ((SolverModule.arrResult())) {
-						SolverModule.arrMark("Searching for vertical keys");
+					if ((Module1.agop())) {
+						Module1.agoe("Searching for vertical keys");
 						vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 					}
 				}
 
 				//Finished dictionary search. Test possible square key combinations.
-				if ((SolverModule.arrResult())) {
-					SolverModule.arrMark("Searching for best matches");
+				if ((Module1.agop())) {
+					Module1.agoe("Searching for best matches");
 					testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
 				}
 			}
 
-			SolverModule.arrBreak();
+			Module1.agoi();
 
 			//Free allocated memory.
 			System.IntPtr cipherIntPtr2 = new System.IntPtr(cipherPtr);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(cipherIntPtr2);
-			SolverModule.arrReset(plainPtr);
+			Module1.amfn(plainPtr);
 
 			// The table is shown only when the option is on, after cleanup has been done.
-			if (getLastUsedShowTable() && SolverModule.arrRead()) {
+			if (getLastUsedShowTable() && Module1.agor()) {
 				showTable(parentLeft, parentTop, tipLocation);
 			}
 		}
@@ -385,7 +385,7 @@ namespace CryptoCrack
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int minKeyLength = Options.getDefaultMinDictKeyLen();
 			int maxKeyLength = Options.getDefaultMaxDictKeyLen();
-			int arraySize = SolverModule.arrLoad(minKeyLength, maxKeyLength, true, true);
+			int arraySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
 
 			int userKeyCount = 0;
 			int i1 = 0;
@@ -411,7 +411,7 @@ namespace CryptoCrack
 				//Process user entered keywords first.
 				keyword = userKeywords.GetValue(t).ToString();
 				if ((keyword.Length > 0)) {
-					keyword = SolverModule.arrFilter(keyword);
+					keyword = Module1.agpt(keyword);
 					//Create keyed alphabet.
 					string keyedAlp = getKeyedAlphabet(keyword, alphabet);
 
@@ -430,9 +430,9 @@ namespace CryptoCrack
 				} else {
 					//Load words from file only for unknown key search.
 					if (!dictionaryLoaded) {
-						SolverModule.arrSize(arraySize);
+						Module1.agob(arraySize);
 						string dictPath = Options.getDefaultDictionaryPath();
-						string selCat = SolverModule.arrWords();
+						string selCat = Module1.agnm();
 
 						// For each key length in the configured range, both the "Patt" and
 						// "NonPat" files are read when present.
@@ -444,14 +444,14 @@ namespace CryptoCrack
 								} else {
 									pathName = dictPath + @"\" + selCat + @"\NonPat" + Convert.ToString(ii) + ".txt";
 								}
-								SolverModule.arrMark(pathName);
+								Module1.agoe(pathName);
 								if ((File.Exists(pathName))) {
 									using (FileStream fs_use = File.OpenRead(pathName)) {
 										var lines = File.ReadAllLines(pathName, Encoding.Default);
 										for (int j = lines.GetLowerBound(0); j <= lines.GetUpperBound(0); j++) {
 											keyword = lines[j];
 											//Filter keyword.
-											keyword = SolverModule.arrFilter(keyword);
+											keyword = Module1.agpt(keyword);
 											string keyedAlp = getKeyedAlphabet(keyword, alphabet);
 
 											//Add keyword and keyed alphabet to array.
@@ -471,7 +471,7 @@ namespace CryptoCrack
 
 											// Reports progress every 800 words.
 											if ((k - k / 800 * 800 == 0)) {
-												SolverModule.arrCount(k);
+												Module1.agnf(k);
 												Application.DoEvents();
 											}
 										}
@@ -484,8 +484,8 @@ namespace CryptoCrack
 					dictionaryLoaded = true;
 				}
 			}
-			SolverModule.arrMark("");
-			SolverModule.arrCount(k);
+			Module1.agoe("");
+			Module1.agnf(k);
 			Application.DoEvents();
 		}
 
@@ -687,6 +687,170 @@ namespace CryptoCrack
 
 			//Add end of text charater.
 			plainPtr[plainPtrPosn] = (sbyte)0x0;
+		}
+
+		/// <summary>
+		/// Decrypts with every pair of possible horizontal and vertical keys, keeps the pair whose plaintext
+		/// scores best and publishes that plaintext with both keys.
+		/// </summary>
+		/// <param name="horizontalCount"></param>
+		/// <param name="verticalCount"></param>
+		/// <param name="verticalKey"></param>
+		/// <remarks></remarks>
+		private unsafe void testPossibleKeywords(int horizontalCount, int verticalCount, string verticalKey)
+		{
+			int bestScore = int.MinValue;
+			string bestPlain = "";
+			string bestKeys = "";
+
+			isSucceeded = false;
+			Module1.afmq(Module1.agnk());
+			Module1.agob(horizontalCount * verticalCount);
+			for (int i = 0; i < horizontalCount && Module1.agop(); i++) {
+				for (int j = 0; j < verticalCount; j++) {
+					string horzSqr = possibleKeysHorz.GetValue(1, i).ToString();
+					string vertSqr = possibleKeysVert.GetValue(1, j).ToString();
+					decrypt(horzSqr, vertSqr, 9);
+					int score = Module1.afms(plainPtr);
+					if (score > bestScore) {
+						bestScore = score;
+						bestKeyHorizontal = horzSqr;
+						bestKeyVertical = vertSqr;
+						bestPlain = new string(plainPtr);
+						bestKeys = "Horizontal key: " + possibleKeysHorz.GetValue(0, i).ToString() + " " + horzSqr + "\r\nVertical key: " + possibleKeysVert.GetValue(0, j).ToString() + " " + vertSqr;
+						isSucceeded = true;
+					}
+				}
+				Module1.agnf((i + 1) * verticalCount);
+				Application.DoEvents();
+			}
+
+			if (isSucceeded) {
+				Module1.publishSolution(bestPlain, bestKeys);
+			}
+		}
+
+		/// <summary>
+		/// Searches for both keys without the dictionary, like Bifid: from several random keywords the keyed
+		/// alphabets are changed a step at a time (a keyword letter replaced, added or removed, or the '#'
+		/// moved) and a step is kept when its plaintext scores better, or now and then worse, less often as
+		/// the search goes on. The best plaintext found is published with both keys.
+		/// </summary>
+		/// <param name="cipher"></param>
+		/// <param name="period"></param>
+		/// <remarks></remarks>
+		private unsafe void bruteForce(sbyte* cipher, int period)
+		{
+			const int starts = 10;
+			const int steps = 15000;
+			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+			int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
+			Random random = new Random();
+			int bestScore = int.MinValue;
+
+			Module1.agoe("Brute force search");
+			Module1.afmq(Module1.agnk());
+			Module1.agob(starts * steps);
+			for (int start = 0; start < starts && Module1.agop(); start++) {
+				//Keywords and '#' placement of the horizontal [0] and vertical [1] squares.
+				string[] keywords = new string[] {"", ""};
+				bool[] hashAfterKeyword = new bool[2];
+				string[] squares = new string[2];
+				for (int side = 0; side <= 1; side++) {
+					while (keywords[side].Length < 6) {
+						string letter = alphabet.Substring(random.Next(26), 1);
+						if (!keywords[side].Contains(letter)) {
+							keywords[side] += letter;
+						}
+					}
+					squares[side] = getKeyedAlphabet(keywords[side], alphabet) + "#";
+				}
+				decryptCipher(cipher, period, squares[0], squares[1]);
+				int score = Module1.afms(plainPtr);
+
+				for (int step = 0; step < steps && Module1.agop(); step++) {
+					//Change one square.
+					int side = random.Next(2);
+					string keyword = keywords[side];
+					bool hashAfter = hashAfterKeyword[side];
+					int change = random.Next(10);
+					int posn = random.Next(keyword.Length);
+					string letter = alphabet.Substring(random.Next(26), 1);
+					if (change == 0) {
+						hashAfter = !hashAfter;
+					} else if (change <= 2) {
+						if (keyword.Length < maxKeyLength && !keyword.Contains(letter)) {
+							keyword = keyword.Insert(posn, letter);
+						}
+					} else if (change <= 4) {
+						if (keyword.Length > 1) {
+							keyword = keyword.Remove(posn, 1);
+						}
+					} else {
+						//Replace a letter; a letter already in the keyword changes places with it.
+						keyword = keyword.Replace(letter, keyword.Substring(posn, 1)).Remove(posn, 1).Insert(posn, letter);
+					}
+					string oldSquare = squares[side];
+					squares[side] = hashAfter ? getKeyedAlphabet(keyword + "#", alphabet) : getKeyedAlphabet(keyword, alphabet) + "#";
+					decryptCipher(cipher, period, squares[0], squares[1]);
+					int newScore = Module1.afms(plainPtr);
+
+					//Worse steps are kept less often as the search cools down.
+					double temperature = 20.0 * (steps - step) / steps + 0.5;
+					if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature)) {
+						score = newScore;
+						keywords[side] = keyword;
+						hashAfterKeyword[side] = hashAfter;
+						if (score > bestScore) {
+							bestScore = score;
+							bestKeyHorizontal = squares[0];
+							bestKeyVertical = squares[1];
+							Module1.publishSolution(new string(plainPtr), "Horizontal key: " + keywords[0] + " " + squares[0] + "\r\nVertical key: " + keywords[1] + " " + squares[1]);
+							isSucceeded = true;
+						}
+					} else {
+						squares[side] = oldSquare;
+					}
+
+					if (((step + 1) % 800 == 0)) {
+						Module1.agnf(start * steps + step + 1);
+						Application.DoEvents();
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Decrypts the cipher with the two squares into plainPtr a period block at a time, the quick way for
+		/// the brute force search: the square positions of each cipher pair give three numbers, and the
+		/// numbers of a block, read as three rows, give the plaintext pairs column by column.
+		/// </summary>
+		/// <param name="cipher"></param>
+		/// <param name="period"></param>
+		/// <param name="horzSqr"></param>
+		/// <param name="vertSqr"></param>
+		/// <remarks></remarks>
+		private unsafe void decryptCipher(sbyte* cipher, int period, string horzSqr, string vertSqr)
+		{
+			int[] numbers = new int[period / 2 * 3];
+			for (int blockStart = 0; blockStart < cipherLength; blockStart += period) {
+				int pairs = Math.Min(period, cipherLength - blockStart) / 2;
+				for (int i = 0; i < pairs; i++) {
+					int horzPosn = horzSqr.IndexOf((char)cipher[blockStart + 2 * i]);
+					int vertPosn = vertSqr.IndexOf((char)cipher[blockStart + 2 * i + 1]);
+					numbers[3 * i] = horzPosn % 9;
+					numbers[3 * i + 1] = horzPosn / 9 * 3 + vertPosn / 9;
+					numbers[3 * i + 2] = vertPosn % 9;
+				}
+				for (int i = 0; i < pairs; i++) {
+					char horzChr = horzSqr[numbers[pairs + i] / 3 * 9 + numbers[i]];
+					char vertChr = vertSqr[numbers[pairs + i] % 3 * 9 + numbers[2 * pairs + i]];
+					// '#' is copied as is; letters are made lowercase.
+					plainPtr[blockStart + 2 * i] = (sbyte)(horzChr == '#' ? '#' : horzChr + 32);
+					plainPtr[blockStart + 2 * i + 1] = (sbyte)(vertChr == '#' ? '#' : vertChr + 32);
+				}
+			}
+			plainPtr[cipherLength] = 0;
 		}
 
 		/// <summary>
@@ -1133,7 +1297,7 @@ namespace CryptoCrack
 			int k = 0;
 			// Two alphabets are stored per word, so the progress size is the alphabet count, not
 			// the word count.
-			SolverModule.arrSize(keyedAlphabets.GetUpperBound(1));
+			Module1.agob(keyedAlphabets.GetUpperBound(1));
 			int maxSquareRow = square.GetUpperBound(1) + 1;
 			Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * maxSquareRow);
 
@@ -1157,7 +1321,7 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, 0);
 					square.SetValue(uKeyedAlphabet, 1, 0);
 					j = 1;
-					SolverModule.arrMark("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 
 				//Create normal version of the keyed alphabet.
@@ -1167,12 +1331,12 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, j);
 					square.SetValue(sKeyedAlphabet, 1, j);
 					j += 1;
-					SolverModule.arrMark("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 			} else {
 				//Search dictionary for keys.
 				for (int i = 0; i <= keyedAlphabets.GetUpperBound(1); i++) {
-					if ((SolverModule.arrResult())) {
+					if ((Module1.agop())) {
 						//Extract two alphabets, one with normal letter order and another with '#' separating the two 3*3 squares.
 						sKeyedAlphabet = keyedAlphabets.GetValue(1, i).ToString();
 						// A candidate is kept only if it agrees with both the same-row sets and
@@ -1182,21 +1346,21 @@ namespace CryptoCrack
 							square.SetValue(keyedAlphabets.GetValue(0, i), 0, j);
 							square.SetValue(sKeyedAlphabet, 1, j);
 							j += 1;
-							SolverModule.arrMark("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+							Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
 						}
 						k += 1;
 						// Equivalent to k % 800 == 0. Progress is reported and the UI is pumped
 						// every 800 alphabets.
 						if ((k - k / 800 * 800 == 0)) {
-							SolverModule.arrCount(k);
+							Module1.agnf(k);
 							Application.DoEvents();
 						}
 					}
 				}
 			}
 
-			SolverModule.arrMark("");
-			SolverModule.arrCount(k);
+			Module1.agoe("");
+			Module1.agnf(k);
 			Application.DoEvents();
 			// Returns the number of stored keys, which is also the next free slot.
 			return j;
