@@ -49,6 +49,7 @@ namespace CryptoCrack
 		private static Array usedTableGroupRows = Array.CreateInstance(typeof(int), new int[] {3, 100});
 		private static int lastUsedListCount;
 		private static int lastUsedPeriod;
+		private static int cipherPeriod;
 		private static int nextTableRow;
 		private static bool lastUsedShowTable;
 		private bool isFirstAccess;
@@ -279,7 +280,7 @@ namespace CryptoCrack
 		/// <param name="cipherGroup"></param>
 		/// <param name="tipGroup"></param>
 		/// <remarks></remarks>
-		private void addLettersToTable(string cipherGroup, string tipGroup)
+		private void addLettersToTable(string cipherGroup, string tipGroup, bool isCipherHorizontal)
 		{
 			//Evaluates cipher group to determine which grid(s) and row to put combinations in.
 
@@ -288,7 +289,7 @@ namespace CryptoCrack
 			if ((cipherGroup.Length == 2)) {
 				//Split cipher.
 				cipherGridNumber = 1;
-			} else if (char.IsUpper(cipherGroup, 0)) {
+			} else if (isCipherHorizontal) {
 				cipherGridNumber = 0;
 			} else {
 				cipherGridNumber = 2;
@@ -648,7 +649,7 @@ namespace CryptoCrack
 						cipherCharPosn.SetValue(i1 + divResult, j);
 					} else {
 						//Determine if cipher is in upper/lower grid.
-						if (char.IsUpper(cipherGroup, 0)) {
+						if (isHorizontalCell(j, i / 2)) {
 							//Horizontal square.
 							divResult = horzSqr.IndexOf(cipherGroup) % gridSizeRow;
 						} else {
@@ -1034,6 +1035,7 @@ namespace CryptoCrack
 			//Rearrange cipherText into groups.
 			int cipherPosn = 0;
 			int iState;
+			cipherPeriod = period;
 
 			Array.Clear(cipherRows, 0, tipRows.GetUpperBound(1) + 1);
 			for (int i = 0; i < cipherRows.GetUpperBound(0) + 1; i++) {
@@ -1078,6 +1080,25 @@ namespace CryptoCrack
 					iState = (iState + 1) % 3;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Tells whether a one-letter cell of the rearranged cipher holds the first letter of its pair
+		/// (horizontal square) rather than the second (vertical square), from its place in the period
+		/// block ('#' has no case to tell it by).
+		/// </summary>
+		/// <param name="row"></param>
+		/// <param name="cell"></param>
+		/// <returns></returns>
+		/// <remarks></remarks>
+		private static bool isHorizontalCell(int row, int cell)
+		{
+			int blockCells = cipherPeriod / 2;
+			int wholeCells = cipherLength / cipherPeriod * blockCells;
+			if (cell >= wholeCells) {
+				return ((cipherLength % cipherPeriod) / 2 * row + cell - wholeCells) % 3 == 0;
+			}
+			return (blockCells * row + cell % blockCells) % 3 == 0;
 		}
 
 		/// <summary>
@@ -1407,9 +1428,9 @@ namespace CryptoCrack
 					string tmpStr = sameRows.GetValue(side, rowNo).ToString();
 					// Division by the row size gives the row of a letter in the 9-wide square. All
 					// letters of a same-row set must share it.
-					int aPosnInit = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1))) / gridSizeRow;
+					int aPosnInit = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1).ToUpper())) / gridSizeRow;
 					for (int jj = 1; jj < tmpStr.Length; jj++) {
-						if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1))) / gridSizeRow) != aPosnInit) {
+						if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1).ToUpper())) / gridSizeRow) != aPosnInit) {
 							resName = false;
 							break;
 						}
@@ -1529,7 +1550,7 @@ namespace CryptoCrack
 						// letter. Identical cells add nothing to the table.
 						if ((tipGroup != "  " && string.Compare(cipherGroup, tipGroup) != 0)) {
 							//Add letters to table.
-							addLettersToTable(cipherGroup.Trim(), tipGroup.Trim());
+							addLettersToTable(cipherGroup.Trim(), tipGroup.Trim(), isHorizontalCell(digrafidCounter, rowElementCount / 2));
 						}
 					}
 				}
@@ -1836,7 +1857,7 @@ namespace CryptoCrack
 				int blkLen = selectedTipPosn % period;
 				if ((blkLen != 0)) {
 					sb = sb.Append(System.Convert.ToChar(spaceChr), blkLen);
-					int iCtr = period - blkLen;
+					int iCtr = Math.Min(period - blkLen, tipText.Length);
 					sb = sb.Append(tipText.ToLower().Substring(0, iCtr));
 					sb = sb.Append(spaceChr);
 					tipPosn = iCtr;
