@@ -180,6 +180,7 @@ namespace CryptoCrack
 			//
 			// menu commands
 			//
+			this.mnuDigrafid.Click += new System.EventHandler(this.mnuDigrafid_Click);
 			this.menuStrip.Items.Add(this.mnuFile);
 			this.menuStrip.Items.Add(this.mnuSolve);
 			this.menuStrip.Items.Add(this.mnuTools);
@@ -384,6 +385,38 @@ namespace CryptoCrack
 			}
 			Options.setDefaultOptionSettings();
 			applySettings();
+		}
+
+		private void mnuDigrafid_Click(object sender, EventArgs e)
+		{
+			using (Digrafid dialog = new Digrafid())
+			{
+				dialog.Left = Left + 30;
+				dialog.Top = Top + 30;
+				// periods are counted in letters and are even: each row of a block holds half a period
+				for (int period = 2; period <= 40; period += 2)
+				{
+					dialog.cmbDigrafidPeriod.Items.Add(period.ToString());
+				}
+				dialog.cmbDigrafidPeriod.SelectedIndex = Digrafid.getLastUsedPeriod();
+				dialog.initialiseSetup(cipherText());
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					solveDigrafid(dialog);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Solves the cipher with the period and tip location chosen in the Digrafid dialog and the keys in
+		/// the keyword box ("HKEY,VKEY"), and shows the best plaintext and keys.
+		/// </summary>
+		internal void solveDigrafid(Digrafid dialog)
+		{
+			int period = Convert.ToInt32(dialog.cmbDigrafidPeriod.Text);
+			int tipLocation = Convert.ToInt32(dialog.cmbDigrafidTipLocation.SelectedItem) - 1;
+			dialog.solveDigrafid(cipherText(), period, tipLocation, txtKeyword.Text, Left, Top);
+			showSolution();
 		}
 	}
 }
