@@ -22,7 +22,7 @@ namespace Security.Tests
 			dialog.Show();
 			dialog.cmbCMBifidPeriod.Text = Convert.ToString(period);
 			dialog.txtTip.Text = tip;
-			((Button)typeof(CMBifid).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 			dialog.cmbCMBifidTipLocation.SelectedItem = Convert.ToString(position);
 			return dialog;
 		}

@@ -19,11 +19,6 @@ namespace Security.Tests
 		private static readonly string[] Words = ("PLANET GARDEN MOUNTAIN ISLAND HOUSE WATER BRIDGE CASTLE DRAGON FOREST HUNTER " +
 			"KNIGHT MARBLE NUMBER GOLDEN HAMMER GRADES DANGER TIMES BEST WORST WISDOM FOOLISHNESS THE WAS AGE").Split(' ');
 
-		private static T Field<T>(Digrafid dialog, string name)
-		{
-			return (T)typeof(Digrafid).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-		}
-
 		// The dialog as Solve > Digrafid sets it up, with the tip located and a location picked.
 		private static Digrafid LocateTip(MainForm window, string period, string tip, string location)
 		{
@@ -34,7 +29,7 @@ namespace Security.Tests
 			dialog.initialiseSetup(window.cipherText());
 			dialog.Show();
 			dialog.txtTip.Text = tip;
-			Field<Button>(dialog, "btnTipLocation").PerformClick();
+			TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 			Assert.Contains(location, dialog.cmbDigrafidTipLocation.Items.Cast<string>());
 			dialog.cmbDigrafidTipLocation.SelectedItem = location;
 			return dialog;
@@ -48,7 +43,7 @@ namespace Security.Tests
 			{
 				window.txtCipher.Text = Cipher;
 				Digrafid dialog = LocateTip(window, "8", "wisdom", "53");
-				Assert.Equal("SLGDZEDK OEGMYXLI \r\n    wisd om", Field<TextBox>(dialog, "txtCipherLocation").Text.Replace(Environment.NewLine, "\r\n"));
+				Assert.Equal("SLGDZEDK OEGMYXLI \r\n    wisd om", TestEnvironment.Field<TextBox>(dialog, "txtCipherLocation").Text.Replace(Environment.NewLine, "\r\n"));
 				dialog.chkShowTable.Checked = true;
 				dialog.cmdOK.PerformClick();
 				window.solveDigrafid(dialog);
@@ -100,10 +95,10 @@ namespace Security.Tests
 						periods = string.Join(",", dialog.cmbDigrafidPeriod.Items.Cast<string>().Take(4)) + (dialog.cmbDigrafidPeriod.SelectedIndex >= 0 ? " chosen" : "");
 						dialog.cmbDigrafidPeriod.SelectedItem = "8";
 						dialog.txtTip.Text = "wisdom";
-						Field<Button>(dialog, "btnTipLocation").PerformClick();
+						TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 						// the tip starts 1 letter into a block of 8: it ends before the block does
 						dialog.cmbDigrafidTipLocation.SelectedItem = "50";
-						shown = Field<TextBox>(dialog, "txtCipherLocation").Text;
+						shown = TestEnvironment.Field<TextBox>(dialog, "txtCipherLocation").Text;
 					}
 					catch (Exception ex)
 					{

@@ -32,28 +32,8 @@ namespace Security.Tests
 			dialog.Show();
 			dialog.chkShowRepeatedPairs.Checked = true;
 			dialog.txtTip.Text = tip;
-			((Button)typeof(Grandpre).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 			return dialog;
-		}
-
-		// Runs the action and answers every message box it shows; returns their texts.
-		private static List<string> answerMessages(Action action)
-		{
-			var texts = new List<string>();
-			using (var timer = new Timer { Interval = 100 })
-			{
-				timer.Tick += (sender, e) =>
-				{
-					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-					{
-						texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-						box.Close();
-					}
-				};
-				timer.Start();
-				action();
-			}
-			return texts;
 		}
 
 		[Fact]
@@ -69,7 +49,7 @@ namespace Security.Tests
 					Assert.Equal(new[] { "43", "149" }, dialog.cmbGrandpreTipLocation.Items.Cast<string>());
 					dialog.cmbGrandpreTipLocation.SelectedIndex = 0;
 					Assert.True(dialog.cmdOK.Enabled);
-					Assert.Empty(answerMessages(() => window.solveGrandpre(dialog)));
+					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
 				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
 				Assert.False(Module1.agop());
@@ -87,13 +67,13 @@ namespace Security.Tests
 				{
 					dialog.cmbGrandpreTipLocation.SelectedIndex = 1;
 					window.txtKeyword.Text = "GYRATION DUPLEXES MATCHBOX ZWIEBACK DISFAVOR QUICKIES JUMBLING";
-					Assert.Equal(new[] { "Not enough keywords entered for a 8 x 8 grid." }, answerMessages(() => window.solveGrandpre(dialog)));
+					Assert.Equal(new[] { "Not enough keywords entered for a 8 x 8 grid." }, TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 					window.txtKeyword.Text = Keywords + " ANYTHING";
-					Assert.Equal(new[] { "Too many keywords entered for a 8 x 8 grid." }, answerMessages(() => window.solveGrandpre(dialog)));
+					Assert.Equal(new[] { "Too many keywords entered for a 8 x 8 grid." }, TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 					Assert.Equal("", window.txtPlaintext.Text);
 					// the typed keywords decrypt whatever location was picked
 					window.txtKeyword.Text = Keywords.ToLower().Replace(' ', '/');
-					Assert.Empty(answerMessages(() => window.solveGrandpre(dialog)));
+					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
 				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
 			}
@@ -109,10 +89,10 @@ namespace Security.Tests
 				using (var dialog = locateTip(window, "northern bridge"))
 				{
 					Assert.True(dialog.cmdOK.Enabled);
-					var button = (Button)typeof(Grandpre).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+					var button = TestEnvironment.Field<Button>(dialog, "btnTipLocation");
 					// five different letters never hold a repeated pair
 					dialog.txtTip.Text = "wrong";
-					Assert.Equal(new[] { "Valid tip location not found." }, answerMessages(() => button.PerformClick()));
+					Assert.Equal(new[] { "Valid tip location not found." }, TestEnvironment.AnswerMessageBoxes(() => button.PerformClick()));
 					Assert.False(dialog.cmdOK.Enabled);
 					window.solveGrandpre(dialog);
 				}
@@ -132,7 +112,7 @@ namespace Security.Tests
 				{
 					// the pairs from digit 11 on do not fit the tip
 					string digits = new string(window.cipherText().Where(char.IsDigit).ToArray());
-					Assert.Equal(new[] { "Tip placement invalid." }, answerMessages(() => dialog.solveGrandpre(digits, 10, "", 0, 0)));
+					Assert.Equal(new[] { "Tip placement invalid." }, TestEnvironment.AnswerMessageBoxes(() => dialog.solveGrandpre(digits, 10, "", 0, 0)));
 				}
 				Assert.Equal("", Module1.solutionText);
 				Assert.False(Module1.agop());

@@ -107,8 +107,8 @@ namespace Security.Tests
 				// ZEBRASCDFGHIKLMNOPQTUVWXY read along route 5, rows and columns reordered 3,1,0,4,2
 				dialog.setbestMatchText("WOEIXUQRGTDSAFCLNZKMVPBHY");
 				dialog.Show();
-				((Button)typeof(KeyedAlphFinder).GetField("cmdFindBestKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
-				var best = (TextBox)typeof(KeyedAlphFinder).GetField("txtBestKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				TestEnvironment.Field<Button>(dialog, "cmdFindBestKey").PerformClick();
+				var best = TestEnvironment.Field<TextBox>(dialog, "txtBestKey");
 				Assert.Equal("ZEBRASCDFGHIKLMNOPQTUVWXY", best.Text);
 				Assert.Equal(48, Module1.agno());
 			}

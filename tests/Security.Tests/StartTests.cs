@@ -32,7 +32,7 @@ namespace Security.Tests
 			{
 				int entry = Array.FindIndex(Options.tempDefaultSettings, s => s.key == "MaxMRU");
 				Options.tempDefaultSettings[entry].value = "7";
-				var ok = (Button)typeof(Options).GetField("btnOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
+				var ok = TestEnvironment.Field<Button>(options, "btnOK");
 				options.Show();
 				ok.PerformClick();
 			}

@@ -42,6 +42,14 @@ namespace Security.Tests
 		}
 
 		/// <summary>
+		/// A field of a form, public or not.
+		/// </summary>
+		internal static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(form);
+		}
+
+		/// <summary>
 		/// Runs an action and closes each message box it shows, as a user pressing its default button
 		/// would; returns the texts of the message boxes.
 		/// </summary>
@@ -54,7 +62,7 @@ namespace Security.Tests
 				{
 					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
 					{
-						texts.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box));
+						texts.Add(Field<string>(box, "msgbox_text"));
 						box.Close();
 					}
 				};

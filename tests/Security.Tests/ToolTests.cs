@@ -10,11 +10,6 @@ namespace Security.Tests
 {
 	public class ToolTests
 	{
-		private static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
-		}
-
 		[Fact]
 		public void ParserSeparatesTheCipherFileIntoOneFilePerPuzzle()
 		{
@@ -29,8 +24,8 @@ namespace Security.Tests
 				parser.sourceFileTextBox.Text = source;
 				parser.targetFolderTextBox.Text = target;
 				parser.Show();
-				Field<Button>(parser, "SelectAllButton").PerformClick();
-				var messages = TestEnvironment.AnswerMessageBoxes(() => Field<Button>(parser, "ParseButton").PerformClick());
+				TestEnvironment.Field<Button>(parser, "SelectAllButton").PerformClick();
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(parser, "ParseButton").PerformClick());
 				Assert.Equal(new[] { "2 cipher files were parsed successfully." }, messages);
 			}
 			Assert.Equal("ABC DEF GHI", File.ReadAllText(Path.Combine(target, "A-1. Quote.txt")));
@@ -43,7 +38,7 @@ namespace Security.Tests
 		{
 			var sudoku = new Sudoku();
 			sudoku.Show();
-			Field<TextBox>(sudoku, "sudokuTextBox").Text = puzzle;
+			TestEnvironment.Field<TextBox>(sudoku, "sudokuTextBox").Text = puzzle;
 			return sudoku;
 		}
 
@@ -52,8 +47,8 @@ namespace Security.Tests
 		{
 			using (var sudoku = ShowSudoku(Puzzle))
 			{
-				Field<Button>(sudoku, "sudokuSolve").PerformClick();
-				Assert.Equal("Unique solution found", Field<Label>(sudoku, "sudokuSolutionsFound").Text);
+				TestEnvironment.Field<Button>(sudoku, "sudokuSolve").PerformClick();
+				Assert.Equal("Unique solution found", TestEnvironment.Field<Label>(sudoku, "sudokuSolutionsFound").Text);
 				string board = (string)typeof(Sudoku).GetMethod("readBoard", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sudoku, null);
 				Assert.Equal("534678912672195348198342567859761423426853791713924856961537284287419635345286179", board);
 			}
@@ -68,7 +63,7 @@ namespace Security.Tests
 			{
 				timer.Tick += (sender, e) => { timer.Stop(); sudoku.Close(); };
 				timer.Start();
-				Field<Button>(sudoku, "sudokuSolve").PerformClick();
+				TestEnvironment.Field<Button>(sudoku, "sudokuSolve").PerformClick();
 			}
 			Assert.True(sudoku.IsDisposed);
 			Assert.False(Module1.gSolveSudoku);
@@ -78,8 +73,8 @@ namespace Security.Tests
 		{
 			var dialog = new CreateDataFiles();
 			dialog.Show();
-			Field<TextBox>(dialog, "sourceFileTextBox").Text = source;
-			Field<TextBox>(dialog, "targetFolderTextBox").Text = target;
+			TestEnvironment.Field<TextBox>(dialog, "sourceFileTextBox").Text = source;
+			TestEnvironment.Field<TextBox>(dialog, "targetFolderTextBox").Text = target;
 			return dialog;
 		}
 
@@ -96,10 +91,10 @@ namespace Security.Tests
 			File.WriteAllText(source, "Abc, ab d.");
 			using (var dialog = ShowCreateDataFiles(source, target))
 			{
-				Field<CheckBox>(dialog, "single").Checked = true;
-				Field<CheckBox>(dialog, "Digraph").Checked = true;
-				Field<CheckBox>(dialog, "standardAlphabet").Checked = true;
-				var messages = TestEnvironment.AnswerMessageBoxes(() => Field<Button>(dialog, "createFilesButton").PerformClick());
+				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
+				TestEnvironment.Field<CheckBox>(dialog, "Digraph").Checked = true;
+				TestEnvironment.Field<CheckBox>(dialog, "standardAlphabet").Checked = true;
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick());
 				Assert.Equal(new[] { "The Data files were created successfully." }, messages);
 			}
 			string[] singles = File.ReadAllLines(Path.Combine(target, "Singles.txt"));
@@ -119,9 +114,9 @@ namespace Security.Tests
 			TestEnvironment.Setup("THE");
 			using (var dialog = ShowCreateDataFiles(Path.Combine(TestEnvironment.Folder, "missing.txt"), TestEnvironment.Folder))
 			{
-				Field<CheckBox>(dialog, "single").Checked = true;
-				Field<Button>(dialog, "createFilesButton").PerformClick();
-				Assert.True(Field<Button>(dialog, "createFilesButton").Enabled);
+				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
+				TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick();
+				Assert.True(TestEnvironment.Field<Button>(dialog, "createFilesButton").Enabled);
 			}
 		}
 }

@@ -18,7 +18,7 @@ namespace Security.Tests
 		private static void LocateTip(TriSquare dialog, string tip)
 		{
 			dialog.txtTip.Text = tip;
-			((Button)typeof(TriSquare).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 		}
 
 		[Fact]

@@ -22,10 +22,9 @@ namespace Security.Tests
 			using (var window = new MainForm())
 			using (WordSearch dialog = window.showWordSearch(mode, ""))
 			{
-				BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-				((TextBox)typeof(WordSearch).GetField("wordSearchTextBox", flags).GetValue(dialog)).Text = query;
-				typeof(WordSearch).GetMethod("wordSearchTextBox_KeyPress", flags).Invoke(dialog, new object[] { null, new KeyPressEventArgs('\r') });
-				Assert.Equal(expected.Replace("|", Environment.NewLine), ((TextBox)typeof(WordSearch).GetField("result", flags).GetValue(dialog)).Text);
+				TestEnvironment.Field<TextBox>(dialog, "wordSearchTextBox").Text = query;
+				typeof(WordSearch).GetMethod("wordSearchTextBox_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, new KeyPressEventArgs('\r') });
+				Assert.Equal(expected.Replace("|", Environment.NewLine), TestEnvironment.Field<TextBox>(dialog, "result").Text);
 			}
 		}
 
