@@ -2283,7 +2283,7 @@ namespace CryptoCrack
             {
                 this.cmbCMBifidTipLocation.Items.Clear();
 
-                isFirstAccess = findTipLocations(isFirstAccess, Convert.ToInt32(this.cmbCMBifidPeriod.Text));
+                isFirstAccess = findTipLocations(true, Convert.ToInt32(this.cmbCMBifidPeriod.Text));
                 if (isFirstAccess)
                 {
                     MessageBox.Show("Valid tip location not found.", "CM Bifid Cipher Setup", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

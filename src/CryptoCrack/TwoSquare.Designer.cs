@@ -2290,7 +2290,7 @@ namespace CryptoCrack
                 return;
             }
             this.cmbTwoSquareTipLocation.Items.Clear();
-            this.isFirstAccess = this.findTipLocations(this.isFirstAccess);
+            this.isFirstAccess = this.findTipLocations(true);
             if (this.isFirstAccess)
             {
                 MessageBox.Show("Valid tip location not found.", "Two Square Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -75,6 +75,25 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ALaterTipThatIsNotFoundIsReportedAndNotSolved()
+		{
+			TestEnvironment.Setup("THE");
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "GBGTYTDPBDSVHGKNQKAPCFTBUGGDWBQHAQYGMNIFBTHBDQGYIUVTULR";
+				using (var dialog = LocateTip(window, 6, "MIDNIGHT", 24))
+				{
+					dialog.txtTip.Text = new string('E', 60);
+					var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick());
+					Assert.Equal(new[] { "Valid tip location not found." }, messages);
+					dialog.cmdOK.PerformClick();
+					window.solveCMBifid(dialog);
+				}
+				Assert.Equal("", window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
 		public void TheChosenPeriodIsThePeriodRestored()
 		{
 			TestEnvironment.Setup("THE");
