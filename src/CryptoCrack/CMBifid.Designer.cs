@@ -2286,6 +2286,7 @@ namespace CryptoCrack
                 isFirstAccess = findTipLocations(true, Convert.ToInt32(this.cmbCMBifidPeriod.Text));
                 if (isFirstAccess)
                 {
+                    this.cmdOK.Enabled = false;
                     MessageBox.Show("Valid tip location not found.", "CM Bifid Cipher Setup", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 }
             }

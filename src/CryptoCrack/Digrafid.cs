@@ -1804,10 +1804,11 @@ namespace CryptoCrack
 				MessageBox.Show("No tip entered.\nPlease enter a tip and try again.\n", "Digrafid Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			} else {
 				cmbDigrafidTipLocation.Items.Clear();
-				// The result is stored back so that only the first successful search auto-selects
-				// a location.
-				isFirstAccess = findTipLocations(isFirstAccess, System.Convert.ToInt32(cmbDigrafidPeriod.Text));
+				// Every search starts afresh: the first location found is picked, and none found
+				// leaves nothing that OK could store.
+				isFirstAccess = findTipLocations(true, System.Convert.ToInt32(cmbDigrafidPeriod.Text));
 				if ((isFirstAccess)) {
+					cmdOK.Enabled = false;
 					MessageBox.Show("Valid tip location not found.", "Digrafid Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 			}

@@ -580,10 +580,6 @@ namespace CryptoCrack
 		/// </summary>
 		internal void solveCMBifid(CMBifid dialog)
 		{
-			if (dialog.cmbCMBifidTipLocation.SelectedIndex < 0)
-			{
-				return;
-			}
 			int period = Convert.ToInt32(dialog.cmbCMBifidPeriod.Text);
 			int tipLocation = Convert.ToInt32(dialog.cmbCMBifidTipLocation.Text) - 1;
 			dialog.solveCMBifid(cipherText(), period, tipLocation, txtKeyword.Text, Left, Top);
@@ -695,10 +691,6 @@ namespace CryptoCrack
 		/// </summary>
 		internal void solveTriSquare(TriSquare dialog)
 		{
-			if (dialog.cmbTriSquareTipLocation.SelectedIndex < 0)
-			{
-				return;
-			}
 			int tipLocation = Convert.ToInt32(dialog.cmbTriSquareTipLocation.SelectedItem) - 1;
 			dialog.solveTriSquare(cipherText(), tipLocation, txtKeyword.Text, Left, Top);
 			showSolution();
@@ -728,10 +720,6 @@ namespace CryptoCrack
 		/// </summary>
 		internal void solveQuagmire(Quagmire dialog, int type)
 		{
-			if (dialog.cmbQuagmireTipLocation.SelectedIndex < 0)
-			{
-				return;
-			}
 			int period = Convert.ToInt32(dialog.cmbQuagmirePeriod.Items[Quagmire.getLastUsedPeriod()]);
 			int tipLocation = Convert.ToInt32(dialog.cmbQuagmireTipLocation.Items[Quagmire.getLastUsedTipLocation()]);
 			dialog.solveQuagmire(new string(cipherText().ToUpper().Where(c => c >= 'A' && c <= 'Z').ToArray()), type, period, tipLocation, txtKeyword.Text, Left, Top);
@@ -768,10 +756,6 @@ namespace CryptoCrack
 		/// </summary>
 		internal void solveTwoSquare(TwoSquare dialog)
 		{
-			if (dialog.cmbTwoSquareTipLocation.SelectedIndex < 0)
-			{
-				return;
-			}
 			int tipLocation = Convert.ToInt32(dialog.cmbTwoSquareTipLocation.Items[TwoSquare.getLastUsedTipLocation()]) - 1;
 			dialog.solveTwoSquare(cipherText(), TwoSquare.getLastUsedGridWidth(), tipLocation, txtKeyword.Text, Left, Top);
 			showSolution();
@@ -803,10 +787,6 @@ namespace CryptoCrack
 		/// </summary>
 		internal void solveDigrafid(Digrafid dialog)
 		{
-			if (dialog.cmbDigrafidTipLocation.SelectedIndex < 0)
-			{
-				return;
-			}
 			int period = Convert.ToInt32(dialog.cmbDigrafidPeriod.Text);
 			int tipLocation = Convert.ToInt32(dialog.cmbDigrafidTipLocation.SelectedItem) - 1;
 			dialog.solveDigrafid(cipherText(), period, tipLocation, txtKeyword.Text, Left, Top);

@@ -652,6 +652,7 @@ namespace CryptoCrack
 					this.isFirstAccess = this.findTipLocations(this.isFirstAccess);
 					if (this.cmbQuagmireTipLocation.Items.Count == 0)
 					{
+						this.cmdOK.Enabled = false;
 						MessageBox.Show("No valid tip location found.", "Quagmire Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 					return;

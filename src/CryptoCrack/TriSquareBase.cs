@@ -2284,6 +2284,7 @@ namespace CryptoCrack
         {
           if (isFirstAccess == true)
           {
+            cmdOK.Enabled = false;
             MessageBox.Show("Valid tip location not found.", "Tri-Square Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           }
         }

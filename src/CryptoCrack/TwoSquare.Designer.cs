@@ -2293,6 +2293,7 @@ namespace CryptoCrack
             this.isFirstAccess = this.findTipLocations(true);
             if (this.isFirstAccess)
             {
+                this.cmdOK.Enabled = false;
                 MessageBox.Show("Valid tip location not found.", "Two Square Cipher Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }

@@ -75,7 +75,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void ALaterTipThatIsNotFoundIsReportedAndNotSolved()
+		public void ALaterTipThatIsNotFoundIsReportedAndCannotBeTaken()
 		{
 			TestEnvironment.Setup("THE");
 			using (var window = new MainForm())
@@ -86,10 +86,8 @@ namespace Security.Tests
 					dialog.txtTip.Text = new string('E', 60);
 					var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick());
 					Assert.Equal(new[] { "Valid tip location not found." }, messages);
-					dialog.cmdOK.PerformClick();
-					window.solveCMBifid(dialog);
+					Assert.False(dialog.cmdOK.Enabled);
 				}
-				Assert.Equal("", window.txtPlaintext.Text);
 			}
 		}
 
