@@ -299,11 +299,11 @@ namespace CryptoCrack
 		}
 
 		/// <summary>
-		/// The cipher box's text with its line breaks turned into spaces.
+		/// The cipher box's text without its white space: the line breaks and the spaces between groups.
 		/// </summary>
 		internal string cipherText()
 		{
-			return txtCipher.Text.Replace("\r\n", " ").Replace("\n", " ").Trim();
+			return new string(txtCipher.Text.Where(c => !char.IsWhiteSpace(c)).ToArray());
 		}
 
 		/// <summary>
@@ -488,9 +488,7 @@ namespace CryptoCrack
 
 		private void mnuKasiski_Click(object sender, EventArgs e)
 		{
-			Form2 form = new Form2 { Size = new Size(640, 600), Text = "Kasiski Examination", StartPosition = FormStartPosition.Manual, Left = Left + 30, Top = Top + 30 };
-			form.Form2TextBox.Text = kasiski();
-			form.Show(this);
+			showResults("Kasiski Examination", kasiski());
 		}
 
 		/// <summary>
@@ -512,9 +510,7 @@ namespace CryptoCrack
 				Module1.agoe("No statistics data for " + Module1.agnk());
 				return;
 			}
-			Form2 form = new Form2 { Size = new Size(400, 600), Text = "Cipher Type Identification", StartPosition = FormStartPosition.Manual, Left = Left + 30, Top = Top + 30 };
-			form.Form2TextBox.Text = result;
-			form.Show(this);
+			showResults("Cipher Type Identification", result);
 		}
 
 		/// <summary>
@@ -593,8 +589,9 @@ namespace CryptoCrack
 				dialog.Left = Left + 30;
 				dialog.Top = Top + 30;
 				dialog.setCipherText(cipherText());
-				// the plaintext box holds the plaintext, a blank line and the keys
-				dialog.setbestMatchText(txtPlaintext.Text.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None)[0].Replace("\r\n", " ").Replace("\n", " ").Trim());
+				// the plaintext box holds the plaintext, a blank line and the keys; its letters stand
+				// against the cipher's letter by letter, white space left out of both
+				dialog.setbestMatchText(new string(txtPlaintext.Text.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None)[0].Where(c => !char.IsWhiteSpace(c)).ToArray()));
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
 					findKeyword(dialog);

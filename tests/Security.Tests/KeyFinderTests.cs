@@ -17,7 +17,7 @@ namespace Security.Tests
 			using (var dialog = new KeywordFinder())
 			{
 				dialog.setCipherText(window.cipherText());
-				dialog.setbestMatchText(Plaintext);
+				dialog.setbestMatchText(Plaintext.Replace(" ", ""));
 				((RadioButton)typeof(KeywordFinder).GetField(keyType).GetValue(dialog)).Checked = true;
 				using (Form2 results = window.findKeyword(dialog))
 				{
