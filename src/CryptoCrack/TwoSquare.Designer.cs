@@ -2075,74 +2075,121 @@ namespace CryptoCrack
             Module1.publishSolution(this.lowerCase ? plaintext.ToLower() : plaintext, "Left key: " + TwoSquare.possibleKeysLeft.GetValue(0, bestLeft) + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + TwoSquare.possibleKeysRight.GetValue(0, bestRight) + " " + TwoSquare.bestKeyRight);
         }
 
+        // Searches both keywords without the dictionary: from a few random starts the keywords change a letter at
+        // a time, each turned into its keyed square; a step that scores better is kept, a worse one now and then,
+        // and each new best is published with its keywords and squares.
         private unsafe void bruteforce()
         {
-            string alphabet = Module1.agpr(this.gridSize, Options.getDefaultMissingGridLetter());
+            const int starts = 4;
+            const int steps = 40000;
+            string missingLetter = Options.getDefaultMissingGridLetter();
+            string alphabet = Module1.agpr(this.gridSize, missingLetter);
+            // keywords are words: their common letters are tried more often
+            string letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZEEEAARRIIOOTTNNSSLLC";
+            if (this.gridSize == 5)
+            {
+                letters = letters.Replace(missingLetter, "");
+            }
             int cells = alphabet.Length;
-            sbyte* left = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
-            sbyte* right = left + cells + 1;
+            int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
+            // the left square, a NUL, the right square, a NUL
+            sbyte* squarePtr = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
+            // a step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length of the text
+            double temperature = this.cipherLength / 24.0;
             Random random = new Random();
             int bestScore = int.MinValue;
-            int trials = 0;
             Module1.agoe("Brute force search");
             Module1.afmq(Module1.agnk());
-            Module1.agob(100);
-            for (int restart = 0; restart < 100 && Module1.agop(); restart++)
+            Module1.agob(starts * steps);
+            for (int start = 0; start < starts && Module1.agop(); start++)
             {
-                for (int i = 0; i < cells; i++)
+                // the keywords and keyed squares of the left [0] and right [1] square
+                string[] keywords = new string[] { "", "" };
+                string[] squares = new string[2];
+                for (int side = 0; side <= 1; side++)
                 {
-                    int j = random.Next(i + 1);
-                    left[i] = left[j];
-                    left[j] = (sbyte)alphabet[i];
-                    j = random.Next(i + 1);
-                    right[i] = right[j];
-                    right[j] = (sbyte)alphabet[i];
-                }
-                this.decrypt(left, right);
-                int score = Module1.afms(this.plainPtr);
-                int failures = 0;
-                while (failures < 2000 && Module1.agop())
-                {
-                    sbyte* square = (random.Next(2) == 0) ? left : right;
-                    int a = random.Next(cells);
-                    int b = random.Next(cells);
-                    sbyte letter = square[a];
-                    square[a] = square[b];
-                    square[b] = letter;
-                    this.decrypt(left, right);
-                    int trial = Module1.afms(this.plainPtr);
-                    if (trial > score)
+                    while (keywords[side].Length < 6)
                     {
-                        score = trial;
-                        failures = 0;
+                        string letter = letters.Substring(random.Next(letters.Length), 1);
+                        if (!keywords[side].Contains(letter))
+                        {
+                            keywords[side] += letter;
+                        }
+                    }
+                    squares[side] = this.gridSize == 5 ? this.getKeyedAlphabet(keywords[side], alphabet) : this.getKeyedAlphabet6(keywords[side], alphabet);
+                    for (int i = 0; i < cells; i++)
+                    {
+                        squarePtr[side * (cells + 1) + i] = (sbyte)squares[side][i];
+                    }
+                }
+                this.decrypt(squarePtr, squarePtr + cells + 1);
+                int score = Module1.afms(this.plainPtr);
+                for (int step = 0; step < steps && Module1.agop(); step++)
+                {
+                    // a keyword letter added, removed or replaced (a letter already in the keyword changes places with it)
+                    int side = random.Next(2);
+                    string keyword = keywords[side];
+                    int change = random.Next(10);
+                    int posn = random.Next(keyword.Length);
+                    string letter = letters.Substring(random.Next(letters.Length), 1);
+                    if (change <= 2)
+                    {
+                        if (keyword.Length < maxKeyLength && !keyword.Contains(letter))
+                        {
+                            keyword = keyword.Insert(random.Next(keyword.Length + 1), letter);
+                        }
+                    }
+                    else if (change <= 4)
+                    {
+                        if (keyword.Length > 1)
+                        {
+                            keyword = keyword.Remove(posn, 1);
+                        }
                     }
                     else
                     {
-                        failures++;
-                        if (trial < score)
+                        keyword = keyword.Replace(letter, keyword.Substring(posn, 1)).Remove(posn, 1).Insert(posn, letter);
+                    }
+                    if (keyword == keywords[side])
+                    {
+                        continue;
+                    }
+                    string square = this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
+                    for (int i = 0; i < cells; i++)
+                    {
+                        squarePtr[side * (cells + 1) + i] = (sbyte)square[i];
+                    }
+                    this.decrypt(squarePtr, squarePtr + cells + 1);
+                    int newScore = Module1.afms(this.plainPtr);
+                    if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
+                    {
+                        score = newScore;
+                        keywords[side] = keyword;
+                        squares[side] = square;
+                        if (score > bestScore)
                         {
-                            square[b] = square[a];
-                            square[a] = letter;
+                            bestScore = score;
+                            TwoSquare.bestKeyLeft = squares[0];
+                            TwoSquare.bestKeyRight = squares[1];
+                            string plaintext = new string(this.plainPtr);
+                            Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + keywords[0] + " " + squares[0] + "\r\nRight key: " + keywords[1] + " " + squares[1]);
                         }
                     }
-                    trials++;
-                    if (trials % 1000 == 0)
+                    else
                     {
+                        for (int i = 0; i < cells; i++)
+                        {
+                            squarePtr[side * (cells + 1) + i] = (sbyte)squares[side][i];
+                        }
+                    }
+                    if ((step + 1) % 800 == 0)
+                    {
+                        Module1.agnf(start * steps + step + 1);
                         Application.DoEvents();
                     }
                 }
-                if (score > bestScore)
-                {
-                    bestScore = score;
-                    TwoSquare.bestKeyLeft = new string(left);
-                    TwoSquare.bestKeyRight = new string(right);
-                    this.decrypt(left, right);
-                    string plaintext = new string(this.plainPtr);
-                    Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + TwoSquare.bestKeyLeft + "\r\nRight key: " + TwoSquare.bestKeyRight);
-                }
-                Module1.agnf(restart + 1);
             }
-            Module1.amfn((void*)left);
+            Module1.amfn((void*)squarePtr);
         }
 
         private void InitializeComponent()

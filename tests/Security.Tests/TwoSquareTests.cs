@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -122,24 +123,31 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void BruteForcePublishesTheBestSquaresItFoundUntilStopped()
+		public void BruteForceWithoutTheDictionaryFindsReadablePlaintext()
 		{
-			TestEnvironment.Setup(Words);
+			TestEnvironment.Setup(File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).ToArray());
+			// 548 letters, keys PLANET, GARDEN
+			string plain = "thevillagelayquietunderthefirstsnowofwintersmokerosefromeverychimneyandtheoldmillerwalkedslowlyalongthefrozenroad" +
+				"towardthebridgehehadlivedthereformorethansixtyyearsandhekneweveryfamilybynameeachmorninghestoppedatthebakerywheretheyoung" +
+				"womanbehindthecountergavehimawarmloafandaskedabouthishealthhealwaysansweredthathefeltasstrongastheriverinspringalthough" +
+				"hiskneestoldanotherstorythatmorningastrangerstoodatthebridgelookingdownatthedarkwaterthemillergreetedhimandthestranger" +
+				"turnedwithasmileandaskedwhetheranyoneinthevillagestillrememberedthegreatflood";
+			Func<string, bool> readable = found => found.Length == plain.Length && plain.Where((c, i) => found[i] == c).Count() >= plain.Length * 4 / 5;
 			using (var window = new MainForm())
-			using (var timer = new Timer { Interval = 1000 })
+			using (var timer = new Timer { Interval = 100 })
 			{
-				string cipher = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD"));
+				string cipher = Encrypt(plain.ToUpper(), Square("PLANET"), Square("GARDEN"));
 				window.txtCipher.Text = cipher;
-				TwoSquare dialog = Locate(window, "difficult", Plain.IndexOf("DIFFICULT"), false);
+				TwoSquare dialog = Locate(window, "thevillage", 0, false);
 				window.mnuDictionarySearch.PerformClick();
-				timer.Tick += (sender, e) => Module1.agmt();
+				// the user stops the search once the plaintext reads well
+				timer.Tick += (sender, e) => { if (readable(Module1.solutionText.Split('\r')[0])) Module1.agmt(); };
 				timer.Start();
 				window.solveTwoSquare(dialog);
 				string[] lines = window.txtPlaintext.Text.Split(new[] { "\r\n" }, StringSplitOptions.None);
-				string left = lines[2].Substring("Left key: ".Length), right = lines[3].Substring("Right key: ".Length);
-				Assert.Equal(Alphabet, new string(left.OrderBy(c => c).ToArray()));
-				Assert.Equal(Alphabet, new string(right.OrderBy(c => c).ToArray()));
-				Assert.Equal(cipher, Encrypt(lines[0].ToUpper(), left, right));
+				Assert.True(readable(lines[0]), lines[0]);
+				// the published squares are those of the plaintext
+				Assert.Equal(cipher, Encrypt(lines[0].ToUpper(), lines[2].Split(' ').Last(), lines[3].Split(' ').Last()));
 			}
 		}
 	}
