@@ -155,36 +155,17 @@ namespace CryptoCrack
         /// </summary>
         private static unsafe void rotateSquare(string keyedAlph)
         {
-            int i, j, swap;
             int gridWidth = KeyedAlphFinder.gridWidth;
             int* colKey = stackalloc int[gridWidth];
-            for (i = 0; i < gridWidth; i++)
+            for (int i = 0; i < gridWidth; i++)
             {
                 colKey[i] = i;
             }
-            while (true)
+            do
             {
                 KeyedAlphFinder.testRoutes(KeyedAlphFinder.rotateGrid(keyedAlph, colKey), 1);
-                for (i = gridWidth - 2; i >= 0 && colKey[i] > colKey[i + 1]; i--)
-                {
-                }
-                if (i < 0)
-                {
-                    break;
-                }
-                for (j = gridWidth - 1; colKey[j] < colKey[i]; j--)
-                {
-                }
-                swap = colKey[i];
-                colKey[i] = colKey[j];
-                colKey[j] = swap;
-                for (i = i + 1, j = gridWidth - 1; i < j; i++, j--)
-                {
-                    swap = colKey[i];
-                    colKey[i] = colKey[j];
-                    colKey[j] = swap;
-                }
             }
+            while (Module1.nextPermutation(colKey, gridWidth));
         }
 
         /// <summary>

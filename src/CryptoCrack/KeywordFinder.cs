@@ -128,10 +128,9 @@ namespace CryptoCrack
         /// </summary>
         unsafe private static void permuteKey(string sortedLetters, string keyedAlphabet, int type)
         {
-            int i, j, n = sortedLetters.Length;
-            sbyte swap;
+            int n = sortedLetters.Length;
             sbyte* letters = stackalloc sbyte[n + 1];
-            for (i = 0; i < n; i++)
+            for (int i = 0; i < n; i++)
             {
                 letters[i] = (sbyte)sortedLetters[i];
             }
@@ -146,27 +145,9 @@ namespace CryptoCrack
                     Module1.agnf(keyTrials);
                     Application.DoEvents();
                 }
-
-                // Next order: find the last letter smaller than its successor, swap it with the
-                // last letter greater than it, and reverse the letters after it.
-                for (i = n - 2; i >= 0 && letters[i] >= letters[i + 1]; i--)
-                {
-                }
-                if (i < 0)
+                if (!Module1.nextPermutation(letters, n))
                 {
                     break;
-                }
-                for (j = n - 1; letters[j] <= letters[i]; j--)
-                {
-                }
-                swap = letters[i];
-                letters[i] = letters[j];
-                letters[j] = swap;
-                for (i = i + 1, j = n - 1; i < j; i++, j--)
-                {
-                    swap = letters[i];
-                    letters[i] = letters[j];
-                    letters[j] = swap;
                 }
             }
             Module1.agnf(keyTrials);

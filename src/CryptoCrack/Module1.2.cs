@@ -1084,6 +1084,34 @@ namespace CryptoCrack
 		{
 			solutionText = plaintext + "\r\n\r\n" + keys;
 		}
+		// Puts the items in their next order of the lexicographic sequence: the last item smaller than
+		// its successor is swapped with the last item greater than it and the items after it are
+		// reversed. False, with nothing changed, when they are already in their last order.
+		internal static unsafe bool nextPermutation<T>(T* items, int count) where T : unmanaged, IComparable<T>
+		{
+			int i, j;
+			T swap;
+			for (i = count - 2; i >= 0 && items[i].CompareTo(items[i + 1]) >= 0; i--)
+			{
+			}
+			if (i < 0)
+			{
+				return false;
+			}
+			for (j = count - 1; items[j].CompareTo(items[i]) <= 0; j--)
+			{
+			}
+			swap = items[i];
+			items[i] = items[j];
+			items[j] = swap;
+			for (i = i + 1, j = count - 1; i < j; i++, j--)
+			{
+				swap = items[i];
+				items[i] = items[j];
+				items[j] = swap;
+			}
+			return true;
+		}
 
 		/// <summary>
 		/// Estimates the number of words in the selected dictionary files. Each line is taken as i
