@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Windows.Forms;
 using CryptoCrack;
 using Xunit;
@@ -18,7 +17,7 @@ namespace Security.Tests
 			{
 				dialog.setCipherText(window.cipherText());
 				dialog.setbestMatchText(Plaintext.Replace(" ", ""));
-				((RadioButton)typeof(KeywordFinder).GetField(keyType).GetValue(dialog)).Checked = true;
+				TestEnvironment.Field<RadioButton>(dialog, keyType).Checked = true;
 				using (Form2 results = window.findKeyword(dialog))
 				{
 					return results.Form2TextBox.Text;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CryptoCrack;
 using Xunit;
@@ -46,7 +45,7 @@ namespace Security.Tests
 			dialog.initialiseSetup(window.cipherText(), width);
 			dialog.Show();
 			dialog.txtTip.Text = tip;
-			((Button)typeof(TwoSquare).GetField("btnTipLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick();
 			Assert.Contains((position + 1).ToString(), dialog.cmbTwoSquareTipLocation.Items.Cast<string>());
 			dialog.cmbTwoSquareTipLocation.SelectedItem = (position + 1).ToString();
 			dialog.chkShowTable.Checked = showTable;
