@@ -2117,10 +2117,7 @@ namespace CryptoCrack
                         }
                     }
                     squares[side] = this.gridSize == 5 ? this.getKeyedAlphabet(keywords[side], alphabet) : this.getKeyedAlphabet6(keywords[side], alphabet);
-                    for (int i = 0; i < cells; i++)
-                    {
-                        squarePtr[side * (cells + 1) + i] = (sbyte)squares[side][i];
-                    }
+                    TwoSquare.putSquare(squarePtr, side, squares[side]);
                 }
                 this.decrypt(squarePtr, squarePtr + cells + 1);
                 int score = Module1.afms(this.plainPtr);
@@ -2155,10 +2152,7 @@ namespace CryptoCrack
                         continue;
                     }
                     string square = this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
-                    for (int i = 0; i < cells; i++)
-                    {
-                        squarePtr[side * (cells + 1) + i] = (sbyte)square[i];
-                    }
+                    TwoSquare.putSquare(squarePtr, side, square);
                     this.decrypt(squarePtr, squarePtr + cells + 1);
                     int newScore = Module1.afms(this.plainPtr);
                     if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
@@ -2177,10 +2171,7 @@ namespace CryptoCrack
                     }
                     else
                     {
-                        for (int i = 0; i < cells; i++)
-                        {
-                            squarePtr[side * (cells + 1) + i] = (sbyte)squares[side][i];
-                        }
+                        TwoSquare.putSquare(squarePtr, side, squares[side]);
                     }
                     if ((step + 1) % 800 == 0)
                     {
@@ -2190,6 +2181,16 @@ namespace CryptoCrack
                 }
             }
             Module1.amfn((void*)squarePtr);
+        }
+
+        // Writes one side's keyed square into the buffer that bruteforce decrypts with: the left square, a NUL,
+        // the right square, a NUL.
+        private static unsafe void putSquare(sbyte* squarePtr, int side, string square)
+        {
+            for (int i = 0; i < square.Length; i++)
+            {
+                squarePtr[side * (square.Length + 1) + i] = (sbyte)square[i];
+            }
         }
 
         private void InitializeComponent()
