@@ -2359,7 +2359,7 @@ namespace CryptoCrack
                 if (ctrOne != 0)
                 {
                     cipherBank = cipherBank.Append(Convert.ToChar(stringSpaces), ctrOne);
-                    plainCounter = dimensions - ctrOne;
+                    plainCounter = Math.Min(dimensions - ctrOne, tipText.Length);
                     cipherBank = cipherBank.Append(tipText.ToLower().Substring(0, plainCounter));
                     cipherBank = cipherBank.Append(stringSpaces);
                     cipherCounter = plainCounter;

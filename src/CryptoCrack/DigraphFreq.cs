@@ -230,6 +230,7 @@ namespace CryptoCrack
                             //value in actual grid
                             dispTotal = cellValue + dispTotal;
                             columnTotals.SetValue((int)columnTotals.GetValue(col) + cellValue, col);
+                            columnTotals.SetValue((int)columnTotals.GetValue(gridSize + 1) + cellValue, gridSize + 1);
                             gridLabel.Text = System.Convert.ToString(cellValue);
                             if (!(row == col))
                             {

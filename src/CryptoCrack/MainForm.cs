@@ -70,6 +70,7 @@ namespace CryptoCrack
 		public MainForm()
 		{
 			InitializeComponent();
+			mnuDictionarySearch.Checked = true;
 			applySettings();
 		}
 
@@ -91,7 +92,7 @@ namespace CryptoCrack
 			this.mnuRecentSeparator = new System.Windows.Forms.ToolStripSeparator();
 			this.mnuExit = new System.Windows.Forms.ToolStripMenuItem("E&xit", null, new System.EventHandler(this.mnuExit_Click));
 			this.mnuSolve = new System.Windows.Forms.ToolStripMenuItem("&Solve");
-			this.mnuStop = new System.Windows.Forms.ToolStripMenuItem("S&top", null, new System.EventHandler(this.mnuStop_Click));
+			this.mnuStop = new System.Windows.Forms.ToolStripMenuItem("St&op", null, new System.EventHandler(this.mnuStop_Click));
 			this.mnuDictionarySearch = new System.Windows.Forms.ToolStripMenuItem("&Dictionary search", null, new System.EventHandler(this.mnuDictionarySearch_Click));
 			this.mnuTools = new System.Windows.Forms.ToolStripMenuItem("&Tools");
 			this.mnuDigraphFrequency = new System.Windows.Forms.ToolStripMenuItem("&Digraph Frequency Count", null, new System.EventHandler(this.mnuDigraphFrequency_Click));
@@ -285,8 +286,7 @@ namespace CryptoCrack
 			Module1.agnl(Options.getDefaultKeywordLang());
 			Module1.agnj(Options.getDefaultPlainLang());
 			Module1.agnn(48);
-			mnuDictionarySearch.Checked = true;
-			Module1.agoq(true);
+			Module1.agoq(mnuDictionarySearch.Checked);
 			updateRecentFiles();
 		}
 
@@ -299,11 +299,11 @@ namespace CryptoCrack
 		}
 
 		/// <summary>
-		/// The cipher box's text without its white space: the line breaks and the spaces between groups.
+		/// The cipher box's text in upper case without its white space: the line breaks and the spaces between groups.
 		/// </summary>
 		internal string cipherText()
 		{
-			return new string(txtCipher.Text.Where(c => !char.IsWhiteSpace(c)).ToArray());
+			return new string(txtCipher.Text.ToUpper().Where(c => !char.IsWhiteSpace(c)).ToArray());
 		}
 
 		/// <summary>
@@ -360,6 +360,11 @@ namespace CryptoCrack
 		/// </summary>
 		internal void openCipherFile(string fileName)
 		{
+			if (!File.Exists(fileName))
+			{
+				MessageBox.Show("File not found:\n" + fileName, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			txtCipher.Text = File.ReadAllText(fileName);
 			recentFiles.Remove(fileName);
 			recentFiles.Insert(0, fileName);
@@ -482,7 +487,10 @@ namespace CryptoCrack
 		private void mnuWordBreaks_Click(object sender, EventArgs e)
 		{
 			Module1.agoa();
-			txtPlaintext.Text = WordSearch.getWordBreaks(txtPlaintext.Text);
+			// only the plaintext before the first blank line: the key lines of a solve follow it
+			string[] parts = txtPlaintext.Text.Split(new[] { "\r\n\r\n" }, 2, StringSplitOptions.None);
+			parts[0] = WordSearch.getWordBreaks(parts[0]);
+			txtPlaintext.Text = string.Join("\r\n\r\n", parts);
 			Module1.agoi();
 		}
 
@@ -562,6 +570,7 @@ namespace CryptoCrack
 				{
 					dialog.cmbCMBifidPeriod.Items.Add(Convert.ToString(period));
 				}
+				dialog.cmbCMBifidPeriod.SelectedIndex = Math.Max(dialog.cmbCMBifidPeriod.Items.IndexOf(Convert.ToString(CMBifid.getLastUsedPeriod())), 0);
 				dialog.initialiseSetup(cipherText());
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{

@@ -649,7 +649,7 @@ namespace CryptoCrack
 				if (this.txtTip.Text.Replace(" ", "").Length >= Convert.ToInt32(this.cmbQuagmirePeriod.Text))
 				{
 					this.cmbQuagmireTipLocation.Items.Clear();
-					this.isFirstAccess = this.findTipLocations(this.isFirstAccess);
+					this.isFirstAccess = this.findTipLocations(true);
 					if (this.cmbQuagmireTipLocation.Items.Count == 0)
 					{
 						this.cmdOK.Enabled = false;

@@ -379,7 +379,7 @@ namespace CryptoCrack
       {
         // Every group holds a tip letter, so a group that would run past the end of the
         // ciphertext means the tip does not fit at this location.
-        if (cipherPosn < cipherText.Length)
+        if (cipherPosn + 3 <= cipherText.Length)
         {
           plainGroup = String.Copy(paddedTipText.Substring(plainPosn, 2));
           cipherGroup = String.Copy(cipherText.Substring(cipherPosn, 3));

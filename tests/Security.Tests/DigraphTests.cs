@@ -26,6 +26,8 @@ namespace Security.Tests
 				Assert.Equal("2", Cell(contacts, 2, 1));
 				Assert.Equal("2", Cell(contacts, 1, 2));
 				Assert.Equal("1", Cell(contacts, 2, 2));
+				// where the row and column totals meet: all the pairs counted
+				Assert.Equal("5", Cell(contacts, 3, 3));
 				contacts.Close();
 				window.mnuDigraphFrequency.PerformClick();
 				Form digraphs = Application.OpenForms.OfType<DigraphFreq>().Last();
@@ -34,6 +36,7 @@ namespace Security.Tests
 				Assert.Equal("2", Cell(digraphs, 2, 1));
 				Assert.Equal("1", Cell(digraphs, 1, 2));
 				Assert.Equal("", Cell(digraphs, 2, 2));
+				Assert.Equal("3", Cell(digraphs, 3, 3));
 				digraphs.Close();
 			}
 		}

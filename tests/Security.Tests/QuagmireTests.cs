@@ -47,6 +47,30 @@ namespace Security.Tests
 			}
 		}
 
+		[Fact]
+		public void EveryLocatePreselectsTheFirstLocation()
+		{
+			TestEnvironment.Setup(PlaintextWords);
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "KZUGR GWAVU AGARN YODYJ HSYSY IOXFR ACVAB LPHVU HQYWE\r\nXRVAB MBAZI JUUPR LRVAB JQUBP OOSZB ASDCP VSINC UXAFB";
+				typeof(Quagmire).GetField("lastUsedTip", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "BEFORE THE ENEMY");
+				using (var dialog = new Quagmire())
+				{
+					dialog.cmbQuagmirePeriod.Items.AddRange(new object[] { "4", "5", "6" });
+					dialog.cmbQuagmirePeriod.SelectedItem = "5";
+					// reopened with the last tip, then located again
+					dialog.initialiseSetup(window.cipherText());
+					dialog.Show();
+					Assert.Equal(0, dialog.cmbQuagmireTipLocation.SelectedIndex);
+					dialog.cmbQuagmireTipLocation.SelectedItem = "57";
+					TestEnvironment.Field<System.Windows.Forms.Button>(dialog, "btnTipLocation").PerformClick();
+					Assert.Equal("16", dialog.cmbQuagmireTipLocation.SelectedItem);
+					Assert.True(dialog.cmdOK.Enabled);
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData(1, 5, "QQATNCMWJFGZWPCMIJHZRHZEIPIYSNGXUMWFJLJFRGZDRBNUMWTWWIYWKAKNFNUMWWGAZKUITIWGHJAKSHMFQZOWSW", "Plain keyword: MOUNTAIN\r\nCipher keyword: \r\nIndicator: RIVER")]
 		[InlineData(2, 4, "FCCLMJBDWTXSKJQBSTAGSVBWLPOYCQXLFCCJKXCJSPBPSHCPZMMJKOFKTMEECMYGWMSKDKAWOOCLFTTUKVIDFCEDCM", "Plain keyword: \r\nCipher keyword: KINGDOM\r\nIndicator: SNOW")]

@@ -67,7 +67,8 @@ namespace Security.Tests
 			TestEnvironment.Setup(Words);
 			using (var window = new MainForm())
 			{
-				window.txtCipher.Text = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD"));
+				// typed in lower case: the main window hands the solver the cipher in upper case
+				window.txtCipher.Text = Encrypt(Plain, Square("EXAMPLE"), Square("KEYWORD")).ToLower();
 				window.solveTwoSquare(Locate(window, "difficult", Plain.IndexOf("DIFFICULT"), true));
 				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: EXAMPLE " + Square("EXAMPLE") + "\r\nRight key: KEYWORD " + Square("KEYWORD"), window.txtPlaintext.Text);
 				Assert.Contains("Table from best match", CloseTable());

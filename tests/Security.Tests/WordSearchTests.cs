@@ -43,6 +43,8 @@ namespace Security.Tests
 		{
 			TestEnvironment.Setup(Words);
 			Assert.Equal("the cat sat there", WordBreaks("thecatsatthere"));
+			// the key lines after the blank line stay as they are
+			Assert.Equal("the cat sat\r\n\r\nLeft key: CAT", WordBreaks("thecatsat\r\n\r\nLeft key: CAT"));
 		}
 
 		[Fact]
