@@ -226,7 +226,37 @@ namespace CryptoCrack
 			setAlphabet(this.plainAlphabetPtr, "");
 			Module1.agoe("Loading the plaintext dictionary");
 			Module1.afmq(Module1.agnk());
-			Module1.agob((int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
+			// Within a period column the tip's plain letters stand as far apart in the plain alphabet as
+			// their cipher letters in the cipher alphabet. With both keywords from the dictionary, the
+			// plain keywords are indexed by the distances they give between the tip letters of each
+			// column, and a cipher keyword is paired only with the plain keywords of its own distances.
+			string getDistances(sbyte* alphabet, string letters)
+			{
+				string text4 = "";
+				for (int i = period; i < Quagmire.tipText.Length; i++)
+				{
+					text4 += (char)((Module1.asjw(alphabet, letters[i]) - Module1.asjw(alphabet, letters[i - period]) + 26) % 26 + 65);
+				}
+				return text4;
+			}
+			bool flag2 = type == 4 && text.Length == 0 && text2.Length == 0;
+			Dictionary<string, List<string>> dictionary = new Dictionary<string, List<string>>();
+			if (flag2)
+			{
+				foreach (string keyword in list3)
+				{
+					setAlphabet(ptr2, keyword);
+					string key = getDistances(ptr2, Quagmire.tipText);
+					if (!dictionary.ContainsKey(key))
+					{
+						dictionary[key] = new List<string>();
+					}
+					dictionary[key].Add(keyword);
+				}
+			}
+			string text7 = cipher.Substring(tipLocation - 1, Quagmire.tipText.Length);
+			// The pairs left are few, so the progress then counts cipher keywords.
+			Module1.agob(flag2 ? list2.Count : (int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
 			Module1.agoe("Searching keywords");
 			int num = int.MinValue;
 			int num2 = 0;
@@ -240,6 +270,10 @@ namespace CryptoCrack
 				// straight one.
 				this.decrypt(ptr, ptr3, this.cipherPtr, plainScore);
 				List<string> list4 = (type == 3) ? new List<string> { list2[j] } : list3;
+				if (flag2 && !dictionary.TryGetValue(getDistances(ptr3, text7), out list4))
+				{
+					list4 = new List<string>();
+				}
 				for (int k = 0; k < list4.Count && Module1.agop(); k++)
 				{
 					setAlphabet(ptr2, list4[k]);
@@ -269,9 +303,14 @@ namespace CryptoCrack
 					num2++;
 					if (num2 % 200 == 0)
 					{
-						Module1.agnf(num2);
+						Module1.agnf(flag2 ? j : num2);
 						Application.DoEvents();
 					}
+				}
+				if (flag2 && j % 200 == 0)
+				{
+					Module1.agnf(j);
+					Application.DoEvents();
 				}
 			}
 			if (text5.Length > 0)

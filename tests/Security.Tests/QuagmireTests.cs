@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CryptoCrack;
@@ -59,6 +60,19 @@ namespace Security.Tests
 				window.txtCipher.Text = cipher;
 				Assert.Contains("57", Solve(window, type, period));
 				Assert.Equal(Plaintext + "\r\n\r\n" + keys, window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
+		public void QuagmireFourWithNeitherKeywordTypedPairsOnlyTheKeywordsThatAgreeWithTheTip()
+		{
+			// every keyword of the system's word list, so pairing each with each would take days
+			TestEnvironment.Setup(File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.All(c => c >= 'a' && c <= 'z')).ToArray());
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "KMZYHNQBZXRXNPTRLRPMRABEEERGQITXQNCRNYZXLTQDRPCLVJVXECUJVKWISJQNCFJJLIAEJGZYTRFHUAVDKMMCQF";
+				Solve(window, 4, 6);
+				Assert.Equal(Plaintext + "\r\n\r\nPlain keyword: FOUNTAIN\r\nCipher keyword: WHISTLED\r\nIndicator: MARBLE", window.txtPlaintext.Text);
 			}
 		}
 
