@@ -254,8 +254,7 @@ namespace CryptoCrack
 					dictionary[key].Add(keyword);
 				}
 			}
-			string text7 = cipher.Substring(tipLocation - 1, Quagmire.tipText.Length);
-			// The pairs left are few, so the progress then counts cipher keywords.
+			// A pruned search counts its progress in cipher keywords.
 			Module1.agob(flag2 ? list2.Count : (int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
 			Module1.agoe("Searching keywords");
 			int num = int.MinValue;
@@ -270,7 +269,7 @@ namespace CryptoCrack
 				// straight one.
 				this.decrypt(ptr, ptr3, this.cipherPtr, plainScore);
 				List<string> list4 = (type == 3) ? new List<string> { list2[j] } : list3;
-				if (flag2 && !dictionary.TryGetValue(getDistances(ptr3, text7), out list4))
+				if (flag2 && !dictionary.TryGetValue(getDistances(ptr3, cipher.Substring(tipLocation - 1, Quagmire.tipText.Length)), out list4))
 				{
 					list4 = new List<string>();
 				}
