@@ -713,7 +713,7 @@ namespace CryptoCrack
 					dialog.cmbQuagmirePeriod.Items.Add(period.ToString());
 				}
 				dialog.cmbQuagmirePeriod.SelectedIndex = Math.Max(Quagmire.getLastUsedPeriod(), 0);
-				dialog.initialiseSetup(new string(cipherText().ToUpper().Where(c => c >= 'A' && c <= 'Z').ToArray()));
+				dialog.initialiseSetup(new string(cipherText().Where(c => c >= 'A' && c <= 'Z').ToArray()));
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
 					solveQuagmire(dialog, mnuQuagmire.DropDownItems.IndexOf((ToolStripItem)sender) + 1);
@@ -728,7 +728,7 @@ namespace CryptoCrack
 		{
 			int period = Convert.ToInt32(dialog.cmbQuagmirePeriod.Items[Quagmire.getLastUsedPeriod()]);
 			int tipLocation = Convert.ToInt32(dialog.cmbQuagmireTipLocation.Items[Quagmire.getLastUsedTipLocation()]);
-			dialog.solveQuagmire(new string(cipherText().ToUpper().Where(c => c >= 'A' && c <= 'Z').ToArray()), type, period, tipLocation, txtKeyword.Text, Left, Top);
+			dialog.solveQuagmire(new string(cipherText().Where(c => c >= 'A' && c <= 'Z').ToArray()), type, period, tipLocation, txtKeyword.Text, Left, Top);
 			showSolution();
 		}
 
