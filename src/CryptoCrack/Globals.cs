@@ -7,6 +7,6 @@ namespace CryptoCrack
 	/// </summary>
 	internal static class Globals
 	{
-		internal static Array Trie;
+		internal static int[,] Trie;
 	}
 }

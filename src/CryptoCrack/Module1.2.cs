@@ -534,7 +534,7 @@ namespace CryptoCrack
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
 			// The trie has 1,000,000 nodes of 27 ints. Columns 0-25 hold child node indexes and
 			// start as cwp, meaning no child. Column cwn is the end-of-word flag and starts at 0.
-			Globals.Trie = Array.CreateInstance(typeof(int), 1000000, 27);
+			Globals.Trie = new int[1000000, 27];
 			for (int i = Globals.Trie.GetLowerBound(0); i <= Globals.Trie.GetUpperBound(0); i++)
 			{
 				for (int j = Globals.Trie.GetLowerBound(1); j <= Globals.Trie.GetUpperBound(1); j++)
@@ -694,19 +694,19 @@ namespace CryptoCrack
 			{
 				// The flag of the root node is the starting answer, so a stored one-letter word
 				// gives 1 even if no longer word follows.
-				int longest = (int)Globals.Trie.GetValue(node, cwn);
+				int longest = Globals.Trie[node, cwn];
 				int length = 1;
 				n++;
 				while (n < buf_len)
 				{
 					int letter = plain[n] - 97;
-					if ((uint)letter > 25u || (int)Globals.Trie.GetValue(node, letter) == cwp)
+					if ((uint)letter > 25u || Globals.Trie[node, letter] == cwp)
 					{
 						break;
 					}
 					length++;
-					node = (int)Globals.Trie.GetValue(node, letter);
-					if ((int)Globals.Trie.GetValue(node, cwn) == 1)
+					node = Globals.Trie[node, letter];
+					if (Globals.Trie[node, cwn] == 1)
 					{
 						longest = length;
 					}
