@@ -732,44 +732,62 @@ namespace CryptoCrack
 		}
 
 		/// <summary>
-		/// Searches for both keys without the dictionary, like Bifid: from several random keywords the keyed
-		/// alphabets are changed a step at a time (a keyword letter replaced, added or removed, or the '#'
-		/// moved) and a step is kept when its plaintext scores better, or now and then worse, less often as
-		/// the search goes on. The best plaintext found is published with both keys.
+		/// Searches for both keys without the dictionary, like Bifid: the keyed alphabets are changed a step at
+		/// a time (a keyword letter replaced, added or removed, or the '#' moved) and a step is kept when its
+		/// plaintext scores better, or now and then worse, less often as each round cools. A round starts from
+		/// random keywords until the best plaintext found reads as English (about 4 points a letter; 3 will do);
+		/// then every other round carries on from the best keys found, and the search ends when four rounds in a
+		/// row find nothing better. Rounds are fewer for longer ciphers, whose steps take longer. The best
+		/// plaintext found is published with both keys.
 		/// </summary>
 		/// <param name="cipher"></param>
 		/// <param name="period"></param>
 		/// <remarks></remarks>
 		private unsafe void bruteForce(sbyte* cipher, int period)
 		{
-			const int starts = 10;
-			const int steps = 15000;
+			const int steps = 100000;
+			int maxRounds = 15000 / cipherLength + 1;
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
+			//A step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
+			//of the text, and each round cools to a fiftieth of its first temperature.
+			double firstTemperature = cipherLength / 10.0;
 			Random random = new Random();
 			int bestScore = int.MinValue;
+			string[] bestKeywords = null;
+			bool[] bestHashAfter = null;
+			int lastBetterRound = 0;
 
 			Module1.agoe("Brute force search");
 			Module1.afmq(Module1.agnk());
-			Module1.agob(starts * steps);
-			for (int start = 0; start < starts && Module1.agop(); start++) {
+			Module1.agob(maxRounds * steps);
+			for (int round = 0; round < maxRounds && Module1.agop(); round++) {
+				bool readable = bestScore >= 3 * cipherLength;
+				if (readable && round - lastBetterRound > 4) {
+					break;
+				}
+				bool fromBest = readable && round % 2 == 0;
 				//Keywords and '#' placement of the horizontal [0] and vertical [1] squares.
-				string[] keywords = new string[] {"", ""};
-				bool[] hashAfterKeyword = new bool[2];
+				string[] keywords = fromBest ? (string[])bestKeywords.Clone() : new string[] {"", ""};
+				bool[] hashAfterKeyword = fromBest ? (bool[])bestHashAfter.Clone() : new bool[2];
 				string[] squares = new string[2];
 				for (int side = 0; side <= 1; side++) {
-					while (keywords[side].Length < 6) {
+					while (!fromBest && keywords[side].Length < 6) {
 						string letter = alphabet.Substring(random.Next(26), 1);
 						if (!keywords[side].Contains(letter)) {
 							keywords[side] += letter;
 						}
 					}
-					squares[side] = getKeyedAlphabet(keywords[side], alphabet) + "#";
+					squares[side] = hashAfterKeyword[side] ? getKeyedAlphabet(keywords[side] + "#", alphabet) : getKeyedAlphabet(keywords[side], alphabet) + "#";
 				}
 				decryptCipher(cipher, period, squares[0], squares[1]);
 				int score = Module1.afms(plainPtr);
+				//A round from the best keys starts cooler, so that it stays near them.
+				double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
+				double cooling = Math.Pow(0.02, 1.0 / steps);
 
 				for (int step = 0; step < steps && Module1.agop(); step++) {
+					temperature *= cooling;
 					//Change one square.
 					int side = random.Next(2);
 					string keyword = keywords[side];
@@ -796,14 +814,15 @@ namespace CryptoCrack
 					decryptCipher(cipher, period, squares[0], squares[1]);
 					int newScore = Module1.afms(plainPtr);
 
-					//Worse steps are kept less often as the search cools down.
-					double temperature = 20.0 * (steps - step) / steps + 0.5;
 					if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature)) {
 						score = newScore;
 						keywords[side] = keyword;
 						hashAfterKeyword[side] = hashAfter;
 						if (score > bestScore) {
 							bestScore = score;
+							bestKeywords = (string[])keywords.Clone();
+							bestHashAfter = (bool[])hashAfterKeyword.Clone();
+							lastBetterRound = round;
 							bestKeyHorizontal = squares[0];
 							bestKeyVertical = squares[1];
 							Module1.publishSolution(new string(plainPtr), "Horizontal key: " + keywords[0] + " " + squares[0] + "\r\nVertical key: " + keywords[1] + " " + squares[1]);
@@ -814,7 +833,7 @@ namespace CryptoCrack
 					}
 
 					if (((step + 1) % 800 == 0)) {
-						Module1.agnf(start * steps + step + 1);
+						Module1.agnf(round * steps + step + 1);
 						Application.DoEvents();
 					}
 				}

@@ -2075,13 +2075,16 @@ namespace CryptoCrack
             Module1.publishSolution(this.lowerCase ? plaintext.ToLower() : plaintext, "Left key: " + TwoSquare.possibleKeysLeft.GetValue(0, bestLeft) + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + TwoSquare.possibleKeysRight.GetValue(0, bestRight) + " " + TwoSquare.bestKeyRight);
         }
 
-        // Searches both keywords without the dictionary: from a few random starts the keywords change a letter at
-        // a time, each turned into its keyed square; a step that scores better is kept, a worse one now and then,
-        // and each new best is published with its keywords and squares.
+        // Searches both keywords without the dictionary by simulated annealing: the keywords change a letter at a
+        // time, each turned into its keyed square; a step that scores better is kept, a worse one now and then,
+        // less often as each round cools. A round starts from random keywords until the best plaintext found
+        // reads as English (about 4 points a letter; 3 will do); then every other round carries on from the best
+        // keywords found, and the search ends when four rounds in a row find nothing better. Rounds are fewer
+        // for longer ciphers, whose steps take longer; each new best is published with its keywords and squares.
         private unsafe void bruteforce()
         {
-            const int starts = 4;
-            const int steps = 40000;
+            const int steps = 150000;
+            int maxRounds = 10000 / this.cipherLength + 1;
             string missingLetter = Options.getDefaultMissingGridLetter();
             string alphabet = Module1.agpr(this.gridSize, missingLetter);
             // keywords are words: their common letters are tried more often
@@ -2094,21 +2097,34 @@ namespace CryptoCrack
             int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
             // the left square, a NUL, the right square, a NUL
             sbyte* squarePtr = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
-            // a step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length of the text
-            double temperature = this.cipherLength / 24.0;
+            // a step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
+            // of the text, and each round cools to a fiftieth of its first temperature
+            double firstTemperature = this.cipherLength / 10.0;
             Random random = new Random();
             int bestScore = int.MinValue;
+            string[] bestKeywords = null;
+            int lastBetterRound = 0;
             Module1.agoe("Brute force search");
             Module1.afmq(Module1.agnk());
-            Module1.agob(starts * steps);
-            for (int start = 0; start < starts && Module1.agop(); start++)
+            Module1.agob(maxRounds * steps);
+            for (int round = 0; round < maxRounds && Module1.agop(); round++)
             {
+                bool readable = bestScore >= 3 * this.cipherLength;
+                if (readable && round - lastBetterRound > 4)
+                {
+                    break;
+                }
+                bool fromBest = readable && round % 2 == 0;
                 // the keywords and keyed squares of the left [0] and right [1] square
                 string[] keywords = new string[] { "", "" };
                 string[] squares = new string[2];
                 for (int side = 0; side <= 1; side++)
                 {
-                    while (keywords[side].Length < 6)
+                    if (fromBest)
+                    {
+                        keywords[side] = bestKeywords[side];
+                    }
+                    while (!fromBest && keywords[side].Length < 6)
                     {
                         string letter = letters.Substring(random.Next(letters.Length), 1);
                         if (!keywords[side].Contains(letter))
@@ -2121,8 +2137,12 @@ namespace CryptoCrack
                 }
                 this.decrypt(squarePtr, squarePtr + cells + 1);
                 int score = Module1.afms(this.plainPtr);
+                // a round from the best keywords starts cooler, so that it stays near them
+                double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
+                double cooling = Math.Pow(0.02, 1.0 / steps);
                 for (int step = 0; step < steps && Module1.agop(); step++)
                 {
+                    temperature *= cooling;
                     // a keyword letter added, removed or replaced (a letter already in the keyword changes places with it)
                     int side = random.Next(2);
                     string keyword = keywords[side];
@@ -2163,6 +2183,8 @@ namespace CryptoCrack
                         if (score > bestScore)
                         {
                             bestScore = score;
+                            bestKeywords = (string[])keywords.Clone();
+                            lastBetterRound = round;
                             TwoSquare.bestKeyLeft = squares[0];
                             TwoSquare.bestKeyRight = squares[1];
                             string plaintext = new string(this.plainPtr);
@@ -2175,7 +2197,7 @@ namespace CryptoCrack
                     }
                     if ((step + 1) % 800 == 0)
                     {
-                        Module1.agnf(start * steps + step + 1);
+                        Module1.agnf(round * steps + step + 1);
                         Application.DoEvents();
                     }
                 }
