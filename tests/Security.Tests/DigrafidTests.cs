@@ -118,16 +118,16 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void BruteForceWithoutTheDictionaryFindsReadablePlaintext()
+		public void BruteForceWithoutTheDictionaryFindsThePlaintext()
 		{
 			TestEnvironment.Setup(File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).ToArray());
-			// the opening of A Tale of Two Cities (475 letters and a padding x), keys PLANET, GARDEN
-			string plain = "itwasthebestoftimesitwastheworstoftimesitwastheageofwisdomitwastheageoffoolishnessitwastheepochofbeliefitwastheepochofincredulityitwastheseasonoflightitwastheseasonofdarknessitwasthespringofhopeitwasthewinterofdespairwehadeverythingbeforeuswehadnothingbeforeuswewereallgoingdirecttoheavenwewereallgoingdirecttheotherwayinshorttheperiodwassofarlikethepresentperiodthatsomeofitsnoisiestauthoritiesinsistedonitsbeingreceivedforgoodorforevilinthesuperlativedegreeofcomparisononlyx";
-			string cipher = "IIHYQALLBPTFNLSTBMHCAWGHKPLJVSETOYGAVQGITXEULEPASLGDZEDKOEGMYXLIAWFGGERFCIIICBLEGESXYSLIHPHAILZOFKFA" +
-				"IOJITXEULEPERPNIIBRXOJNGOUIIMUXJAIEGJINSCHSBFRIKKWPIEJSFVAGLUPDVNGXTFAVHQVEAEJSFVIGPFCUHIIRYFELNYWLI" +
-				"HKJCAELJZTHGCQWIFJWTPWFDWRNFERLHBGAEYWMHE#ZDFWGTHBFHFIFOPWWFYEFLPTZAFLEAVSCABSGITUEKABJNJHUBBLJLSKDE" +
-				"PHLARMWRLLLBKLBHYHAINSTWDHBHJKDHEZUEAHPZVHBLIJFJNDGJJMESLGXJVUKJNYLHOHKIEXBHIDLMVYFIHZNTIUPTNKICHWLG" +
-				"XVTALWBHMAEDNETZJFCOFAWUSPFKIONYFAVCLWLIAHFFRLHLHEEXPAIGFHZAILYMPANCCISBVAQM";
+			// 250 letters, keys VOYAGE, WINTER, period 8
+			string plain = "whentherailwayfinallyreachedthevalleythefarmerswerenotpleasedatfirstthetrainsfrightenedthecattleandthesmoke" +
+				"blackenedthewashingonthelinesbutwithinafewyearsthemarkettownhaddoubledinsizeandthechildrenwhohadoncewalkedfor" +
+				"hourstoschoolnowrodethereincomfort";
+			string cipher = "LUWDCTIRJUVTIIQINSLEVAMYNUEFCUFEJSOHFAKEVKIBQANPLQDWFKIAE#AAQLUIYULACRJTOSRTZAYFKBDLATKHRHLWMEMETQYWTGJMHXC" +
+				"DAKZRLUEICNFWAMOUGNOSJSWFAUBSMNOYJTFICRLTDAUAHRTZONTKKINAFJATTVEFMW#J#GEREISLNRHMFWTQEMHLJDGCRZLIAA#PJOOHOAGKHG" +
+				"HLB#LNCKOFATDPRUWDCCKRWFVTHF#ORT";
 			using (var window = new MainForm())
 			{
 				window.txtCipher.Text = cipher;
@@ -136,11 +136,11 @@ namespace Security.Tests
 				dialog.cmbDigrafidPeriod.Items.Add("8");
 				dialog.cmbDigrafidPeriod.SelectedIndex = 0;
 				dialog.initialiseSetup(window.cipherText());
+				// the search ends by itself
 				window.solveDigrafid(dialog);
 				string found = window.txtPlaintext.Text.Split('\r')[0];
 				Assert.Equal(plain.Length, found.Length);
-				// the search is random: the keys may be a letter or two out, the text is then still readable
-				Assert.True(plain.Where((c, i) => found[i] == c).Count() >= plain.Length * 4 / 5, found);
+				Assert.True(plain.Where((c, i) => found[i] == c).Count() >= plain.Length * 95 / 100, found);
 			}
 		}
 	}

@@ -122,29 +122,23 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void BruteForceWithoutTheDictionaryFindsReadablePlaintext()
+		public void BruteForceWithoutTheDictionaryFindsThePlaintext()
 		{
 			TestEnvironment.Setup(File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).ToArray());
-			// 548 letters, keys PLANET, GARDEN
-			string plain = "thevillagelayquietunderthefirstsnowofwintersmokerosefromeverychimneyandtheoldmillerwalkedslowlyalongthefrozenroad" +
-				"towardthebridgehehadlivedthereformorethansixtyyearsandhekneweveryfamilybynameeachmorninghestoppedatthebakerywheretheyoung" +
-				"womanbehindthecountergavehimawarmloafandaskedabouthishealthhealwaysansweredthathefeltasstrongastheriverinspringalthough" +
-				"hiskneestoldanotherstorythatmorningastrangerstoodatthebridgelookingdownatthedarkwaterthemillergreetedhimandthestranger" +
-				"turnedwithasmileandaskedwhetheranyoneinthevillagestillrememberedthegreatflood";
-			Func<string, bool> readable = found => found.Length == plain.Length && plain.Where((c, i) => found[i] == c).Count() >= plain.Length * 4 / 5;
+			// 258 letters, keys WHISKEY, LANTERN
+			string plain = "theoldlighthousekeeperclimbedthenarrowstairseveryeveningiustbeforesunsethecarriedasmalllampandabasketofbread" +
+				"forthegullsthatwaitedontherailfromthetophecouldseethefishingboatscominghomeacrossthebayandhecountedthemonebyone" +
+				"untilthelasthadreachedtheharboursafelyx";
 			using (var window = new MainForm())
-			using (var timer = new Timer { Interval = 100 })
 			{
-				string cipher = Encrypt(plain.ToUpper(), Square("PLANET"), Square("GARDEN"));
+				string cipher = Encrypt(plain.ToUpper(), Square("WHISKEY"), Square("LANTERN"));
 				window.txtCipher.Text = cipher;
-				TwoSquare dialog = Locate(window, "thevillage", 0, false);
+				TwoSquare dialog = Locate(window, "theold", 0, false);
 				window.mnuDictionarySearch.PerformClick();
-				// the user stops the search once the plaintext reads well
-				timer.Tick += (sender, e) => { if (readable(Module1.solutionText.Split('\r')[0])) Module1.agmt(); };
-				timer.Start();
+				// the search ends by itself
 				window.solveTwoSquare(dialog);
 				string[] lines = window.txtPlaintext.Text.Split(new[] { "\r\n" }, StringSplitOptions.None);
-				Assert.True(readable(lines[0]), lines[0]);
+				Assert.True(lines[0].Length == plain.Length && plain.Where((c, i) => lines[0][i] == c).Count() >= plain.Length * 95 / 100, lines[0]);
 				// the published squares are those of the plaintext
 				Assert.Equal(cipher, Encrypt(lines[0].ToUpper(), lines[2].Split(' ').Last(), lines[3].Split(' ').Last()));
 			}
