@@ -735,10 +735,10 @@ namespace CryptoCrack
 		/// Searches for both keys without the dictionary, like Bifid: the keyed alphabets are changed a step at
 		/// a time (a keyword letter replaced, added or removed, or the '#' moved) and a step is kept when its
 		/// plaintext scores better, or now and then worse, less often as each round cools. A round starts from
-		/// random keywords until the best plaintext found reads as English (about 4 points a letter; 3 will do);
-		/// then every other round carries on from the best keys found, and the search ends when four rounds in a
-		/// row find nothing better. Rounds are fewer for longer ciphers, whose steps take longer. The best
-		/// plaintext found is published with both keys.
+		/// random keywords until the best plaintext found scores a point a letter; then every other round carries
+		/// on from the best keys found. Once the best reads as English (about 4 points a letter; 3 will do) the
+		/// search ends when four rounds in a row find nothing better. Rounds are fewer for longer ciphers, whose
+		/// steps take longer. The best plaintext found is published with both keys.
 		/// </summary>
 		/// <param name="cipher"></param>
 		/// <param name="period"></param>
@@ -766,7 +766,7 @@ namespace CryptoCrack
 				if (readable && round - lastBetterRound > 4) {
 					break;
 				}
-				bool fromBest = readable && round % 2 == 0;
+				bool fromBest = bestScore >= cipherLength && round % 2 == 0;
 				//Keywords and '#' placement of the horizontal [0] and vertical [1] squares.
 				string[] keywords = fromBest ? (string[])bestKeywords.Clone() : new string[] {"", ""};
 				bool[] hashAfterKeyword = fromBest ? (bool[])bestHashAfter.Clone() : new bool[2];
@@ -799,7 +799,7 @@ namespace CryptoCrack
 						hashAfter = !hashAfter;
 					} else if (change <= 2) {
 						if (keyword.Length < maxKeyLength && !keyword.Contains(letter)) {
-							keyword = keyword.Insert(posn, letter);
+							keyword = keyword.Insert(random.Next(keyword.Length + 1), letter);
 						}
 					} else if (change <= 4) {
 						if (keyword.Length > 1) {

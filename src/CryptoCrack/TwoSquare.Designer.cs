@@ -2078,9 +2078,10 @@ namespace CryptoCrack
         // Searches both keywords without the dictionary by simulated annealing: the keywords change a letter at a
         // time, each turned into its keyed square; a step that scores better is kept, a worse one now and then,
         // less often as each round cools. A round starts from random keywords until the best plaintext found
-        // reads as English (about 4 points a letter; 3 will do); then every other round carries on from the best
-        // keywords found, and the search ends when four rounds in a row find nothing better. Rounds are fewer
-        // for longer ciphers, whose steps take longer; each new best is published with its keywords and squares.
+        // scores a point a letter; then every other round carries on from the best keywords found. Once the best
+        // reads as English (about 4 points a letter; 3 will do) the search ends when four rounds in a row find
+        // nothing better. Rounds are fewer for longer ciphers, whose steps take longer; each new best is
+        // published with its keywords and squares.
         private unsafe void bruteforce()
         {
             const int steps = 150000;
@@ -2114,7 +2115,7 @@ namespace CryptoCrack
                 {
                     break;
                 }
-                bool fromBest = readable && round % 2 == 0;
+                bool fromBest = bestScore >= this.cipherLength && round % 2 == 0;
                 // the keywords and keyed squares of the left [0] and right [1] square
                 string[] keywords = new string[] { "", "" };
                 string[] squares = new string[2];
