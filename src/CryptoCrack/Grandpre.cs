@@ -735,89 +735,143 @@ namespace CryptoCrack
 		private void  findKeywords()
 		{
 			
-			//Tries every candidate keyword of one row while the other rows keep their best
-			//keywords, most used rows first, and repeats until a whole pass finds no better
-			//plaintext. The best plaintext and its row keywords are published.
+			//Annealing over the row keywords: one row at a time, every keyword of the row is tried
+			//with the other rows' keywords, and the row takes one of them at random, the better
+			//scoring ones more likely, and more so as the search cools. Several starts are made from
+			//random keywords and the best plaintext and its row keywords are published.
 			
+			const int  starts = 4;
+			const int  moves = 300;
 			int  i;
 			int  j;
 			int  row;
-			int  score;
+			int  move;
+			int  maxScore;
 			int  bestScore;
 			int  trials;
-			bool  improved;
-			string  plain;
-			string  bestPlain;
-			string  bestWord;
-			int [] rowOrder = new int[gridWidth];
-			int [] rowCount = new int[gridWidth];
+			double  temperature;
+			double  sum;
+			string  word;
 			string [] keywords = new string[gridWidth];
+			string [] bestKeywords = new string[gridWidth];
+			Random  random = new Random();
+			System.Collections.Generic.List<int> rows = new System.Collections.Generic.List<int>();
 			
-			trials = 0;
-			for (i = 0; i < gridWidth; i++)
+			//The row and column of each cipher pair
+			int  length = cipherPairs.GetLength(1);
+			int [] pairRow = new int[length];
+			int [] pairCol = new int[length];
+			bool [,] used = new bool[gridWidth, gridWidth];
+			for (i = 0; i < length; i++)
 			{
-				rowOrder[i] = (int) gridFrequency.GetValue(i, 0);
-				rowCount[i] = (int) gridFrequency.GetValue(i, 1);
-				keywords[i] = (string) keyedAlphabets.GetValue(i, 0);
-				trials += (int) maxKeywords.GetValue(i);
+				pairRow[i] = (int) cipherPairs.GetValue(0, i) - (gridWidth == 10 ? 0 : 1);
+				pairCol[i] = (int) cipherPairs.GetValue(1, i) - (gridWidth == 10 ? 0 : 1);
+				used[pairRow[i], pairCol[i]] = true;
 			}
-			Array.Sort(rowCount, rowOrder);
-			Array.Reverse(rowOrder);
-			Module1.agob(trials);
+			//Keywords that agree in all the columns the cipher uses give the same plaintext, so
+			//each row keeps one of them
+			string [][] candidates = new string[gridWidth][];
+			for (row = 0; row < gridWidth; row++)
+			{
+				System.Collections.Generic.List<string> words = new System.Collections.Generic.List<string>();
+				System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();
+				for (j = 0; j < (int) maxKeywords.GetValue(row); j++)
+				{
+					word = (string) keyedAlphabets.GetValue(row, j);
+					System.Text.StringBuilder usedLetters = new System.Text.StringBuilder();
+					for (i = 0; i < gridWidth; i++)
+					{
+						usedLetters.Append(used[row, i] ? word[i] : '-');
+					}
+					if (seen.Add(usedLetters.ToString()))
+					{
+						words.Add(word);
+					}
+				}
+				candidates[row] = words.ToArray();
+				keywords[row] = candidates[row][0];
+				//Only rows with a choice of keywords are searched
+				if (candidates[row].Length > 1)
+				{
+					rows.Add(row);
+				}
+			}
+			int [] scores = new int[keyedAlphabets.GetLength(1)];
+			double [] weights = new double[keyedAlphabets.GetLength(1)];
+			keywords.CopyTo(bestKeywords, 0);
+			Module1.agob(starts * moves);
 			
 			//Load word list for scoring
 			Module1.afmq(Module1.agnk());
 			
 			unsafe
 			{
-				sbyte* plainText = (sbyte*) Module1.anpp((uint)(cipherPairs.GetLength(1) + 1));
+				sbyte* plainText = (sbyte*) Module1.anpp((uint)(length + 1));
 				bestScore = int.MinValue;
-				bestPlain = "";
-				do
+				trials = 0;
+				for (int start = 0; start < starts && rows.Count > 0 && Module1.agop(); start++)
 				{
-					improved = false;
-					trials = 0;
-					for (i = 0; i < gridWidth && Module1.agop(); i++)
+					foreach (int r in rows)
 					{
-						row = rowOrder[i];
-						bestWord = keywords[row];
-						for (j = 0; j < (int) maxKeywords.GetValue(row) && Module1.agop(); j++)
+						keywords[r] = candidates[r][random.Next(candidates[r].Length)];
+					}
+					for (move = 0; move < moves && Module1.agop(); move++)
+					{
+						//A keyword that scores d points below the row's best is taken with a weight
+						//exp(-d / temperature); the temperature falls from an eighth of the text length
+						//(scores grow with the length of the text) to half a point
+						temperature = length / 8.0 * Math.Pow(4.0 / length, (double) move / moves);
+						row = rows[random.Next(rows.Count)];
+						maxScore = int.MinValue;
+						for (j = 0; j < candidates[row].Length && Module1.agop(); j++)
 						{
-							keywords[row] = (string) keyedAlphabets.GetValue(row, j);
-							plain = decrypt(keywords);
-							for (int k = 0; k < plain.Length; k++)
+							keywords[row] = candidates[row][j];
+							for (i = 0; i < length; i++)
 							{
-								plainText[k] = (sbyte) plain[k];
+								plainText[i] = (sbyte) (keywords[pairRow[i]][pairCol[i]] | 32);
 							}
-							score = Module1.afms(plainText);
-							if (score > bestScore)
+							scores[j] = Module1.afms(plainText);
+							if (scores[j] > maxScore)
 							{
-								bestScore = score;
-								bestPlain = plain;
-								bestWord = keywords[row];
-								improved = true;
-								Module1.agoe("Score " + Convert.ToString(score) + ": " + string.Join(" ", keywords));
+								maxScore = scores[j];
+							}
+							if (scores[j] > bestScore)
+							{
+								bestScore = scores[j];
+								keywords.CopyTo(bestKeywords, 0);
+								Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", keywords));
 							}
 							trials++;
 							//allow other applications to continue to run after every 200 trials
 							if (trials % 200 == 0)
 							{
-								Module1.agnf(trials);
 								Application.DoEvents();
 							}
 						}
-						keywords[row] = bestWord;
+						sum = 0;
+						for (i = 0; i < j; i++)
+						{
+							weights[i] = Math.Exp((scores[i] - maxScore) / temperature);
+							sum += weights[i];
+						}
+						sum *= random.NextDouble();
+						for (i = 0; i < j - 1 && sum >= weights[i]; i++)
+						{
+							sum -= weights[i];
+						}
+						keywords[row] = candidates[row][i];
+						Module1.agnf(start * moves + move + 1);
 					}
 				}
-				while (improved && Module1.agop());
 				Module1.amfn(plainText);
 			}
 			
+			string  bestPlain = decrypt(bestKeywords);
 			if (! lowerCase)
 			{
 				bestPlain = bestPlain.ToUpper();
 			}
-			Module1.publishSolution(bestPlain, string.Join(" ", keywords));
+			Module1.publishSolution(bestPlain, string.Join(" ", bestKeywords));
 		}
 
         private string  getSearchExpression(string  searchText)
