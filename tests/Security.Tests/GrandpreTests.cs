@@ -19,9 +19,9 @@ namespace Security.Tests
 		private const string Plaintext = "theenemywillattackthenorthernbridgeatdawntomorrowsendeveryavailableunittotherivercrossing";
 		private const string Keywords = "GYRATION DUPLEXES MATCHBOX ZWIEBACK DISFAVOR QUICKIES JUMBLING FILMIEST";
 
-		private static void setupDictionary()
+		private static void setupDictionary(params string[] decoys)
 		{
-			TestEnvironment.Setup((Keywords + " THE ENEMY WILL ATTACK NORTHERN BRIDGE DAWN TOMORROW SEND EVERY AVAILABLE UNIT RIVER CROSSING").Split(' '));
+			TestEnvironment.Setup((Keywords + " THE ENEMY WILL ATTACK NORTHERN BRIDGE DAWN TOMORROW SEND EVERY AVAILABLE UNIT RIVER CROSSING").Split(' ').Concat(decoys).ToArray());
 		}
 
 		// Opens the tip locator on the main window's cipher as Solve > Grandpre does, and locates the tip.
@@ -37,9 +37,10 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAndTheRowWords()
+		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAmongDecoyRowWords()
 		{
-			setupDictionary();
+			// the 8-letter words of the shipped word list (hundreds fit each row's tip letters) and every tenth other word
+			setupDictionary(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).Where((w, i) => w.Length == 8 || i % 10 == 0).ToArray());
 			using (var window = new MainForm())
 			{
 				window.txtCipher.Text = Cipher;
@@ -51,7 +52,9 @@ namespace Security.Tests
 					Assert.True(dialog.cmdOK.Enabled);
 					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
-				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
+				// a decoy with the answer's letters in every cell the cipher uses may stand for a row word
+				Assert.StartsWith(Plaintext + "\r\n\r\n", window.txtPlaintext.Text);
+				Assert.Equal(8, window.txtPlaintext.Text.Split('\n')[2].Split(' ').Length);
 				Assert.False(Module1.agop());
 			}
 		}
