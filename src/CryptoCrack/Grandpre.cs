@@ -740,7 +740,7 @@ namespace CryptoCrack
 			//scoring ones more likely, and more so as the search cools. Several starts are made from
 			//random keywords and the best plaintext and its row keywords are published.
 			
-			const int  starts = 4;
+			const int  starts = 24;
 			const int  moves = 300;
 			int  i;
 			int  j;
