@@ -738,7 +738,8 @@ namespace CryptoCrack
 		/// random keywords until the best plaintext found scores a point a letter; then every other round carries
 		/// on from the best keys found. Once the best reads as English (about 4 points a letter; 3 will do) the
 		/// search ends when four rounds in a row find nothing better. Rounds are fewer for longer ciphers, whose
-		/// steps take longer. The best plaintext found is published with both keys.
+		/// steps take longer. Last, the best keys are polished (Module1.polishKeywords), and the best plaintext found
+		/// is published with both keys.
 		/// </summary>
 		/// <param name="cipher"></param>
 		/// <param name="period"></param>
@@ -746,7 +747,7 @@ namespace CryptoCrack
 		private unsafe void bruteForce(sbyte* cipher, int period)
 		{
 			const int steps = 100000;
-			int maxRounds = 15000 / cipherLength + 1;
+			int maxRounds = 40000 / cipherLength + 1;
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
 			//A step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
@@ -837,6 +838,20 @@ namespace CryptoCrack
 						Application.DoEvents();
 					}
 				}
+			}
+
+			//The best keys are polished; a keyword ending in '#' stands for a square with '#' after the keyword.
+			if (isSucceeded && Module1.agop()) {
+				Func<string[], int> scoreKeys = keys => {
+					bestKeyHorizontal = keys[0].EndsWith("#") ? getKeyedAlphabet(keys[0], alphabet) : getKeyedAlphabet(keys[0], alphabet) + "#";
+					bestKeyVertical = keys[1].EndsWith("#") ? getKeyedAlphabet(keys[1], alphabet) : getKeyedAlphabet(keys[1], alphabet) + "#";
+					decryptCipher(cipher, period, bestKeyHorizontal, bestKeyVertical);
+					return Module1.afms(plainPtr);
+				};
+				string[] polished = Module1.polishKeywords(new string[] {bestKeywords[0] + (bestHashAfter[0] ? "#" : ""), bestKeywords[1] + (bestHashAfter[1] ? "#" : "")}, alphabet, maxKeyLength, true, scoreKeys);
+				scoreKeys(polished);
+				Module1.agnf(maxRounds * steps);
+				Module1.publishSolution(new string(plainPtr), "Horizontal key: " + polished[0].TrimEnd('#') + " " + bestKeyHorizontal + "\r\nVertical key: " + polished[1].TrimEnd('#') + " " + bestKeyVertical);
 			}
 		}
 

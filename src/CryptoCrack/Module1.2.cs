@@ -1113,6 +1113,79 @@ namespace CryptoCrack
 			return true;
 		}
 
+		// Ends a brute force search: from its best keywords, every change of one keyword, then every two changes
+		// of one keyword, is scored with scoreKeys, and the first better one is kept, until none is better or the
+		// search is stopped. A change puts a letter in place of another (a letter already in the keyword changes
+		// places with it), adds one or removes one; with hash, a keyword that ends in '#' loses it or one that
+		// does not gains it. Returns the best keywords.
+		internal static string[] polishKeywords(string[] keywords, string letters, int maxKeyLength, bool hash, Func<string[], int> scoreKeys)
+		{
+			string[] best = (string[])keywords.Clone();
+			int bestScore = scoreKeys(best);
+			bool improved = true;
+			while (improved && agop())
+			{
+				improved = false;
+				for (int depth = 1; depth <= 2 && !improved; depth++)
+				{
+					for (int side = 0; side < best.Length && !improved && agop(); side++)
+					{
+						foreach (string first in keywordChanges(best[side], letters, maxKeyLength, hash))
+						{
+							foreach (string keyword in depth == 1 ? new string[] { first } : keywordChanges(first, letters, maxKeyLength, hash))
+							{
+								string[] keys = (string[])best.Clone();
+								keys[side] = keyword;
+								int score = scoreKeys(keys);
+								if (score > bestScore)
+								{
+									bestScore = score;
+									best = keys;
+									improved = true;
+									break;
+								}
+							}
+							System.Windows.Forms.Application.DoEvents();
+							if (improved || !agop())
+							{
+								break;
+							}
+						}
+					}
+				}
+			}
+			return best;
+		}
+
+		private static System.Collections.Generic.IEnumerable<string> keywordChanges(string keyword, string letters, int maxKeyLength, bool hash)
+		{
+			string word = keyword.TrimEnd('#');
+			string end = keyword.Substring(word.Length);
+			if (hash)
+			{
+				yield return end.Length == 0 ? word + "#" : word;
+			}
+			for (int posn = 0; posn <= word.Length; posn++)
+			{
+				if (posn < word.Length && word.Length > 1)
+				{
+					yield return word.Remove(posn, 1) + end;
+				}
+				foreach (char letter in letters)
+				{
+					string newLetter = letter.ToString();
+					if (posn < word.Length && word[posn] != letter)
+					{
+						yield return word.Replace(newLetter, word.Substring(posn, 1)).Remove(posn, 1).Insert(posn, newLetter) + end;
+					}
+					if (word.Length < maxKeyLength && !word.Contains(newLetter))
+					{
+						yield return word.Insert(posn, newLetter) + end;
+					}
+				}
+			}
+		}
+
 		/// <summary>
 		/// Estimates the number of words in the selected dictionary files. Each line is taken as i
 		/// letters plus a two-byte line break, so a 5000-byte NonPat3 file counts as 1000 words.

@@ -2081,11 +2081,11 @@ namespace CryptoCrack
         // scores a point a letter; then every other round carries on from the best keywords found. Once the best
         // reads as English (about 4 points a letter; 3 will do) the search ends when four rounds in a row find
         // nothing better. Rounds are fewer for longer ciphers, whose steps take longer; each new best is
-        // published with its keywords and squares.
+        // published with its keywords and squares, and last the best keywords are polished (Module1.polishKeywords).
         private unsafe void bruteforce()
         {
             const int steps = 150000;
-            int maxRounds = 10000 / this.cipherLength + 1;
+            int maxRounds = 25000 / this.cipherLength + 1;
             string missingLetter = Options.getDefaultMissingGridLetter();
             string alphabet = Module1.agpr(this.gridSize, missingLetter);
             // keywords are words: their common letters are tried more often
@@ -2202,6 +2202,26 @@ namespace CryptoCrack
                         Application.DoEvents();
                     }
                 }
+            }
+            // the best keywords are polished
+            if (bestKeywords != null && Module1.agop())
+            {
+                Func<string[], int> scoreKeys = keys =>
+                {
+                    for (int side = 0; side <= 1; side++)
+                    {
+                        TwoSquare.putSquare(squarePtr, side, this.gridSize == 5 ? this.getKeyedAlphabet(keys[side], alphabet) : this.getKeyedAlphabet6(keys[side], alphabet));
+                    }
+                    this.decrypt(squarePtr, squarePtr + cells + 1);
+                    return Module1.afms(this.plainPtr);
+                };
+                bestKeywords = Module1.polishKeywords(bestKeywords, alphabet, maxKeyLength, false, scoreKeys);
+                scoreKeys(bestKeywords);
+                TwoSquare.bestKeyLeft = new string(squarePtr);
+                TwoSquare.bestKeyRight = new string(squarePtr + cells + 1);
+                string plaintext = new string(this.plainPtr);
+                Module1.agnf(maxRounds * steps);
+                Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + bestKeywords[0] + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + bestKeywords[1] + " " + TwoSquare.bestKeyRight);
             }
             Module1.amfn((void*)squarePtr);
         }
