@@ -17,7 +17,7 @@ internal partial class CTools
 	private static Array cipherName;
 	private static Array average;
 	private static Array standardDeviation;
-	private static Array avgLogDigraph;
+	internal static Array avgLogDigraph;
 	private static Array avgDigraphDiscrepancy;
 
 
@@ -305,7 +305,7 @@ internal partial class CTools
 	/// order; "LogDigraph" and "DigraphDiscrepancy", a first letter A to Z and the 26 values of the
 	/// digraphs it begins, second letter A to Z.
 	/// </summary>
-	private static bool readStatisticsData(string language)
+	internal static bool readStatisticsData(string language)
 	{
 		string fileName = CryptoCrack.Options.getDefaultLanguagePath() + "\\" + language + "\\Statistics.txt";
 		if (!File.Exists(fileName))

@@ -734,8 +734,9 @@ namespace CryptoCrack
 		/// <summary>
 		/// Searches for both keys without the dictionary, like Bifid: the keyed alphabets are changed a step at
 		/// a time (a keyword letter replaced, added or removed, or the '#' moved) and a step is kept when its
-		/// plaintext scores better, or now and then worse, less often as each round cools. A round starts from
-		/// random keywords until the best plaintext found scores a point a letter; then every other round carries
+		/// plaintext scores better (Module1.bruteForceScore: words, led by digraphs while there are few), or now and
+		/// then worse, less often as each round cools. A round starts from
+		/// random keywords until the best plaintext found scores a point a letter in words; then every other round carries
 		/// on from the best keys found. Once the best reads as English (about 4 points a letter; 3 will do) the
 		/// search ends when four rounds in a row find nothing better. Rounds are fewer for longer ciphers, whose
 		/// steps take longer. Last, the best keys are polished (Module1.polishKeywords), and the best plaintext found
@@ -755,19 +756,21 @@ namespace CryptoCrack
 			double firstTemperature = cipherLength / 10.0;
 			Random random = new Random();
 			int bestScore = int.MinValue;
+			int bestWords = int.MinValue;
 			string[] bestKeywords = null;
 			bool[] bestHashAfter = null;
 			int lastBetterRound = 0;
 
 			Module1.agoe("Brute force search");
 			Module1.afmq(Module1.agnk());
+			Module1.loadBruteForceDigraphs();
 			Module1.agob(maxRounds * steps);
 			for (int round = 0; round < maxRounds && Module1.agop(); round++) {
-				bool readable = bestScore >= 3 * cipherLength;
+				bool readable = bestWords >= 3 * cipherLength;
 				if (readable && round - lastBetterRound > 4) {
 					break;
 				}
-				bool fromBest = bestScore >= cipherLength && round % 2 == 0;
+				bool fromBest = bestWords >= cipherLength && round % 2 == 0;
 				//Keywords and '#' placement of the horizontal [0] and vertical [1] squares.
 				string[] keywords = fromBest ? (string[])bestKeywords.Clone() : new string[] {"", ""};
 				bool[] hashAfterKeyword = fromBest ? (bool[])bestHashAfter.Clone() : new bool[2];
@@ -782,7 +785,7 @@ namespace CryptoCrack
 					squares[side] = hashAfterKeyword[side] ? getKeyedAlphabet(keywords[side] + "#", alphabet) : getKeyedAlphabet(keywords[side], alphabet) + "#";
 				}
 				decryptCipher(cipher, period, squares[0], squares[1]);
-				int score = Module1.afms(plainPtr);
+				int score = Module1.bruteForceScore(plainPtr);
 				//A round from the best keys starts cooler, so that it stays near them.
 				double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
 				double cooling = Math.Pow(0.02, 1.0 / steps);
@@ -813,7 +816,7 @@ namespace CryptoCrack
 					string oldSquare = squares[side];
 					squares[side] = hashAfter ? getKeyedAlphabet(keyword + "#", alphabet) : getKeyedAlphabet(keyword, alphabet) + "#";
 					decryptCipher(cipher, period, squares[0], squares[1]);
-					int newScore = Module1.afms(plainPtr);
+					int newScore = Module1.bruteForceScore(plainPtr);
 
 					if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature)) {
 						score = newScore;
@@ -821,6 +824,7 @@ namespace CryptoCrack
 						hashAfterKeyword[side] = hashAfter;
 						if (score > bestScore) {
 							bestScore = score;
+							bestWords = Module1.afms(plainPtr);
 							bestKeywords = (string[])keywords.Clone();
 							bestHashAfter = (bool[])hashAfterKeyword.Clone();
 							lastBetterRound = round;

@@ -1113,6 +1113,45 @@ namespace CryptoCrack
 			return true;
 		}
 
+		// The English digraph reference (LogDigraph of Statistics.txt) as bruteForceScore reads it; null when the
+		// reference can't be read.
+		internal static int[,] bruteForceDigraphs;
+
+		internal static void loadBruteForceDigraphs()
+		{
+			bruteForceDigraphs = null;
+			if (CTools.readStatisticsData(agnk()))
+			{
+				bruteForceDigraphs = new int[26, 26];
+				for (int first = 0; first < 26; first++)
+				{
+					for (int second = 0; second < 26; second++)
+					{
+						bruteForceDigraphs[first, second] = Convert.ToInt32(CTools.avgLogDigraph.GetValue(first, second));
+					}
+				}
+			}
+		}
+
+		// Scores a step of a brute force search: the word score (afms), and a twentieth of the digraph reference's
+		// value of each pair of neighbouring letters, which leads the search while the plaintext holds too few
+		// words to be scored by them.
+		internal static unsafe int bruteForceScore(sbyte* plain)
+		{
+			int digraphs = 0;
+			if (bruteForceDigraphs != null)
+			{
+				for (sbyte* letter = plain; letter[0] != 0 && letter[1] != 0; letter++)
+				{
+					if ((uint)(letter[0] - 97) < 26u && (uint)(letter[1] - 97) < 26u)
+					{
+						digraphs += bruteForceDigraphs[letter[0] - 97, letter[1] - 97];
+					}
+				}
+			}
+			return afms(plain) + digraphs / 20;
+		}
+
 		// Ends a brute force search: from its best keywords, every change of one keyword, then every two changes
 		// of one keyword, is scored with scoreKeys, and the first better one is kept, until none is better or the
 		// search is stopped. A change puts a letter in place of another (a letter already in the keyword changes

@@ -2076,12 +2076,13 @@ namespace CryptoCrack
         }
 
         // Searches both keywords without the dictionary by simulated annealing: the keywords change a letter at a
-        // time, each turned into its keyed square; a step that scores better is kept, a worse one now and then,
-        // less often as each round cools. A round starts from random keywords until the best plaintext found
-        // scores a point a letter; then every other round carries on from the best keywords found. Once the best
-        // reads as English (about 4 points a letter; 3 will do) the search ends when four rounds in a row find
-        // nothing better. Rounds are fewer for longer ciphers, whose steps take longer; each new best is
-        // published with its keywords and squares, and last the best keywords are polished (Module1.polishKeywords).
+        // time, each turned into its keyed square; a step that scores better (Module1.bruteForceScore: words, led
+        // by digraphs while there are few) is kept, a worse one now and then, less often as each round cools. A
+        // round starts from random keywords until the best plaintext found scores a point a letter in words; then
+        // every other round carries on from the best keywords found. Once the best reads as English (about 4 points
+        // a letter; 3 will do) the search ends when four rounds in a row find nothing better. Rounds are fewer for
+        // longer ciphers, whose steps take longer; each new best is published with its keywords and squares, and
+        // last the best keywords are polished (Module1.polishKeywords).
         private unsafe void bruteforce()
         {
             const int steps = 150000;
@@ -2103,19 +2104,21 @@ namespace CryptoCrack
             double firstTemperature = this.cipherLength / 10.0;
             Random random = new Random();
             int bestScore = int.MinValue;
+            int bestWords = int.MinValue;
             string[] bestKeywords = null;
             int lastBetterRound = 0;
             Module1.agoe("Brute force search");
             Module1.afmq(Module1.agnk());
+            Module1.loadBruteForceDigraphs();
             Module1.agob(maxRounds * steps);
             for (int round = 0; round < maxRounds && Module1.agop(); round++)
             {
-                bool readable = bestScore >= 3 * this.cipherLength;
+                bool readable = bestWords >= 3 * this.cipherLength;
                 if (readable && round - lastBetterRound > 4)
                 {
                     break;
                 }
-                bool fromBest = bestScore >= this.cipherLength && round % 2 == 0;
+                bool fromBest = bestWords >= this.cipherLength && round % 2 == 0;
                 // the keywords and keyed squares of the left [0] and right [1] square
                 string[] keywords = new string[] { "", "" };
                 string[] squares = new string[2];
@@ -2137,7 +2140,7 @@ namespace CryptoCrack
                     TwoSquare.putSquare(squarePtr, side, squares[side]);
                 }
                 this.decrypt(squarePtr, squarePtr + cells + 1);
-                int score = Module1.afms(this.plainPtr);
+                int score = Module1.bruteForceScore(this.plainPtr);
                 // a round from the best keywords starts cooler, so that it stays near them
                 double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
                 double cooling = Math.Pow(0.02, 1.0 / steps);
@@ -2175,7 +2178,7 @@ namespace CryptoCrack
                     string square = this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
                     TwoSquare.putSquare(squarePtr, side, square);
                     this.decrypt(squarePtr, squarePtr + cells + 1);
-                    int newScore = Module1.afms(this.plainPtr);
+                    int newScore = Module1.bruteForceScore(this.plainPtr);
                     if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
                     {
                         score = newScore;
@@ -2184,6 +2187,7 @@ namespace CryptoCrack
                         if (score > bestScore)
                         {
                             bestScore = score;
+                            bestWords = Module1.afms(this.plainPtr);
                             bestKeywords = (string[])keywords.Clone();
                             lastBetterRound = round;
                             TwoSquare.bestKeyLeft = squares[0];

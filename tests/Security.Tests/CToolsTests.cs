@@ -12,13 +12,9 @@ namespace Security.Tests
 			"where the floor stayed dry and the walls were thick enough to keep out the cold wind that came down from the mountains " +
 			"every night until the end of the month, and the children slept on sacks while their parents watched the water.";
 
-		// The settings, and the shipped English reference data in the LanguagePath folder the tests' settings name.
 		private static void Setup()
 		{
 			TestEnvironment.Setup("THE");
-			Directory.CreateDirectory(Path.Combine(TestEnvironment.Folder, "English"));
-			File.Copy(Path.Combine(Application.StartupPath, "Language", "English", "Statistics.txt"),
-				Path.Combine(TestEnvironment.Folder, "English", "Statistics.txt"), true);
 		}
 
 		private static string MostLikely(string cipher)

@@ -121,13 +121,13 @@ namespace Security.Tests
 		public void BruteForceWithoutTheDictionaryFindsThePlaintext()
 		{
 			TestEnvironment.Setup(File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).ToArray());
-			// 250 letters, keys VOYAGE, WINTER, period 8
+			// 250 letters, keys ANCHOR, SHIPWRECK, period 8
 			string plain = "whentherailwayfinallyreachedthevalleythefarmerswerenotpleasedatfirstthetrainsfrightenedthecattleandthesmoke" +
 				"blackenedthewashingonthelinesbutwithinafewyearsthemarkettownhaddoubledinsizeandthechildrenwhohadoncewalkedfor" +
 				"hourstoschoolnowrodethereincomfort";
-			string cipher = "LUWDCTIRJUVTIIQINSLEVAMYNUEFCUFEJSOHFAKEVKIBQANPLQDWFKIAE#AAQLUIYULACRJTOSRTZAYFKBDLATKHRHLWMEMETQYWTGJMHXC" +
-				"DAKZRLUEICNFWAMOUGNOSJSWFAUBSMNOYJTFICRLTDAUAHRTZONTKKINAFJATTVEFMW#J#GEREISLNRHMFWTQEMHLJDGCRZLIAA#PJOOHOAGKHG" +
-				"HLB#LNCKOFATDPRUWDCCKRWFVTHF#ORT";
+			string cipher = "WQ#HBHEJFOAPIIWIGYEGBAMOUQEHBQCGFYHFEEBYF#FBSSPV#VDHIJEYECNLTABPCHQKBXCDRORGDSQINBPEAQYIHQRHQEAYSFADSNUCWXCHOK" +
+				"NK#QEBBKCGFHOSNAINTT#HOHYOBDHYRPOTNWEFEAYSRNAENSTJOGGKAEIBSDRDPIALDDESRDSANNHLAITDLQJAATMAVBEDASSGFMOFNEMRHOOY" +
+				"ESROIJOIOHSVXBEOBSBJEGASGTZART";
 			using (var window = new MainForm())
 			{
 				window.txtCipher.Text = cipher;
