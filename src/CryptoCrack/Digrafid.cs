@@ -734,13 +734,13 @@ namespace CryptoCrack
 		/// <summary>
 		/// Searches for both keys without the dictionary, like Bifid: the keyed alphabets are changed a step at
 		/// a time (a keyword letter replaced, added or removed, or the '#' moved) and a step is kept when its
-		/// plaintext scores better (Module1.bruteForceScore: words, led by digraphs while there are few), or now and
-		/// then worse, less often as each round cools. A round starts from
-		/// random keywords until the best plaintext found scores a point a letter in words; then every other round carries
-		/// on from the best keys found. Once the best reads as English (about 4 points a letter; 3 will do) the
-		/// search ends when four rounds in a row find nothing better. Rounds are fewer for longer ciphers, whose
-		/// steps take longer. Last, the best keys are polished (Module1.polishKeywords), and the best plaintext found
-		/// is published with both keys.
+		/// plaintext scores better (Module1.bruteForceScore: words, led by digraphs while there are few), or now
+		/// and then worse, less often as each round cools. A round starts from random keywords until the best
+		/// plaintext found scores a point a letter in words; then every other round carries on from the best keys
+		/// found. Once the best reads as English (about 4 points a letter; 3 will do) the search ends when four
+		/// rounds in a row find nothing better. Rounds are fewer for longer ciphers, whose steps take longer. Last,
+		/// the best keys are polished (Module1.polishKeywords), and the best plaintext found is published with
+		/// both keys.
 		/// </summary>
 		/// <param name="cipher"></param>
 		/// <param name="period"></param>
@@ -751,6 +751,9 @@ namespace CryptoCrack
 			int maxRounds = 40000 / cipherLength + 1;
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
+			//The keyed square of a keyword: a keyword that ends in '#' has the '#' right after its letters, else
+			//the '#' comes last.
+			Func<string, string> keyedSquare = keyword => keyword.EndsWith("#") ? getKeyedAlphabet(keyword, alphabet) : getKeyedAlphabet(keyword, alphabet) + "#";
 			//A step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
 			//of the text, and each round cools to a fiftieth of its first temperature.
 			double firstTemperature = cipherLength / 10.0;
@@ -782,7 +785,7 @@ namespace CryptoCrack
 							keywords[side] += letter;
 						}
 					}
-					squares[side] = hashAfterKeyword[side] ? getKeyedAlphabet(keywords[side] + "#", alphabet) : getKeyedAlphabet(keywords[side], alphabet) + "#";
+					squares[side] = keyedSquare(keywords[side] + (hashAfterKeyword[side] ? "#" : ""));
 				}
 				decryptCipher(cipher, period, squares[0], squares[1]);
 				int score = Module1.bruteForceScore(plainPtr);
@@ -814,7 +817,7 @@ namespace CryptoCrack
 						keyword = keyword.Replace(letter, keyword.Substring(posn, 1)).Remove(posn, 1).Insert(posn, letter);
 					}
 					string oldSquare = squares[side];
-					squares[side] = hashAfter ? getKeyedAlphabet(keyword + "#", alphabet) : getKeyedAlphabet(keyword, alphabet) + "#";
+					squares[side] = keyedSquare(keyword + (hashAfter ? "#" : ""));
 					decryptCipher(cipher, period, squares[0], squares[1]);
 					int newScore = Module1.bruteForceScore(plainPtr);
 
@@ -844,11 +847,11 @@ namespace CryptoCrack
 				}
 			}
 
-			//The best keys are polished; a keyword ending in '#' stands for a square with '#' after the keyword.
+			//The best keys are polished.
 			if (isSucceeded && Module1.agop()) {
 				Func<string[], int> scoreKeys = keys => {
-					bestKeyHorizontal = keys[0].EndsWith("#") ? getKeyedAlphabet(keys[0], alphabet) : getKeyedAlphabet(keys[0], alphabet) + "#";
-					bestKeyVertical = keys[1].EndsWith("#") ? getKeyedAlphabet(keys[1], alphabet) : getKeyedAlphabet(keys[1], alphabet) + "#";
+					bestKeyHorizontal = keyedSquare(keys[0]);
+					bestKeyVertical = keyedSquare(keys[1]);
 					decryptCipher(cipher, period, bestKeyHorizontal, bestKeyVertical);
 					return Module1.afms(plainPtr);
 				};

@@ -2097,6 +2097,7 @@ namespace CryptoCrack
             }
             int cells = alphabet.Length;
             int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
+            Func<string, string> keyedSquare = keyword => this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
             // the left square, a NUL, the right square, a NUL
             sbyte* squarePtr = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
             // a step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
@@ -2136,7 +2137,7 @@ namespace CryptoCrack
                             keywords[side] += letter;
                         }
                     }
-                    squares[side] = this.gridSize == 5 ? this.getKeyedAlphabet(keywords[side], alphabet) : this.getKeyedAlphabet6(keywords[side], alphabet);
+                    squares[side] = keyedSquare(keywords[side]);
                     TwoSquare.putSquare(squarePtr, side, squares[side]);
                 }
                 this.decrypt(squarePtr, squarePtr + cells + 1);
@@ -2175,7 +2176,7 @@ namespace CryptoCrack
                     {
                         continue;
                     }
-                    string square = this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
+                    string square = keyedSquare(keyword);
                     TwoSquare.putSquare(squarePtr, side, square);
                     this.decrypt(squarePtr, squarePtr + cells + 1);
                     int newScore = Module1.bruteForceScore(this.plainPtr);
@@ -2214,7 +2215,7 @@ namespace CryptoCrack
                 {
                     for (int side = 0; side <= 1; side++)
                     {
-                        TwoSquare.putSquare(squarePtr, side, this.gridSize == 5 ? this.getKeyedAlphabet(keys[side], alphabet) : this.getKeyedAlphabet6(keys[side], alphabet));
+                        TwoSquare.putSquare(squarePtr, side, keyedSquare(keys[side]));
                     }
                     this.decrypt(squarePtr, squarePtr + cells + 1);
                     return Module1.afms(this.plainPtr);

@@ -12,11 +12,6 @@ namespace Security.Tests
 			"where the floor stayed dry and the walls were thick enough to keep out the cold wind that came down from the mountains " +
 			"every night until the end of the month, and the children slept on sacks while their parents watched the water.";
 
-		private static void Setup()
-		{
-			TestEnvironment.Setup("THE");
-		}
-
 		private static string MostLikely(string cipher)
 		{
 			using (var window = new MainForm())
@@ -29,7 +24,7 @@ namespace Security.Tests
 		[Fact]
 		public void KasiskiListsARepeatWithTheFactorsOfItsSpacing()
 		{
-			Setup();
+			TestEnvironment.Setup("THE");
 			using (var window = new MainForm())
 			{
 				// ABCD at 4 and 16, 12 apart; ABC, BCD, AB, BC and CD with it: six repeats of spacing 12
@@ -46,7 +41,7 @@ namespace Security.Tests
 		[Fact]
 		public void IdentificationPutsTheCipherTypeFirst()
 		{
-			Setup();
+			TestEnvironment.Setup("THE");
 			string letters = new string(Plain.ToUpperInvariant().Where(char.IsLetter).ToArray());
 			letters = letters.Substring(0, letters.Length - letters.Length % 6);
 			string columnar = string.Concat(new[] { 4, 1, 5, 0, 3, 2 }.Select(col => new string(letters.Where((c, i) => i % 6 == col).ToArray())));
@@ -58,7 +53,7 @@ namespace Security.Tests
 		[Fact]
 		public void IdentificationWithoutReferenceDataShowsNoOldTable()
 		{
-			Setup();
+			TestEnvironment.Setup("THE");
 			using (var window = new MainForm())
 			{
 				window.txtCipher.Text = "ABCDEABCDE";
