@@ -735,38 +735,45 @@ namespace CryptoCrack
 		private void  findKeywords()
 		{
 			
-			//Annealing over the row keywords: one row at a time, every keyword of the row is tried
-			//with the other rows' keywords, and the row takes one of them at random, the better
-			//scoring ones more likely, and more so as the search cools. Several starts are made from
-			//random keywords and the best plaintext and its row keywords are published.
+			//Annealing over the row keywords: a row takes another of its keywords at random, and the change
+			//is kept if the plaintext scores better, or, the less often the worse it scores and the cooler the
+			//search is, if it scores worse. Several starts are made from random keywords and the best
+			//plaintext and its row keywords are published.
 			
-			const int  starts = 24;
-			const int  moves = 300;
+			const int  starts = 8;
+			const int  steps = 1000000;
 			int  i;
 			int  j;
 			int  row;
-			int  move;
-			int  maxScore;
+			int  step;
+			int  score;
+			int  newScore;
 			int  bestScore;
-			int  trials;
+			bool  newBest;
 			double  temperature;
-			double  sum;
 			string  word;
+			string  oldKeyword;
 			string [] keywords = new string[gridWidth];
 			string [] bestKeywords = new string[gridWidth];
 			Random  random = new Random();
 			System.Collections.Generic.List<int> rows = new System.Collections.Generic.List<int>();
 			
-			//The row and column of each cipher pair
+			//The row and column of each cipher pair, and the pairs of each row
 			int  length = cipherPairs.GetLength(1);
 			int [] pairRow = new int[length];
 			int [] pairCol = new int[length];
 			bool [,] used = new bool[gridWidth, gridWidth];
+			System.Collections.Generic.List<int> [] rowPairs = new System.Collections.Generic.List<int>[gridWidth];
+			for (row = 0; row < gridWidth; row++)
+			{
+				rowPairs[row] = new System.Collections.Generic.List<int>();
+			}
 			for (i = 0; i < length; i++)
 			{
 				pairRow[i] = (int) cipherPairs.GetValue(0, i) - (gridWidth == 10 ? 0 : 1);
 				pairCol[i] = (int) cipherPairs.GetValue(1, i) - (gridWidth == 10 ? 0 : 1);
 				used[pairRow[i], pairCol[i]] = true;
+				rowPairs[pairRow[i]].Add(i);
 			}
 			//Keywords that agree in all the columns the cipher uses give the same plaintext, so
 			//each row keeps one of them
@@ -796,71 +803,72 @@ namespace CryptoCrack
 					rows.Add(row);
 				}
 			}
-			int [] scores = new int[keyedAlphabets.GetLength(1)];
-			double [] weights = new double[keyedAlphabets.GetLength(1)];
 			keywords.CopyTo(bestKeywords, 0);
-			Module1.agob(starts * moves);
+			segmentScores = new int[length + 1];
+			Module1.agob(starts * 100);
 			
 			//Load word list for scoring
 			Module1.afmq(Module1.agnk());
+			loadTwoLetterWords(Module1.agnk());
 			
 			unsafe
 			{
 				sbyte* plainText = (sbyte*) Module1.anpp((uint)(length + 1));
+				plainText[length] = 0;
 				bestScore = int.MinValue;
-				trials = 0;
+				newBest = false;
 				for (int start = 0; start < starts && rows.Count > 0 && Module1.agop(); start++)
 				{
 					foreach (int r in rows)
 					{
 						keywords[r] = candidates[r][random.Next(candidates[r].Length)];
 					}
-					for (move = 0; move < moves && Module1.agop(); move++)
+					for (i = 0; i < length; i++)
 					{
-						//A keyword that scores d points below the row's best is taken with a weight
-						//exp(-d / temperature); the temperature falls from an eighth of the text length
-						//(scores grow with the length of the text) to half a point
-						temperature = length / 8.0 * Math.Pow(4.0 / length, (double) move / moves);
+						plainText[i] = (sbyte) (keywords[pairRow[i]][pairCol[i]] | 32);
+					}
+					score = segmentScore(plainText, length);
+					for (step = 0; step < steps && Module1.agop(); step++)
+					{
+						//The temperature falls from 60 points to half a point
+						temperature = 60.0 * Math.Pow(0.5 / 60.0, (double) step / steps);
 						row = rows[random.Next(rows.Count)];
-						maxScore = int.MinValue;
-						for (j = 0; j < candidates[row].Length && Module1.agop(); j++)
+						oldKeyword = keywords[row];
+						keywords[row] = candidates[row][random.Next(candidates[row].Length)];
+						foreach (int pair in rowPairs[row])
 						{
-							keywords[row] = candidates[row][j];
-							for (i = 0; i < length; i++)
+							plainText[pair] = (sbyte) (keywords[row][pairCol[pair]] | 32);
+						}
+						newScore = segmentScore(plainText, length);
+						if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
+						{
+							score = newScore;
+							if (score > bestScore)
 							{
-								plainText[i] = (sbyte) (keywords[pairRow[i]][pairCol[i]] | 32);
-							}
-							scores[j] = Module1.afms(plainText);
-							if (scores[j] > maxScore)
-							{
-								maxScore = scores[j];
-							}
-							if (scores[j] > bestScore)
-							{
-								bestScore = scores[j];
+								bestScore = score;
 								keywords.CopyTo(bestKeywords, 0);
-								Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", keywords));
+								newBest = true;
 							}
-							trials++;
-							//allow other applications to continue to run after every 200 trials
-							if (trials % 200 == 0)
+						}
+						else
+						{
+							keywords[row] = oldKeyword;
+							foreach (int pair in rowPairs[row])
 							{
-								Application.DoEvents();
+								plainText[pair] = (sbyte) (oldKeyword[pairCol[pair]] | 32);
 							}
 						}
-						sum = 0;
-						for (i = 0; i < j; i++)
+						//allow other applications to continue to run after every 10000 steps
+						if (step % 10000 == 0)
 						{
-							weights[i] = Math.Exp((scores[i] - maxScore) / temperature);
-							sum += weights[i];
+							if (newBest)
+							{
+								Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", bestKeywords));
+								newBest = false;
+							}
+							Module1.agnf(start * 100 + step / (steps / 100));
+							Application.DoEvents();
 						}
-						sum *= random.NextDouble();
-						for (i = 0; i < j - 1 && sum >= weights[i]; i++)
-						{
-							sum -= weights[i];
-						}
-						keywords[row] = candidates[row][i];
-						Module1.agnf(start * moves + move + 1);
 					}
 				}
 				Module1.amfn(plainText);
@@ -872,6 +880,73 @@ namespace CryptoCrack
 				bestPlain = bestPlain.ToUpper();
 			}
 			Module1.publishSolution(bestPlain, string.Join(" ", bestKeywords));
+		}
+
+		//The two-letter words of the language's dictionary, which the word list for scoring leaves out
+		private bool [,] twoLetterWords;
+
+		private void  loadTwoLetterWords(string  language)
+		{
+			twoLetterWords = new bool[26, 26];
+			foreach (string fileName in new string[] {"\\NonPat2.txt", "\\Patt2.txt"})
+			{
+				string path = Options.getDefaultDictionaryPath() + "\\" + language + fileName;
+				if (File.Exists(path))
+				{
+					foreach (string line in File.ReadAllLines(path))
+					{
+						string twoLetters = line.Trim().ToLower();
+						if (twoLetters.Length == 2 && (uint) (twoLetters[0] - 'a') < 26u && (uint) (twoLetters[1] - 'a') < 26u)
+						{
+							twoLetterWords[twoLetters[0] - 'a', twoLetters[1] - 'a'] = true;
+						}
+					}
+				}
+			}
+		}
+
+		//The best score of each beginning of the plaintext, for segmentScore
+		private int [] segmentScores = new int[0];
+
+		//Scores a plaintext by the best way to split it into dictionary words: a word of n letters adds
+		//n * n, and a letter in no word takes off one. Words of three letters or more are read from the
+		//word list for scoring, two-letter words from twoLetterWords.
+		private unsafe int  segmentScore(sbyte* plain, int  length)
+		{
+			int [,] trie = Globals.Trie;
+			int [] best = segmentScores;
+			int  i;
+			int  j;
+			int  node;
+			for (i = 1; i <= length; i++)
+			{
+				best[i] = int.MinValue;
+			}
+			for (i = 0; i < length; i++)
+			{
+				if (best[i] - 1 > best[i + 1])
+				{
+					best[i + 1] = best[i] - 1;
+				}
+				if (i + 1 < length && twoLetterWords[plain[i] - 97, plain[i + 1] - 97] && best[i] + 4 > best[i + 2])
+				{
+					best[i + 2] = best[i] + 4;
+				}
+				node = plain[i] - 97;
+				for (j = i + 1; j < length; j++)
+				{
+					node = trie[node, plain[j] - 97];
+					if (node == Module1.cwp)
+					{
+						break;
+					}
+					if (j - i >= 2 && trie[node, Module1.cwn] == 1 && best[i] + (j - i + 1) * (j - i + 1) > best[j + 1])
+					{
+						best[j + 1] = best[i] + (j - i + 1) * (j - i + 1);
+					}
+				}
+			}
+			return best[length];
 		}
 
         private string  getSearchExpression(string  searchText)

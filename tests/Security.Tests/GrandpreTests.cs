@@ -39,8 +39,8 @@ namespace Security.Tests
 		[Fact]
 		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAmongDecoyRowWords()
 		{
-			// the 8-letter words of the shipped word list (hundreds fit each row's tip letters) and every tenth other word
-			setupDictionary(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.Length >= 3 && w.All(c => c >= 'a' && c <= 'z')).Where((w, i) => w.Length == 8 || i % 10 == 0).ToArray());
+			// the whole shipped word list: hundreds or thousands of its 8-letter words fit each row's tip letters
+			setupDictionary(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.All(c => c >= 'a' && c <= 'z')).ToArray());
 			using (var window = new MainForm())
 			{
 				window.txtCipher.Text = Cipher;
