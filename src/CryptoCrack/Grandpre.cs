@@ -740,7 +740,7 @@ namespace CryptoCrack
 			//search is, if it scores worse. Several starts are made from random keywords and the best
 			//plaintext and its row keywords are published.
 			
-			const int  starts = 8;
+			const int  starts = 16;
 			const int  steps = 1000000;
 			int  i;
 			int  j;
@@ -909,7 +909,7 @@ namespace CryptoCrack
 		private int [] segmentScores = new int[0];
 
 		//Scores a plaintext by the best way to split it into dictionary words: a word of n letters adds
-		//n * n, and a letter in no word takes off one. Words of three letters or more are read from the
+		//n * n, and a letter in no word takes off eight. Words of three letters or more are read from the
 		//word list for scoring, two-letter words from twoLetterWords.
 		private unsafe int  segmentScore(sbyte* plain, int  length)
 		{
@@ -924,9 +924,9 @@ namespace CryptoCrack
 			}
 			for (i = 0; i < length; i++)
 			{
-				if (best[i] - 1 > best[i + 1])
+				if (best[i] - 8 > best[i + 1])
 				{
-					best[i + 1] = best[i] - 1;
+					best[i + 1] = best[i] - 8;
 				}
 				if (i + 1 < length && twoLetterWords[plain[i] - 97, plain[i + 1] - 97] && best[i] + 4 > best[i + 2])
 				{
