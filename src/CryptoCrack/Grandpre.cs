@@ -804,7 +804,8 @@ namespace CryptoCrack
 				}
 			}
 			keywords.CopyTo(bestKeywords, 0);
-			segmentScores = new int[length + 1];
+			//The best score of each beginning of the plaintext, for segmentScore
+			int [] segmentScores = new int[length + 1];
 			Module1.agob(starts * 100);
 			
 			//Load word list for scoring
@@ -827,7 +828,7 @@ namespace CryptoCrack
 					{
 						plainText[i] = (sbyte) (keywords[pairRow[i]][pairCol[i]] | 32);
 					}
-					score = segmentScore(plainText, length);
+					score = segmentScore(plainText, length, segmentScores);
 					for (step = 0; step < steps && Module1.agop(); step++)
 					{
 						//The temperature falls from 60 points to half a point
@@ -839,7 +840,7 @@ namespace CryptoCrack
 						{
 							plainText[pair] = (sbyte) (keywords[row][pairCol[pair]] | 32);
 						}
-						newScore = segmentScore(plainText, length);
+						newScore = segmentScore(plainText, length, segmentScores);
 						if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
 						{
 							score = newScore;
@@ -905,19 +906,17 @@ namespace CryptoCrack
 			}
 		}
 
-		//The best score of each beginning of the plaintext, for segmentScore
-		private int [] segmentScores = new int[0];
-
 		//Scores a plaintext by the best way to split it into dictionary words: a word of n letters adds
 		//n * n, and a letter in no word takes off eight. Words of three letters or more are read from the
-		//word list for scoring, two-letter words from twoLetterWords.
-		private unsafe int  segmentScore(sbyte* plain, int  length)
+		//word list for scoring, two-letter words from twoLetterWords. best holds the best score of each
+		//beginning of the plaintext, length + 1 entries.
+		private unsafe int  segmentScore(sbyte* plain, int  length, int [] best)
 		{
 			int [,] trie = Globals.Trie;
-			int [] best = segmentScores;
 			int  i;
 			int  j;
 			int  node;
+			int  wordLength;
 			for (i = 1; i <= length; i++)
 			{
 				best[i] = int.MinValue;
@@ -940,9 +939,10 @@ namespace CryptoCrack
 					{
 						break;
 					}
-					if (j - i >= 2 && trie[node, Module1.cwn] == 1 && best[i] + (j - i + 1) * (j - i + 1) > best[j + 1])
+					wordLength = j - i + 1;
+					if (wordLength >= 3 && trie[node, Module1.cwn] == 1 && best[i] + wordLength * wordLength > best[j + 1])
 					{
-						best[j + 1] = best[i] + (j - i + 1) * (j - i + 1);
+						best[j + 1] = best[i] + wordLength * wordLength;
 					}
 				}
 			}
