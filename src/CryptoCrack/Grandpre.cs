@@ -810,7 +810,7 @@ namespace CryptoCrack
 			
 			//Load word list for scoring
 			Module1.afmq(Module1.agnk());
-			loadTwoLetterWords(Module1.agnk());
+			loadWordScores(Module1.agnk());
 			
 			unsafe
 			{
@@ -831,8 +831,8 @@ namespace CryptoCrack
 					score = segmentScore(plainText, length, segmentScores);
 					for (step = 0; step < steps && Module1.agop(); step++)
 					{
-						//The temperature falls from 60 points to half a point
-						temperature = 60.0 * Math.Pow(0.5 / 60.0, (double) step / steps);
+						//The temperature falls from 300 points to 3
+						temperature = 300.0 * Math.Pow(3.0 / 300.0, (double) step / steps);
 						row = rows[random.Next(rows.Count)];
 						oldKeyword = keywords[row];
 						keywords[row] = candidates[row][random.Next(candidates[row].Length)];
@@ -883,12 +883,31 @@ namespace CryptoCrack
 			Module1.publishSolution(bestPlain, string.Join(" ", bestKeywords));
 		}
 
-		//The two-letter words of the language's dictionary, which the word list for scoring leaves out
-		private bool [,] twoLetterWords;
+		//A word's score is ten times the natural logarithm of its probability, which Zipf's law puts at
+		//0.1 / its place in the language's list of common words, most common first; a dictionary word
+		//that is not on the list counts as the unlistedRank-th, and a letter in no word takes off missScore
+		private const int  unlistedRank = 30000;
+		private const int  missScore = 60;
+		//The score of each word end in the word list for scoring (Globals.Trie), 0 for an unlisted word
+		private int [] wordScores;
+		//The score of each two-letter word, which the word list for scoring leaves out; 0 if none
+		private int [,] twoLetterScores;
 
-		private void  loadTwoLetterWords(string  language)
+		private static int  rankScore(int  rank)
 		{
-			twoLetterWords = new bool[26, 26];
+			return (int) Math.Round(10 * Math.Log(0.1 / rank));
+		}
+
+		//Reads the two-letter words of the language's dictionary and the language's list of common words,
+		//Language\<language>\WordFrequency.txt, one word a line, most common first
+		private void  loadWordScores(string  language)
+		{
+			int [,] trie = Globals.Trie;
+			int  rank = 0;
+			int  node;
+			int  i;
+			wordScores = new int[trie.GetLength(0)];
+			twoLetterScores = new int[26, 26];
 			foreach (string fileName in new string[] {"\\NonPat2.txt", "\\Patt2.txt"})
 			{
 				string path = Options.getDefaultDictionaryPath() + "\\" + language + fileName;
@@ -899,37 +918,70 @@ namespace CryptoCrack
 						string twoLetters = line.Trim().ToLower();
 						if (twoLetters.Length == 2 && (uint) (twoLetters[0] - 'a') < 26u && (uint) (twoLetters[1] - 'a') < 26u)
 						{
-							twoLetterWords[twoLetters[0] - 'a', twoLetters[1] - 'a'] = true;
+							twoLetterScores[twoLetters[0] - 'a', twoLetters[1] - 'a'] = rankScore(unlistedRank);
 						}
 					}
 				}
 			}
+			string frequencyFile = Options.getDefaultLanguagePath() + "\\" + language + "\\WordFrequency.txt";
+			if (! File.Exists(frequencyFile))
+			{
+				return;
+			}
+			foreach (string line in File.ReadAllLines(frequencyFile))
+			{
+				string listed = line.Trim().ToLower();
+				rank++;
+				if (! Regex.IsMatch(listed, "^[a-z][a-z]+$"))
+				{
+					continue;
+				}
+				if (listed.Length == 2)
+				{
+					if (twoLetterScores[listed[0] - 'a', listed[1] - 'a'] == rankScore(unlistedRank))
+					{
+						twoLetterScores[listed[0] - 'a', listed[1] - 'a'] = rankScore(rank);
+					}
+					continue;
+				}
+				node = listed[0] - 'a';
+				for (i = 1; i < listed.Length && node != Module1.cwp; i++)
+				{
+					node = trie[node, listed[i] - 'a'];
+				}
+				if (node != Module1.cwp && trie[node, Module1.cwn] == 1 && wordScores[node] == 0)
+				{
+					wordScores[node] = rankScore(rank);
+				}
+			}
 		}
 
-		//Scores a plaintext by the best way to split it into dictionary words: a word of n letters adds
-		//n * n, and a letter in no word takes off eight. Words of three letters or more are read from the
-		//word list for scoring, two-letter words from twoLetterWords. best holds the best score of each
-		//beginning of the plaintext, length + 1 entries.
+		//Scores a plaintext by the best way to split it into dictionary words, each scoring by how common
+		//it is (see rankScore), a letter in no word taking off missScore. Words of three letters or more
+		//are read from the word list for scoring, two-letter words from twoLetterScores. best holds the
+		//best score of each beginning of the plaintext, length + 1 entries.
 		private unsafe int  segmentScore(sbyte* plain, int  length, int [] best)
 		{
 			int [,] trie = Globals.Trie;
 			int  i;
 			int  j;
 			int  node;
-			int  wordLength;
+			int  wordScore;
+			int  unlistedScore = rankScore(unlistedRank);
 			for (i = 1; i <= length; i++)
 			{
 				best[i] = int.MinValue;
 			}
 			for (i = 0; i < length; i++)
 			{
-				if (best[i] - 8 > best[i + 1])
+				if (best[i] - missScore > best[i + 1])
 				{
-					best[i + 1] = best[i] - 8;
+					best[i + 1] = best[i] - missScore;
 				}
-				if (i + 1 < length && twoLetterWords[plain[i] - 97, plain[i + 1] - 97] && best[i] + 4 > best[i + 2])
+				wordScore = i + 1 < length ? twoLetterScores[plain[i] - 97, plain[i + 1] - 97] : 0;
+				if (wordScore != 0 && best[i] + wordScore > best[i + 2])
 				{
-					best[i + 2] = best[i] + 4;
+					best[i + 2] = best[i] + wordScore;
 				}
 				node = plain[i] - 97;
 				for (j = i + 1; j < length; j++)
@@ -939,10 +991,13 @@ namespace CryptoCrack
 					{
 						break;
 					}
-					wordLength = j - i + 1;
-					if (wordLength >= 3 && trie[node, Module1.cwn] == 1 && best[i] + wordLength * wordLength > best[j + 1])
+					if (j - i >= 2 && trie[node, Module1.cwn] == 1)
 					{
-						best[j + 1] = best[i] + wordLength * wordLength;
+						wordScore = wordScores[node] != 0 ? wordScores[node] : unlistedScore;
+						if (best[i] + wordScore > best[j + 1])
+						{
+							best[j + 1] = best[i] + wordScore;
+						}
 					}
 				}
 			}

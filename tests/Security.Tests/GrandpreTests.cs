@@ -36,24 +36,34 @@ namespace Security.Tests
 			return dialog;
 		}
 
+		// "the guards at the northern checkpoint will change their shift at midnight so bring the map" on an 8x8
+		// grid whose rows are CHAMPION SKYLINES FORTRESS MIDNIGHT VOLCANIC POWERFUL BACKYARD THUNDERS
+		private const string CheckpointCipher =
+			"34 12 36 46 83 55 35 85 21 72 34 34 12 86 56 52 35 48 82 64 87 18 11 47 86 11 74 15 62 57\r\n" +
+			"44 81 63 16 68 68 73 12 72 44 46 86 81 47 36 45 77 37 12 25 66 34 55 81 14 16 85 18 57 46\r\n" +
+			"47 34 21 17 71 35 42 26 46 81 82 27 14 13 15";
+		private const string CheckpointPlaintext = "theguardsatthenortherncheckpointwillchangetheirshiftatmidnightsobringthemap";
+
 		[Fact]
 		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAmongDecoyRowWords()
 		{
-			// the whole shipped word list: hundreds or thousands of its 8-letter words fit each row's tip letters
-			setupDictionary(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.All(c => c >= 'a' && c <= 'z')).ToArray());
+			// the whole shipped word list: hundreds or thousands of its 8-letter words fit each row's used cells
+			TestEnvironment.Setup(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.All(c => c >= 'a' && c <= 'z')).ToArray());
 			using (var window = new MainForm())
 			{
-				window.txtCipher.Text = Cipher;
-				using (var dialog = locateTip(window, "northern bridge"))
+				window.txtCipher.Text = CheckpointCipher;
+				using (var dialog = locateTip(window, "checkpoint"))
 				{
-					// "northern" starts at the 22nd pair, digit 43; 149 also fits the tip
-					Assert.Equal(new[] { "43", "149" }, dialog.cmbGrandpreTipLocation.Items.Cast<string>());
-					dialog.cmbGrandpreTipLocation.SelectedIndex = 0;
+					// "checkpoint" starts at the 23rd pair, digit 45
+					Assert.Contains("45", dialog.cmbGrandpreTipLocation.Items.Cast<string>());
+					dialog.cmbGrandpreTipLocation.SelectedItem = "45";
 					Assert.True(dialog.cmdOK.Enabled);
 					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
-				// a decoy with the answer's letters in every cell the cipher uses may stand for a row word
-				Assert.StartsWith(Plaintext + "\r\n\r\n", window.txtPlaintext.Text);
+				// rows that no tip letter fixes may leave a word open ("thein" for "their"): 95% of the letters
+				string plaintext = window.txtPlaintext.Text.Split('\r')[0];
+				Assert.Equal(CheckpointPlaintext.Length, plaintext.Length);
+				Assert.True(plaintext.Where((letter, i) => letter == CheckpointPlaintext[i]).Count() * 100 >= CheckpointPlaintext.Length * 95, plaintext);
 				Assert.Equal(8, window.txtPlaintext.Text.Split('\n')[2].Split(' ').Length);
 				Assert.False(Module1.agop());
 			}

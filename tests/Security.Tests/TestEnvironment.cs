@@ -30,7 +30,8 @@ namespace Security.Tests
 				File.WriteAllText(Path.Combine(english, group.Key + ".txt"), string.Concat(group.Select(w => w + "\r\n")));
 			// the shipped English reference data, in the LanguagePath folder that the settings name
 			Directory.CreateDirectory(Path.Combine(Folder, "English"));
-			File.Copy(Path.Combine(Application.StartupPath, "Language", "English", "Statistics.txt"), Path.Combine(Folder, "English", "Statistics.txt"), true);
+			foreach (string file in new[] { "Statistics.txt", "WordFrequency.txt" })
+				File.Copy(Path.Combine(Application.StartupPath, "Language", "English", file), Path.Combine(Folder, "English", file), true);
 			File.WriteAllText(IniFile, string.Join("\r\n", new[] {
 				"[Cipher]", "Title=Test Title", "INIVersion=0.3.1", "MaxTests=100000000", "CipherPath=" + Folder,
 				"MaxMRU=4", "MRUactive=True", "PlainLowerCase=True", "DefaultCipher=Unknown",
