@@ -888,7 +888,8 @@ namespace CryptoCrack
 		//that is not on the list counts as the unlistedRank-th, and a letter in no word takes off missScore
 		private const int  unlistedRank = 30000;
 		private const int  missScore = 60;
-		//The score of each word end in the word list for scoring (Globals.Trie), 0 for an unlisted word
+		private static readonly int  unlistedScore = rankScore(unlistedRank);
+		//The score of each word end in the word list for scoring (Globals.Trie), by node
 		private int [] wordScores;
 		//The score of each two-letter word, which the word list for scoring leaves out; 0 if none
 		private int [,] twoLetterScores;
@@ -907,6 +908,10 @@ namespace CryptoCrack
 			int  node;
 			int  i;
 			wordScores = new int[trie.GetLength(0)];
+			for (i = 0; i < wordScores.Length; i++)
+			{
+				wordScores[i] = unlistedScore;
+			}
 			twoLetterScores = new int[26, 26];
 			foreach (string fileName in new string[] {"\\NonPat2.txt", "\\Patt2.txt"})
 			{
@@ -918,7 +923,7 @@ namespace CryptoCrack
 						string twoLetters = line.Trim().ToLower();
 						if (twoLetters.Length == 2 && (uint) (twoLetters[0] - 'a') < 26u && (uint) (twoLetters[1] - 'a') < 26u)
 						{
-							twoLetterScores[twoLetters[0] - 'a', twoLetters[1] - 'a'] = rankScore(unlistedRank);
+							twoLetterScores[twoLetters[0] - 'a', twoLetters[1] - 'a'] = unlistedScore;
 						}
 					}
 				}
@@ -938,7 +943,7 @@ namespace CryptoCrack
 				}
 				if (listed.Length == 2)
 				{
-					if (twoLetterScores[listed[0] - 'a', listed[1] - 'a'] == rankScore(unlistedRank))
+					if (twoLetterScores[listed[0] - 'a', listed[1] - 'a'] == unlistedScore)
 					{
 						twoLetterScores[listed[0] - 'a', listed[1] - 'a'] = rankScore(rank);
 					}
@@ -949,7 +954,7 @@ namespace CryptoCrack
 				{
 					node = trie[node, listed[i] - 'a'];
 				}
-				if (node != Module1.cwp && trie[node, Module1.cwn] == 1 && wordScores[node] == 0)
+				if (node != Module1.cwp && trie[node, Module1.cwn] == 1 && wordScores[node] == unlistedScore)
 				{
 					wordScores[node] = rankScore(rank);
 				}
@@ -967,7 +972,6 @@ namespace CryptoCrack
 			int  j;
 			int  node;
 			int  wordScore;
-			int  unlistedScore = rankScore(unlistedRank);
 			for (i = 1; i <= length; i++)
 			{
 				best[i] = int.MinValue;
@@ -991,13 +995,9 @@ namespace CryptoCrack
 					{
 						break;
 					}
-					if (j - i >= 2 && trie[node, Module1.cwn] == 1)
+					if (j - i >= 2 && trie[node, Module1.cwn] == 1 && best[i] + wordScores[node] > best[j + 1])
 					{
-						wordScore = wordScores[node] != 0 ? wordScores[node] : unlistedScore;
-						if (best[i] + wordScore > best[j + 1])
-						{
-							best[j + 1] = best[i] + wordScore;
-						}
+						best[j + 1] = best[i] + wordScores[node];
 					}
 				}
 			}
