@@ -735,25 +735,26 @@ namespace CryptoCrack
 		private void  findKeywords()
 		{
 			
-			//Annealing over the row keywords: a row takes another of its keywords at random, and the change
-			//is kept if the plaintext scores better, or, the less often the worse it scores and the cooler the
-			//search is, if it scores worse. Several starts are made from random keywords and the best
-			//plaintext and its row keywords are published.
+			//Annealing over the row keywords with several copies of the search, each at its own
+			//temperature: in each copy a row takes another of its keywords, either one that differs from
+			//its keyword in one letter of the plaintext or any other, and the change is kept if the
+			//plaintext scores better, or, the less often the worse it scores and the cooler the copy is,
+			//if it scores worse. Now and then neighbouring copies swap their keywords, so that what the
+			//hot copies find reaches the cool ones. The best plaintext and its row keywords are published.
 			
-			const int  starts = 16;
-			const int  steps = 1000000;
+			const int  copies = 8;
+			const int  sweeps = 6000000;
 			int  i;
 			int  j;
 			int  row;
-			int  step;
-			int  score;
+			int  copy;
+			int  sweep;
+			int  choice;
+			int  oldChoice;
 			int  newScore;
 			int  bestScore;
 			bool  newBest;
-			double  temperature;
 			string  word;
-			string  oldKeyword;
-			string [] keywords = new string[gridWidth];
 			string [] bestKeywords = new string[gridWidth];
 			Random  random = new Random();
 			System.Collections.Generic.List<int> rows = new System.Collections.Generic.List<int>();
@@ -785,28 +786,53 @@ namespace CryptoCrack
 				for (j = 0; j < (int) maxKeywords.GetValue(row); j++)
 				{
 					word = (string) keyedAlphabets.GetValue(row, j);
-					System.Text.StringBuilder usedLetters = new System.Text.StringBuilder();
-					for (i = 0; i < gridWidth; i++)
-					{
-						usedLetters.Append(used[row, i] ? word[i] : '-');
-					}
-					if (seen.Add(usedLetters.ToString()))
+					if (seen.Add(usedLetters(word, row, used, -1)))
 					{
 						words.Add(word);
 					}
 				}
 				candidates[row] = words.ToArray();
-				keywords[row] = candidates[row][0];
+				bestKeywords[row] = candidates[row][0];
 				//Only rows with a choice of keywords are searched
 				if (candidates[row].Length > 1)
 				{
 					rows.Add(row);
 				}
 			}
-			keywords.CopyTo(bestKeywords, 0);
-			//The best score of each beginning of the plaintext, for segmentScore
+			//The columns that the cipher uses in each row, and the keywords of a row that agree in all of
+			//them but one, by the letters of the others (see usedLetters)
+			System.Collections.Generic.List<int> [] usedColumns = new System.Collections.Generic.List<int>[gridWidth];
+			System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>> [] alike = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>>[gridWidth];
+			foreach (int r in rows)
+			{
+				usedColumns[r] = new System.Collections.Generic.List<int>();
+				alike[r] = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>>();
+				for (i = 0; i < gridWidth; i++)
+				{
+					if (used[r, i])
+					{
+						usedColumns[r].Add(i);
+						for (j = 0; j < candidates[r].Length; j++)
+						{
+							string  key = usedLetters(candidates[r][j], r, used, i);
+							if (! alike[r].ContainsKey(key))
+							{
+								alike[r][key] = new System.Collections.Generic.List<int>();
+							}
+							alike[r][key].Add(j);
+						}
+					}
+				}
+			}
+			//The best score and last word of each beginning of the plaintext, for segmentScore
 			int [] segmentScores = new int[length + 1];
-			Module1.agob(starts * 100);
+			int [] lastWords = new int[length + 1];
+			//Each copy's temperature, from 3 points to 25, its keywords by their place among the row's
+			//candidates, its plaintext and its score
+			double [] temperatures = new double[copies];
+			int [][] choices = new int[copies][];
+			int [] scores = new int[copies];
+			Module1.agob(100);
 			
 			//Load word list for scoring
 			Module1.afmq(Module1.agnk());
@@ -814,65 +840,106 @@ namespace CryptoCrack
 			
 			unsafe
 			{
-				sbyte* plainText = (sbyte*) Module1.anpp((uint)(length + 1));
-				plainText[length] = 0;
+				sbyte* plainTexts = (sbyte*) Module1.anpp((uint)((length + 1) * copies));
+				sbyte* [] plainText = new sbyte*[copies];
 				bestScore = int.MinValue;
 				newBest = false;
-				for (int start = 0; start < starts && rows.Count > 0 && Module1.agop(); start++)
+				for (copy = 0; copy < copies; copy++)
 				{
+					temperatures[copy] = 3.0 * Math.Pow(25.0 / 3.0, (double) copy / (copies - 1));
+					choices[copy] = new int[gridWidth];
+					plainText[copy] = plainTexts + copy * (length + 1);
 					foreach (int r in rows)
 					{
-						keywords[r] = candidates[r][random.Next(candidates[r].Length)];
+						choices[copy][r] = random.Next(candidates[r].Length);
 					}
 					for (i = 0; i < length; i++)
 					{
-						plainText[i] = (sbyte) (keywords[pairRow[i]][pairCol[i]] | 32);
+						plainText[copy][i] = (sbyte) (candidates[pairRow[i]][choices[copy][pairRow[i]]][pairCol[i]] | 32);
 					}
-					score = segmentScore(plainText, length, segmentScores);
-					for (step = 0; step < steps && Module1.agop(); step++)
+					plainText[copy][length] = 0;
+					scores[copy] = segmentScore(plainText[copy], length, segmentScores, lastWords);
+				}
+				for (sweep = 0; sweep < sweeps && rows.Count > 0 && Module1.agop(); sweep++)
+				{
+					for (copy = 0; copy < copies; copy++)
 					{
-						//The temperature falls from 300 points to 3
-						temperature = 300.0 * Math.Pow(3.0 / 300.0, (double) step / steps);
 						row = rows[random.Next(rows.Count)];
-						oldKeyword = keywords[row];
-						keywords[row] = candidates[row][random.Next(candidates[row].Length)];
+						oldChoice = choices[copy][row];
+						choice = random.Next(candidates[row].Length);
+						if (random.Next(2) == 0)
+						{
+							System.Collections.Generic.List<int> near = alike[row][usedLetters(candidates[row][oldChoice], row, used, usedColumns[row][random.Next(usedColumns[row].Count)])];
+							if (near.Count > 1)
+							{
+								do
+								{
+									choice = near[random.Next(near.Count)];
+								}
+								while (choice == oldChoice);
+							}
+						}
+						choices[copy][row] = choice;
 						foreach (int pair in rowPairs[row])
 						{
-							plainText[pair] = (sbyte) (keywords[row][pairCol[pair]] | 32);
+							plainText[copy][pair] = (sbyte) (candidates[row][choice][pairCol[pair]] | 32);
 						}
-						newScore = segmentScore(plainText, length, segmentScores);
-						if (newScore >= score || random.NextDouble() < Math.Exp((newScore - score) / temperature))
+						newScore = segmentScore(plainText[copy], length, segmentScores, lastWords);
+						if (newScore >= scores[copy] || random.NextDouble() < Math.Exp((newScore - scores[copy]) / temperatures[copy]))
 						{
-							score = newScore;
-							if (score > bestScore)
+							scores[copy] = newScore;
+							if (newScore > bestScore)
 							{
-								bestScore = score;
-								keywords.CopyTo(bestKeywords, 0);
+								bestScore = newScore;
+								for (i = 0; i < gridWidth; i++)
+								{
+									bestKeywords[i] = candidates[i][choices[copy][i]];
+								}
 								newBest = true;
 							}
 						}
 						else
 						{
-							keywords[row] = oldKeyword;
+							choices[copy][row] = oldChoice;
 							foreach (int pair in rowPairs[row])
 							{
-								plainText[pair] = (sbyte) (oldKeyword[pairCol[pair]] | 32);
+								plainText[copy][pair] = (sbyte) (candidates[row][oldChoice][pairCol[pair]] | 32);
 							}
-						}
-						//allow other applications to continue to run after every 10000 steps
-						if (step % 10000 == 0)
-						{
-							if (newBest)
-							{
-								Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", bestKeywords));
-								newBest = false;
-							}
-							Module1.agnf(start * 100 + step / (steps / 100));
-							Application.DoEvents();
 						}
 					}
+					//Neighbouring copies swap, the more often the better the hotter one scores
+					if (sweep % 100 == 0)
+					{
+						for (copy = 0; copy + 1 < copies; copy++)
+						{
+							double  gain = (scores[copy + 1] - scores[copy]) * (1 / temperatures[copy] - 1 / temperatures[copy + 1]);
+							if (gain >= 0 || random.NextDouble() < Math.Exp(gain))
+							{
+								int [] swapChoices = choices[copy];
+								choices[copy] = choices[copy + 1];
+								choices[copy + 1] = swapChoices;
+								sbyte* swapPlain = plainText[copy];
+								plainText[copy] = plainText[copy + 1];
+								plainText[copy + 1] = swapPlain;
+								int  swapScore = scores[copy];
+								scores[copy] = scores[copy + 1];
+								scores[copy + 1] = swapScore;
+							}
+						}
+					}
+					//allow other applications to continue to run after every 1000 sweeps
+					if (sweep % 1000 == 0)
+					{
+						if (newBest)
+						{
+							Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", bestKeywords));
+							newBest = false;
+						}
+						Module1.agnf(sweep / (sweeps / 100));
+						Application.DoEvents();
+					}
 				}
-				Module1.amfn(plainText);
+				Module1.amfn(plainTexts);
 			}
 			
 			string  bestPlain = decrypt(bestKeywords);
@@ -883,24 +950,78 @@ namespace CryptoCrack
 			Module1.publishSolution(bestPlain, string.Join(" ", bestKeywords));
 		}
 
+		//The letters of a row keyword in the columns that the cipher uses, '-' in the others and '?' in
+		//the column blank
+		private string  usedLetters(string  word, int  row, bool [,] used, int  blank)
+		{
+			System.Text.StringBuilder letters = new System.Text.StringBuilder();
+			for (int i = 0; i < gridWidth; i++)
+			{
+				letters.Append(i == blank ? '?' : used[row, i] ? word[i] : '-');
+			}
+			return letters.ToString();
+		}
+
 		//A word's score is ten times the natural logarithm of its probability, which Zipf's law puts at
 		//0.1 / its place in the language's list of common words, most common first; a dictionary word
-		//that is not on the list counts as the unlistedRank-th, and a letter in no word takes off missScore
+		//that is not on the list counts as the unlistedRank-th, and a letter in no word takes off missScore.
+		//After another word, a word's probability is how often the pair stands in the language's word
+		//pairs per use of the first word, or, for a pair not found there, backOff times its own.
 		private const int  unlistedRank = 30000;
 		private const int  missScore = 60;
 		private static readonly int  unlistedScore = rankScore(unlistedRank);
+		private static readonly int  backOffScore = (int) Math.Round(10 * Math.Log(0.4));
 		//The score of each word end in the word list for scoring (Globals.Trie), by node
 		private int [] wordScores;
 		//The score of each two-letter word, which the word list for scoring leaves out; 0 if none
 		private int [,] twoLetterScores;
+		//The word pairs, a hash table of both words' ids (see wordId) and the pair's score
+		private long [] pairKeys;
+		private int [] pairScores;
 
 		private static int  rankScore(int  rank)
 		{
 			return (int) Math.Round(10 * Math.Log(0.1 / rank));
 		}
 
-		//Reads the two-letter words of the language's dictionary and the language's list of common words,
-		//Language\<language>\WordFrequency.txt, one word a line, most common first
+		//A word's id: its node in the word list for scoring, or past the nodes for a two-letter word;
+		//-1 if it is no word there
+		private int  wordId(string  word)
+		{
+			int [,] trie = Globals.Trie;
+			int  node;
+			if (! Regex.IsMatch(word, "^[a-z][a-z]+$"))
+			{
+				return -1;
+			}
+			if (word.Length == 2)
+			{
+				return twoLetterScores[word[0] - 'a', word[1] - 'a'] != 0 ? trie.GetLength(0) + (word[0] - 'a') * 26 + word[1] - 'a' : -1;
+			}
+			node = word[0] - 'a';
+			for (int i = 1; i < word.Length && node != Module1.cwp; i++)
+			{
+				node = trie[node, word[i] - 'a'];
+			}
+			return node != Module1.cwp && trie[node, Module1.cwn] == 1 ? node : -1;
+		}
+
+		//The place of a pair of word ids in the hash table of word pairs: the pair's own place, or the
+		//empty place where it would go
+		private int  pairPlace(int  first, int  second)
+		{
+			long  key = ((long) (first + 1) << 32) | (uint) second;
+			int  place = (int) ((ulong) (key * -7046029254386353131L) >> 40) & (pairKeys.Length - 1);
+			while (pairKeys[place] != 0 && pairKeys[place] != key)
+			{
+				place = (place + 1) & (pairKeys.Length - 1);
+			}
+			return place;
+		}
+
+		//Reads the two-letter words of the language's dictionary, the language's list of common words,
+		//Language\<language>\WordFrequency.txt, one word a line, most common first, and its word pairs,
+		//Language\<language>\WordPairs.txt, a line "first second pairCount firstWordCount"
 		private void  loadWordScores(string  language)
 		{
 			int [,] trie = Globals.Trie;
@@ -913,6 +1034,7 @@ namespace CryptoCrack
 				wordScores[i] = unlistedScore;
 			}
 			twoLetterScores = new int[26, 26];
+			pairKeys = new long[1];
 			foreach (string fileName in new string[] {"\\NonPat2.txt", "\\Patt2.txt"})
 			{
 				string path = Options.getDefaultDictionaryPath() + "\\" + language + fileName;
@@ -929,45 +1051,77 @@ namespace CryptoCrack
 				}
 			}
 			string frequencyFile = Options.getDefaultLanguagePath() + "\\" + language + "\\WordFrequency.txt";
-			if (! File.Exists(frequencyFile))
+			if (File.Exists(frequencyFile))
 			{
-				return;
-			}
-			foreach (string line in File.ReadAllLines(frequencyFile))
-			{
-				string listed = line.Trim().ToLower();
-				rank++;
-				if (! Regex.IsMatch(listed, "^[a-z][a-z]+$"))
+				foreach (string line in File.ReadAllLines(frequencyFile))
 				{
-					continue;
-				}
-				if (listed.Length == 2)
-				{
-					if (twoLetterScores[listed[0] - 'a', listed[1] - 'a'] == unlistedScore)
+					string listed = line.Trim().ToLower();
+					rank++;
+					node = wordId(listed);
+					if (node < 0)
 					{
-						twoLetterScores[listed[0] - 'a', listed[1] - 'a'] = rankScore(rank);
+						continue;
 					}
-					continue;
+					if (listed.Length == 2)
+					{
+						if (twoLetterScores[listed[0] - 'a', listed[1] - 'a'] == unlistedScore)
+						{
+							twoLetterScores[listed[0] - 'a', listed[1] - 'a'] = rankScore(rank);
+						}
+					}
+					else if (wordScores[node] == unlistedScore)
+					{
+						wordScores[node] = rankScore(rank);
+					}
 				}
-				node = listed[0] - 'a';
-				for (i = 1; i < listed.Length && node != Module1.cwp; i++)
+			}
+			string pairFile = Options.getDefaultLanguagePath() + "\\" + language + "\\WordPairs.txt";
+			if (File.Exists(pairFile))
+			{
+				string [] lines = File.ReadAllLines(pairFile);
+				i = 1;
+				while (i < lines.Length * 2)
 				{
-					node = trie[node, listed[i] - 'a'];
+					i *= 2;
 				}
-				if (node != Module1.cwp && trie[node, Module1.cwn] == 1 && wordScores[node] == unlistedScore)
+				pairKeys = new long[i];
+				pairScores = new int[i];
+				foreach (string line in lines)
 				{
-					wordScores[node] = rankScore(rank);
+					string [] pair = line.Split(' ');
+					int  first = pair.Length == 4 ? wordId(pair[0]) : -1;
+					int  second = first < 0 ? -1 : wordId(pair[1]);
+					if (second >= 0)
+					{
+						int  place = pairPlace(first, second);
+						pairKeys[place] = ((long) (first + 1) << 32) | (uint) second;
+						pairScores[place] = (int) Math.Round(10 * Math.Log(double.Parse(pair[2]) / double.Parse(pair[3])));
+					}
 				}
 			}
 		}
 
+		//The score of a word, by its id and its own score, after the word whose id is previous (-1 for none)
+		private int  followScore(int  previous, int  word, int  score)
+		{
+			if (previous < 0)
+			{
+				return score;
+			}
+			int  place = pairPlace(previous, word);
+			return pairKeys[place] != 0 ? pairScores[place] : score + backOffScore;
+		}
+
 		//Scores a plaintext by the best way to split it into dictionary words, each scoring by how common
-		//it is (see rankScore), a letter in no word taking off missScore. Words of three letters or more
-		//are read from the word list for scoring, two-letter words from twoLetterScores. best holds the
-		//best score of each beginning of the plaintext, length + 1 entries.
-		private unsafe int  segmentScore(sbyte* plain, int  length, int [] best)
+		//it is after the word before it (see rankScore), a letter in no word taking off missScore. Words of
+		//three letters or more are read from the word list for scoring, two-letter words from
+		//twoLetterScores. best holds the best score of each beginning of the plaintext and last the id of its
+		//last word (see wordId), length + 1 entries each; each beginning keeps only its best split.
+		private unsafe int  segmentScore(sbyte* plain, int  length, int [] best, int [] last)
 		{
 			int [,] trie = Globals.Trie;
+			int  width = Module1.cwn + 1;
+			int  twoLetterIds = trie.GetLength(0);
 			int  i;
 			int  j;
 			int  node;
@@ -976,28 +1130,44 @@ namespace CryptoCrack
 			{
 				best[i] = int.MinValue;
 			}
-			for (i = 0; i < length; i++)
+			last[0] = -1;
+			fixed (int* nodes = &trie[0, 0])
 			{
-				if (best[i] - missScore > best[i + 1])
+				for (i = 0; i < length; i++)
 				{
-					best[i + 1] = best[i] - missScore;
-				}
-				wordScore = i + 1 < length ? twoLetterScores[plain[i] - 97, plain[i + 1] - 97] : 0;
-				if (wordScore != 0 && best[i] + wordScore > best[i + 2])
-				{
-					best[i + 2] = best[i] + wordScore;
-				}
-				node = plain[i] - 97;
-				for (j = i + 1; j < length; j++)
-				{
-					node = trie[node, plain[j] - 97];
-					if (node == Module1.cwp)
+					if (best[i] - missScore > best[i + 1])
 					{
-						break;
+						best[i + 1] = best[i] - missScore;
+						last[i + 1] = -1;
 					}
-					if (j - i >= 2 && trie[node, Module1.cwn] == 1 && best[i] + wordScores[node] > best[j + 1])
+					wordScore = i + 1 < length ? twoLetterScores[plain[i] - 97, plain[i + 1] - 97] : 0;
+					if (wordScore != 0)
 					{
-						best[j + 1] = best[i] + wordScores[node];
+						node = twoLetterIds + (plain[i] - 97) * 26 + plain[i + 1] - 97;
+						wordScore = best[i] + followScore(last[i], node, wordScore);
+						if (wordScore > best[i + 2])
+						{
+							best[i + 2] = wordScore;
+							last[i + 2] = node;
+						}
+					}
+					node = plain[i] - 97;
+					for (j = i + 1; j < length; j++)
+					{
+						node = nodes[node * width + plain[j] - 97];
+						if (node == Module1.cwp)
+						{
+							break;
+						}
+						if (j - i >= 2 && nodes[node * width + Module1.cwn] == 1)
+						{
+							wordScore = best[i] + followScore(last[i], node, wordScores[node]);
+							if (wordScore > best[j + 1])
+							{
+								best[j + 1] = wordScore;
+								last[j + 1] = node;
+							}
+						}
 					}
 				}
 			}

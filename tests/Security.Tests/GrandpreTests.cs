@@ -36,35 +36,36 @@ namespace Security.Tests
 			return dialog;
 		}
 
-		// "the guards at the northern checkpoint will change their shift at midnight so bring the map" on an 8x8
-		// grid whose rows are CHAMPION SKYLINES FORTRESS MIDNIGHT VOLCANIC POWERFUL BACKYARD THUNDERS
-		private const string CheckpointCipher =
-			"34 12 36 46 83 55 35 85 21 72 34 34 12 86 56 52 35 48 82 64 87 18 11 47 86 11 74 15 62 57\r\n" +
-			"44 81 63 16 68 68 73 12 72 44 46 86 81 47 36 45 77 37 12 25 66 34 55 81 14 16 85 18 57 46\r\n" +
-			"47 34 21 17 71 35 42 26 46 81 82 27 14 13 15";
-		private const string CheckpointPlaintext = "theguardsatthenortherncheckpointwillchangetheirshiftatmidnightsobringthemap";
+		// "meet me at the old bridge after dark and bring the papers we need to finish the job tonight" on a 10x10
+		// grid whose rows are BLACKSMITH JAYWALKERS CLARIFYING VOICEMAILS HARNESSING BUMBLEBEES ANTITOXINS SNOWDRIFTS
+		// DEPRESSION SKYSCRAPER
+		private const string BridgeCipher =
+			"06 17 57 78 35 55 14 78 08 40 17 31 15 80 53 83 27 80 49 81 96 25 08 55 95 74 60 42 91 96\r\n" +
+			"61 80 53 18 87 71 49 08 40 57 82 96 97 55 75 79 73 57 43 55 57 74 62 72 25 24 89 07 93 09\r\n" +
+			"64 09 34 10 31 50 64 65 89 76 49 09 08";
+		private const string BridgePlaintext = "meetmeattheoldbridgeafterdarkandbringthepapersweneedtofinishthejobtonight";
 
 		[Fact]
 		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAmongDecoyRowWords()
 		{
-			// the whole shipped word list: hundreds or thousands of its 8-letter words fit each row's used cells
+			// the whole shipped word list: up to thousands of its 10-letter words fit each row's used cells
 			TestEnvironment.Setup(System.IO.File.ReadAllLines("/usr/share/dict/american-english").Where(w => w.All(c => c >= 'a' && c <= 'z')).ToArray());
 			using (var window = new MainForm())
 			{
-				window.txtCipher.Text = CheckpointCipher;
-				using (var dialog = locateTip(window, "checkpoint"))
+				window.txtCipher.Text = BridgeCipher;
+				using (var dialog = locateTip(window, "old bridge"))
 				{
-					// "checkpoint" starts at the 23rd pair, digit 45
-					Assert.Contains("45", dialog.cmbGrandpreTipLocation.Items.Cast<string>());
-					dialog.cmbGrandpreTipLocation.SelectedItem = "45";
+					// "old bridge" starts at the 12th pair, digit 23
+					Assert.Contains("23", dialog.cmbGrandpreTipLocation.Items.Cast<string>());
+					dialog.cmbGrandpreTipLocation.SelectedItem = "23";
 					Assert.True(dialog.cmdOK.Enabled);
 					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
-				// rows that no tip letter fixes may leave a word open ("thein" for "their"): 95% of the letters
+				// rows that no tip letter fixes may leave a word open ("lent" for "meet"): 95% of the letters
 				string plaintext = window.txtPlaintext.Text.Split('\r')[0];
-				Assert.Equal(CheckpointPlaintext.Length, plaintext.Length);
-				Assert.True(plaintext.Where((letter, i) => letter == CheckpointPlaintext[i]).Count() * 100 >= CheckpointPlaintext.Length * 95, plaintext);
-				Assert.Equal(8, window.txtPlaintext.Text.Split('\n')[2].Split(' ').Length);
+				Assert.Equal(BridgePlaintext.Length, plaintext.Length);
+				Assert.True(plaintext.Where((letter, i) => letter == BridgePlaintext[i]).Count() * 100 >= BridgePlaintext.Length * 95, plaintext);
+				Assert.Equal(10, window.txtPlaintext.Text.Split('\n')[2].Split(' ').Length);
 				Assert.False(Module1.agop());
 			}
 		}

@@ -30,7 +30,7 @@ namespace Security.Tests
 				File.WriteAllText(Path.Combine(english, group.Key + ".txt"), string.Concat(group.Select(w => w + "\r\n")));
 			// the shipped English reference data, in the LanguagePath folder that the settings name
 			Directory.CreateDirectory(Path.Combine(Folder, "English"));
-			foreach (string file in new[] { "Statistics.txt", "WordFrequency.txt" })
+			foreach (string file in new[] { "Statistics.txt", "WordFrequency.txt", "WordPairs.txt" })
 				File.Copy(Path.Combine(Application.StartupPath, "Language", "English", file), Path.Combine(Folder, "English", file), true);
 			File.WriteAllText(IniFile, string.Join("\r\n", new[] {
 				"[Cipher]", "Title=Test Title", "INIVersion=0.3.1", "MaxTests=100000000", "CipherPath=" + Folder,
