@@ -743,7 +743,8 @@ namespace CryptoCrack
 			//hot copies find reaches the cool ones. The best plaintext and its row keywords are published.
 			
 			const int  copies = 8;
-			const int  sweeps = 6000000;
+			//The rows of a 10x10 square have more keywords to choose from, and take longer to search
+			int  sweeps = gridWidth == 10 ? 12000000 : 6000000;
 			int  i;
 			int  j;
 			int  row;
