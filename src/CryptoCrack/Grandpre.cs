@@ -1007,11 +1007,17 @@ namespace CryptoCrack
 			return node != Module1.cwp && trie[node, Module1.cwn] == 1 ? node : -1;
 		}
 
+		//The key of a pair of word ids in the hash table of word pairs; never 0, which marks an empty place
+		private static long  pairKey(int  first, int  second)
+		{
+			return ((long) (first + 1) << 32) | (uint) second;
+		}
+
 		//The place of a pair of word ids in the hash table of word pairs: the pair's own place, or the
 		//empty place where it would go
 		private int  pairPlace(int  first, int  second)
 		{
-			long  key = ((long) (first + 1) << 32) | (uint) second;
+			long  key = pairKey(first, second);
 			int  place = (int) ((ulong) (key * -7046029254386353131L) >> 40) & (pairKeys.Length - 1);
 			while (pairKeys[place] != 0 && pairKeys[place] != key)
 			{
@@ -1095,7 +1101,7 @@ namespace CryptoCrack
 					if (second >= 0)
 					{
 						int  place = pairPlace(first, second);
-						pairKeys[place] = ((long) (first + 1) << 32) | (uint) second;
+						pairKeys[place] = pairKey(first, second);
 						pairScores[place] = (int) Math.Round(10 * Math.Log(double.Parse(pair[2]) / double.Parse(pair[3])));
 					}
 				}
