@@ -742,9 +742,9 @@ namespace CryptoCrack
 			//if it scores worse. Now and then neighbouring copies swap their keywords, so that what the
 			//hot copies find reaches the cool ones. The best plaintext and its row keywords are published.
 			
-			const int  copies = 8;
+			const int  copies = 16;
 			//The rows of a 10x10 square have more keywords to choose from, and take longer to search
-			int  sweeps = gridWidth == 10 ? 12000000 : 6000000;
+			int  sweeps = gridWidth == 10 ? 6000000 : 3000000;
 			int  i;
 			int  j;
 			int  row;
@@ -828,7 +828,7 @@ namespace CryptoCrack
 			//The best score and last word of each beginning of the plaintext, for segmentScore
 			int [] segmentScores = new int[length + 1];
 			int [] lastWords = new int[length + 1];
-			//Each copy's temperature, from 3 points to 25, its keywords by their place among the row's
+			//Each copy's temperature, from 3 points to 40, its keywords by their place among the row's
 			//candidates, its plaintext and its score
 			double [] temperatures = new double[copies];
 			int [][] choices = new int[copies][];
@@ -847,7 +847,7 @@ namespace CryptoCrack
 				newBest = false;
 				for (copy = 0; copy < copies; copy++)
 				{
-					temperatures[copy] = 3.0 * Math.Pow(25.0 / 3.0, (double) copy / (copies - 1));
+					temperatures[copy] = 3.0 * Math.Pow(40.0 / 3.0, (double) copy / (copies - 1));
 					choices[copy] = new int[gridWidth];
 					plainText[copy] = plainTexts + copy * (length + 1);
 					foreach (int r in rows)
