@@ -740,21 +740,12 @@ namespace CryptoCrack
 			//its keyword in one letter of the plaintext or any other, and the change is kept if the
 			//plaintext scores better, or, the less often the worse it scores and the cooler the copy is,
 			//if it scores worse. Now and then neighbouring copies swap their keywords, so that what the
-			//hot copies find reaches the cool ones. The best plaintext and its row keywords are published.
+			//hot copies find reaches the cool ones. Each processor runs such a search of its own from its
+			//own start (see searchRows). The best plaintext of all and its row keywords are published.
 			
-			const int  copies = 16;
-			//The rows of a 10x10 square have more keywords to choose from, and take longer to search
-			int  sweeps = gridWidth == 10 ? 6000000 : 3000000;
 			int  i;
 			int  j;
 			int  row;
-			int  copy;
-			int  sweep;
-			int  choice;
-			int  oldChoice;
-			int  newScore;
-			int  bestScore;
-			bool  newBest;
 			string  word;
 			string [] bestKeywords = new string[gridWidth];
 			Random  random = new Random();
@@ -825,6 +816,60 @@ namespace CryptoCrack
 					}
 				}
 			}
+			Module1.agob(100);
+			
+			//Load word list for scoring
+			Module1.afmq(Module1.agnk());
+			loadWordScores(Module1.agnk());
+			
+			//Each processor but this one searches in a thread of its own
+			searchBestScore = int.MinValue;
+			searchBestKeywords = bestKeywords;
+			System.Collections.Generic.List<System.Threading.Thread> others = new System.Collections.Generic.List<System.Threading.Thread>();
+			for (i = 1; i < Environment.ProcessorCount; i++)
+			{
+				Random  otherRandom = new Random(random.Next());
+				others.Add(new System.Threading.Thread(() => searchRows(candidates, rows, alike, usedColumns, used, pairRow, pairCol, rowPairs, otherRandom, false)));
+				others[others.Count - 1].Start();
+			}
+			searchRows(candidates, rows, alike, usedColumns, used, pairRow, pairCol, rowPairs, random, true);
+			foreach (System.Threading.Thread other in others)
+			{
+				other.Join();
+			}
+			
+			string  bestPlain = decrypt(searchBestKeywords);
+			if (! lowerCase)
+			{
+				bestPlain = bestPlain.ToUpper();
+			}
+			Module1.publishSolution(bestPlain, string.Join(" ", searchBestKeywords));
+		}
+
+		//The best score of the searches of findKeywords and its row keywords, and whether they changed since
+		//the status text last showed them
+		private int  searchBestScore;
+		private string []  searchBestKeywords;
+		private bool  searchNewBest;
+
+		//One search of findKeywords over the rows that have a choice of keywords (rows), each row's
+		//candidates, and its keywords alike in all the columns the cipher uses but one (alike, usedColumns,
+		//used); pairRow, pairCol and rowPairs place the cipher pairs. The search that shows its progress
+		//(shows) lets other applications run now and then.
+		private void  searchRows(string [][] candidates, System.Collections.Generic.List<int> rows, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>> [] alike, System.Collections.Generic.List<int> [] usedColumns, bool [,] used, int [] pairRow, int [] pairCol, System.Collections.Generic.List<int> [] rowPairs, Random  random, bool  shows)
+		{
+			const int  copies = 16;
+			//The rows of a 10x10 square have more keywords to choose from, and take longer to search
+			int  sweeps = gridWidth == 10 ? 6000000 : 3000000;
+			int  length = pairRow.Length;
+			int  i;
+			int  row;
+			int  copy;
+			int  sweep;
+			int  choice;
+			int  oldChoice;
+			int  newScore;
+			int  bestScore;
 			//The best score and last word of each beginning of the plaintext, for segmentScore
 			int [] segmentScores = new int[length + 1];
 			int [] lastWords = new int[length + 1];
@@ -833,18 +878,11 @@ namespace CryptoCrack
 			double [] temperatures = new double[copies];
 			int [][] choices = new int[copies][];
 			int [] scores = new int[copies];
-			Module1.agob(100);
-			
-			//Load word list for scoring
-			Module1.afmq(Module1.agnk());
-			loadWordScores(Module1.agnk());
-			
 			unsafe
 			{
 				sbyte* plainTexts = (sbyte*) Module1.anpp((uint)((length + 1) * copies));
 				sbyte* [] plainText = new sbyte*[copies];
 				bestScore = int.MinValue;
-				newBest = false;
 				for (copy = 0; copy < copies; copy++)
 				{
 					temperatures[copy] = 3.0 * Math.Pow(40.0 / 3.0, (double) copy / (copies - 1));
@@ -892,11 +930,19 @@ namespace CryptoCrack
 							if (newScore > bestScore)
 							{
 								bestScore = newScore;
-								for (i = 0; i < gridWidth; i++)
+								lock (this)
 								{
-									bestKeywords[i] = candidates[i][choices[copy][i]];
+									if (newScore > searchBestScore)
+									{
+										searchBestScore = newScore;
+										searchBestKeywords = new string[gridWidth];
+										for (i = 0; i < gridWidth; i++)
+										{
+											searchBestKeywords[i] = candidates[i][choices[copy][i]];
+										}
+										searchNewBest = true;
+									}
 								}
-								newBest = true;
 							}
 						}
 						else
@@ -929,12 +975,15 @@ namespace CryptoCrack
 						}
 					}
 					//allow other applications to continue to run after every 1000 sweeps
-					if (sweep % 1000 == 0)
+					if (shows && sweep % 1000 == 0)
 					{
-						if (newBest)
+						lock (this)
 						{
-							Module1.agoe("Score " + Convert.ToString(bestScore) + ": " + string.Join(" ", bestKeywords));
-							newBest = false;
+							if (searchNewBest)
+							{
+								Module1.agoe("Score " + Convert.ToString(searchBestScore) + ": " + string.Join(" ", searchBestKeywords));
+								searchNewBest = false;
+							}
 						}
 						Module1.agnf(sweep / (sweeps / 100));
 						Application.DoEvents();
@@ -942,13 +991,6 @@ namespace CryptoCrack
 				}
 				Module1.amfn(plainTexts);
 			}
-			
-			string  bestPlain = decrypt(bestKeywords);
-			if (! lowerCase)
-			{
-				bestPlain = bestPlain.ToUpper();
-			}
-			Module1.publishSolution(bestPlain, string.Join(" ", bestKeywords));
 		}
 
 		//The letters of a row keyword in the columns that the cipher uses, '-' in the others and '?' in
