@@ -741,7 +741,8 @@ namespace CryptoCrack
 			//plaintext scores better, or, the less often the worse it scores and the cooler the copy is,
 			//if it scores worse. Now and then neighbouring copies swap their keywords, so that what the
 			//hot copies find reaches the cool ones. Each processor runs such a search of its own from its
-			//own start (see searchRows). The best plaintext of all and its row keywords are published.
+			//own start (see searchRows), first with the hub row's most common keywords (see below). The best
+			//plaintext of all and its row keywords are published.
 			
 			int  i;
 			int  j;
@@ -822,6 +823,41 @@ namespace CryptoCrack
 			Module1.afmq(Module1.agnk());
 			loadWordScores(Module1.agnk());
 			
+			//The row that holds the most letters of the cipher (the hub) is searched first with each of its ten
+			//most common keywords in turn, by the list of common words that scores the plaintext (see
+			//searchRows): keywords are mostly common words, and once the hub's keyword is right the search
+			//finds the others
+			int  hub = rows.Count > 0 ? rows[0] : -1;
+			foreach (int r in rows)
+			{
+				if (rowPairs[r].Count > rowPairs[hub].Count)
+				{
+					hub = r;
+				}
+			}
+			System.Collections.Generic.List<int> hubOrder = new System.Collections.Generic.List<int>();
+			if (hub >= 0)
+			{
+				//The score of each of the hub's keywords is the best of the keywords alike in all its columns
+				int [] common = new int[candidates[hub].Length];
+				System.Collections.Generic.Dictionary<string, int> place = new System.Collections.Generic.Dictionary<string, int>();
+				for (j = 0; j < candidates[hub].Length; j++)
+				{
+					common[j] = int.MinValue;
+					place[usedLetters(candidates[hub][j], hub, used, -1)] = j;
+					hubOrder.Add(j);
+				}
+				for (j = 0; j < (int) maxKeywords.GetValue(hub); j++)
+				{
+					word = (string) keyedAlphabets.GetValue(hub, j);
+					int  node = wordId(word.ToLower());
+					i = place[usedLetters(word, hub, used, -1)];
+					common[i] = Math.Max(common[i], node >= 0 ? wordScores[node] : unlistedScore);
+				}
+				hubOrder.Sort((first, second) => common[first] != common[second] ? common[second].CompareTo(common[first]) : first.CompareTo(second));
+				hubOrder.RemoveRange(Math.Min(10, hubOrder.Count), hubOrder.Count - Math.Min(10, hubOrder.Count));
+			}
+			
 			//Each processor but this one searches in a thread of its own
 			searchBestScore = int.MinValue;
 			searchBestKeywords = bestKeywords;
@@ -829,10 +865,10 @@ namespace CryptoCrack
 			for (i = 1; i < Environment.ProcessorCount; i++)
 			{
 				Random  otherRandom = new Random(random.Next());
-				others.Add(new System.Threading.Thread(() => searchRows(candidates, rows, alike, usedColumns, used, pairRow, pairCol, rowPairs, otherRandom, false)));
+				others.Add(new System.Threading.Thread(() => searchRows(candidates, rows, hub, hubOrder, alike, usedColumns, used, pairRow, pairCol, rowPairs, otherRandom, false)));
 				others[others.Count - 1].Start();
 			}
-			searchRows(candidates, rows, alike, usedColumns, used, pairRow, pairCol, rowPairs, random, true);
+			searchRows(candidates, rows, hub, hubOrder, alike, usedColumns, used, pairRow, pairCol, rowPairs, random, true);
 			foreach (System.Threading.Thread other in others)
 			{
 				other.Join();
@@ -854,9 +890,11 @@ namespace CryptoCrack
 
 		//One search of findKeywords over the rows that have a choice of keywords (rows), each row's
 		//candidates, and its keywords alike in all the columns the cipher uses but one (alike, usedColumns,
-		//used); pairRow, pairCol and rowPairs place the cipher pairs. The search that shows its progress
-		//(shows) lets other applications run now and then.
-		private void  searchRows(string [][] candidates, System.Collections.Generic.List<int> rows, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>> [] alike, System.Collections.Generic.List<int> [] usedColumns, bool [,] used, int [] pairRow, int [] pairCol, System.Collections.Generic.List<int> [] rowPairs, Random  random, bool  shows)
+		//used); pairRow, pairCol and rowPairs place the cipher pairs. For a thirtieth of the sweeps each, the
+		//hub row takes each keyword of hubOrder in turn and the other rows are searched from a new start;
+		//then all the rows are searched from a new start. The search that shows its progress (shows) lets
+		//other applications run now and then.
+		private void  searchRows(string [][] candidates, System.Collections.Generic.List<int> rows, int  hub, System.Collections.Generic.List<int> hubOrder, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>> [] alike, System.Collections.Generic.List<int> [] usedColumns, bool [,] used, int [] pairRow, int [] pairCol, System.Collections.Generic.List<int> [] rowPairs, Random  random, bool  shows)
 		{
 			const int  copies = 16;
 			//The rows of a 10x10 square have more keywords to choose from, and take longer to search
@@ -878,6 +916,8 @@ namespace CryptoCrack
 			double [] temperatures = new double[copies];
 			int [][] choices = new int[copies][];
 			int [] scores = new int[copies];
+			int  epochSweeps = sweeps / 30;
+			System.Collections.Generic.List<int> moving = new System.Collections.Generic.List<int>();
 			unsafe
 			{
 				sbyte* plainTexts = (sbyte*) Module1.anpp((uint)((length + 1) * copies));
@@ -888,22 +928,39 @@ namespace CryptoCrack
 					temperatures[copy] = 3.0 * Math.Pow(40.0 / 3.0, (double) copy / (copies - 1));
 					choices[copy] = new int[gridWidth];
 					plainText[copy] = plainTexts + copy * (length + 1);
-					foreach (int r in rows)
-					{
-						choices[copy][r] = random.Next(candidates[r].Length);
-					}
-					for (i = 0; i < length; i++)
-					{
-						plainText[copy][i] = (sbyte) (candidates[pairRow[i]][choices[copy][pairRow[i]]][pairCol[i]] | 32);
-					}
-					plainText[copy][length] = 0;
-					scores[copy] = segmentScore(plainText[copy], length, segmentScores, lastWords);
 				}
 				for (sweep = 0; sweep < sweeps && rows.Count > 0 && Module1.agop(); sweep++)
 				{
+					//A new start for each of the hub's keywords, and for the search of all the rows after them
+					if (sweep % epochSweeps == 0 && sweep <= epochSweeps * hubOrder.Count)
+					{
+						int  clamped = sweep < epochSweeps * hubOrder.Count ? hubOrder[sweep / epochSweeps] : -1;
+						moving = new System.Collections.Generic.List<int>(rows);
+						if (clamped >= 0 && rows.Count > 1)
+						{
+							moving.Remove(hub);
+						}
+						else
+						{
+							clamped = -1;
+						}
+						for (copy = 0; copy < copies; copy++)
+						{
+							foreach (int r in rows)
+							{
+								choices[copy][r] = r == hub && clamped >= 0 ? clamped : random.Next(candidates[r].Length);
+							}
+							for (i = 0; i < length; i++)
+							{
+								plainText[copy][i] = (sbyte) (candidates[pairRow[i]][choices[copy][pairRow[i]]][pairCol[i]] | 32);
+							}
+							plainText[copy][length] = 0;
+							scores[copy] = segmentScore(plainText[copy], length, segmentScores, lastWords);
+						}
+					}
 					for (copy = 0; copy < copies; copy++)
 					{
-						row = rows[random.Next(rows.Count)];
+						row = moving[random.Next(moving.Count)];
 						oldChoice = choices[copy][row];
 						choice = random.Next(candidates[row].Length);
 						if (random.Next(2) == 0)

@@ -36,14 +36,13 @@ namespace Security.Tests
 			return dialog;
 		}
 
-		// "meet me at the old bridge after dark and bring the papers we need to finish the job tonight" on a 10x10
-		// grid whose rows are BLACKSMITH JAYWALKERS CLARIFYING VOICEMAILS HARNESSING BUMBLEBEES ANTITOXINS SNOWDRIFTS
-		// DEPRESSION SKYSCRAPER
+		// "meet our agent at the old bridge near the harbor at sunset and bring the documents quickly" on a 10x10
+		// grid whose rows are BLACKSMITH QUESTIONED BACKGROUND WATERPROOF PLAYGROUND JOURNALIST FRIENDSHIP
+		// VOLUNTEERS LIGHTHOUSE SKYSCRAPER
 		private const string BridgeCipher =
-			"06 17 57 78 35 55 14 78 08 40 17 31 15 80 53 83 27 80 49 81 96 25 08 55 95 74 60 42 91 96\r\n" +
-			"61 80 53 18 87 71 49 08 40 57 82 96 97 55 75 79 73 57 43 55 57 74 62 72 25 24 89 07 93 09\r\n" +
-			"64 09 34 10 31 50 64 65 89 76 49 09 08";
-		private const string BridgePlaintext = "meetmeattheoldbridgeafterdarkandbringthepapersweneedtofinishthejobtonight";
+			"06 33 77 75 86 87 34 55 24 98 48 75 21 14 84 85 98 71 41 29 00 99 62 29 82 12 74 18 21 25 32 09 76 85 55 78 20\r\n" +
+			"71 95 21 32 13 11 28 93 63 32 96 54 49 20 99 62 64 44 75 85 63 49 16 22 73 06 77 64 75 13 10 87 68 22 23 01 43";
+		private const string BridgePlaintext = "meetouragentattheoldbridgeneartheharboratsunsetandbringthedocumentsquickly";
 
 		[Fact]
 		public void TheTipIsLocatedAndTheSolveFindsThePlaintextAmongDecoyRowWords()
@@ -55,9 +54,9 @@ namespace Security.Tests
 				window.txtCipher.Text = BridgeCipher;
 				using (var dialog = locateTip(window, "old bridge"))
 				{
-					// "old bridge" starts at the 12th pair, digit 23
-					Assert.Contains("23", dialog.cmbGrandpreTipLocation.Items.Cast<string>());
-					dialog.cmbGrandpreTipLocation.SelectedItem = "23";
+					// "old bridge" starts at the 18th pair, digit 35
+					Assert.Contains("35", dialog.cmbGrandpreTipLocation.Items.Cast<string>());
+					dialog.cmbGrandpreTipLocation.SelectedItem = "35";
 					Assert.True(dialog.cmdOK.Enabled);
 					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
