@@ -836,7 +836,8 @@ namespace CryptoCrack
 				}
 			}
 			System.Collections.Generic.List<int> hubOrder = new System.Collections.Generic.List<int>();
-			if (hub >= 0)
+			//A hub alone has nothing to search around it
+			if (rows.Count > 1)
 			{
 				//The score of each of the hub's keywords is the best of the keywords alike in all its columns
 				int [] common = new int[candidates[hub].Length];
@@ -855,7 +856,10 @@ namespace CryptoCrack
 					common[i] = Math.Max(common[i], node >= 0 ? wordScores[node] : unlistedScore);
 				}
 				hubOrder.Sort((first, second) => common[first] != common[second] ? common[second].CompareTo(common[first]) : first.CompareTo(second));
-				hubOrder.RemoveRange(Math.Min(10, hubOrder.Count), hubOrder.Count - Math.Min(10, hubOrder.Count));
+				if (hubOrder.Count > 10)
+				{
+					hubOrder.RemoveRange(10, hubOrder.Count - 10);
+				}
 			}
 			
 			//Each processor but this one searches in a thread of its own
@@ -917,7 +921,7 @@ namespace CryptoCrack
 			int [][] choices = new int[copies][];
 			int [] scores = new int[copies];
 			int  epochSweeps = sweeps / 30;
-			System.Collections.Generic.List<int> moving = new System.Collections.Generic.List<int>();
+			System.Collections.Generic.List<int> moving = null;
 			unsafe
 			{
 				sbyte* plainTexts = (sbyte*) Module1.anpp((uint)((length + 1) * copies));
@@ -936,13 +940,9 @@ namespace CryptoCrack
 					{
 						int  clamped = sweep < epochSweeps * hubOrder.Count ? hubOrder[sweep / epochSweeps] : -1;
 						moving = new System.Collections.Generic.List<int>(rows);
-						if (clamped >= 0 && rows.Count > 1)
+						if (clamped >= 0)
 						{
 							moving.Remove(hub);
-						}
-						else
-						{
-							clamped = -1;
 						}
 						for (copy = 0; copy < copies; copy++)
 						{
