@@ -584,7 +584,9 @@ namespace CryptoCrack
 							string[] lines = System.IO.File.ReadAllLines(fileName);
 							for (int line = lines.GetLowerBound(0); line <= lines.GetUpperBound(0); line++)
 							{
-								if (cwr < Globals.Trie.GetUpperBound(0) << 2)
+								// An empty line holds no word; a word takes at most one new node a letter, so it is added
+								// only while that many nodes are free.
+								if (lines[line].Length > 0 && cwr + lines[line].Length < Globals.Trie.GetUpperBound(0))
 								{
 									afmr(lines[line].ToLower());
 								}

@@ -75,6 +75,29 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ADictionaryWithABlankLineAndMoreLettersThanTheWordTrieHoldsStillSolves()
+		{
+			TestEnvironment.Setup("MEET", "THE", "OLD", "MILL", "AFTER", "MIDNIGHT", "AND", "BRING", "MAP", "CAVES");
+			string english = System.IO.Path.Combine(TestEnvironment.Folder, "Dictionary", "English");
+			System.IO.File.AppendAllText(System.IO.Path.Combine(english, "NonPat3.txt"), "\r\n");
+			// 40,000 random 30-letter words need more than the trie's 1,000,000 nodes
+			var random = new Random(1);
+			System.IO.File.WriteAllLines(System.IO.Path.Combine(english, "Patt30.txt"), Enumerable.Range(0, 40000)
+				.Select(w => new string(Enumerable.Range(0, 30).Select(i => (char)('A' + random.Next(26))).ToArray())));
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "GBGTYTDPBDSVHGKNQKAPCFTBUGGDWBQHAQYGMNIFBTHBDQGYIUVTULR";
+				window.txtKeyword.Text = "jumble,cipher";
+				using (var dialog = LocateTip(window, 6, "MIDNIGHT", 24))
+				{
+					dialog.cmdOK.PerformClick();
+					window.solveCMBifid(dialog);
+				}
+				Assert.StartsWith("meetmeattheoldmillaftermidnightandbringthemapofthecaves\r\n", window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
 		public void ALaterTipThatIsNotFoundIsReportedAndCannotBeTaken()
 		{
 			TestEnvironment.Setup("THE");
