@@ -1042,13 +1042,13 @@ internal static unsafe void tjw(CKeyPhrase* c)
 }
 
 /// <summary>
-/// Keeps only uppercase letters and spaces, with '=' treated as a space. An empty cipher leaves
-/// cipherWord null, and calling Split then throws.
+/// Keeps only uppercase letters and spaces, with '=' treated as a space, and copies the words
+/// split at the spaces into words, which must have room for them.
 /// </summary>
 internal static unsafe void tjy(CKeyPhrase *c, string originalCipher, string[] words)
 {
     originalCipher = originalCipher.Replace('=', ' ');
-    string cipherWord = null;
+    string cipherWord = "";
 	int baseIndex = 0;
     if (0 < originalCipher.Length)
         do
@@ -1060,7 +1060,7 @@ internal static unsafe void tjy(CKeyPhrase *c, string originalCipher, string[] w
         }
         while (baseIndex < originalCipher.Length);
     char[] Delimiters = " ".ToCharArray();
-    cipherWord.Split(Delimiters);
+    cipherWord.Split(Delimiters).CopyTo(words, 0);
 }
 
 /// <summary>
