@@ -1147,16 +1147,14 @@ internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
 /// </summary>
 internal static void tkg(string cipher, System.Array validWordLengths)
 {
-    for (int val = validWordLengths.GetLowerBound(0); val < validWordLengths.GetUpperBound(0); val++)
+    for (int val = validWordLengths.GetLowerBound(0); val <= validWordLengths.GetUpperBound(0); val++)
     {
         validWordLengths.SetValue(null, val);
     }
     char[] Delimiters = " !'(),-.:;?*=\"".ToCharArray();
     string[] wordarray = cipher.Split(Delimiters);
     int lowerBound = 0;
-    // The loop stops before the last element, so the final split piece is never marked, and a
-    // cipher that splits into a single piece marks nothing.
-    if (lowerBound < wordarray.GetUpperBound(0))
+    if (lowerBound <= wordarray.GetUpperBound(0))
     {
         do
         {
@@ -1164,7 +1162,7 @@ internal static void tkg(string cipher, System.Array validWordLengths)
                 validWordLengths.SetValue(1, wordarray[lowerBound].Length);
             lowerBound++;
         }
-        while (lowerBound < wordarray.GetUpperBound(0));
+        while (lowerBound <= wordarray.GetUpperBound(0));
     }
 }
 
