@@ -727,13 +727,13 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 	}
     internal unsafe static void agpk(sbyte* originalString, string letterToRemove)
 	{
-		// This HGlobal buffer is never released in this method.
 		IntPtr letterHandle = Marshal.StringToHGlobalAnsi(letterToRemove);
 		sbyte* letter = (sbyte*)letterHandle.ToPointer();
-		// index is the byte offset of the first occurrence of the letter. A result of 0 skips
-		// removal, so a match in the first position is kept.
-		int index = (int)((long)asjv(originalString, letter) - (long)originalString);
-		if (index > 0)
+		// index is the byte offset of the first occurrence of the letter. When it is not found, the
+		// result is null and the offset negative, so nothing is removed.
+		long index = (long)asjv(originalString, letter) - (long)originalString;
+		Marshal.FreeHGlobal(letterHandle);
+		if (index >= 0)
 		{
 			sbyte* end = originalString;
 			if (*originalString != 0)
