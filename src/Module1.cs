@@ -355,9 +355,9 @@ unsafe internal partial class Module1
     internal static unsafe void myszkowskiSolver(CMyszkowski* c, string originalCipher,
             int period, string userKeyword)
     {
-        // With no probable keyword search, a period of 0 leaves nothing to search, so the run
-        // stops here.
-        if ((agor() == false) && (period == 0))
+        // With no keyword and no probable keyword search, a period of 0 leaves nothing to
+        // search, so the run stops here.
+        if ((agor() == false) && (period == 0) && (userKeyword.Length == 0))
         {
             MessageBox.Show("A key length must be entered for a brute force search.\n"+
                 "Please select a key length and try again.","Myszkowski Solver",MessageBoxButtons.OK,MessageBoxIcon.Warning);
