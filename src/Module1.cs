@@ -788,9 +788,9 @@ unsafe internal partial class Module1
                 int found = 0;
                 for (*(int*)((int)c + 4) = firstPeriod; *(int*)((int)c + 4) <= lastPeriod; *(int*)((int)c + 4) += 1)
                 {
-                    // Only periods below 15 are tried, because just fifteen limit pairs are
+                    // Only periods up to 15 are tried, because just fifteen limit pairs are
                     // stored. A period also has to pass the digit-distance check first.
-                    if (*(int*)((int)c + 4) < 15 && NihilistSubArrangeKeyword(c, cipherGroups))
+                    if (*(int*)((int)c + 4) <= 15 && NihilistSubArrangeKeyword(c, cipherGroups))
                     {
                         NihilistSubIterateThroughProbable(c, cipherGroups);
                         NihilistSubCheckwhiteSpaceSpread(c, bestMatch);
