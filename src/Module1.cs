@@ -896,13 +896,13 @@ unsafe internal partial class Module1
         bool retVal = true;
         bool set = true;
         int length = *(int*)((int)c + 4);
-        // This is the count of numbers that have a partner one period later. The do-while still
-        // compares the first pair when this count is zero or less.
+        // This is the count of numbers that have a partner one period later. When it is zero or
+        // less, nothing is compared and the period passes.
         int numElements = *(int*)((int)c + 0) - length;
         int j = 0;
         int* maskPosn = cipherGroups + length;
 
-        do
+        while ((retVal == set) && (j < numElements))
         {
             // A number whose units digit is 0 is taken as units 10 with one less in the tens. For
             // 40 that gives x = 3 and y = 10, so both digits stay in the range 1 to 10.
@@ -928,7 +928,7 @@ unsafe internal partial class Module1
             retVal = retVal && Math.Abs(x - x0) <= 4;
             ++j;
             ++maskPosn;
-        } while ((retVal == set) && (j < numElements));
+        }
 
         return retVal;
     }
