@@ -925,6 +925,7 @@ namespace CryptoCrack
 		}
 		internal static unsafe void agnj(string language)
 		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cze);
 			cze = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
 		internal static unsafe string agnk()
@@ -933,6 +934,7 @@ namespace CryptoCrack
 		}
 		internal static unsafe void agnl(string language)
 		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czf);
 			czf = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
 		internal static unsafe string agnm()
@@ -958,6 +960,7 @@ namespace CryptoCrack
 		}
 		internal static unsafe void agnr(string searchedPath)
 		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cyq);
 			cyq = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(searchedPath);
 		}
 		internal static unsafe string agns()
@@ -966,6 +969,7 @@ namespace CryptoCrack
 		}
 		internal static unsafe void agnt(string searchedPath)
 		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cyp);
 			cyp = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(searchedPath);
 		}
 		internal static unsafe string agnu()
@@ -974,6 +978,7 @@ namespace CryptoCrack
 		}
 		internal static unsafe void agnv(string searchedPath)
 		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cyo);
 			cyo = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(searchedPath);
 		}
 		internal static unsafe string agnw()
