@@ -1002,6 +1002,7 @@ namespace CryptoCrack
 					}
 				}
 			}
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czd);
 			czd = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
 		}
 		internal static unsafe sbyte* agny()
