@@ -1335,7 +1335,7 @@ internal static unsafe void tym(CMonomeDinome* c, sbyte* plain, sbyte* key, int 
         // Shifts the records from slot i4 onward down by one, overwriting the last record, then
         // writes the new entry at i4. The minimum score for entry becomes the fitness of the last
         // slot.
-        if ((!isDuplicate) && (i4 < 99))
+        if ((!isDuplicate) && (i4 < 100))
         {
             copyAddress = ((sbyte*)c) + 201504;
             for (int m = 99; m >= i4; --m)
