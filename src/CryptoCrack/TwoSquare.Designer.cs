@@ -1050,7 +1050,7 @@ namespace CryptoCrack
                     TwoSquare.sameRow.SetValue(text, 0, num);
                     string text2 = "";
                     int num3 = 0;
-                    if (0 < this.nextLeftColumn)
+                    if (0 < this.nextRightColumn)
                     {
                         do
                         {
@@ -1060,7 +1060,7 @@ namespace CryptoCrack
                             }
                             num3++;
                         }
-                        while (num3 < this.nextLeftColumn);
+                        while (num3 < this.nextRightColumn);
                     }
                     TwoSquare.sameRow.SetValue(text2, 1, num);
                     num++;

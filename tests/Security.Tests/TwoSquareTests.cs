@@ -76,6 +76,22 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ARightSquareWhoseRowsMissTheLeftSquaresRowsOfTheTipIsNotOffered()
+		{
+			// the dictionary's right square is LANTERN's with its first two rows swapped: it holds the tip's right
+			// letters in rows and columns as the tip table does, but E, which the tip puts in one row with the left
+			// square's K, in another row than WHISKEY's square holds K; that pair misreads the tip
+			string right = Square("LANTERN");
+			TestEnvironment.Setup("WHISKEY", right.Substring(5, 5) + right.Substring(0, 5) + right.Substring(10));
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Encrypt(Plain, Square("WHISKEY"), right);
+				window.solveTwoSquare(Locate(window, "more", Plain.IndexOf("MORE"), false));
+				Assert.Equal("", window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
 		public void BothKeywordsGivenDecryptOnAFreshDialogAndLeaveTheTipTableAsItWas()
 		{
 			TestEnvironment.Setup(Words);
