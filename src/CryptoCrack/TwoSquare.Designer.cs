@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace CryptoCrack
@@ -43,15 +44,8 @@ namespace CryptoCrack
             else
             {
                 userKeyword = userKeyword.ToUpper();
-                array = userKeyword.Split(new char[]
-                {
-                    ' ',
-                    ',',
-                    ':',
-                    '-',
-                    '/',
-                    '\\'
-                });
+                // a run of separators, as in "LEFT, RIGHT", parts the keywords once
+                array = Regex.Split(userKeyword, @"[ ,:\-/\\]+");
                 if (array.GetUpperBound(0) > 1)
                 {
                     MessageBox.Show("A maximum of two keywords must be entered;\nleft key, right key", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -98,7 +98,8 @@ namespace Security.Tests
 			using (var window = new MainForm())
 			{
 				string cipher = Encrypt(Plain, Square("SQUARE"), Square("CIPHER"));
-				new TwoSquare().solveTwoSquare(cipher, 5, 0, "square,cipher", 0, 0);
+				// the keywords as the solver's message asks for them: "left key, right key"
+				TestEnvironment.AnswerMessageBoxes(() => new TwoSquare().solveTwoSquare(cipher, 5, 0, "square, cipher", 0, 0));
 				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: SQUARE " + Square("SQUARE") + "\r\nRight key: CIPHER " + Square("CIPHER"), Module1.solutionText);
 				// a 6x6 solve with both keywords, then the tip is located again in a 6x6 table
 				new TwoSquare().solveTwoSquare(cipher, 6, 0, "square,cipher", 0, 0);
