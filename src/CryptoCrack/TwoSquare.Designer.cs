@@ -369,6 +369,7 @@ namespace CryptoCrack
         {
             int upperBound = TwoSquare.possibleKeysLeft.GetUpperBound(1) + 1;
             Array.Clear(TwoSquare.possibleKeysLeft, 0, (TwoSquare.possibleKeysLeft.GetUpperBound(0) + 1) * upperBound);
+            Array.Clear(TwoSquare.possibleKeysRight, 0, (TwoSquare.possibleKeysRight.GetUpperBound(0) + 1) * upperBound);
         }
 
         private void setLastUsedTip(string tip)
