@@ -1764,7 +1764,6 @@ namespace CryptoCrack
             }
             else
             {
-                this.nextRow = 0;
                 this.nextRightColumn = 0;
             }
             int num = tipLocation / 2 * 2;
