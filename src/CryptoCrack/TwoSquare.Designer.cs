@@ -1888,7 +1888,7 @@ namespace CryptoCrack
                     }
                     num++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1));
+                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
                 if (!result)
                 {
                     return result;
@@ -1927,7 +1927,7 @@ namespace CryptoCrack
                     }
                     num++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1));
+                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
             }
             return result;
         }
