@@ -2396,7 +2396,7 @@ namespace CryptoCrack
             int num2 = num % 2;
             int num3 = (num2 != 0) ? 0 : 1;
             int num4 = num - num3 - 1;
-            if (num4 < TwoSquare.tipText.Length + (num - 2))
+            if (num4 < TwoSquare.tipText.Length + (num - 1))
             {
                 do
                 {
@@ -2404,7 +2404,7 @@ namespace CryptoCrack
                     stringBuilder = stringBuilder.Append(value);
                     num4 += 2;
                 }
-                while (num4 < TwoSquare.tipText.Length + (num - 2));
+                while (num4 < TwoSquare.tipText.Length + (num - 1));
             }
             stringBuilder = stringBuilder.Append("\r\n");
             if (num2 == 0)
