@@ -78,9 +78,9 @@ namespace Security.Tests
 		[Fact]
 		public void ARightSquareWhoseRowsMissTheLeftSquaresRowsOfTheTipIsNotOffered()
 		{
-			// the dictionary's right square is LANTERN's with its first two rows swapped: it holds the tip's right
-			// letters in rows and columns as the tip table does, but E, which the tip puts in one row with the left
-			// square's K, in another row than WHISKEY's square holds K; that pair misreads the tip
+			// the dictionary's right square is LANTERN's with its first two rows swapped: its rows and columns hold
+			// the tip's right letters as the tip's table does, but its E is not in the row of WHISKEY's K, where the
+			// table puts it; with these squares the tip would read "morf", so no keywords are offered
 			string right = Square("LANTERN");
 			TestEnvironment.Setup("WHISKEY", right.Substring(5, 5) + right.Substring(0, 5) + right.Substring(10));
 			using (var window = new MainForm())
