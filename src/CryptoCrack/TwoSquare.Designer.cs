@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace CryptoCrack
@@ -43,15 +44,8 @@ namespace CryptoCrack
             else
             {
                 userKeyword = userKeyword.ToUpper();
-                array = userKeyword.Split(new char[]
-                {
-                    ' ',
-                    ',',
-                    ':',
-                    '-',
-                    '/',
-                    '\\'
-                });
+                // a run of separators, as in "LEFT, RIGHT", parts the keywords once
+                array = Regex.Split(userKeyword, @"[ ,:\-/\\]+");
                 if (array.GetUpperBound(0) > 1)
                 {
                     MessageBox.Show("A maximum of two keywords must be entered;\nleft key, right key", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -375,6 +369,7 @@ namespace CryptoCrack
         {
             int upperBound = TwoSquare.possibleKeysLeft.GetUpperBound(1) + 1;
             Array.Clear(TwoSquare.possibleKeysLeft, 0, (TwoSquare.possibleKeysLeft.GetUpperBound(0) + 1) * upperBound);
+            Array.Clear(TwoSquare.possibleKeysRight, 0, (TwoSquare.possibleKeysRight.GetUpperBound(0) + 1) * upperBound);
         }
 
         private void setLastUsedTip(string tip)
@@ -1050,7 +1045,7 @@ namespace CryptoCrack
                     TwoSquare.sameRow.SetValue(text, 0, num);
                     string text2 = "";
                     int num3 = 0;
-                    if (0 < this.nextLeftColumn)
+                    if (0 < this.nextRightColumn)
                     {
                         do
                         {
@@ -1060,7 +1055,7 @@ namespace CryptoCrack
                             }
                             num3++;
                         }
-                        while (num3 < this.nextLeftColumn);
+                        while (num3 < this.nextRightColumn);
                     }
                     TwoSquare.sameRow.SetValue(text2, 1, num);
                     num++;
@@ -1769,7 +1764,6 @@ namespace CryptoCrack
             }
             else
             {
-                this.nextRow = 0;
                 this.nextRightColumn = 0;
             }
             int num = tipLocation / 2 * 2;
@@ -1894,7 +1888,7 @@ namespace CryptoCrack
                     }
                     num++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1));
+                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
                 if (!result)
                 {
                     return result;
@@ -1933,7 +1927,7 @@ namespace CryptoCrack
                     }
                     num++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1));
+                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
             }
             return result;
         }
@@ -2402,7 +2396,7 @@ namespace CryptoCrack
             int num2 = num % 2;
             int num3 = (num2 != 0) ? 0 : 1;
             int num4 = num - num3 - 1;
-            if (num4 < TwoSquare.tipText.Length + (num - 2))
+            if (num4 < TwoSquare.tipText.Length + (num - 1))
             {
                 do
                 {
@@ -2410,7 +2404,7 @@ namespace CryptoCrack
                     stringBuilder = stringBuilder.Append(value);
                     num4 += 2;
                 }
-                while (num4 < TwoSquare.tipText.Length + (num - 2));
+                while (num4 < TwoSquare.tipText.Length + (num - 1));
             }
             stringBuilder = stringBuilder.Append("\r\n");
             if (num2 == 0)

@@ -76,13 +76,30 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ARightSquareWhoseRowsMissTheLeftSquaresRowsOfTheTipIsNotOffered()
+		{
+			// the dictionary's right square is LANTERN's with its first two rows swapped: its rows and columns hold
+			// the tip's right letters as the tip's table does, but its E is not in the row of WHISKEY's K, where the
+			// table puts it; with these squares the tip would read "morf", so no keywords are offered
+			string right = Square("LANTERN");
+			TestEnvironment.Setup("WHISKEY", right.Substring(5, 5) + right.Substring(0, 5) + right.Substring(10));
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = Encrypt(Plain, Square("WHISKEY"), right);
+				window.solveTwoSquare(Locate(window, "more", Plain.IndexOf("MORE"), false));
+				Assert.Equal("", window.txtPlaintext.Text);
+			}
+		}
+
+		[Fact]
 		public void BothKeywordsGivenDecryptOnAFreshDialogAndLeaveTheTipTableAsItWas()
 		{
 			TestEnvironment.Setup(Words);
 			using (var window = new MainForm())
 			{
 				string cipher = Encrypt(Plain, Square("SQUARE"), Square("CIPHER"));
-				new TwoSquare().solveTwoSquare(cipher, 5, 0, "square,cipher", 0, 0);
+				// the keywords as the solver's message asks for them: "left key, right key"
+				TestEnvironment.AnswerMessageBoxes(() => new TwoSquare().solveTwoSquare(cipher, 5, 0, "square, cipher", 0, 0));
 				Assert.Equal(Plain.ToLower() + "\r\n\r\nLeft key: SQUARE " + Square("SQUARE") + "\r\nRight key: CIPHER " + Square("CIPHER"), Module1.solutionText);
 				// a 6x6 solve with both keywords, then the tip is located again in a 6x6 table
 				new TwoSquare().solveTwoSquare(cipher, 6, 0, "square,cipher", 0, 0);
