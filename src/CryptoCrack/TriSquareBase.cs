@@ -164,6 +164,11 @@ namespace CryptoCrack
             MessageBox.Show("Three keywords must be entered; left key, top key, base key\nor use ',' for unknown key", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return;
           }
+          // A keyword keeps only its letters A to Z, as the tip does; one left empty is unknown.
+          for (int keyNum = 0; keyNum < userKeywords.Length; keyNum++)
+          {
+            userKeywords[keyNum] = new string(Module1.agpt(userKeywords[keyNum]).Where(c => c >= 'A' && c <= 'Z').ToArray());
+          }
         }
         // The ANSI copy is freed after the solve through cipherTextPtr. The plaintext buffer has a
         // byte for the terminator.

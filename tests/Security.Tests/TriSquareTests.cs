@@ -63,13 +63,13 @@ namespace Security.Tests
 		[Fact]
 		public void KnownKeysAreCleanedAndDecryptWithoutTheDictionary()
 		{
-			// The keys are not in the dictionary, and the typed JUPITER needs its J made I.
+			// The keys are not in the dictionary; the typed JUPITER needs its J made I, and SECRET its full stop dropped.
 			TestEnvironment.Setup(PlainWords);
 			using (var window = new MainForm())
 			using (var dialog = new TriSquare())
 			{
 				window.txtCipher.Text = Cipher;
-				window.txtKeyword.Text = "monarchy,jupiter,secret";
+				window.txtKeyword.Text = "monarchy,jupiter,secret.";
 				dialog.initialiseSetup(window.cipherText());
 				window.solveTriSquare(dialog);
 				Assert.Equal(Plain + "\r\n\r\nLeft key: MONARCHY  Top key: IUPITER  Base key: SECRET", window.txtPlaintext.Text);
