@@ -152,8 +152,8 @@ namespace CryptoCrack
         {
           userKeyword = userKeyword.ToUpper();
           // Three keywords are expected in the order left, top, base. Empty entries, such as from
-          // ",,", stand for unknown keys.
-          userKeywords = userKeyword.Split(new char[] { ' ', ',', ':', '-', '/', '\\' });
+          // ",,", stand for unknown keys. A comma followed by a space is one separator.
+          userKeywords = userKeyword.Split(new string[] { ", ", " ", ",", ":", "-", "/", "\\" }, StringSplitOptions.None);
           if (userKeywords.GetUpperBound(0) > 2)
           {
             MessageBox.Show("A maximum of three keywords must be entered;\nleft key, top key, base key", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
