@@ -674,9 +674,9 @@ namespace CryptoCrack
     private void insertLetterIntoSquare(System.Array square, int row, int col, string letter, int leftSqrRow, int leftSqrCol, int topSqrRow, int topSqrCol)
     {
       int position;
-      // Bounds are checked against squareGridSize inclusively, so a row or column of 32 is
-      // accepted. Any insert that is rejected clears isSucceeded.
-      if (row <= squareGridSize && col <= squareGridSize)
+      // A row or column must lie inside the 32 x 32 grid. Any insert that is rejected clears
+      // isSucceeded.
+      if (row < squareGridSize && col < squareGridSize)
       {
         position = squareGridSize * row + col;
         // An occupied cell means this pairing clashes with an earlier one, so the location is
@@ -718,7 +718,7 @@ namespace CryptoCrack
     private void insertLetterIntoBaseSquare(int row, int col, string letter, int leftSqrRow, int topSqrCol)
     {
       int position;
-      if (row <= squareGridSize && col <= squareGridSize)
+      if (row < squareGridSize && col < squareGridSize)
       {
         position = squareGridSize * row + col;
         // The base square shares its rows with the left square and its columns with the top
