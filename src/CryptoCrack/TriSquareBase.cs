@@ -152,8 +152,8 @@ namespace CryptoCrack
         {
           userKeyword = userKeyword.ToUpper();
           // Three keywords are expected in the order left, top, base. Empty entries, such as from
-          // ",,", stand for unknown keys.
-          userKeywords = userKeyword.Split(new char[] { ' ', ',', ':', '-', '/', '\\' });
+          // ",,", stand for unknown keys. A comma followed by a space is one separator.
+          userKeywords = userKeyword.Split(new string[] { ", ", " ", ",", ":", "-", "/", "\\" }, StringSplitOptions.None);
           if (userKeywords.GetUpperBound(0) > 2)
           {
             MessageBox.Show("A maximum of three keywords must be entered;\nleft key, top key, base key", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -163,6 +163,11 @@ namespace CryptoCrack
           {
             MessageBox.Show("Three keywords must be entered; left key, top key, base key\nor use ',' for unknown key", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return;
+          }
+          // A keyword keeps only its letters A to Z, as the tip does; one left empty is unknown.
+          for (int keyNum = 0; keyNum < userKeywords.Length; keyNum++)
+          {
+            userKeywords[keyNum] = new string(Module1.agpt(userKeywords[keyNum]).Where(c => c >= 'A' && c <= 'Z').ToArray());
           }
         }
         // The ANSI copy is freed after the solve through cipherTextPtr. The plaintext buffer has a
@@ -669,9 +674,9 @@ namespace CryptoCrack
     private void insertLetterIntoSquare(System.Array square, int row, int col, string letter, int leftSqrRow, int leftSqrCol, int topSqrRow, int topSqrCol)
     {
       int position;
-      // Bounds are checked against squareGridSize inclusively, so a row or column of 32 is
-      // accepted. Any insert that is rejected clears isSucceeded.
-      if (row <= squareGridSize && col <= squareGridSize)
+      // A row or column must lie inside the 32 x 32 grid. Any insert that is rejected clears
+      // isSucceeded.
+      if (row < squareGridSize && col < squareGridSize)
       {
         position = squareGridSize * row + col;
         // An occupied cell means this pairing clashes with an earlier one, so the location is
@@ -713,7 +718,7 @@ namespace CryptoCrack
     private void insertLetterIntoBaseSquare(int row, int col, string letter, int leftSqrRow, int topSqrCol)
     {
       int position;
-      if (row <= squareGridSize && col <= squareGridSize)
+      if (row < squareGridSize && col < squareGridSize)
       {
         position = squareGridSize * row + col;
         // The base square shares its rows with the left square and its columns with the top
