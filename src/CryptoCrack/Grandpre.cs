@@ -100,9 +100,9 @@ namespace CryptoCrack
                  if (userKeyword.Length > 0)
                  {
                      userKeyword = userKeyword.ToUpper();
-                     keywordArray = userKeyword.Split(delimChars);
-                     // Split yields one entry per delimiter-separated word, so exactly gridWidth
-                     // keywords are needed, one per grid row.
+                     keywordArray = userKeyword.Split(delimChars, StringSplitOptions.RemoveEmptyEntries);
+                     // Split yields one entry per word, however many delimiters stand between
+                     // two words, so exactly gridWidth keywords are needed, one per grid row.
                      if (keywordArray.GetUpperBound(0) > gridWidth - 1)
                      {
                          MessageBox.Show("Too many keywords entered for a " + Convert.ToString(gridWidth) + " x " + Convert.ToString(gridWidth) + " grid.", "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -114,6 +114,16 @@ namespace CryptoCrack
                          MessageBox.Show("Not enough keywords entered for a " + Convert.ToString(gridWidth) + " x " + Convert.ToString(gridWidth) + " grid.", "Grandpre Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                          return;
+                     }
+                     // Each keyword is a grid row, so it must be as long as the grid is wide
+                     foreach (string keyword in keywordArray)
+                     {
+                         if (keyword.Length != gridWidth)
+                         {
+                             MessageBox.Show("Keyword " + keyword + " does not have " + Convert.ToString(gridWidth) + " letters for a " + Convert.ToString(gridWidth) + " x " + Convert.ToString(gridWidth) + " grid.", "Grandpre Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
+
+                             return;
+                         }
                      }
                  }
                  
@@ -141,13 +151,10 @@ namespace CryptoCrack
                  if (userKeyword.Length > 0)
                  {
                      // With user keywords the tip is not placed (-1); fillKeywordGrid then loads
-                     // the keywords row by row.
+                     // the keywords row by row, each as its row's only keyword, whether the
+                     // dictionary holds it or not.
                      initialiseKeywordGrid(-1);
                      fillKeywordGrid(keywordArray);
-                     // readKeywords runs after fillKeywordGrid and recreates keyedAlphabets and
-                     // maxKeywords from the dictionary, using the keyword letters as the row
-                     // search patterns.
-                     readKeywords();
                  }
                  else
                  {
@@ -666,7 +673,7 @@ namespace CryptoCrack
 			
 			//This function fills the keyword grid with the specified
 			//keyword array.
-			//It also ensures the keywordGrid is not null; avoids errors in searchwords for loop
+			//It also makes each keyword the only keyword of its row, for findKeywords
 			
 			int  i;
 			int  j;
@@ -683,9 +690,7 @@ namespace CryptoCrack
 				
 				for (j = 0; j < gridWidth; j++)
 				{
-					// Only keywords exactly gridWidth long fill a grid row. Shorter or longer
-					// keywords leave that row as null entries, but are still stored as the row's
-					// single candidate.
+					// solveGrandpre takes only keywords exactly gridWidth long, one for each grid row
 					if (userKeywords.GetValue(i).ToString().Length == gridWidth)
 					{
 						keywordGrid.SetValue(userKeywords.GetValue(i).ToString().Substring(j, 1), i, j);

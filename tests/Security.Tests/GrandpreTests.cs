@@ -83,12 +83,15 @@ namespace Security.Tests
 					Assert.Equal(new[] { "Not enough keywords entered for a 8 x 8 grid." }, TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 					window.txtKeyword.Text = Keywords + " ANYTHING";
 					Assert.Equal(new[] { "Too many keywords entered for a 8 x 8 grid." }, TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
+					window.txtKeyword.Text = Keywords.Replace("FILMIEST", "FILMIES");
+					Assert.Equal(new[] { "Keyword FILMIES does not have 8 letters for a 8 x 8 grid." }, TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 					Assert.Equal("", window.txtPlaintext.Text);
-					// the typed keywords decrypt whatever location was picked
-					window.txtKeyword.Text = Keywords.ToLower().Replace(' ', '/');
+					// the typed keywords decrypt whatever location was picked, one that the dictionary lacks
+					// too (QILMIEST: FILMIEST in the columns the cipher uses), some after a comma and a space
+					window.txtKeyword.Text = "gyration, duplexes/matchbox zwieback, disfavor quickies jumbling, qilmiest";
 					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveGrandpre(dialog)));
 				}
-				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords, window.txtPlaintext.Text);
+				Assert.Equal(Plaintext + "\r\n\r\n" + Keywords.Replace("FILMIEST", "QILMIEST"), window.txtPlaintext.Text);
 			}
 		}
 
