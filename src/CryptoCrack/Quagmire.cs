@@ -682,9 +682,9 @@ namespace CryptoCrack
 			}
 			else
 			{
-				// Spaces are removed before comparing against the period, so only letters count
-				// toward the minimum tip length.
-				if (this.txtTip.Text.Replace(" ", "").Length >= Convert.ToInt32(this.cmbQuagmirePeriod.Text))
+				// Only the letters A to Z count toward the minimum tip length, as findTipLocations
+				// keeps only them.
+				if (System.Text.RegularExpressions.Regex.Replace(this.txtTip.Text.ToUpper(), "[^A-Z]", "").Length >= Convert.ToInt32(this.cmbQuagmirePeriod.Text))
 				{
 					this.cmbQuagmireTipLocation.Items.Clear();
 					this.isFirstAccess = this.findTipLocations(true);

@@ -72,6 +72,27 @@ namespace Security.Tests
 			}
 		}
 
+		[Fact]
+		public void ATipOfFewerLettersThanThePeriodIsRefused()
+		{
+			TestEnvironment.Setup(PlaintextWords);
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "KZUGR GWAVU AGARN YODYJ HSYSY IOXFR ACVAB LPHVU HQYWE\r\nXRVAB MBAZI JUUPR LRVAB JQUBP OOSZB ASDCP VSINC UXAFB";
+				using (var dialog = new Quagmire())
+				{
+					dialog.cmbQuagmirePeriod.Items.AddRange(new object[] { "4", "5", "6" });
+					dialog.cmbQuagmirePeriod.SelectedItem = "5";
+					dialog.initialiseSetup(window.cipherText());
+					dialog.Show();
+					// five characters, four of them letters: the solve would read a fifth tip letter
+					dialog.txtTip.Text = "the-1";
+					Assert.Equal(new[] { "Tip length must be longer than the cipher period.\nPlease enter a longer tip and try again.\n" },
+						TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<System.Windows.Forms.Button>(dialog, "btnTipLocation").PerformClick()));
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData(1, 5, "QQATNCMWJFGZWPCMIJHZRHZEIPIYSNGXUMWFJLJFRGZDRBNUMWTWWIYWKAKNFNUMWWGAZKUITIWGHJAKSHMFQZOWSW", "Plain keyword: MOUNTAIN\r\nCipher keyword: \r\nIndicator: RIVER")]
 		[InlineData(2, 4, "FCCLMJBDWTXSKJQBSTAGSVBWLPOYCQXLFCCJKXCJSPBPSHCPZMMJKOFKTMEECMYGWMSKDKAWOOCLFTTUKVIDFCEDCM", "Plain keyword: \r\nCipher keyword: KINGDOM\r\nIndicator: SNOW")]
