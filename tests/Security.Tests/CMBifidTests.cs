@@ -92,6 +92,22 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ATipShorterThanTheRestOfItsBlockIsShownUnderItsLetters()
+		{
+			TestEnvironment.Setup("THE");
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "RAFOIOMVBESPLOPBGHMBVKFGLUWGRBPUIVDFIFEFVIMKBBUTWIEVBLFEEIBBOLRMSFHVVONNAKB";
+				// at position 2 six letters of the first block of seven are left for a tip of three
+				using (var dialog = LocateTip(window, 7, "ATT", 2))
+				{
+					Assert.Equal("RAFOIOM " + Environment.NewLine + " att ", TestEnvironment.Field<TextBox>(dialog, "txtCipherLocation").Text);
+					Assert.True(dialog.cmdOK.Enabled);
+				}
+			}
+		}
+
+		[Fact]
 		public void TheChosenPeriodIsThePeriodRestored()
 		{
 			TestEnvironment.Setup("THE");
