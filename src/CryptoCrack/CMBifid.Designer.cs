@@ -127,7 +127,8 @@ namespace CryptoCrack
             else
             {
                 userKeyword = userKeyword.ToUpper();
-                splitIt = userKeyword.Split(new char[] { ' ', ',', ':', '-', '/', '\\' });
+                // A run of delimiters, as the comma and space of "left key, right key", splits once
+                splitIt = System.Text.RegularExpressions.Regex.Split(userKeyword, @"[ ,:\-/\\]+");
 
                 // Exit function if more than two keywords has been entered.
                 if (splitIt.GetUpperBound(0) > 1)

@@ -75,9 +75,10 @@ namespace CryptoCrack
 				usrKeysArray = new string[] {"", ""};
 			} else {
 				userKeyword = userKeyword.ToUpper();
-				// Any of these delimiters splits the input. ",ABC" therefore leaves the horizontal
-				// key blank and searches only for it.
-				usrKeysArray = userKeyword.Split(new char[] {' ', ',', ':', '-', '/', '\\'});
+				// Any run of these delimiters splits the input once, as the comma and space of
+				// "GARDEN, MOUNTAIN". ",ABC" therefore leaves the horizontal key blank and searches
+				// only for it.
+				usrKeysArray = System.Text.RegularExpressions.Regex.Split(userKeyword, @"[ ,:\-/\\]+");
 				// The upper bound is parts minus one, so more than two parts or just one part is
 				// rejected before any memory is allocated.
 				if (usrKeysArray.GetUpperBound(0) > 1) {

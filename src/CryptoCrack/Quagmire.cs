@@ -165,8 +165,9 @@ namespace CryptoCrack
 			Module1.agoe("Reading keywords");
 			// text is the plain keyword, text2 the cipher keyword. The first keyword typed keys the
 			// cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
-			// ",GARDEN" leaves the plain keyword to the dictionary.
-			string[] array = userKeyword.Trim().ToUpper().Split(new char[] { ' ', ',', ':', '-', '/', '\\' });
+			// ",GARDEN" leaves the plain keyword to the dictionary. A run of delimiters, as the comma and
+			// space of "CASTLE, GARDEN", splits once.
+			string[] array = System.Text.RegularExpressions.Regex.Split(userKeyword.Trim().ToUpper(), @"[ ,:\-/\\]+");
 			string text = Module1.agpt(array[0]);
 			string text2 = (array.Length > 1) ? Module1.agpt(array[1]) : "";
 			if (type == 2 || type == 3)

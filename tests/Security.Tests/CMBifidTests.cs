@@ -62,11 +62,11 @@ namespace Security.Tests
 			{
 				// period 6, 55 letters, cipher square keyed by JUMBLE (IUMBLE), plain square keyed by CIPHER
 				window.txtCipher.Text = "GBGTYTDPBDSVHGKNQKAPCFTBUGGDWBQHAQYGMNIFBTHBDQGYIUVTULR";
-				window.txtKeyword.Text = "jumble,cipher";
+				window.txtKeyword.Text = "jumble, cipher";
 				using (var dialog = LocateTip(window, 6, "MIDNIGHT", 24))
 				{
 					dialog.cmdOK.PerformClick();
-					window.solveCMBifid(dialog);
+					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveCMBifid(dialog)));
 				}
 				Assert.StartsWith("meetmeattheoldmillaftermidnightandbringthemapofthecaves\r\n", window.txtPlaintext.Text);
 				Assert.Contains("Cipher keyword: IUMBLE (IUMBLEACDFGHKNOPQRSTVWXYZ)", window.txtPlaintext.Text);

@@ -69,8 +69,8 @@ namespace Security.Tests
 				string solution = Plain + "\r\n\r\nHorizontal key: GARDEN GARDEN#BCFHIJKLMOPQSTUVWXYZ\r\nVertical key: MOUNTAIN MOUNTAI#BCDEFGHJKLPQRSVWXYZ";
 				window.solveDigrafid(dialog);
 				Assert.Equal(solution, window.txtPlaintext.Text);
-				window.txtKeyword.Text = "garden,mountain";
-				window.solveDigrafid(dialog);
+				window.txtKeyword.Text = "garden, mountain";
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveDigrafid(dialog)));
 				Assert.Equal(solution, window.txtPlaintext.Text);
 			}
 		}

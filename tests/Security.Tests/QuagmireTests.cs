@@ -122,7 +122,7 @@ namespace Security.Tests
 		}
 
 		[Theory]
-		[InlineData("castle garden", "PLANET")]
+		[InlineData("castle, garden", "PLANET")]
 		[InlineData(",GARDEN", "CASTLE")]
 		public void TypedKeywordsAreUsedAndAMissingOneIsSearched(string keywords, string dictionaryKeyword)
 		{
