@@ -62,11 +62,11 @@ namespace Security.Tests
 			{
 				// period 6, 55 letters, cipher square keyed by JUMBLE (IUMBLE), plain square keyed by CIPHER
 				window.txtCipher.Text = "GBGTYTDPBDSVHGKNQKAPCFTBUGGDWBQHAQYGMNIFBTHBDQGYIUVTULR";
-				window.txtKeyword.Text = "jumble,cipher";
+				window.txtKeyword.Text = "jumble, cipher";
 				using (var dialog = LocateTip(window, 6, "MIDNIGHT", 24))
 				{
 					dialog.cmdOK.PerformClick();
-					window.solveCMBifid(dialog);
+					Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => window.solveCMBifid(dialog)));
 				}
 				Assert.StartsWith("meetmeattheoldmillaftermidnightandbringthemapofthecaves\r\n", window.txtPlaintext.Text);
 				Assert.Contains("Cipher keyword: IUMBLE (IUMBLEACDFGHKNOPQRSTVWXYZ)", window.txtPlaintext.Text);
@@ -110,6 +110,22 @@ namespace Security.Tests
 					var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "btnTipLocation").PerformClick());
 					Assert.Equal(new[] { "Valid tip location not found." }, messages);
 					Assert.False(dialog.cmdOK.Enabled);
+				}
+			}
+		}
+
+		[Fact]
+		public void ATipShorterThanTheRestOfItsBlockIsShownUnderItsLetters()
+		{
+			TestEnvironment.Setup("THE");
+			using (var window = new MainForm())
+			{
+				window.txtCipher.Text = "RAFOIOMVBESPLOPBGHMBVKFGLUWGRBPUIVDFIFEFVIMKBBUTWIEVBLFEEIBBOLRMSFHVVONNAKB";
+				// at position 2 six letters of the first block of seven are left for a tip of three
+				using (var dialog = LocateTip(window, 7, "ATT", 2))
+				{
+					Assert.Equal("RAFOIOM " + Environment.NewLine + " att ", TestEnvironment.Field<TextBox>(dialog, "txtCipherLocation").Text);
+					Assert.True(dialog.cmdOK.Enabled);
 				}
 			}
 		}
