@@ -296,7 +296,8 @@ namespace CryptoCrack
 				// check if INI file version is the same as CryptoCrack top level
 				// if it is an older version overwrite it from the hard coded values of this program
 
-				if (defaultSettings[1].key != "INIVersion" || (defaultSettings[1].key == "INIVersion" && defaultSettings[1].value != "0.3.1"))
+				// a file of fewer than two entries has no version line, so it is taken as older too
+				if (iEntry < 2 || defaultSettings[1].key != "INIVersion" || (defaultSettings[1].key == "INIVersion" && defaultSettings[1].value != "0.3.1"))
 				{
 					// older file version
 					
@@ -603,7 +604,9 @@ namespace CryptoCrack
 				} while (string.Compare(tempDefaultSettings[i].key, key) != 0);
 			}
 
-			tempDefaultSettings[i].value = value;
+			// null: the older settings file lacked the key, so its default stays
+			if (value != null)
+				tempDefaultSettings[i].value = value;
         }
 		
 		
@@ -658,10 +661,11 @@ namespace CryptoCrack
 				{
 					i += 1;
 					
-				} while (string.Compare(defaultSettings[i].key, key) != 0);
+				} while (i < defaultSettings.Length && string.Compare(defaultSettings[i].key, key) != 0);
 			}
 
-            return defaultSettings[i].value;
+            // a key that the file lacks has no value (null)
+            return (i < defaultSettings.Length) ? defaultSettings[i].value : null;
         }
 
 		

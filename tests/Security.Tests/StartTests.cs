@@ -42,6 +42,27 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void AShortOrOlderSettingsFileGivesWayToTheDefaults()
+		{
+			try
+			{
+				// one entry: no version line
+				System.IO.File.WriteAllText(TestEnvironment.IniFile, "[Cipher]\r\nTitle=Old\r\n");
+				TestEnvironment.AnswerMessageBoxes(Options.setDefaultOptionSettings);
+				Assert.Equal("CryptoCrack", Options.getDefaultTitle());
+				// an older version that lacks the language and parser paths keeps its cipher folder
+				System.IO.File.WriteAllText(TestEnvironment.IniFile, "[Cipher]\r\nTitle=Old\r\nINIVersion=0.2\r\nCipherPath=" + TestEnvironment.Folder + "\r\n");
+				TestEnvironment.AnswerMessageBoxes(Options.setDefaultOptionSettings);
+				Assert.Equal(TestEnvironment.Folder, Options.getDefaultCipherPath());
+				Assert.Contains("INIVersion=0.3.1", System.IO.File.ReadAllText(TestEnvironment.IniFile));
+			}
+			finally
+			{
+				TestEnvironment.Setup("THE");
+			}
+		}
+
+		[Fact]
 		public void OpenedCipherFilesAreListedAsRecentFiles()
 		{
 			TestEnvironment.Setup("THE");
