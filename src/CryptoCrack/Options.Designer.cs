@@ -1019,6 +1019,9 @@ namespace CryptoCrack
 		
 		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
+			// the last page's controls are released, not only removed
+			for (int index = panel1.Controls.Count - 1; index >= 0; index--)
+				panel1.Controls[index].Dispose();
 			panel1.Controls.Clear();
 
 			switch (e.Node.Index)
@@ -1164,30 +1167,30 @@ namespace CryptoCrack
 					}
 
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Cipher") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Cipher") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "CipherPath") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "CipherPath") == 0)
 							{
-								txtCipherPath.Text = defaultSettings[index].value;
+								txtCipherPath.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MaxMRU") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MaxMRU") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudMaximumMRU.Value = compareVal;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MRUactive") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MRUactive") == 0)
 							{
-								chkMRUactive.Checked = Convert.ToBoolean(defaultSettings[index].value);
+								chkMRUactive.Checked = Convert.ToBoolean(tempDefaultSettings[index].value);
 							}
-							else if (string.Compare(defaultSettings[index].key, "PlainLowerCase") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "PlainLowerCase") == 0)
 							{
-								chkPlainLowerCase.Checked = Convert.ToBoolean(defaultSettings[index].value);
+								chkPlainLowerCase.Checked = Convert.ToBoolean(tempDefaultSettings[index].value);
 							}
-							else if (string.Compare(defaultSettings[index].key, "DefaultCipher") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "DefaultCipher") == 0)
 							{
-								cboDefaultCipher.Text = defaultSettings[index].value;
+								cboDefaultCipher.Text = tempDefaultSettings[index].value;
 							}
 						}
 					}
@@ -1379,25 +1382,25 @@ namespace CryptoCrack
 					}
 
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Language") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Language") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "LanguagePath") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "LanguagePath") == 0)
 							{
-								txtLanguagePath.Text = defaultSettings[index].value;
+								txtLanguagePath.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "DictionaryPath") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "DictionaryPath") == 0)
 							{
-								txtDictionaryPath.Text = defaultSettings[index].value;
+								txtDictionaryPath.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "DefaultPlainLang") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "DefaultPlainLang") == 0)
 							{
-								cboDefaultPlainLanguage.Text = defaultSettings[index].value;
+								cboDefaultPlainLanguage.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "DefaultKeywordLang") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "DefaultKeywordLang") == 0)
 							{
-								cboDefaultKeywordLanguage.Text = defaultSettings[index].value;
+								cboDefaultKeywordLanguage.Text = tempDefaultSettings[index].value;
 							}
 						}
 					}
@@ -1457,17 +1460,17 @@ namespace CryptoCrack
 					panel1.Controls.Add(lblNumberOfResultsDisplayed);
 
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Statistics") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Statistics") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "MaxKeywordTest") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "MaxKeywordTest") == 0)
 							{
-								txtMaximumKeywordTest.Text = defaultSettings[index].value;
+								txtMaximumKeywordTest.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "ResultsPerColumn") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "ResultsPerColumn") == 0)
 							{
-								txtResultsPerColumn.Text = defaultSettings[index].value;
+								txtResultsPerColumn.Text = tempDefaultSettings[index].value;
 							}
 						}
 					}
@@ -1718,33 +1721,33 @@ namespace CryptoCrack
 					nudBruteForceLimitLength.Leave += new EventHandler(nudBruteForceLimitLength_Leave);
 
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Keyword") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Keyword") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "MinKeywordLength") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "MinKeywordLength") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudMinimumKeywordLength.Value = compareVal;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MaxKeywordLength") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MaxKeywordLength") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudMaximumKeywordLength.Value = compareVal;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MinDictKeyLen") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MinDictKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudMinimumDictionaryKeywordLength.Value = compareVal;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MaxDictKeyLen") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MaxDictKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudMaximumDictionaryKeywordLength.Value = compareVal;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MaxBruteForceKeyLen") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MaxBruteForceKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudBruteForceLimitLength.Value = compareVal;
 							}
 						}
@@ -1850,17 +1853,17 @@ namespace CryptoCrack
 
 					
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Parser") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Parser") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "ParserSourceFile") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "ParserSourceFile") == 0)
 							{
-								txtParserSourceFile.Text = defaultSettings[index].value;
+								txtParserSourceFile.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "ParserTargetPath") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "ParserTargetPath") == 0)
 							{
-								txtParserTargetPath.Text = defaultSettings[index].value;
+								txtParserTargetPath.Text = tempDefaultSettings[index].value;
 							}
 						}
 					}
@@ -2077,21 +2080,21 @@ namespace CryptoCrack
 					panel1.Controls.Add(lblDefaultMiscGridTipPercentText);
 
 					
-					for (int index = 0; index <= defaultSettings.GetUpperBound(0); index++)
+					for (int index = 0; index <= tempDefaultSettings.GetUpperBound(0); index++)
 					{
-						if (string.Compare(defaultSettings[index].section, "Misc") == 0)
+						if (string.Compare(tempDefaultSettings[index].section, "Misc") == 0)
 						{
-							if (string.Compare(defaultSettings[index].key, "PairedGridLetter") == 0)
+							if (string.Compare(tempDefaultSettings[index].key, "PairedGridLetter") == 0)
 							{
-								cboDefaultMiscGridPair1.Text = defaultSettings[index].value;
+								cboDefaultMiscGridPair1.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "MissingGridLetter") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "MissingGridLetter") == 0)
 							{
-								cboDefaultMiscGridPair2.Text = defaultSettings[index].value;
+								cboDefaultMiscGridPair2.Text = tempDefaultSettings[index].value;
 							}
-							else if (string.Compare(defaultSettings[index].key, "TipScoreIncrease") == 0)
+							else if (string.Compare(tempDefaultSettings[index].key, "TipScoreIncrease") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(defaultSettings[index].value);
+								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
 								nudTipScoreIncrease.Value = compareVal;
 							}
 						}
@@ -2272,6 +2275,7 @@ namespace CryptoCrack
 				
 
 				Array.Copy(tempDefaultSettings, defaultSettings, tempDefaultSettings.GetUpperBound( 0) + 1);
+				setDefaultVariables();
 			}
 		}
 
