@@ -278,8 +278,9 @@ namespace CryptoCrack
 		
 		void SourceFileButton_Click(object sender, System.EventArgs e)
 		{
+			// the last choice may be a file or a folder; the dialog opens in its folder
 			if(defaultSourceFile !=null)
-				this.openFileDialog1.InitialDirectory = defaultSourceFile;
+				this.openFileDialog1.InitialDirectory = System.IO.File.Exists(defaultSourceFile) ? System.IO.Path.GetDirectoryName(defaultSourceFile) : defaultSourceFile;
 			this.openFileDialog1.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			this.openFileDialog1.Title = "Source file";
 			this.openFileDialog1.FileName = "";
@@ -298,8 +299,8 @@ namespace CryptoCrack
 			if (defaultTargetPath != null) {
 				this.folderBrowserDialog1.SelectedPath = defaultTargetPath; 
 			} else {
-				// With no earlier choice, the browser starts at the program's own path.
-				this.folderBrowserDialog1.SelectedPath = Application.ExecutablePath;
+				// With no earlier choice, the browser starts at the program's own folder.
+				this.folderBrowserDialog1.SelectedPath = Application.StartupPath;
 			}
 			this.folderBrowserDialog1.Description = "Select the directory that you want to use as the destination.";
 			
@@ -361,7 +362,7 @@ namespace CryptoCrack
 			{
 				if(System.IO.Directory.Exists(targetPath))
 				{
-					// Blocks are separated by blank lines: a non-empty line is a title, and the
+					// Blocks are separated by blank lines: a line not all spaces is a title, and the
 					// lines after it up to the next all-space line are the puzzle body, joined
 					// with single spaces.
 					var fileStream = new FileStream(sourceFile, FileMode.Open, FileAccess.Read);
@@ -370,7 +371,7 @@ namespace CryptoCrack
 						while (sr.Peek() >= 0)
 						{
 							Line = sr.ReadLine();
-							if(Line.Length>0)
+							if(Line.Replace(" ","") != "")
 							{
 								this_cipher="";
 								// The title, less trailing dots and spaces, becomes the file name;
@@ -499,12 +500,11 @@ namespace CryptoCrack
 		{
 			defaultSourceFile = Options.getDefaultParserSourceFile();
 			// A saved default that is neither a file nor a folder is cut back one backslash level
-			// at a time until an existing folder remains.
+			// at a time until an existing folder remains; with no backslash left, the program's
+			// folder is taken.
 			if((System.IO.File.Exists(defaultSourceFile) == false) && (System.IO.Directory.Exists(defaultSourceFile) == false))
 			{
 				do {
-					// FileUpOneLevel needs a backslash in its argument; with none, LastIndexOf
-					// gives -1 and Substring throws.
 					defaultSourceFile = FileUpOneLevel(defaultSourceFile);
 				} while(System.IO.Directory.Exists(defaultSourceFile) == false);
 			}
@@ -524,9 +524,10 @@ namespace CryptoCrack
 		//gets the previous folder level or file name with backslash
 		string FileUpOneLevel(string filepath)
 		{
-			// Everything from the last backslash on is dropped, e.g. "C:\a\b.txt" gives "C:\a".
-			var x = filepath.LastIndexOf('\\');
-			return filepath.Substring(0,x);
+			// Everything from the last backslash on is dropped, e.g. "C:\a\b.txt" gives "C:\a"; an
+			// empty path, or one without a backslash, gives the program's folder.
+			var x = (filepath ?? "").LastIndexOf('\\');
+			return (x < 0) ? Application.StartupPath : filepath.Substring(0,x);
 			
 		}
 	}

@@ -16,8 +16,11 @@ namespace Security.Tests
 			TestEnvironment.Setup("THE");
 			string source = Path.Combine(TestEnvironment.Folder, "source.txt");
 			string target = Path.Combine(TestEnvironment.Folder, "parsed");
+			if (Directory.Exists(target))
+				Directory.Delete(target, true);
 			Directory.CreateDirectory(target);
-			File.WriteAllText(source, "A-1. Quote\r\nABC DEF\r\nGHI\r\n\r\nP-2. Other\r\nXYZ\r\n\r\n");
+			// a line of spaces after the blank line is no title
+			File.WriteAllText(source, "A-1. Quote\r\nABC DEF\r\nGHI\r\n\r\n   \r\nP-2. Other\r\nXYZ\r\n\r\n");
 			using (var parser = new Parser())
 			{
 				parser.InitialiseSetup();
@@ -30,6 +33,29 @@ namespace Security.Tests
 			}
 			Assert.Equal("ABC DEF GHI", File.ReadAllText(Path.Combine(target, "A-1. Quote.txt")));
 			Assert.Equal("XYZ", File.ReadAllText(Path.Combine(target, "P-2. Other.txt")));
+		}
+
+		[Fact]
+		public void ParserStartsInTheProgramsFolderWhenTheSavedPathsAreGone()
+		{
+			TestEnvironment.Setup("THE");
+			try
+			{
+				File.WriteAllText(TestEnvironment.IniFile, File.ReadAllText(TestEnvironment.IniFile)
+					.Replace("ParserSourceFile=" + TestEnvironment.Folder, "ParserSourceFile=")
+					.Replace("ParserTargetPath=" + TestEnvironment.Folder, "ParserTargetPath=" + Path.Combine(TestEnvironment.Folder, "gone")));
+				Options.setDefaultOptionSettings();
+				using (var parser = new Parser())
+				{
+					parser.InitialiseSetup();
+					Assert.Equal(Application.StartupPath, parser.sourceFileTextBox.Text);
+					Assert.Equal(Application.StartupPath + "\\", parser.targetFolderTextBox.Text);
+				}
+			}
+			finally
+			{
+				TestEnvironment.Setup("THE");
+			}
 		}
 	
 		private const string Puzzle = "53..7....6..195....98....6.8...6...34..8.3..17...2...6.6....28....419..5....8..79";
