@@ -410,6 +410,10 @@ namespace CryptoCrack
                         Application.DoEvents();
                         Module1.gSolveSudoku = true;
                         sudokuStop.Enabled = true;
+                        // the search's DoEvents would let Solve, or Enter in the puzzle box, load a
+                        // puzzle into the shared grid under it, so both wait for its end
+                        sudokuSolve.Enabled = false;
+                        sudokuTextBox.Enabled = false;
                         if (s.Length > 0) 
                         {
                             solveSudoku(s);
@@ -418,6 +422,8 @@ namespace CryptoCrack
                         // the next Solve starts cleanly.
                         Module1.gSolveSudoku = false; 
                         sudokuStop.Enabled = false;
+                        sudokuSolve.Enabled = true;
+                        sudokuTextBox.Enabled = true;
                     }
                 }
             }
@@ -504,6 +510,7 @@ namespace CryptoCrack
             {
                 e.Graphics.DrawLine(aPen, yCount, 57, yCount, 354);
             }
+            aPen.Dispose();
         }
 
 

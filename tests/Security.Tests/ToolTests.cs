@@ -95,6 +95,24 @@ namespace Security.Tests
 			Assert.False(Module1.gSolveSudoku);
 		}
 
+		[Fact]
+		public void SolveDuringASolveLeavesTheSearchAlone()
+		{
+			using (var sudoku = ShowSudoku("123456789" + new string('.', 72)))
+			using (var again = new Timer { Interval = 300 })
+			using (var stop = new Timer { Interval = 1500 })
+			{
+				var solve = TestEnvironment.Field<Button>(sudoku, "sudokuSolve");
+				again.Tick += (sender, e) => { again.Stop(); solve.PerformClick(); };
+				stop.Tick += (sender, e) => { stop.Stop(); TestEnvironment.Field<Button>(sudoku, "sudokuStop").PerformClick(); };
+				again.Start();
+				stop.Start();
+				solve.PerformClick();
+				// a second solve would start from the solution shown and report it unique
+				Assert.EndsWith(" solutions found", TestEnvironment.Field<Label>(sudoku, "sudokuSolutionsFound").Text);
+			}
+		}
+
 		private static CreateDataFiles ShowCreateDataFiles(string source, string target)
 		{
 			var dialog = new CreateDataFiles();
