@@ -78,10 +78,9 @@ namespace CryptoCrack
 
 			// create source file buffer
             var srcFile = new FileStream(source, FileMode.Open, FileAccess.Read);
-            // The buffer holds at most one kept byte per source byte plus the 0 terminator, except
-            // that each Æ becomes two bytes in 26-letter mode, so a sample rich in Æ can write
-            // past the allocation.
-            sbyte* sourceBuffer = (sbyte*)Module1.anpp((uint)srcFile.Length + 1);
+            // The buffer holds two kept bytes per source byte plus the 0 terminator, as each Æ
+            // becomes the two bytes AE in 26-letter mode.
+            sbyte* sourceBuffer = (sbyte*)Module1.anpp(2 * (uint)srcFile.Length + 1);
 
 			// init arrays
             singleFreq = Array.CreateInstance(typeof(Double), 29);
@@ -143,6 +142,13 @@ namespace CryptoCrack
 			// A zero byte ends the text for calculateFrequency; no letter can be 0, so it cannot
 			// occur inside the counted data.
 			sourceBuffer[idx] = 0;						// mark end of file
+
+			// calculateFrequency starts from the first five letters, so a shorter text is refused
+			if (idx < 5) {
+				Module1.amfn(sourceBuffer);
+				System.Windows.Forms.MessageBox.Show("The source file holds fewer than five letters.", "Create Data Files", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 
 			// calculate frequency
 			calculateFrequency(sourceBuffer, flags);

@@ -153,13 +153,40 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void CreateDataFilesWithAMissingSourceLeavesTheDialogReady()
+		public void CreateDataFilesSplitsEachAeLigatureInTheTwentySixLetterAlphabet()
+		{
+			TestEnvironment.Setup("THE");
+			string source = Path.Combine(TestEnvironment.Folder, "ae.txt");
+			string target = Path.Combine(TestEnvironment.Folder, "ae");
+			if (Directory.Exists(target))
+				Directory.Delete(target, true);
+			Directory.CreateDirectory(target);
+			// a hundred ae ligatures (Latin-1 230) give two hundred letters, A and E
+			File.WriteAllBytes(source, Enumerable.Repeat((byte)230, 100).ToArray());
+			using (var dialog = ShowCreateDataFiles(source, target))
+			{
+				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
+				TestEnvironment.Field<CheckBox>(dialog, "standardAlphabet").Checked = true;
+				dialog.languageDataFilesComboBox.SelectedIndex = 2;	// Danish
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick());
+				Assert.Equal(new[] { "The Data files were created successfully." }, messages);
+			}
+			Assert.Equal(string.Format("{0:N3}", 50.0), File.ReadAllLines(Path.Combine(target, "Singles.txt"))[4]);
+		}
+
+		[Fact]
+		public void CreateDataFilesWithAMissingOrShortSourceLeavesTheDialogReady()
 		{
 			TestEnvironment.Setup("THE");
 			using (var dialog = ShowCreateDataFiles(Path.Combine(TestEnvironment.Folder, "missing.txt"), TestEnvironment.Folder))
 			{
 				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
 				TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick();
+				Assert.True(TestEnvironment.Field<Button>(dialog, "createFilesButton").Enabled);
+				dialog.sourceFileTextBox.Text = Path.Combine(TestEnvironment.Folder, "short.txt");
+				File.WriteAllText(dialog.sourceFileTextBox.Text, "Ab.");
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick());
+				Assert.Equal(new[] { "The source file holds fewer than five letters." }, messages);
 				Assert.True(TestEnvironment.Field<Button>(dialog, "createFilesButton").Enabled);
 			}
 		}
