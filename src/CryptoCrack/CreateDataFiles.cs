@@ -104,8 +104,8 @@ namespace CryptoCrack
 				chr = (byte)srcFile.ReadByte();
 				chr = (byte)Module1.toupper(chr);
 
-				if (chr > 127) {
-					// replace diacriticals
+				if (chr > 127 && languageAlphabet.IndexOf((char)chr) < 0) {
+					// replace lower case diacriticals; the capitals of the alphabet stay
 					chr = (byte)getRealChar(chr);
 				}
 
@@ -1023,7 +1023,7 @@ namespace CryptoCrack
 		{
 			//initialize dialog box
 			if (defaultSourceFile != null) {
-				openFileDialog1.InitialDirectory = defaultSourceFile;
+				openFileDialog1.InitialDirectory = Path.GetDirectoryName(defaultSourceFile);
 			}
 			else {
 				openFileDialog1.InitialDirectory = Options.getDefaultLanguagePath();
