@@ -63,13 +63,17 @@ namespace CryptoCrack
         }
 
         private static int maxFreq;
-        private static int gridSize;
+        // each window keeps its own size, which its Paint draws by
+        private int gridSize;
         static int cellWidth = 19;
         static int cellHeight = 19;
         static int gridXOffset = 10;
         static int gridYOffset = 10;
 
         private static CFrequency cipherFrequency;
+        // the two fonts of all the cells, made once (the window's font is the default one)
+        private static readonly Font cellFont = new Font("Microsoft Sans Serif", 6.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
+        private static readonly Font headerFont = new Font(Control.DefaultFont, FontStyle.Bold);
 
         /// <summary>
         /// There are 65025 slots, which is 255 squared. A pair is indexed by first char * 256 +
@@ -91,7 +95,7 @@ namespace CryptoCrack
             validCipherCharacters = validCipherCharacters.Replace(" ", "");  //should already be blank
 
             // There is one row and one column per valid cipher character.
-            gridSize = validCipherCharacters.Length;
+            DigraphFreqInstance.gridSize = gridSize = validCipherCharacters.Length;
 
             //declarations/calculations
             cipherFrequency.setCiphertext(cipher.Replace(" ", ""));
@@ -199,7 +203,7 @@ namespace CryptoCrack
                     gridLabel.AutoSize = false;  //column width 19, height 19
                     gridLabel.BackColor = Color.White;
                     gridLabel.BorderStyle = BorderStyle.FixedSingle;
-                    gridLabel.Font = new Font("Microsoft Sans Serif", 6.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
+                    gridLabel.Font = cellFont;
                     gridLabel.Location = new Point(p.X, p.Y);
                     gridLabel.TextAlign = ContentAlignment.MiddleCenter;
                     gridLabel.Size = new Size(cellWidth, cellHeight);
@@ -270,7 +274,7 @@ namespace CryptoCrack
                         //headers, corners and anything else
                         Color colorOfPixel = Color.BlanchedAlmond;
                         gridLabel.BackColor = colorOfPixel;
-                        gridLabel.Font = new Font(this.Font, FontStyle.Bold);
+                        gridLabel.Font = headerFont;
                     }
 
                     this.Controls.Add(gridLabel);
@@ -311,6 +315,7 @@ namespace CryptoCrack
                 xCount = xCount + 4;
                 xStart = xStart + 4 * (cellWidth + 1);
             }
+            aPen.Dispose();
         }
 
         private void DigraphFreq_Load(object sender, System.EventArgs e)
