@@ -16,8 +16,11 @@ namespace Security.Tests
 			TestEnvironment.Setup("THE");
 			string source = Path.Combine(TestEnvironment.Folder, "source.txt");
 			string target = Path.Combine(TestEnvironment.Folder, "parsed");
+			if (Directory.Exists(target))
+				Directory.Delete(target, true);
 			Directory.CreateDirectory(target);
-			File.WriteAllText(source, "A-1. Quote\r\nABC DEF\r\nGHI\r\n\r\nP-2. Other\r\nXYZ\r\n\r\n");
+			// a line of spaces after the blank line is no title
+			File.WriteAllText(source, "A-1. Quote\r\nABC DEF\r\nGHI\r\n\r\n   \r\nP-2. Other\r\nXYZ\r\n\r\n");
 			using (var parser = new Parser())
 			{
 				parser.InitialiseSetup();
@@ -30,6 +33,29 @@ namespace Security.Tests
 			}
 			Assert.Equal("ABC DEF GHI", File.ReadAllText(Path.Combine(target, "A-1. Quote.txt")));
 			Assert.Equal("XYZ", File.ReadAllText(Path.Combine(target, "P-2. Other.txt")));
+		}
+
+		[Fact]
+		public void ParserStartsInTheProgramsFolderWhenTheSavedPathsAreGone()
+		{
+			TestEnvironment.Setup("THE");
+			try
+			{
+				File.WriteAllText(TestEnvironment.IniFile, File.ReadAllText(TestEnvironment.IniFile)
+					.Replace("ParserSourceFile=" + TestEnvironment.Folder, "ParserSourceFile=")
+					.Replace("ParserTargetPath=" + TestEnvironment.Folder, "ParserTargetPath=" + Path.Combine(TestEnvironment.Folder, "gone")));
+				Options.setDefaultOptionSettings();
+				using (var parser = new Parser())
+				{
+					parser.InitialiseSetup();
+					Assert.Equal(Application.StartupPath, parser.sourceFileTextBox.Text);
+					Assert.Equal(Application.StartupPath + "\\", parser.targetFolderTextBox.Text);
+				}
+			}
+			finally
+			{
+				TestEnvironment.Setup("THE");
+			}
 		}
 	
 		private const string Puzzle = "53..7....6..195....98....6.8...6...34..8.3..17...2...6.6....28....419..5....8..79";
@@ -67,6 +93,24 @@ namespace Security.Tests
 			}
 			Assert.True(sudoku.IsDisposed);
 			Assert.False(Module1.gSolveSudoku);
+		}
+
+		[Fact]
+		public void SolveDuringASolveLeavesTheSearchAlone()
+		{
+			using (var sudoku = ShowSudoku("123456789" + new string('.', 72)))
+			using (var again = new Timer { Interval = 300 })
+			using (var stop = new Timer { Interval = 1500 })
+			{
+				var solve = TestEnvironment.Field<Button>(sudoku, "sudokuSolve");
+				again.Tick += (sender, e) => { again.Stop(); solve.PerformClick(); };
+				stop.Tick += (sender, e) => { stop.Stop(); TestEnvironment.Field<Button>(sudoku, "sudokuStop").PerformClick(); };
+				again.Start();
+				stop.Start();
+				solve.PerformClick();
+				// a second solve would start from the solution shown and report it unique
+				Assert.EndsWith(" solutions found", TestEnvironment.Field<Label>(sudoku, "sudokuSolutionsFound").Text);
+			}
 		}
 
 		private static CreateDataFiles ShowCreateDataFiles(string source, string target)
@@ -109,13 +153,40 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void CreateDataFilesWithAMissingSourceLeavesTheDialogReady()
+		public void CreateDataFilesSplitsEachAeLigatureInTheTwentySixLetterAlphabet()
+		{
+			TestEnvironment.Setup("THE");
+			string source = Path.Combine(TestEnvironment.Folder, "ae.txt");
+			string target = Path.Combine(TestEnvironment.Folder, "ae");
+			if (Directory.Exists(target))
+				Directory.Delete(target, true);
+			Directory.CreateDirectory(target);
+			// a hundred ae ligatures (Latin-1 230) give two hundred letters, A and E
+			File.WriteAllBytes(source, Enumerable.Repeat((byte)230, 100).ToArray());
+			using (var dialog = ShowCreateDataFiles(source, target))
+			{
+				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
+				TestEnvironment.Field<CheckBox>(dialog, "standardAlphabet").Checked = true;
+				dialog.languageDataFilesComboBox.SelectedIndex = 2;	// Danish
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick());
+				Assert.Equal(new[] { "The Data files were created successfully." }, messages);
+			}
+			Assert.Equal(string.Format("{0:N3}", 50.0), File.ReadAllLines(Path.Combine(target, "Singles.txt"))[4]);
+		}
+
+		[Fact]
+		public void CreateDataFilesWithAMissingOrShortSourceLeavesTheDialogReady()
 		{
 			TestEnvironment.Setup("THE");
 			using (var dialog = ShowCreateDataFiles(Path.Combine(TestEnvironment.Folder, "missing.txt"), TestEnvironment.Folder))
 			{
 				TestEnvironment.Field<CheckBox>(dialog, "single").Checked = true;
 				TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick();
+				Assert.True(TestEnvironment.Field<Button>(dialog, "createFilesButton").Enabled);
+				dialog.sourceFileTextBox.Text = Path.Combine(TestEnvironment.Folder, "short.txt");
+				File.WriteAllText(dialog.sourceFileTextBox.Text, "Ab.");
+				var messages = TestEnvironment.AnswerMessageBoxes(() => TestEnvironment.Field<Button>(dialog, "createFilesButton").PerformClick());
+				Assert.Equal(new[] { "The source file holds fewer than five letters." }, messages);
 				Assert.True(TestEnvironment.Field<Button>(dialog, "createFilesButton").Enabled);
 			}
 		}
