@@ -505,7 +505,7 @@ namespace CryptoCrack
                                                     }
 
                                                 }
-                                                else if (itrPos < p && desired1 > p)
+                                                else if (itrPos < p && desired1 >= p)
                                                 {
                                                     int itrPosNext = usedPlainLetters.IndexOf(alphabet[itrPos + sl]);
                                                     int desiredNext = usedCipherLetters.IndexOf(alphabet[desired1]);
@@ -515,7 +515,7 @@ namespace CryptoCrack
                                                         break;
                                                     }
                                                 }
-                                                if (itrPos > p && desired1 < p)
+                                                if (itrPos >= p && desired1 < p)
                                                 {
                                                     int itrPosNext = usedPlainLetters.IndexOf(alphabet[itrPos]);
                                                     int desiredNext = usedCipherLetters.IndexOf(alphabet[desired1 + sl]);

@@ -11,12 +11,12 @@ namespace Security.Tests
 		private const string Plaintext = "we attack the bridge at dawn from the south hills keep your voice low";
 		private const string Cipher = "DO FXXFHW XLO GBMCJO FX CFDS IBAQ XLO VAZXL LMPPV WOOT RAZB KAMHO PAD";
 
-		private static string findKeyword(MainForm window, string keyType)
+		private static string findKeyword(MainForm window, string keyType, string plaintext = Plaintext)
 		{
 			using (var dialog = new KeywordFinder())
 			{
 				dialog.setCipherText(window.cipherText());
-				dialog.setbestMatchText(Plaintext.Replace(" ", ""));
+				dialog.setbestMatchText(plaintext.Replace(" ", ""));
 				TestEnvironment.Field<RadioButton>(dialog, keyType).Checked = true;
 				using (Form2 results = window.findKeyword(dialog))
 				{
@@ -37,6 +37,20 @@ namespace Security.Tests
 				Assert.DoesNotContain("CIPHER", found);
 				Assert.DoesNotContain("SECURITY", found);
 				Assert.EndsWith("Finished\r\n", found);
+			}
+		}
+
+		[Fact]
+		public void KeywordFinderChecksTheFirstCellWithNoCellBelow()
+		{
+			TestEnvironment.Setup("KEYWORD", "MIXED");
+			using (var window = new MainForm())
+			{
+				// in MIXED's alphabet six wide the T of "the" is the first cell of the last row
+				window.txtCipher.Text = "DO FXXFHW XLO";
+				string found = findKeyword(window, "optK2", "we attack the");
+				Assert.StartsWith("KEYWORD\r\n", found);
+				Assert.DoesNotContain("MIXED", found);
 			}
 		}
 
