@@ -67,9 +67,8 @@ namespace CryptoCrack
 				searchRowText = searchRowText.Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
 				searchColText = searchColText.Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
 			}
-			// Clearing stops at slot 8, matching what testKeyedAlphabet reads; a tenth group
-			// entered would overflow nothing but is never tested.
-			for (i = 0; i < alignedText.GetUpperBound(1); i++)
+			// All ten slots are cleared, as testKeyedAlphabet reads all ten.
+			for (i = 0; i <= alignedText.GetUpperBound(1); i++)
 			{
 				alignedText.SetValue("", 0, i);
 				alignedText.SetValue("", 1, i);
@@ -166,7 +165,7 @@ namespace CryptoCrack
 			}
 			path = Options.getDefaultDictionaryPath();
 			patternSubDir = Module1.agnm();
-			fileName2[0] = "ABCDEFGHIKLMNOPQRSTUVWXYZ";
+			fileName2[0] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Replace(missingLetter, "");
 			fileName2[1] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			fileName2[2] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
@@ -234,7 +233,7 @@ namespace CryptoCrack
 										//5x5
 										if (line.Contains(missingLetter))
 										{
-											// The 5x5 alphabet has no J, so the missing letter is
+											// The 5x5 alphabet lacks the missing letter, so it is
 											// folded into its partner before the grid is built;
 											// otherwise the keyword would add a 26th cell.
 											line = line.Replace(missingLetter, pairedLetter);
@@ -342,6 +341,10 @@ namespace CryptoCrack
 					{
 						break;
 					}
+				}
+				if (!(Module1.agop()))
+				{
+					break;
 				}
 			}
 			
@@ -455,8 +458,8 @@ namespace CryptoCrack
 			// in one column; groups of one letter are ignored, and with no groups at all every
 			// grid matches.
 			match = true;
-			// GetUpperBound(1) is 9, so only the first nine of the ten slots are ever read.
-			for (i = 0; i < alignedText.GetUpperBound(1); i++)
+			// GetUpperBound(1) is 9, the last of the ten slots.
+			for (i = 0; i <= alignedText.GetUpperBound(1); i++)
 			{
 				if (alignedText.GetValue(0, i) != "")
 				{
@@ -482,7 +485,7 @@ namespace CryptoCrack
 			
 			if (match)
 			{
-				for (i = 0; i < alignedText.GetUpperBound(1); i++)
+				for (i = 0; i <= alignedText.GetUpperBound(1); i++)
 				{
 					if (alignedText.GetValue(1, i) != "")
 					{

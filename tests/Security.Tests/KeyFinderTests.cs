@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CryptoCrack;
 using Xunit;
@@ -163,6 +166,34 @@ namespace Security.Tests
 				string found = findKeySquares(window, "zea sdg jk", "zsn");
 				Assert.StartsWith("ZEBRAS\n", found);
 				Assert.EndsWith("Found 4 matches\n", found);
+			}
+		}
+
+		[Fact]
+		public void KeySquareFinderLeavesOutTheMissingLetterOfTheSettings()
+		{
+			TestEnvironment.Setup("JUMBO");
+			File.WriteAllText(TestEnvironment.IniFile, File.ReadAllText(TestEnvironment.IniFile).Replace("PairedGridLetter=I", "PairedGridLetter=K").Replace("MissingGridLetter=J", "MissingGridLetter=Q"));
+			Options.setDefaultOptionSettings();
+			using (var window = new MainForm())
+			{
+				// with Q the missing letter, J has a cell of its own and Q none
+				Assert.StartsWith("JUMBO\nJUMBO\nACDEF\nGHIKL\nNPRST\nVWXYZ\n", findKeySquares(window, "jum", ""));
+			}
+		}
+
+		[Fact]
+		public void KeySquareFinderStopsAtTheKeyLengthItIsStoppedIn()
+		{
+			// 200 four-letter keywords, then ZEBRAS
+			TestEnvironment.Setup(Enumerable.Range(0, 200).Select(i => "QQ" + (char)('A' + i / 26) + (char)('A' + i % 26)).Concat(new[] { "ZEBRAS" }).ToArray());
+			using (var window = new MainForm())
+			using (var timer = new Timer { Interval = 1 })
+			{
+				// Stop is taken when the search lets the window work, after its 200th keyword
+				timer.Tick += (sender, e) => { timer.Stop(); window.mnuStop.PerformClick(); };
+				timer.Start();
+				Assert.DoesNotContain("ZEBRAS", findKeySquares(window, "ZEA,SDG", "ZSN"));
 			}
 		}
 	}
