@@ -457,9 +457,9 @@ namespace CryptoCrack
 
 		private static string getSearchExpression(string searchText)
 		{
-			string text = "^" + searchText + "$";
-			text = text.Replace("?", "[A-Z]");
-			return text.Replace("*", "[A-Z]*");
+			string text = "^" + Regex.Escape(searchText) + "$";
+			text = text.Replace("\\?", "[A-Z]");
+			return text.Replace("\\*", "[A-Z]*");
 		}
 
 		/// <summary>
