@@ -2313,7 +2313,8 @@ namespace CryptoCrack
       // The display starts at the beginning of the trigram that holds the tip's first letter. For
       // 1-based start 3, the trigram starts at index 0.
       cipherPosn = startPosn - (pad << 1) - 1;
-      for (; cipherPosn < startPosn + (tipText.Length / 2) * 3 - 1; cipherPosn += 3)
+      // From a trigram's first letter an odd tip ends in one more trigram than half its length
+      for (; cipherPosn < startPosn + ((tipText.Length + 1 - pad) / 2) * 3 - 1; cipherPosn += 3)
       {
         locationInfo = locationInfo.Append(cipherText.Substring(cipherPosn, 3));
         locationInfo = locationInfo.Append(separator);
