@@ -10,15 +10,22 @@ namespace Security.Tests
 {
 	public class ToolTests
 	{
+		// a folder of the test data, emptied of an earlier run's files
+		private static string EmptyFolder(string name)
+		{
+			string folder = Path.Combine(TestEnvironment.Folder, name);
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
 		[Fact]
 		public void ParserSeparatesTheCipherFileIntoOneFilePerPuzzle()
 		{
 			TestEnvironment.Setup("THE");
 			string source = Path.Combine(TestEnvironment.Folder, "source.txt");
-			string target = Path.Combine(TestEnvironment.Folder, "parsed");
-			if (Directory.Exists(target))
-				Directory.Delete(target, true);
-			Directory.CreateDirectory(target);
+			string target = EmptyFolder("parsed");
 			// a line of spaces after the blank line is no title
 			File.WriteAllText(source, "A-1. Quote\r\nABC DEF\r\nGHI\r\n\r\n   \r\nP-2. Other\r\nXYZ\r\n\r\n");
 			using (var parser = new Parser())
@@ -127,10 +134,7 @@ namespace Security.Tests
 		{
 			TestEnvironment.Setup("THE");
 			string source = Path.Combine(TestEnvironment.Folder, "sample.txt");
-			string target = Path.Combine(TestEnvironment.Folder, "data");
-			if (Directory.Exists(target))
-				Directory.Delete(target, true);
-			Directory.CreateDirectory(target);
+			string target = EmptyFolder("data");
 			// letters ABCABD: singles A 2, B 2, C 1, D 1 of 6; digraphs AB 2, BC 1, CA 1, BD 1
 			File.WriteAllText(source, "Abc, ab d.");
 			using (var dialog = ShowCreateDataFiles(source, target))
@@ -157,10 +161,7 @@ namespace Security.Tests
 		{
 			TestEnvironment.Setup("THE");
 			string source = Path.Combine(TestEnvironment.Folder, "ae.txt");
-			string target = Path.Combine(TestEnvironment.Folder, "ae");
-			if (Directory.Exists(target))
-				Directory.Delete(target, true);
-			Directory.CreateDirectory(target);
+			string target = EmptyFolder("ae");
 			// a hundred ae ligatures (Latin-1 230) give two hundred letters, A and E
 			File.WriteAllBytes(source, Enumerable.Repeat((byte)230, 100).ToArray());
 			using (var dialog = ShowCreateDataFiles(source, target))
