@@ -40,14 +40,14 @@ internal partial class CTools
 
 		outputText = "";
 		freqCount = Array.CreateInstance(typeof(int), maximumPeriods + 1);
-		Module1.agob(8);
+		Module1.setProgressMaximum(8);
 		do
 		{
 			// Once the report passes 100000 characters, the remaining passes do no searching.
 			if (outputText.Length < 100000)
 			{
-				Module1.agnf(endLen - 21);
-				Module1.agoe("Searching word length " + Convert.ToString(ia));
+				Module1.setProgressValue(endLen - 21);
+				Module1.setStatusText("Searching word length " + Convert.ToString(ia));
 				Application.DoEvents();
 				// loop through ciphertext looking for repeats
 				var loopTo = cipher.Length - ia - 1;
@@ -112,7 +112,7 @@ internal partial class CTools
 						while (search > 0);
 					}
 					Application.DoEvents();
-					if (!Module1.agop())
+					if (!Module1.isSolverRunning())
 						break;
 				}
 			}
@@ -122,8 +122,8 @@ internal partial class CTools
 			endLen += 1;
 		}
 		while (endLen < 29);
-		Module1.agnf(8);
-		Module1.agoe("");
+		Module1.setProgressValue(8);
+		Module1.setStatusText("");
 		Application.DoEvents();
 	}
 

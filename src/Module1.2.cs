@@ -14,7 +14,7 @@ internal partial class Module1
     internal static unsafe void zeg(CPeriodicGromark* c, sbyte* sortedColumnOrder, sbyte* keyword)
     {
         int period = *(int*)((byte*)c + 4);
-        sbyte* letters = (sbyte*)anpp((uint)(period + 1));
+        sbyte* letters = (sbyte*)allocateMemory((uint)(period + 1));
         uint count = (uint)(period + 1);
         uint size;
         // The element count is multiplied by 4 for int entries. Past 2^30 the product would wrap,
@@ -28,7 +28,7 @@ internal partial class Module1
         {
             size = uint.MaxValue;
         }
-        int* order = (int*)anpp(size);
+        int* order = (int*)allocateMemory(size);
         for (int i = 0; i < period; i++)
         {
             order[i] = i;
@@ -62,8 +62,8 @@ internal partial class Module1
         // Null-terminates the output so it can be used as a C string. The buffer needs period+1
         // bytes.
         sortedColumnOrder[period] = 0;
-        amfn(order);
-        amfn(letters);
+        freeMemory(order);
+        freeMemory(letters);
     }
 
     internal static void zes()
@@ -379,7 +379,7 @@ internal partial class Module1
                 IntPtr buffer = Marshal.StringToHGlobalAnsi(userKeyword.ToLower());
                 sbyte* keyword = (sbyte*)buffer.ToPointer();
                 aaut(c, keyword, cipher);
-                agnf(1);
+                setProgressValue(1);
                 System.Windows.Forms.Application.DoEvents();
                 var ptr = new IntPtr((void*)keyword);
                 Marshal.FreeHGlobal(ptr);
@@ -489,20 +489,20 @@ internal partial class Module1
 
         int length = (int)(end - cipher);
         *(int*)c = length;
-        sbyte* plain = (sbyte*)anpp((uint)(length + 1));
-        sbyte* work = (sbyte*)anpp(100u);
-        agoa();
+        sbyte* plain = (sbyte*)allocateMemory((uint)(length + 1));
+        sbyte* work = (sbyte*)allocateMemory(100u);
+        beginSolve();
         *(bool*)((byte*)c + 36) = CryptoCrack.Options.getDefaultLowerCasePlaintext();
         *(int*)((byte*)c + 24) = (int)cipher;
         *(int*)((byte*)c + 28) = (int)plain;
         *(int*)((byte*)c + 32) = (int)work;
         *(int*)((byte*)c + 20) = 0;
-        // An empty keyword means the key is searched for. agor picks between the two search
-        // routes. A supplied keyword is validated by agpg and then applied directly, and offset 20
+        // An empty keyword means the key is searched for. isDictionarySearch picks between the two search
+        // routes. A supplied keyword is validated by checkValidCharacters and then applied directly, and offset 20
         // is set to 1 to mark a keyed decrypt.
         if (userKeyword.Length == 0)
         {
-            if (agor())
+            if (isDictionarySearch())
             {
                 abht(c, cipher, period);
             }
@@ -511,17 +511,17 @@ internal partial class Module1
                 abhn(c, period);
             }
         }
-        else if (agpg(userKeyword, 1))
+        else if (checkValidCharacters(userKeyword, 1))
         {
             abhs(c, cipher, userKeyword);
             *(int*)((byte*)c + 20) = 1;
-            agnf(1);
+            setProgressValue(1);
         }
-        agoi();
+        endSolve();
         var ptr = new IntPtr((void*)cipher);
         Marshal.FreeHGlobal(ptr);
-        amfn(plain);
-        amfn(work);
+        freeMemory(plain);
+        freeMemory(work);
     }
     internal static void abie()
     {
@@ -912,11 +912,11 @@ internal partial class Module1
     {
         bek = 0;
     }
-    internal static unsafe void adya(sbyte* _First, sbyte* _Last, std.ie _Pred)
+    internal static unsafe void adya(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
         adyb(_First, _Last, (int)(_Last - _First), _Pred);
     }
-    internal static unsafe std.od* adyc(std.od* c, sbyte* _First, sbyte* _Last, std.ie _Pred)
+    internal static unsafe std.pair* adyc(std.pair* c, sbyte* _First, sbyte* _Last, std.less _Pred)
     {
         // Three-way partition around the median of first, middle and last: on return, [pFirst,
         // pLast) holds every element equal to the pivot, everything before it compares less and
@@ -1054,9 +1054,9 @@ internal partial class Module1
     /// Repeatedly calls adyp on a range that shrinks from the end, down to two elements. A range of
     /// 0 or 1 element is left untouched.
     /// </summary>
-    internal static unsafe void adye(sbyte* _First, sbyte* _Last, std.ie _Pred)
+    internal static unsafe void adye(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
-        std.ie pred = _Pred;
+        std.less pred = _Pred;
         sbyte* last = _Last;
         int count = (int)(_Last - _First);
         if (1 < count)
@@ -1070,7 +1070,7 @@ internal partial class Module1
             } while (remaining > 1);
         }
     }
-    internal static unsafe void adyf(sbyte* _First, sbyte* _Last, std.ie _Pred)
+    internal static unsafe void adyf(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
         adym(_First, _Last, _Pred, null);
     }

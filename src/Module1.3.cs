@@ -16,7 +16,7 @@ internal partial class Module1
 /// the other source rows must already be filled before a row that copies them; the loop order puts
 /// most sources first, since a source number is usually lower.
 /// </summary>
-internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
+internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize)
 	{
 		// The grid is taken as square, so gridSize should be a perfect square. For gridSize 25,
 		// side is 5. Any other size is truncated, and the routes then miss cells.
@@ -30,105 +30,105 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 				position = 0;
 				switch (route)
 				{
-                // Each case from here on hands a source row and a target row to agoz, agpa or
-                // agoy. Several sources have higher numbers than their targets (case 41 reads row
+                // Each case from here on hands a source row and a target row to flipRouteLeftToRight, rotateRouteClockwise or
+                // flipRouteTopToBottom. Several sources have higher numbers than their targets (case 41 reads row
                 // 4, but case 40 reads row 20 and case 22 reads row 6), so the loop order matters.
                 // Renumbering a route means checking every case that reads it.
                 case 11:
-				agoz(routes,side,1,11);
+				flipRouteLeftToRight(routes,side,1,11);
                 break;
                 case 22:
-				agoz(routes,side,6,22);
+				flipRouteLeftToRight(routes,side,6,22);
                 break;
                 case 41:
-				agoz(routes,side,4,41);
+				flipRouteLeftToRight(routes,side,4,41);
                 break;
                 case 40:
-				agoz(routes,side,20,40);
+				flipRouteLeftToRight(routes,side,20,40);
                 break;
                 case 42:
-				agoz(routes,side,5,42);
+				flipRouteLeftToRight(routes,side,5,42);
                 break;
                 case 43:
-				agoz(routes,side,21,43);
+				flipRouteLeftToRight(routes,side,21,43);
                 break;
                 case 46:
-				agoz(routes,side,37,46);
+				flipRouteLeftToRight(routes,side,37,46);
                 break;
                 case 35:
-				agoz(routes,side,34,35);
+				flipRouteLeftToRight(routes,side,34,35);
                 break;
                 case 17:
-				agoz(routes,side,3,17);
+				flipRouteLeftToRight(routes,side,3,17);
                 break;
                 case 10:
-				agoz(routes,side,9,10);
+				flipRouteLeftToRight(routes,side,9,10);
                 break;
                 case 16:
-				agoz(routes,side,15,16);
+				flipRouteLeftToRight(routes,side,15,16);
                 break;
                 case 13:
-				agoz(routes,side,12,13);
+				flipRouteLeftToRight(routes,side,12,13);
                 break;
                 case 24:
-				agoz(routes,side,23,24);
+				flipRouteLeftToRight(routes,side,23,24);
                 break;
                 case 19:
-				agoz(routes,side,18,19);
+				flipRouteLeftToRight(routes,side,18,19);
                 break;
                 case 33:
-				agoz(routes,side,32,33);
+				flipRouteLeftToRight(routes,side,32,33);
                 break;
                 case 14:
-				agoz(routes,side,2,14);
+				flipRouteLeftToRight(routes,side,2,14);
                 break;
                 case 45:
-				agoz(routes,side,38,45);
+				flipRouteLeftToRight(routes,side,38,45);
                 break;
                 case 31:
-				agoz(routes,side,30,31);
+				flipRouteLeftToRight(routes,side,30,31);
                 break;
                 case 25:
-				agoz(routes,side,7,25);
+				flipRouteLeftToRight(routes,side,7,25);
                 break;
                 case 27:
-				agoz(routes,side,26,27);
+				flipRouteLeftToRight(routes,side,26,27);
                 break;
                 case 29:
-				agoz(routes,side,28,29);
+				flipRouteLeftToRight(routes,side,28,29);
                 break;
                 case 20:
-				agpa(routes,side,4,20);
+				rotateRouteClockwise(routes,side,4,20);
                 break;
                 case 38:
-				agpa(routes,side,36,38);
+				rotateRouteClockwise(routes,side,36,38);
                 break;
                 case 21:
-				agpa(routes,side,20,21);
+				rotateRouteClockwise(routes,side,20,21);
                 break;
                 case 32:
-				agpa(routes,side,26,32);
+				rotateRouteClockwise(routes,side,26,32);
                 break;
                 case 28:
-				agpa(routes,side,23,28);
+				rotateRouteClockwise(routes,side,23,28);
                 break;
                 case 39:
-				agpa(routes,side,38,39);
+				rotateRouteClockwise(routes,side,38,39);
                 break;
                 case 18:
-				agoy(routes,side,3,18);
+				flipRouteTopToBottom(routes,side,3,18);
                 break;
                 case 34:
-				agoy(routes,side,32,34);
+				flipRouteTopToBottom(routes,side,32,34);
                 break;
                 case 12:
-				agoy(routes,side,1,12);
+				flipRouteTopToBottom(routes,side,1,12);
                 break;
                 case 30:
-				agoy(routes,side,28,30);
+				flipRouteTopToBottom(routes,side,28,30);
                 break;
                 case 15:
-				agoy(routes,side,2,15);
+				flipRouteTopToBottom(routes,side,2,15);
                 break;
                 // Runs the same inward spiral as route 4 but fills positions from gridSize - 1
                 // downwards. This reverses the reading order. Route 37 copies this row, and so
@@ -333,25 +333,25 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 					break;
 				}
                 case 44:
-				agoy(routes,side,36,44);
+				flipRouteTopToBottom(routes,side,36,44);
                 break;
                 case 9:
 				{
-					agoy(routes,side,0,9);
+					flipRouteTopToBottom(routes,side,0,9);
 					break;
 				}
                 case 23:
-				agoy(routes,side,6,23);
+				flipRouteTopToBottom(routes,side,6,23);
                 break;
                 case 47:
-				agoy(routes,side,39,47);
+				flipRouteTopToBottom(routes,side,39,47);
                 break;
                 case 26:
-				agoy(routes,side,7,26);
+				flipRouteTopToBottom(routes,side,7,26);
                 break;
                 case 8:
 				{
-					agoz(routes,side,0,8);
+					flipRouteLeftToRight(routes,side,0,8);
 					break;
 				}
                 // The identity route. Position i reads cell i, and routes 2, 8 and 9 copy from
@@ -520,16 +520,16 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// Recursive factorial. Inputs of 1 or less give 1. int overflows above 12!, and a large input
     /// can run out of stack depth.
     /// </summary>
-    internal static int agpc(int number)
+    internal static int factorial(int number)
 	{
 		if (number <= 1)
 		{
 			return 1;
 		}
-		return Module1.agpc(number - 1) * number;
+		return Module1.factorial(number - 1) * number;
 	}
     [return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool agpe(sbyte* usedKeys, sbyte* key, int gridRow, int blockSize)
+	internal unsafe static bool sharesNoPositionWithUsedKeys(sbyte* usedKeys, sbyte* key, int gridRow, int blockSize)
 	{
 		int index;
 		sbyte* usedKey;
@@ -569,7 +569,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// before it checks for the terminator, so text must not be empty. Characters that are not
     /// letters are altered too.
     /// </summary>
-    internal unsafe static void agpf(sbyte* text, [MarshalAs(UnmanagedType.U1)] bool isUpper)
+    internal unsafe static void changeCase(sbyte* text, [MarshalAs(UnmanagedType.U1)] bool isUpper)
 	{
 		sbyte* cursor = text;
 		if (isUpper)
@@ -592,9 +592,9 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		}
 	}
     [return: MarshalAs(UnmanagedType.U1)]
-	internal static bool agpg(string keyword, int validChars)
+	internal static bool checkValidCharacters(string keyword, int validChars)
 	{
-		bool isValid = Module1.agph(keyword, validChars);
+		bool isValid = Module1.hasValidCharacters(keyword, validChars);
 		if (!isValid)
 		{
 			System.Windows.Forms.MessageBox.Show("Keyword '" + keyword + "' contains invalid characters\nfor this type of cipher.", "CryptoCrack", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -607,7 +607,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// whole keyword.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-	internal static bool agph(string keyword, int validChars)
+	internal static bool hasValidCharacters(string keyword, int validChars)
 	{
 		bool result = true;
 		int index = 0;
@@ -658,7 +658,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// Because of this, a digit and the matching letter count as a repeat.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-	internal static bool agpi(string keyword)
+	internal static bool checkKeywordUnique(string keyword)
 	{
 		int searchStart = 1;
 		bool isUnique = true;
@@ -699,7 +699,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// mapped set starts from '1' as A, so a '0' in the keyword is never counted.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-	internal static bool agpj(string keyword)
+	internal static bool checkKeywordComplete(string keyword)
 	{
 		bool isComplete = true;
 		string converted = "";
@@ -725,13 +725,13 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		}
 		return isComplete;
 	}
-    internal unsafe static void agpk(sbyte* originalString, string letterToRemove)
+    internal unsafe static void removeLetter(sbyte* originalString, string letterToRemove)
 	{
 		IntPtr letterHandle = Marshal.StringToHGlobalAnsi(letterToRemove);
 		sbyte* letter = (sbyte*)letterHandle.ToPointer();
 		// index is the byte offset of the first occurrence of the letter. When it is not found, the
 		// result is null and the offset negative, so nothing is removed.
-		long index = (long)asjv(originalString, letter) - (long)originalString;
+		long index = (long)strstr(originalString, letter) - (long)originalString;
 		Marshal.FreeHGlobal(letterHandle);
 		if (index >= 0)
 		{
@@ -754,15 +754,15 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// Raises a score by the configured tip percentage. With a 10% setting, 200 becomes 220.
     /// Integer division truncates before the addition.
     /// </summary>
-    internal static int agpl(int score)
+    internal static int increaseScoreByTipPercentage(int score)
 	{
 		return CryptoCrack.Options.getDefaultTipScoreIncrease() * score / 100 + score;
 	}
-    internal static unsafe int agpm(int score, sbyte* plainText)
+    internal static unsafe int increaseScoreWhenTipFound(int score, sbyte* plainText)
 	{
-		// A non-negative offset means czd was found in the plaintext. When it is not found, the
+		// A non-negative offset means tipAnsi was found in the plaintext. When it is not found, the
 		// result is taken to be null, the difference becomes negative, and no boost is applied.
-		if ((long)asjv(plainText, Module1.czd) - (long)plainText >= 0)
+		if ((long)strstr(plainText, Module1.tipAnsi) - (long)plainText >= 0)
 		{
 			score = CryptoCrack.Options.getDefaultTipScoreIncrease() * score / 100 + score;
 		}
@@ -773,14 +773,14 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// whose letter-repeat pattern matches tipPattern.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-	internal static bool agpn(string plainText, string tipPattern)
+	internal static bool hasTipPattern(string plainText, string tipPattern)
 	{
 		int index = 0;
 		if (0 <= plainText.Length - tipPattern.Length)
 		{
 			do
 			{
-				string pattern = Module1.agpo(plainText.Substring(index, tipPattern.Length));
+				string pattern = Module1.getRepeatPattern(plainText.Substring(index, tipPattern.Length));
 				if (tipPattern.Equals(pattern))
 				{
 					return true;
@@ -795,7 +795,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 	/// Builds a repeat pattern: the first new character gets A, the next new one B, and repeats
 	/// copy the earlier letter. "LETTER" gives "ABCCBD". Empty text still returns "A".
 	/// </summary>
-	internal static string agpo(string searchText)
+	internal static string getRepeatPattern(string searchText)
 	{
 		int index;
 		string pattern = "A";
@@ -825,7 +825,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// Copies only the alphabetic bytes, and always terminates the output. reducedPlain must hold
     /// at least as many bytes as plain.
     /// </summary>
-    internal unsafe static void agpp(sbyte* reducedPlain, sbyte* plain)
+    internal unsafe static void copyLettersOnly(sbyte* reducedPlain, sbyte* plain)
 	{
 		sbyte* source = plain;
 		sbyte* target = reducedPlain;
@@ -848,7 +848,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// A 5x5 grid drops missingLetter to leave 25 letters. Every other size returns the
     /// 36-character interleaved letters and digits, and missingLetter is ignored.
     /// </summary>
-    internal static string agpr(int gridSize, string missingLetter)
+    internal static string getGridAlphabet(int gridSize, string missingLetter)
 	{
 		string alphabet;
 		if (gridSize == 5)
@@ -867,7 +867,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// right. "BAB" gives [1,0,2]. The first character decides whether digits or letters are
     /// ranked. Other characters keep a rank of 0, and an empty keyword throws on userKeyword[0].
     /// </summary>
-    internal static Array agps(string userKeyword)
+    internal static Array getKeywordOrder(string userKeyword)
 	{
 		userKeyword = userKeyword.ToUpper();
 		Array order = Array.CreateInstance(typeof(int), userKeyword.Length);
@@ -915,7 +915,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// Folds certain accented capitals to plain A, O or N so that the keyword fits the 26-letter
     /// alphabet. Lower-case forms are not changed.
     /// </summary>
-    internal static string agpt(string keyword)
+    internal static string foldAccents(string keyword)
 	{
 		if (keyword.Contains("Ä"))
 		{
@@ -950,7 +950,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
     /// <summary>
     /// Copies into a destination of fixed size 21000.
     /// </summary>
-    internal unsafe static int agpu(a.ge* _Dest, sbyte* _Source)
+    internal unsafe static int strcpy_s(a.ge* _Dest, sbyte* _Source)
 	{
 		return Module1.strcpy_s((sbyte*)_Dest, 21000u, _Source);
 	}
@@ -1014,20 +1014,20 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		}
 		int length = (int)(end - cipher);
 		*(int*)c = length;
-		sbyte* plainBuffer = (sbyte*)Module1.anpp((uint)(length + 1));
-		sbyte* keyBuffer = (sbyte*)Module1.anpp(100u);
-		Module1.agoa();
+		sbyte* plainBuffer = (sbyte*)Module1.allocateMemory((uint)(length + 1));
+		sbyte* keyBuffer = (sbyte*)Module1.allocateMemory(100u);
+		Module1.beginSolve();
 		c->agxj = CryptoCrack.Options.getDefaultLowerCasePlaintext();
 		c->agxg = cipher;
 		c->agxh = cipherType;
 		c->agxi = plainBuffer;
 		c->agxk = keyBuffer;
 		c->agxf = 0;
-		// With no keyword, one of two search paths runs, chosen by agor. A keyword must contain
+		// With no keyword, one of two search paths runs, chosen by isDictionarySearch. A keyword must contain
 		// only letters, and a rejected keyword skips solving silently after the message box.
 		if (userKeyword.Length == 0)
 		{
-			if (Module1.agor())
+			if (Module1.isDictionarySearch())
 			{
 				Module1.agra(c, cipher);
 			}
@@ -1036,18 +1036,18 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 				Module1.agqu(c);
 			}
 		}
-		else if (Module1.agpg(userKeyword, 1))
+		else if (Module1.checkValidCharacters(userKeyword, 1))
 		{
 			Module1.agqz(c, cipher, userKeyword);
 			c->agxf = 1;
-			Module1.agnf(1);
+			Module1.setProgressValue(1);
 		}
-		// agoi runs before the buffers are freed, because c still points at them.
-		Module1.agoi();
+		// endSolve runs before the buffers are freed, because c still points at them.
+		Module1.endSolve();
 		IntPtr cipherPointer = new IntPtr((void*)cipher);
 		Marshal.FreeHGlobal(cipherPointer);
-		Module1.amfn((void*)plainBuffer);
-		Module1.amfn((void*)keyBuffer);
+		Module1.freeMemory((void*)plainBuffer);
+		Module1.freeMemory((void*)keyBuffer);
 	}
     internal unsafe static void agrb(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
 	{
@@ -1283,7 +1283,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		}
 		int keyCount = Module1.ahrw(c, minLength, maxLength);
 		c->agvy = keyCount;
-		Module1.agob(keyCount);
+		Module1.setProgressMaximum(keyCount);
 		IntPtr cipherHandle = Marshal.StringToHGlobalAnsi(originalCipher.ToLower());
 		sbyte* cipher = (sbyte*)cipherHandle.ToPointer();
 		sbyte* end = cipher;
@@ -1300,9 +1300,9 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 		c->agwa = cipher;
 		// Sized by the smallest block length. For example, a length-100 cipher with minLength 4
 		// gives 26 bytes. minLength must not be 0.
-		sbyte* buffer = (sbyte*)Module1.anpp((uint)(length / minLength + 1));
+		sbyte* buffer = (sbyte*)Module1.allocateMemory((uint)(length / minLength + 1));
 		c->agwb = buffer;
-		Module1.agoa();
+		Module1.beginSolve();
 		if (userKeyword.Length == 0)
 		{
 			int blockLength = minLength;
@@ -1317,14 +1317,14 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 			}
 			Module1.agpd(*(int*)c);
 		}
-		else if (Module1.agpg(userKeyword, 14))
+		else if (Module1.checkValidCharacters(userKeyword, 14))
 		{
 			Module1.ahrs(c, userKeyword);
 			c->agvz = 1;
-			Module1.agnf(1);
+			Module1.setProgressValue(1);
 		}
-		Module1.agoi();
-		Module1.amfn((void*)buffer);
+		Module1.endSolve();
+		Module1.freeMemory((void*)buffer);
 		IntPtr cipherPointer = new IntPtr((void*)cipher);
 		Marshal.FreeHGlobal(cipherPointer);
 	}
@@ -1339,7 +1339,7 @@ internal static Array agpb(Array routes, int numberOfRoutes, int gridSize)
 			return false;
 		}
 		int result;
-		if (Module1.agpi(key))
+		if (Module1.checkKeywordUnique(key))
 		{
 			result = 1;
 		}

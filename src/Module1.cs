@@ -24,19 +24,19 @@ unsafe internal partial class Module1
             MessageBox.Show("Row number key must contain two numbers.", "Monome Dinome Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return retVal;
         };
-        if (!agpg(key1, 2))
+        if (!checkValidCharacters(key1, 2))
             return retVal;
-        if (!agpg(key2, 1))
+        if (!checkValidCharacters(key2, 1))
             return retVal;
         if (key3.Length != 8)
         {
             MessageBox.Show("Row number key must contain 8 numbers.", "Monome Dinome Solver", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return retVal;
         };
-        if (!agpg(key3, 2))
+        if (!checkValidCharacters(key3, 2))
             return retVal;
 
-        retVal = agpi(key1 + key3);
+        retVal = checkKeywordUnique(key1 + key3);
 
         return retVal;
     }
@@ -121,9 +121,9 @@ unsafe internal partial class Module1
 
     internal static unsafe void morbitSolver(CMorbit* c, string userKeyword)
     {
-        if (agpi(userKeyword))
+        if (checkKeywordUnique(userKeyword))
         {
-            if (agpj(userKeyword))
+            if (checkKeywordComplete(userKeyword))
             {
                 // The keyword must be exactly 9 characters long, which is the nine digits 1 to 9.
                 if (userKeyword.Length == 9)
@@ -157,7 +157,7 @@ unsafe internal partial class Module1
     internal static unsafe void morbitPermuteConstrainedKeyword(CMorbit* c,
                     sbyte* key, int changePosn)
     {
-        if (!agop())
+        if (!isSolverRunning())
             return;
         sbyte* strp;
         int len = *(int*)((int)c + 4);
@@ -175,7 +175,7 @@ unsafe internal partial class Module1
         for (int i = changePosn; i < *(int*)((int)c + 4); i++)
         {
             // Allocate a temp array to try out a keyword permutation.
-            strp = (sbyte*) anpp((uint)(*(int*)((int)c + 4) + 1));
+            strp = (sbyte*) allocateMemory((uint)(*(int*)((int)c + 4) + 1));
             // The copy has room for the key length plus its terminator. A key longer than the
             // stored length does not fit.
             strcpy_s(strp, (uint)*(int*)((int)c + 4) + 1, key);
@@ -190,7 +190,7 @@ unsafe internal partial class Module1
             morbitPermuteConstrainedKeyword(c, strp, changePosn + 1);
 
             // free up the temp array
-            amfn(strp);
+            freeMemory(strp);
         }
 
     }
@@ -357,7 +357,7 @@ unsafe internal partial class Module1
     {
         // With no keyword and no probable keyword search, a period of 0 leaves nothing to
         // search, so the run stops here.
-        if ((agor() == false) && (period == 0) && (userKeyword.Length == 0))
+        if ((isDictionarySearch() == false) && (period == 0) && (userKeyword.Length == 0))
         {
             MessageBox.Show("A key length must be entered for a brute force search.\n"+
                 "Please select a key length and try again.","Myszkowski Solver",MessageBoxButtons.OK,MessageBoxIcon.Warning);
@@ -378,8 +378,8 @@ unsafe internal partial class Module1
         *(int*)((int)c + 0) = ((int)temp - (int)ip);
 
         //Allocation of new memory in this, which will have to get de-allocated later.
-        *((int*)((int)c + 32)) = (int)anpp((uint)(*(int*)((int)c + 0) + 1));	// Extra byte for null terminator
-        agoa();
+        *((int*)((int)c + 32)) = (int)allocateMemory((uint)(*(int*)((int)c + 0) + 1));	// Extra byte for null terminator
+        beginSolve();
 
         *((int*)((int)c + 28)) = (int)ip;
 
@@ -389,15 +389,15 @@ unsafe internal partial class Module1
         // given period is searched.
         if (userKeyword.Length > 0)
         {
-            if (agpg(userKeyword, 13))
+            if (checkValidCharacters(userKeyword, 13))
             {
                 myszkowskiSearchGivenKnownKeyword(c, ip, userKeyword);
-                agnf(1);
+                setProgressValue(1);
             }
         }
         else
         {
-            if (agor())
+            if (isDictionarySearch())
             {
                 myszkowskiSearchProbableKeyword(c, ip, period);
             }
@@ -409,11 +409,11 @@ unsafe internal partial class Module1
 
         // The lock is released before the cipher copy and the plaintext buffer are freed. The
         // buffer's field is then zeroed, so no stale pointer is left.
-        agoi();	// To release the lock
+        endSolve();	// To release the lock
         System.IntPtr jj = new System.IntPtr(ip);
         System.Runtime.InteropServices.Marshal.FreeHGlobal(jj);
 
-        amfn((void*)*((int*)((int)c + 32)));
+        freeMemory((void*)*((int*)((int)c + 32)));
         *((int*)((int)c + 32)) = 0;
 
     }
@@ -424,7 +424,7 @@ unsafe internal partial class Module1
         int j;
         // The buffer has one more slot than the key length. Only the key-length slots are cleared
         // and used.
-        int* columnFound = (int*)anpp((uint)((*(int*)((int)c + 4) + 1) * sizeof(int)));
+        int* columnFound = (int*)allocateMemory((uint)((*(int*)((int)c + 4) + 1) * sizeof(int)));
 
         // Initialisation
         for (int i = 0; i < *(int*)((int)c + 4); i++)
@@ -462,7 +462,7 @@ unsafe internal partial class Module1
         }
         key[gen] = (sbyte)'\0';
 
-        amfn(columnFound);
+        freeMemory(columnFound);
     }
 
     //******************************************************************************
@@ -574,8 +574,8 @@ unsafe internal partial class Module1
 
         *(int*)((int)c + 0) = ((int)temp - (int)ip);
 
-        *(int*)((int)c + 32) = (int)anpp((uint)(*(int*)((int)c + 0) + 1));
-        agoa();
+        *(int*)((int)c + 32) = (int)allocateMemory((uint)(*(int*)((int)c + 0) + 1));
+        beginSolve();
 
         *(int*)((int)c + 28) = (int)ip;		// storing the pointer so we can free it later
 
@@ -584,18 +584,18 @@ unsafe internal partial class Module1
         // Processing loop
         if (userKeyword.Length == 0)
             nicodemusSearchCipherType(c, ip, cipherType);
-        else if (agpg(userKeyword, 1))
+        else if (checkValidCharacters(userKeyword, 1))
         {
             nicodemusSearchGivenKnownKeyword(c, ip, userKeyword);
-            agnf(1);
+            setProgressValue(1);
         }
 
-        agoi();	// To release the lock
+        endSolve();	// To release the lock
 
         System.IntPtr jj = new System.IntPtr(ip);
         System.Runtime.InteropServices.Marshal.FreeHGlobal(jj);
 
-        amfn((void*)*(int*)((int)c + 32));
+        freeMemory((void*)*(int*)((int)c + 32));
         *(int*)((int)c + 32) = 0;
     }
 
@@ -731,12 +731,12 @@ unsafe internal partial class Module1
             *(int*)((int)c + 0) = num; 
 
             // Now calculate the memory required for the cipher text
-            sbyte* cipherAlloc = (sbyte*)anpp((uint)(num + 1));
-            agoa();
+            sbyte* cipherAlloc = (sbyte*)allocateMemory((uint)(num + 1));
+            beginSolve();
             *(int*)((int)c + 176) = (int)cipherAlloc;
 
             // One number for each pair of digits
-            int* cipherGroups = (int*)anpp((uint)((*(int*)((int)c + 0) + 1) * sizeof(int)));
+            int* cipherGroups = (int*)allocateMemory((uint)((*(int*)((int)c + 0) + 1) * sizeof(int)));
 
             int firstPeriod;
             int lastPeriod;
@@ -814,31 +814,31 @@ unsafe internal partial class Module1
 
                 if (foundSubKeywordValue == -1)
                 {
-                    if (agpg(userKeyword, 13))
+                    if (checkValidCharacters(userKeyword, 13))
                     {
                         NihilistSubSearchGivenProbableCipher(c, userKeyword);
                         *(int*)((int)c + 180) = 1;
-                        agnf(1);
+                        setProgressValue(1);
                     }
                 }
                 else
                 {
-                    if (agpg(userKeyword, 14))
+                    if (checkValidCharacters(userKeyword, 14))
                     {
                         NihilistSubSearchNumeralKeywordCipher(c, userKeyword, bestMatch);
                         *(int*)((int)c + 180) = 1;
-                        agnf(1);
+                        setProgressValue(1);
                     }
                 }
             }
 
-            agoi();	// To release the lock
+            endSolve();	// To release the lock
 
             // Free the memory!
             IntPtr jj = new IntPtr(ip);
             Marshal.FreeHGlobal(jj);
-            amfn(cipherAlloc);
-            amfn(cipherGroups);
+            freeMemory(cipherAlloc);
+            freeMemory(cipherGroups);
 
             return;            
     }
@@ -1383,10 +1383,10 @@ unsafe internal partial class Module1
 
         *(int*)((int)c + 0) = num;
 
-        forKey = (sbyte*)anpp((uint)(num + 1));
+        forKey = (sbyte*)allocateMemory((uint)(num + 1));
         // The lock is taken only after the buffers exist. Every path below reaches the release
         // before the strings are freed.
-        agoa();
+        beginSolve();
 
         *((int*)((int)c + 16)) = (int)ip;
         *((int*)((int)c + 20)) = (int)forKey;		// saving the pointer so we can free it later
@@ -1414,7 +1414,7 @@ unsafe internal partial class Module1
         *(int*)((int)c + 12) = 0;
         // The estimated total is 456976 assumptions for each period tried. That number is 26 to
         // the fourth power.
-        agob((lastPeriod - initPeriod + 1) * 456976);
+        setProgressMaximum((lastPeriod - initPeriod + 1) * 456976);
 
         if (userKeyword.Length == 0)
         {
@@ -1427,20 +1427,20 @@ unsafe internal partial class Module1
         }
         else
         {
-            if (agpg(userKeyword, 1))
+            if (checkValidCharacters(userKeyword, 1))
             {
                 periodicSearchGivenKnownKeyword(c, cipherType, userKeyword);
                 *(int*)((int)c + 12) = 1;
-                agnf(1);
+                setProgressValue(1);
             }
         }
 
-        agoi();	// To release the lock
+        endSolve();	// To release the lock
 
         // Free the memory!
         IntPtr jj = new IntPtr(ip);
         System.Runtime.InteropServices.Marshal.FreeHGlobal(jj);
-        amfn(forKey);
+        freeMemory(forKey);
 
     }
 

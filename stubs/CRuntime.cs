@@ -74,7 +74,7 @@ namespace CryptoCrack
 		}
 
 		/// <summary>strchr: the first occurrence of c in text (its terminator included), else null.</summary>
-		internal static sbyte* asjw(sbyte* text, int c)
+		internal static sbyte* strchr(sbyte* text, int c)
 		{
 			for (; ; text++)
 			{
@@ -86,7 +86,7 @@ namespace CryptoCrack
 		}
 
 		/// <summary>strstr: the first occurrence of pattern in text, else null.</summary>
-		internal static sbyte* asjv(sbyte* text, sbyte* pattern)
+		internal static sbyte* strstr(sbyte* text, sbyte* pattern)
 		{
 			for (; ; text++)
 			{
@@ -104,8 +104,8 @@ namespace CryptoCrack
 	// C++ library types: placeholders, only named by code that nothing reaches.
 	internal static class std
 	{
-		internal struct ie { }
-		internal struct od { }
+		internal struct less { }
+		internal struct pair { }
 		internal struct _Scalar_ptr_iterator_tag { }
 		internal struct ios_base { }
 	}

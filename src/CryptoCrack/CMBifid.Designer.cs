@@ -168,9 +168,9 @@ namespace CryptoCrack
 
             // Allocate memory for the plain text to be used.
             cipherPtr = originalCipherPtr;
-            tempPtr = (sbyte*)(Module1.anpp((uint)(cipherLength + 1)));
+            tempPtr = (sbyte*)(Module1.allocateMemory((uint)(cipherLength + 1)));
 
-            Module1.agoa();
+            Module1.beginSolve();
 
             // Set up the plain text properly
             plainPtr = tempPtr;
@@ -191,31 +191,31 @@ namespace CryptoCrack
             }
             else if (isTipLocationValid(tipLocation))
             {
-                if (Module1.agop())
+                if (Module1.isSolverRunning())
                 {
-                    Module1.agoe("Searching for cipher text keys");
+                    Module1.setStatusText("Searching for cipher text keys");
                     possibleLeftKeyCount = searchDictionary(possibleKeysLeft, splitIt[0], 0);
                 }
 
-                if (Module1.agop())
+                if (Module1.isSolverRunning())
                 {
-                    Module1.agoe("Searching for plain text keys");
+                    Module1.setStatusText("Searching for plain text keys");
                     possibleRightKeyCount = searchDictionary(possibleKeysRight, splitIt[1], 1);
                 }
             }
 
-            if (Module1.agop())
+            if (Module1.isSolverRunning())
             {
-                Module1.agoe("Searching for best matches");
+                Module1.setStatusText("Searching for best matches");
                 testPossibleKeywords(possibleLeftKeyCount, possibleRightKeyCount, splitIt[1]);
             }
 
-            Module1.agoi();
+            Module1.endSolve();
 
             // Clean up any used memory.
             System.IntPtr tempIntPtr2 = new System.IntPtr(originalCipherPtr);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(tempIntPtr2);
-            Module1.amfn(tempPtr);
+            Module1.freeMemory(tempPtr);
             #endregion
 
             #region Show CM Bifid Table
@@ -629,7 +629,7 @@ namespace CryptoCrack
             buildKeyWordMax = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            buildKeyIndex = Module1.agow(buildKeyWordMin, buildKeyWordMax, true, true);
+            buildKeyIndex = Module1.countDictionaryWords(buildKeyWordMin, buildKeyWordMax, true, true);
 
             #endregion
 
@@ -675,12 +675,12 @@ namespace CryptoCrack
                 //Check for base keywords
                 if (testKeyword.Length > 0)
                 {
-                    int tempPtr = Module1.agno();
-                    Module1.agnn(48);
+                    int tempPtr = Module1.getRouteCount();
+                    Module1.setRouteCount(48);
                     Array gridAddition = Array.CreateInstance(typeof(System.Int32), 48, 25);
-                    Module1.agox(buildSquareRow * buildSquareRow);
+                    Module1.getRoutes(buildSquareRow * buildSquareRow);
                     altCount = defaultAlpha.Length;
-                    testKeyword = Module1.agpt(testKeyword);
+                    testKeyword = Module1.foldAccents(testKeyword);
 
                     if (testKeyword.Contains(tempMissing))
                         testKeyword = testKeyword.Replace(tempMissing, tempPaired);
@@ -689,19 +689,19 @@ namespace CryptoCrack
                     keyedAlphabets.SetValue(testKeyword, 0, goodKeyCounter);
                     keyedAlphabets.SetValue(keyAl1Temp, 1, goodKeyCounter);
                     goodKeyCounter = goodKeyCounter + 1;
-                    Module1.agnn(tempPtr);
+                    Module1.setRouteCount(tempPtr);
                 }
                 else
                 {
                     if (!buildAlphaTest)
                     { 
                         // Generate dictionary based words
-                        Module1.agob(buildKeyIndex);
-                        caseInt = Module1.agno();
+                        Module1.setProgressMaximum(buildKeyIndex);
+                        caseInt = Module1.getRouteCount();
                         Array gridMod = Array.CreateInstance(typeof(System.Int32), caseInt, 25);
-                        Module1.agox(buildSquareRow * buildSquareRow);
+                        Module1.getRoutes(buildSquareRow * buildSquareRow);
                         buildAlphas = Options.getDefaultDictionaryPath();
-                        alphaTemp = Module1.agnm();
+                        alphaTemp = Module1.getKeywordLanguage();
                         altCount = defaultAlpha.Length;
                         caseInt = buildKeyWordMin;
                         while (caseInt <= buildKeyWordMax)
@@ -721,7 +721,7 @@ namespace CryptoCrack
                                         Convert.ToString(caseInt) + ".txt";
                                 }
 
-                                Module1.agoe(testUserKeyword);
+                                Module1.setStatusText(testUserKeyword);
 
                                 if (File.Exists(testUserKeyword))
                                 {
@@ -733,7 +733,7 @@ namespace CryptoCrack
                                         while (dictIndex <= patternDictionary.GetUpperBound(0))
                                         {
                                             testKeyword = patternDictionary[dictIndex];
-                                            testKeyword = Module1.agpt(testKeyword);
+                                            testKeyword = Module1.foldAccents(testKeyword);
                                             if (testKeyword.Contains(tempMissing))
                                                 testKeyword = testKeyword.Replace(tempMissing, tempPaired);
 
@@ -746,7 +746,7 @@ namespace CryptoCrack
                                             preCount++;
                                             if ((preCount - ((preCount / 800) * 800)) == 0)
                                             {
-                                                Module1.agnf(preCount);
+                                                Module1.setProgressValue(preCount);
                                                 System.Windows.Forms.Application.DoEvents();
                                             }
 
@@ -768,9 +768,9 @@ namespace CryptoCrack
                 keyCount += 1;
             }
 
-            Module1.agoe("");
+            Module1.setStatusText("");
 
-            Module1.agnf(preCount);
+            Module1.setProgressValue(preCount);
 
             System.Windows.Forms.Application.DoEvents();
             #endregion
@@ -852,17 +852,17 @@ namespace CryptoCrack
 
             lowerCase = Options.getDefaultLowerCasePlaintext();
             isSucceeded = false;
-            Module1.afmq(Module1.agnk());
-            Module1.agob(leftCount);
+            Module1.loadWordTrie(Module1.getPlaintextLanguage());
+            Module1.setProgressMaximum(leftCount);
 
             leftIndex = 0;
-            while (leftIndex < leftCount && Module1.agop())
+            while (leftIndex < leftCount && Module1.isSolverRunning())
             {
                 rightIndex = 0;
                 while (rightIndex < rightCount)
                 {
                     decrypt(possibleKeysLeft.GetValue(1, leftIndex).ToString(), possibleKeysRight.GetValue(1, rightIndex).ToString(), 5);
-                    score = Module1.afms(plainPtr);
+                    score = Module1.scorePlaintext(plainPtr);
                     if (score > bestScore)
                     {
                         bestScore = score;
@@ -877,7 +877,7 @@ namespace CryptoCrack
                 }
 
                 leftIndex += 1;
-                Module1.agnf(leftIndex);
+                Module1.setProgressValue(leftIndex);
                 System.Windows.Forms.Application.DoEvents();
             }
 
@@ -1552,8 +1552,8 @@ namespace CryptoCrack
             keyWordMax = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            Module1.agob(Module1.agow(keyWordLength, keyWordMax, true, true));
-            availableKeyedAlphabets = Module1.agno();
+            Module1.setProgressMaximum(Module1.countDictionaryWords(keyWordLength, keyWordMax, true, true));
+            availableKeyedAlphabets = Module1.getRouteCount();
 
                 #endregion
 
@@ -1563,11 +1563,11 @@ namespace CryptoCrack
                 if (givenKeyword.Length > 0)
                 {
                     gridSize = 48;
-                    Module1.agnn(48);
+                    Module1.setRouteCount(48);
                 }
                 else
                 {
-                    gridSize = Module1.agno();
+                    gridSize = Module1.getRouteCount();
                 }
                 Array gridAddition = Array.CreateInstance(typeof(System.Int32), gridSize, 25);
                 altCount = square.GetUpperBound(1) + 1;
@@ -1575,11 +1575,11 @@ namespace CryptoCrack
 
                 #endregion
 
-                buildAlpha = Module1.agox(5 * 5);
+                buildAlpha = Module1.getRoutes(5 * 5);
 
                 //Get dictionary path in the path
                 buildKeyWord = Options.getDefaultDictionaryPath(); //Use buildKeyWord temporarily
-                alphabet = Module1.agnm();
+                alphabet = Module1.getKeywordLanguage();
 
                 string CPTemp;
                
@@ -1591,14 +1591,14 @@ namespace CryptoCrack
                 // Process based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
                 {
-                    givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
+                    givenKeyword = Module1.foldAccents(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
                     keyWord2 = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
                     if ((0 < square.GetUpperBound(1)))
                     {
                         square.SetValue(givenKeyword, 0, 0);
                         square.SetValue(keyWord2, 1, 0);
                         possibleKeyCount = 1;    //The first entry holds the keyed alphabet itself
-                        Module1.agoe("Possible " + CPTemp + " keyword: " + givenKeyword);
+                        Module1.setStatusText("Possible " + CPTemp + " keyword: " + givenKeyword);
                     }
 
                     // Perform transpositions to give all rotations of digrams.
@@ -1620,20 +1620,20 @@ namespace CryptoCrack
                                 square.SetValue(givenKeyword, 0, possibleKeyCount);
                                 square.SetValue(keyWord2, 1, possibleKeyCount);
                                 possibleKeyCount++;
-                               Module1.agoe("Possible keyword: " + givenKeyword);
+                               Module1.setStatusText("Possible keyword: " + givenKeyword);
                             }
                             idxTemp++;
                         } while (idxTemp < gridSize);
                     }
 
-                    Module1.agnn(availableKeyedAlphabets);
+                    Module1.setRouteCount(availableKeyedAlphabets);
                 }
                 else
                 {
                     // test the keyed alphabets built from the dictionary words
                     for (i = 0; i <= keyedAlphabets.GetUpperBound(1); i++)
                     {
-                        if (Module1.agop())
+                        if (Module1.isSolverRunning())
                         {
                             backupkeyWord = keyedAlphabets.GetValue(1, i).ToString();
                             if (testKeyedAlphabet(backupkeyWord, 5, side))
@@ -1643,7 +1643,7 @@ namespace CryptoCrack
                                     square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                     square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                     possibleKeyCount++;
-                                    Module1.agoe("Possible " + CPTemp + " keyword: " + 
+                                    Module1.setStatusText("Possible " + CPTemp + " keyword: " + 
                                     keyedAlphabets.GetValue(0, i).ToString());
                                 }
                             }
@@ -1668,7 +1668,7 @@ namespace CryptoCrack
                                             square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                             square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                             possibleKeyCount = possibleKeyCount + 1;
-                                            Module1.agoe("Possible " + CPTemp + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+                                            Module1.setStatusText("Possible " + CPTemp + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
                                         }
                                     }
                                     idxTemp = idxTemp + 1;
@@ -1679,17 +1679,17 @@ namespace CryptoCrack
                             preCount = preCount + 1;
                             if ((preCount - ((preCount / 100) * 100)) == 0)
                             {
-                                Module1.agnf(preCount);
+                                Module1.setProgressValue(preCount);
                                 System.Windows.Forms.Application.DoEvents(); //Code to display increments of preCount.
                             }
                         }
                     }
                 }
 
-            Module1.agoe("");
+            Module1.setStatusText("");
 
             // Update the progress count.
-            Module1.agnf(preCount);
+            Module1.setProgressValue(preCount);
             System.Windows.Forms.Application.DoEvents();
 
             return possibleKeyCount;

@@ -80,7 +80,7 @@ namespace CryptoCrack
             var srcFile = new FileStream(source, FileMode.Open, FileAccess.Read);
             // The buffer holds two kept bytes per source byte plus the 0 terminator, as each Æ
             // becomes the two bytes AE in 26-letter mode.
-            sbyte* sourceBuffer = (sbyte*)Module1.anpp(2 * (uint)srcFile.Length + 1);
+            sbyte* sourceBuffer = (sbyte*)Module1.allocateMemory(2 * (uint)srcFile.Length + 1);
 
 			// init arrays
             singleFreq = Array.CreateInstance(typeof(Double), 29);
@@ -145,7 +145,7 @@ namespace CryptoCrack
 
 			// calculateFrequency starts from the first five letters, so a shorter text is refused
 			if (idx < 5) {
-				Module1.amfn(sourceBuffer);
+				Module1.freeMemory(sourceBuffer);
 				System.Windows.Forms.MessageBox.Show("The source file holds fewer than five letters.", "Create Data Files", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
@@ -154,7 +154,7 @@ namespace CryptoCrack
 			calculateFrequency(sourceBuffer, flags);
 
 			// free source file buffer memory
-            Module1.amfn(sourceBuffer);
+            Module1.freeMemory(sourceBuffer);
             var result = false;
 
 			// Every save overwrites result, so the success message reflects only the last file

@@ -103,8 +103,8 @@ namespace CryptoCrack
 			cipherLength = (int)(cipherChrPtr - cipherPtr);
 
 			//Allocate memory to plainPtr.
-			plainPtr = (sbyte*)Module1.anpp((uint)(cipherLength + 1));
-			Module1.agoa();
+			plainPtr = (sbyte*)Module1.allocateMemory((uint)(cipherLength + 1));
+			Module1.beginSolve();
 
 			//Perform preliminary procedures: get same rows/columns; get possible squares keys.
 			if ((usrKeysArray[0].Length > 0) && (usrKeysArray[1].Length > 0)) {
@@ -115,7 +115,7 @@ namespace CryptoCrack
 				hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 				vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 				testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
-			} else if ((Module1.agor() == false)) {
+			} else if ((Module1.isDictionarySearch() == false)) {
 				//No dictionary words. Proceed with brute force attack like Bifid.
 				bruteForce(cipherPtr, period);
 			} else {
@@ -129,32 +129,32 @@ namespace CryptoCrack
 				// below depends on.
 				if (isTipLocationValid(tipLocation)) {
 					getSameRows();
-					if ((Module1.agop())) {
-						Module1.agoe("Searching for horizontal keys");
+					if ((Module1.isSolverRunning())) {
+						Module1.setStatusText("Searching for horizontal keys");
 						hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 					}
-					if ((Module1.agop())) {
-						Module1.agoe("Searching for vertical keys");
+					if ((Module1.isSolverRunning())) {
+						Module1.setStatusText("Searching for vertical keys");
 						vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 					}
 				}
 
 				//Finished dictionary search. Test possible square key combinations.
-				if ((Module1.agop())) {
-					Module1.agoe("Searching for best matches");
+				if ((Module1.isSolverRunning())) {
+					Module1.setStatusText("Searching for best matches");
 					testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
 				}
 			}
 
-			Module1.agoi();
+			Module1.endSolve();
 
 			//Free allocated memory.
 			System.IntPtr cipherIntPtr2 = new System.IntPtr(cipherPtr);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(cipherIntPtr2);
-			Module1.amfn(plainPtr);
+			Module1.freeMemory(plainPtr);
 
 			// The table is shown only when the option is on, after cleanup has been done.
-			if (getLastUsedShowTable() && Module1.agor()) {
+			if (getLastUsedShowTable() && Module1.isDictionarySearch()) {
 				showTable(parentLeft, parentTop, tipLocation);
 			}
 		}
@@ -387,7 +387,7 @@ namespace CryptoCrack
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int minKeyLength = Options.getDefaultMinDictKeyLen();
 			int maxKeyLength = Options.getDefaultMaxDictKeyLen();
-			int arraySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
+			int arraySize = Module1.countDictionaryWords(minKeyLength, maxKeyLength, true, true);
 
 			int userKeyCount = 0;
 			int i1 = 0;
@@ -413,7 +413,7 @@ namespace CryptoCrack
 				//Process user entered keywords first.
 				keyword = userKeywords.GetValue(t).ToString();
 				if ((keyword.Length > 0)) {
-					keyword = Module1.agpt(keyword);
+					keyword = Module1.foldAccents(keyword);
 					//Create keyed alphabet.
 					string keyedAlp = getKeyedAlphabet(keyword, alphabet);
 
@@ -432,9 +432,9 @@ namespace CryptoCrack
 				} else {
 					//Load words from file only for unknown key search.
 					if (!dictionaryLoaded) {
-						Module1.agob(arraySize);
+						Module1.setProgressMaximum(arraySize);
 						string dictPath = Options.getDefaultDictionaryPath();
-						string selCat = Module1.agnm();
+						string selCat = Module1.getKeywordLanguage();
 
 						// For each key length in the configured range, both the "Patt" and
 						// "NonPat" files are read when present.
@@ -446,14 +446,14 @@ namespace CryptoCrack
 								} else {
 									pathName = dictPath + @"\" + selCat + @"\NonPat" + Convert.ToString(ii) + ".txt";
 								}
-								Module1.agoe(pathName);
+								Module1.setStatusText(pathName);
 								if ((File.Exists(pathName))) {
 									using (FileStream fs_use = File.OpenRead(pathName)) {
 										var lines = File.ReadAllLines(pathName, Encoding.Default);
 										for (int j = lines.GetLowerBound(0); j <= lines.GetUpperBound(0); j++) {
 											keyword = lines[j];
 											//Filter keyword.
-											keyword = Module1.agpt(keyword);
+											keyword = Module1.foldAccents(keyword);
 											string keyedAlp = getKeyedAlphabet(keyword, alphabet);
 
 											//Add keyword and keyed alphabet to array.
@@ -473,7 +473,7 @@ namespace CryptoCrack
 
 											// Reports progress every 800 words.
 											if ((k - k / 800 * 800 == 0)) {
-												Module1.agnf(k);
+												Module1.setProgressValue(k);
 												Application.DoEvents();
 											}
 										}
@@ -486,8 +486,8 @@ namespace CryptoCrack
 					dictionaryLoaded = true;
 				}
 			}
-			Module1.agoe("");
-			Module1.agnf(k);
+			Module1.setStatusText("");
+			Module1.setProgressValue(k);
 			Application.DoEvents();
 		}
 
@@ -706,14 +706,14 @@ namespace CryptoCrack
 			string bestKeys = "";
 
 			isSucceeded = false;
-			Module1.afmq(Module1.agnk());
-			Module1.agob(horizontalCount * verticalCount);
-			for (int i = 0; i < horizontalCount && Module1.agop(); i++) {
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
+			Module1.setProgressMaximum(horizontalCount * verticalCount);
+			for (int i = 0; i < horizontalCount && Module1.isSolverRunning(); i++) {
 				for (int j = 0; j < verticalCount; j++) {
 					string horzSqr = possibleKeysHorz.GetValue(1, i).ToString();
 					string vertSqr = possibleKeysVert.GetValue(1, j).ToString();
 					decrypt(horzSqr, vertSqr, 9);
-					int score = Module1.afms(plainPtr);
+					int score = Module1.scorePlaintext(plainPtr);
 					if (score > bestScore) {
 						bestScore = score;
 						bestKeyHorizontal = horzSqr;
@@ -723,7 +723,7 @@ namespace CryptoCrack
 						isSucceeded = true;
 					}
 				}
-				Module1.agnf((i + 1) * verticalCount);
+				Module1.setProgressValue((i + 1) * verticalCount);
 				Application.DoEvents();
 			}
 
@@ -765,11 +765,11 @@ namespace CryptoCrack
 			bool[] bestHashAfter = null;
 			int lastBetterRound = 0;
 
-			Module1.agoe("Brute force search");
-			Module1.afmq(Module1.agnk());
+			Module1.setStatusText("Brute force search");
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
 			Module1.loadBruteForceDigraphs();
-			Module1.agob(maxRounds * steps);
-			for (int round = 0; round < maxRounds && Module1.agop(); round++) {
+			Module1.setProgressMaximum(maxRounds * steps);
+			for (int round = 0; round < maxRounds && Module1.isSolverRunning(); round++) {
 				bool readable = bestWords >= 3 * cipherLength;
 				if (readable && round - lastBetterRound > 4) {
 					break;
@@ -794,7 +794,7 @@ namespace CryptoCrack
 				double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
 				double cooling = Math.Pow(0.02, 1.0 / steps);
 
-				for (int step = 0; step < steps && Module1.agop(); step++) {
+				for (int step = 0; step < steps && Module1.isSolverRunning(); step++) {
 					temperature *= cooling;
 					//Change one square.
 					int side = random.Next(2);
@@ -828,7 +828,7 @@ namespace CryptoCrack
 						hashAfterKeyword[side] = hashAfter;
 						if (score > bestScore) {
 							bestScore = score;
-							bestWords = Module1.afms(plainPtr);
+							bestWords = Module1.scorePlaintext(plainPtr);
 							bestKeywords = (string[])keywords.Clone();
 							bestHashAfter = (bool[])hashAfterKeyword.Clone();
 							lastBetterRound = round;
@@ -842,23 +842,23 @@ namespace CryptoCrack
 					}
 
 					if (((step + 1) % 800 == 0)) {
-						Module1.agnf(round * steps + step + 1);
+						Module1.setProgressValue(round * steps + step + 1);
 						Application.DoEvents();
 					}
 				}
 			}
 
 			//The best keys are polished.
-			if (isSucceeded && Module1.agop()) {
+			if (isSucceeded && Module1.isSolverRunning()) {
 				Func<string[], int> scoreKeys = keys => {
 					bestKeyHorizontal = keyedSquare(keys[0]);
 					bestKeyVertical = keyedSquare(keys[1]);
 					decryptCipher(cipher, period, bestKeyHorizontal, bestKeyVertical);
-					return Module1.afms(plainPtr);
+					return Module1.scorePlaintext(plainPtr);
 				};
 				string[] polished = Module1.polishKeywords(new string[] {bestKeywords[0] + (bestHashAfter[0] ? "#" : ""), bestKeywords[1] + (bestHashAfter[1] ? "#" : "")}, alphabet, maxKeyLength, true, scoreKeys);
 				scoreKeys(polished);
-				Module1.agnf(maxRounds * steps);
+				Module1.setProgressValue(maxRounds * steps);
 				Module1.publishSolution(new string(plainPtr), "Horizontal key: " + polished[0].TrimEnd('#') + " " + bestKeyHorizontal + "\r\nVertical key: " + polished[1].TrimEnd('#') + " " + bestKeyVertical);
 			}
 		}
@@ -1360,7 +1360,7 @@ namespace CryptoCrack
 			int k = 0;
 			// Two alphabets are stored per word, so the progress size is the alphabet count, not
 			// the word count.
-			Module1.agob(keyedAlphabets.GetUpperBound(1));
+			Module1.setProgressMaximum(keyedAlphabets.GetUpperBound(1));
 			int maxSquareRow = square.GetUpperBound(1) + 1;
 			Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * maxSquareRow);
 
@@ -1384,7 +1384,7 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, 0);
 					square.SetValue(uKeyedAlphabet, 1, 0);
 					j = 1;
-					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 
 				//Create normal version of the keyed alphabet.
@@ -1394,12 +1394,12 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, j);
 					square.SetValue(sKeyedAlphabet, 1, j);
 					j += 1;
-					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 			} else {
 				//Search dictionary for keys.
 				for (int i = 0; i <= keyedAlphabets.GetUpperBound(1); i++) {
-					if ((Module1.agop())) {
+					if ((Module1.isSolverRunning())) {
 						//Extract two alphabets, one with normal letter order and another with '#' separating the two 3*3 squares.
 						sKeyedAlphabet = keyedAlphabets.GetValue(1, i).ToString();
 						// A candidate is kept only if it agrees with both the same-row sets and
@@ -1409,21 +1409,21 @@ namespace CryptoCrack
 							square.SetValue(keyedAlphabets.GetValue(0, i), 0, j);
 							square.SetValue(sKeyedAlphabet, 1, j);
 							j += 1;
-							Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+							Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
 						}
 						k += 1;
 						// Equivalent to k % 800 == 0. Progress is reported and the UI is pumped
 						// every 800 alphabets.
 						if ((k - k / 800 * 800 == 0)) {
-							Module1.agnf(k);
+							Module1.setProgressValue(k);
 							Application.DoEvents();
 						}
 					}
 				}
 			}
 
-			Module1.agoe("");
-			Module1.agnf(k);
+			Module1.setStatusText("");
+			Module1.setProgressValue(k);
 			Application.DoEvents();
 			// Returns the number of stored keys, which is also the next free slot.
 			return j;

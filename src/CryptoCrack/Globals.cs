@@ -3,7 +3,7 @@ using System;
 namespace CryptoCrack
 {
 	/// <summary>
-	/// The word trie that Module1.afmq builds and Module1.afms scores with.
+	/// The word trie that Module1.loadWordTrie builds and Module1.scorePlaintext scores with.
 	/// </summary>
 	internal static class Globals
 	{

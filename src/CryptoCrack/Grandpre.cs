@@ -143,9 +143,9 @@ namespace CryptoCrack
                  cipherLength = ulTemp;
                 
                  uiSize = (uint)(cipherLength + 1);
-                 void* ptr = Module1.anpp(uiSize);
+                 void* ptr = Module1.allocateMemory(uiSize);
              
-                 Module1.agoa();
+                 Module1.beginSolve();
                  lowerCase = Options.getDefaultLowerCasePlaintext();
 			
                  if (userKeyword.Length > 0)
@@ -161,9 +161,9 @@ namespace CryptoCrack
                      // An invalid tip placement ends the solve: the grid would be half filled
                      if (!initialiseKeywordGrid(tipLocation))
                      {
-                         Module1.agoi();
+                         Module1.endSolve();
                          Marshal.FreeHGlobal(ptr1);
-                         Module1.amfn(ptr);
+                         Module1.freeMemory(ptr);
                          return;
                      }
                      readKeywords();
@@ -171,10 +171,10 @@ namespace CryptoCrack
                 
                  readCipherPairs(originalCipher);
                  findKeywords();
-                 Module1.agoi();
+                 Module1.endSolve();
                  IntPtr ptr2 = new IntPtr(point);
                  Marshal.FreeHGlobal(ptr2);
-                 Module1.amfn(ptr);
+                 Module1.freeMemory(ptr);
              }
 		}
 
@@ -425,7 +425,7 @@ namespace CryptoCrack
 			
 			//Initialise variables
 			col = gridWidth;
-			maxWords = Module1.agow(col, col, true, true);
+			maxWords = Module1.countDictionaryWords(col, col, true, true);
 			maxKeywords = Array.CreateInstance(typeof(int), gridWidth);
 			keyedAlphabets = Array.CreateInstance(typeof(string), gridWidth, maxWords);
 			
@@ -557,7 +557,7 @@ namespace CryptoCrack
 					regEx = new Regex(getSearchExpression(searchWord.ToString()), RegexOptions.Compiled | RegexOptions.IgnoreCase);
 					
 					dictDIR = Options.getDefaultDictionaryPath();
-					currUnit = Module1.agnm();
+					currUnit = Module1.getKeywordLanguage();
 					
 					//First phase: get words matching required search
 					//If none found in this phase then everything is tested
@@ -588,7 +588,7 @@ namespace CryptoCrack
 									if (regEx.Match(fileArray[cnt1]).Success)
 									{
 										word = (string) fileArray[cnt1];
-										word = Module1.agpt(word);
+										word = Module1.foldAccents(word);
 										keyedAlphabets.SetValue(word, rowIndex, maxWords);
 										maxWords++;
 									}
@@ -632,7 +632,7 @@ namespace CryptoCrack
 									while (maxWords2 <= dictArrayNP.GetUpperBound(0))
 									{
 										inputWord = dictArrayNP[maxWords2];
-										inputWord = Module1.agpt(inputWord);
+										inputWord = Module1.foldAccents(inputWord);
 										keyedAlphabets.SetValue(inputWord, rowIndex, maxWords);
 										maxWords++;
 										
@@ -822,11 +822,11 @@ namespace CryptoCrack
 					}
 				}
 			}
-			Module1.agob(100);
+			Module1.setProgressMaximum(100);
 			
 			//Load word list for scoring
-			Module1.afmq(Module1.agnk());
-			loadWordScores(Module1.agnk());
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
+			loadWordScores(Module1.getPlaintextLanguage());
 			
 			//The row that holds the most letters of the cipher (the hub) is searched first with each of its ten
 			//most common keywords in turn, by the list of common words that scores the plaintext (see
@@ -929,7 +929,7 @@ namespace CryptoCrack
 			System.Collections.Generic.List<int> moving = null;
 			unsafe
 			{
-				sbyte* plainTexts = (sbyte*) Module1.anpp((uint)((length + 1) * copies));
+				sbyte* plainTexts = (sbyte*) Module1.allocateMemory((uint)((length + 1) * copies));
 				sbyte* [] plainText = new sbyte*[copies];
 				bestScore = int.MinValue;
 				for (copy = 0; copy < copies; copy++)
@@ -938,7 +938,7 @@ namespace CryptoCrack
 					choices[copy] = new int[gridWidth];
 					plainText[copy] = plainTexts + copy * (length + 1);
 				}
-				for (sweep = 0; sweep < sweeps && rows.Count > 0 && Module1.agop(); sweep++)
+				for (sweep = 0; sweep < sweeps && rows.Count > 0 && Module1.isSolverRunning(); sweep++)
 				{
 					//A new start for each of the hub's keywords, and for the search of all the rows after them
 					if (sweep % epochSweeps == 0 && sweep <= epochSweeps * hubOrder.Count)
@@ -1043,15 +1043,15 @@ namespace CryptoCrack
 						{
 							if (searchNewBest)
 							{
-								Module1.agoe("Score " + Convert.ToString(searchBestScore) + ": " + string.Join(" ", searchBestKeywords));
+								Module1.setStatusText("Score " + Convert.ToString(searchBestScore) + ": " + string.Join(" ", searchBestKeywords));
 								searchNewBest = false;
 							}
 						}
-						Module1.agnf(sweep / (sweeps / 100));
+						Module1.setProgressValue(sweep / (sweeps / 100));
 						Application.DoEvents();
 					}
 				}
-				Module1.amfn(plainTexts);
+				Module1.freeMemory(plainTexts);
 			}
 		}
 
@@ -1104,11 +1104,11 @@ namespace CryptoCrack
 				return twoLetterScores[word[0] - 'a', word[1] - 'a'] != 0 ? trie.GetLength(0) + (word[0] - 'a') * 26 + word[1] - 'a' : -1;
 			}
 			node = word[0] - 'a';
-			for (int i = 1; i < word.Length && node != Module1.cwp; i++)
+			for (int i = 1; i < word.Length && node != Module1.trieNoChild; i++)
 			{
 				node = trie[node, word[i] - 'a'];
 			}
-			return node != Module1.cwp && trie[node, Module1.cwn] == 1 ? node : -1;
+			return node != Module1.trieNoChild && trie[node, Module1.trieWordEnd] == 1 ? node : -1;
 		}
 
 		//The key of a pair of word ids in the hash table of word pairs; never 0, which marks an empty place
@@ -1231,7 +1231,7 @@ namespace CryptoCrack
 		private unsafe int  segmentScore(sbyte* plain, int  length, int [] best, int [] last)
 		{
 			int [,] trie = Globals.Trie;
-			int  width = Module1.cwn + 1;
+			int  width = Module1.trieWordEnd + 1;
 			int  twoLetterIds = trie.GetLength(0);
 			int  i;
 			int  j;
@@ -1266,11 +1266,11 @@ namespace CryptoCrack
 					for (j = i + 1; j < length; j++)
 					{
 						node = nodes[node * width + plain[j] - 97];
-						if (node == Module1.cwp)
+						if (node == Module1.trieNoChild)
 						{
 							break;
 						}
-						if (j - i >= 2 && nodes[node * width + Module1.cwn] == 1)
+						if (j - i >= 2 && nodes[node * width + Module1.trieWordEnd] == 1)
 						{
 							wordScore = best[i] + followScore(last[i], node, wordScores[node]);
 							if (wordScore > best[j + 1])

@@ -143,8 +143,8 @@ namespace CryptoCrack
 			maxKeyLen = Options.getDefaultMaxDictKeyLen();
 			missingLetter = Options.getDefaultMissingGridLetter();
 			pairedLetter = Options.getDefaultPairedGridLetter();
-			Module1.agob(Module1.agow(minKeyLen, maxKeyLen, true, true));
-			rowCount = Module1.agno();
+			Module1.setProgressMaximum(Module1.countDictionaryWords(minKeyLen, maxKeyLen, true, true));
+			rowCount = Module1.getRouteCount();
 			outputText = new System.Text.StringBuilder();
 			fileName2 = new string[3];
 			workingMatrixRow = System.Array.CreateInstance(typeof(int), new int[]{rowCount, 25});
@@ -154,17 +154,17 @@ namespace CryptoCrack
 				//5x5
 				gridSizeRow = 5;
 				keySquaresSize = 25;
-				workingMatrixRow = Module1.agox(25);
+				workingMatrixRow = Module1.getRoutes(25);
 			}
 			else if (gridType == 1)
 			{
 				//6x6
 				gridSizeRow = 6;
 				keySquaresSize = 36;
-				matrix6Row = Module1.agox(36);
+				matrix6Row = Module1.getRoutes(36);
 			}
 			path = Options.getDefaultDictionaryPath();
-			patternSubDir = Module1.agnm();
+			patternSubDir = Module1.getKeywordLanguage();
 			fileName2[0] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Replace(missingLetter, "");
 			fileName2[1] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			fileName2[2] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
@@ -186,7 +186,7 @@ namespace CryptoCrack
 					{
 						path2 = path + "\\" + patternSubDir + "\\" + "NonPat" + System.Convert.ToString(maxSizeTotal) + ".txt";
 					}
-					Module1.agoe(path2);
+					Module1.setStatusText(path2);
 					if (System.IO.File.Exists(path2)) {
 						using (System.IO.FileStream sr3 = System.IO.File.OpenRead(path2)) {
 							string[] all = System.IO.File.ReadAllLines(path2, encUTF);
@@ -317,32 +317,32 @@ namespace CryptoCrack
 								// responsive; checking every keyword would slow the scan.
 								if ((boardCount - ((int) (((int) ((boardCount/200))) * 200))) == 0)
 								{
-									Module1.agnf(boardCount);
+									Module1.setProgressValue(boardCount);
 									System.Windows.Forms.Application.DoEvents();
 								}
 								// The checks after each keyword, after each file and after each
 								// pass let a stop request end the search early; results found so
 								// far are still reported.
-								if (!(Module1.agop()))
+								if (!(Module1.isSolverRunning()))
 								{
 									break;
 								}
 							}
 						}
 
-						if (!(Module1.agop()))
+						if (!(Module1.isSolverRunning()))
 						{
 							break;
 						}
 					}
 
 					match1 = !match1;
-					if (!(Module1.agop()))
+					if (!(Module1.isSolverRunning()))
 					{
 						break;
 					}
 				}
-				if (!(Module1.agop()))
+				if (!(Module1.isSolverRunning()))
 				{
 					break;
 				}
@@ -351,8 +351,8 @@ namespace CryptoCrack
 			
 			// Clearing the file name and posting the final count runs whether the search finished
 			// or was stopped.
-			Module1.agoe("");
-			Module1.agnf(boardCount);
+			Module1.setStatusText("");
+			Module1.setProgressValue(boardCount);
 			System.Windows.Forms.Application.DoEvents();
 			
 			outputText = outputText.AppendLine();

@@ -65,13 +65,13 @@ namespace CryptoCrack
             {
                 if (num == 0x19)
                 {
-                    if (!Module1.agph(keyedAlphabet, 1))
+                    if (!Module1.hasValidCharacters(keyedAlphabet, 1))
                     {
                         MessageBox.Show("Keyword '" + keyedAlphabet + "' contains invalid characters for this type of cipher.\nKeywords must contain only letters.", "Checkerboard Cipher", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                 }
-                else if ((num == 0x24) && !Module1.agph(keyedAlphabet, 3))
+                else if ((num == 0x24) && !Module1.hasValidCharacters(keyedAlphabet, 3))
                 {
                     MessageBox.Show("Keyword '" + keyedAlphabet + "' contains invalid characters for this type of cipher.\nKeywords must contain only letters.", "Checkerboard Cipher", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -82,43 +82,43 @@ namespace CryptoCrack
                 bestScore = 0;
                 // The caller's route limit is saved here and put back at the end, so this search
                 // leaves the shared setting as it found it.
-                int num3 = Module1.agno();
+                int num3 = Module1.getRouteCount();
                 // The first pass uses 8 routes, and gridWidth must be set before the rotations
                 // below run.
                 maximumRoutes = 8;
-                Module1.agnn(maximumRoutes);
+                Module1.setRouteCount(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
                 if (num == 0x19)
                 {
-                    keywordRoutes25 = Module1.agox(0x19);
+                    keywordRoutes25 = Module1.getRoutes(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.agox(num);
+                    keywordRoutes36 = Module1.getRoutes(num);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
                 rotateSquare(keyedAlphabet);
                 // The second pass repeats the same search with 48 routes.
                 maximumRoutes = 0x30;
-                Module1.agnn(maximumRoutes);
+                Module1.setRouteCount(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
                 if (num == 0x19)
                 {
-                    keywordRoutes25 = Module1.agox(0x19);
+                    keywordRoutes25 = Module1.getRoutes(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.agox(num);
+                    keywordRoutes36 = Module1.getRoutes(num);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
                 rotateSquare(keyedAlphabet);
-                Module1.agnn(num3);
+                Module1.setRouteCount(num3);
             }
         }
 

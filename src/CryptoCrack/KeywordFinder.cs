@@ -88,7 +88,7 @@ namespace CryptoCrack
             }
 
             // The progress bar maximum depends only on how many letters are being permuted.
-            Module1.agob(getMaxKeywordTrials(sortedUnusedLetters.Length));
+            Module1.setProgressMaximum(getMaxKeywordTrials(sortedUnusedLetters.Length));
             Application.DoEvents();
 
             // The search state is reset here, so no result of an earlier run is kept.
@@ -119,7 +119,7 @@ namespace CryptoCrack
         /// </summary>
         private static int getMaxKeywordTrials(int n)
         {
-            return n > 12 ? int.MaxValue : Module1.agpc(n);
+            return n > 12 ? int.MaxValue : Module1.factorial(n);
         }
 
         /// <summary>
@@ -136,13 +136,13 @@ namespace CryptoCrack
             }
             letters[n] = 0;
 
-            while (Module1.agop())
+            while (Module1.isSolverRunning())
             {
                 keywordType3Finder(insertCharsIntoKey(letters, keyedAlphabet));
                 keyTrials = keyTrials + 1;
                 if (keyTrials % 1000 == 0)
                 {
-                    Module1.agnf(keyTrials);
+                    Module1.setProgressValue(keyTrials);
                     Application.DoEvents();
                 }
                 if (!Module1.nextPermutation(letters, n))
@@ -150,7 +150,7 @@ namespace CryptoCrack
                     break;
                 }
             }
-            Module1.agnf(keyTrials);
+            Module1.setProgressValue(keyTrials);
         }
         
         /// <summary>
@@ -445,9 +445,9 @@ namespace CryptoCrack
 
             int startingLength = Options.getDefaultMinDictKeyLen();
             int endingLength = Options.getDefaultMaxDictKeyLen();
-            Module1.agob(Module1.agow(startingLength, endingLength, true, true));
+            Module1.setProgressMaximum(Module1.countDictionaryWords(startingLength, endingLength, true, true));
             string dictionaryDirectory = Options.getDefaultDictionaryPath();
-            string fileType = Module1.agnm();
+            string fileType = Module1.getKeywordLanguage();
             for (cl = startingLength; cl <= endingLength; cl++)
             {
                 // pattFile starts false and flips after each pass. The NonPat file is therefore
@@ -465,13 +465,13 @@ namespace CryptoCrack
                         currPath = dictionaryDirectory + "\\" + fileType + "\\NonPat" + Convert.ToString(cl) + ".txt";
                     }
 
-                    Module1.agoe(currPath);
+                    Module1.setStatusText(currPath);
 
                     if (System.IO.File.Exists(currPath))
                     {
-                        // agop returns true while the search may continue. False stops
+                        // isSolverRunning returns true while the search may continue. False stops
                         // both the word loop and the file loop.
-                        if (Module1.agop())
+                        if (Module1.isSolverRunning())
                         {
                             using (var fs = File.OpenRead(currPath))
                             {
@@ -549,11 +549,11 @@ namespace CryptoCrack
                                         // cost of DoEvents.
                                         if ((n - (n / 100 * 100)) == 0)
                                         {
-                                            Module1.agnf(n);
+                                            Module1.setProgressValue(n);
                                             Application.DoEvents();
                                         }
 
-                                        if (!Module1.agop())
+                                        if (!Module1.isSolverRunning())
                                         {
                                             break;
                                         }
@@ -563,7 +563,7 @@ namespace CryptoCrack
                         }
                     }
 
-                    if (!Module1.agop())
+                    if (!Module1.isSolverRunning())
                     {
                         break;
                     }
@@ -573,8 +573,8 @@ namespace CryptoCrack
 
             keywordResult = keywordResult + "Finished\r\n";
 
-            Module1.agoe("");
-            Module1.agnf(n);
+            Module1.setStatusText("");
+            Module1.setProgressValue(n);
             Application.DoEvents();
             return;
 

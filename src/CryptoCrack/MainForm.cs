@@ -283,10 +283,10 @@ namespace CryptoCrack
 		internal void applySettings()
 		{
 			this.Text = Options.getDefaultTitle();
-			Module1.agnl(Options.getDefaultKeywordLang());
-			Module1.agnj(Options.getDefaultPlainLang());
-			Module1.agnn(48);
-			Module1.agoq(mnuDictionarySearch.Checked);
+			Module1.setKeywordLanguage(Options.getDefaultKeywordLang());
+			Module1.setPlaintextLanguage(Options.getDefaultPlainLang());
+			Module1.setRouteCount(48);
+			Module1.setDictionarySearch(mnuDictionarySearch.Checked);
 			updateRecentFiles();
 		}
 
@@ -318,28 +318,28 @@ namespace CryptoCrack
 		private void statusTimer_Tick(object sender, EventArgs e)
 		{
 			lblStatus.Text = Module1.statusText;
-			int maximum = Math.Max(Module1.agoc(), 0);
+			int maximum = Math.Max(Module1.getProgressMaximum(), 0);
 			progressBar.Maximum = maximum;
-			progressBar.Value = Math.Min(Math.Max(Module1.agng(), 0), maximum);
+			progressBar.Value = Math.Min(Math.Max(Module1.getProgressValue(), 0), maximum);
 		}
 
 		private void MainForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Escape)
 			{
-				Module1.agmt();
+				Module1.stopSolving();
 			}
 		}
 
 		private void mnuStop_Click(object sender, EventArgs e)
 		{
-			Module1.agmt();
+			Module1.stopSolving();
 		}
 
 		private void mnuDictionarySearch_Click(object sender, EventArgs e)
 		{
 			mnuDictionarySearch.Checked = !mnuDictionarySearch.Checked;
-			Module1.agoq(mnuDictionarySearch.Checked);
+			Module1.setDictionarySearch(mnuDictionarySearch.Checked);
 		}
 
 		private void mnuOpen_Click(object sender, EventArgs e)
@@ -453,7 +453,7 @@ namespace CryptoCrack
 			WordSearch wordSearch = new WordSearch();
 			wordSearch.Left = Left + 30;
 			wordSearch.Top = Top + 30;
-			wordSearch.Text = mode + "... [" + Module1.agnk() + "]";
+			wordSearch.Text = mode + "... [" + Module1.getPlaintextLanguage() + "]";
 			wordSearch.searchExample.Text = example;
 			wordSearch.Show();
 			return wordSearch;
@@ -486,12 +486,12 @@ namespace CryptoCrack
 
 		private void mnuWordBreaks_Click(object sender, EventArgs e)
 		{
-			Module1.agoa();
+			Module1.beginSolve();
 			// only the plaintext before the first blank line: the key lines of a solve follow it
 			string[] parts = txtPlaintext.Text.Split(new[] { "\r\n\r\n" }, 2, StringSplitOptions.None);
 			parts[0] = WordSearch.getWordBreaks(parts[0]);
 			txtPlaintext.Text = string.Join("\r\n\r\n", parts);
-			Module1.agoi();
+			Module1.endSolve();
 		}
 
 		private void mnuKasiski_Click(object sender, EventArgs e)
@@ -504,9 +504,9 @@ namespace CryptoCrack
 		/// </summary>
 		internal string kasiski()
 		{
-			Module1.agoa();
+			Module1.beginSolve();
 			CTools.Kasiski(cipherText(), getValidChars(cipherText()));
-			Module1.agoi();
+			Module1.endSolve();
 			return CTools.getOutputText();
 		}
 
@@ -515,7 +515,7 @@ namespace CryptoCrack
 			string result = identifyCipher();
 			if (result.Length == 0)
 			{
-				Module1.agoe("No statistics data for " + Module1.agnk());
+				Module1.setStatusText("No statistics data for " + Module1.getPlaintextLanguage());
 				return;
 			}
 			showResults("Cipher Type Identification", result);
@@ -527,7 +527,7 @@ namespace CryptoCrack
 		/// </summary>
 		internal string identifyCipher()
 		{
-			CTools.UnknownCipherID(cipherText(), getValidChars(cipherText()), Module1.agnk());
+			CTools.UnknownCipherID(cipherText(), getValidChars(cipherText()), Module1.getPlaintextLanguage());
 			return CTools.getOutputText();
 		}
 
@@ -614,7 +614,7 @@ namespace CryptoCrack
 		/// </summary>
 		internal Form2 findKeyword(KeywordFinder dialog)
 		{
-			Module1.agoa();
+			Module1.beginSolve();
 			if (dialog.optK3.Checked)
 			{
 				KeywordFinder.keywordSearch(KeywordFinder.getAlphabet(), dialog.txtVariableText.Text, 3);
@@ -623,7 +623,7 @@ namespace CryptoCrack
 			{
 				KeywordFinder.keywordSearch(KeywordFinder.getAlphabet(), dialog.txtVariableText.Text);
 			}
-			Module1.agoi();
+			Module1.endSolve();
 			return showResults("Keyword Finder", KeywordFinder.getAllSolutions());
 		}
 
@@ -658,9 +658,9 @@ namespace CryptoCrack
 		internal Form2 findKeySquares(KeySquareFinder dialog)
 		{
 			int gridType = dialog.optGrid6.Checked ? 1 : dialog.optGrid7.Checked ? 2 : 0;
-			Module1.agoa();
+			Module1.beginSolve();
 			KeySquareFinder.keyWordSearch(dialog.txtRow.Text, dialog.txtColumn.Text, gridType);
-			Module1.agoi();
+			Module1.endSolve();
 			return showResults("Key Square Finder", KeySquareFinder.getAllSolutions());
 		}
 

@@ -10,7 +10,7 @@ namespace CryptoCrack
 		/// three when more than 40 elements are present. _Pred is not used; plain &lt; on signed
 		/// bytes decides the order.
 		/// </summary>
-		internal static unsafe void adyg(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void adyg(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 40)
@@ -27,7 +27,7 @@ namespace CryptoCrack
 				adyn(_First, _Mid, _Last, _Pred);
 			}
 		}
-		internal static unsafe std.od* adyh(std.od* c, sbyte** _Val1, sbyte** _Val2)
+		internal static unsafe std.pair* adyh(std.pair* c, sbyte** _Val1, sbyte** _Val2)
 		{
 			*(int*)c = *(int*)_Val1;
 			*(int*)((byte*)c + 4) = *(int*)_Val2;
@@ -45,7 +45,7 @@ namespace CryptoCrack
 		/// Repeatedly moves the heap maximum to the end and shrinks the range, leaving the range
 		/// sorted ascending.
 		/// </summary>
-		internal static unsafe void adyl(sbyte* _First, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void adyl(sbyte* _First, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 1)
@@ -64,7 +64,7 @@ namespace CryptoCrack
 		/// Insertion sort. An element smaller than the first is placed by shifting the whole prefix
 		/// up one with memmove, which allows the overlap.
 		/// </summary>
-		internal static unsafe void adym(sbyte* _First, sbyte* _Last, std.ie _Pred, sbyte* valueType)
+		internal static unsafe void adym(sbyte* _First, sbyte* _Last, std.less _Pred, sbyte* valueType)
 		{
 			if (_First == _Last)
 			{
@@ -101,7 +101,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Sorts the three pointed-to bytes so that *_First &lt;= *_Mid &lt;= *_Last.
 		/// </summary>
-		internal static unsafe void adyn(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void adyn(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			sbyte middle = *_Mid;
 			sbyte first = *_First;
@@ -128,7 +128,7 @@ namespace CryptoCrack
 		/// higher than the starting hole. With an even _Bottom, the last node has only a left
 		/// child, handled separately.
 		/// </summary>
-		internal static unsafe void adyo(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.ie _Pred)
+		internal static unsafe void adyo(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.less _Pred)
 		{
 			int top = _Hole;
 			int child = _Hole * 2 + 2;
@@ -173,7 +173,7 @@ namespace CryptoCrack
 			memmove((void*)destination, (void*)_First, (uint)count);
 			return destination;
 		}
-		internal static unsafe void adyr(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.ie _Pred)
+		internal static unsafe void adyr(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.less _Pred)
 		{
 			int parent = (_Hole - 1) / 2;
 			while (_Top < _Hole)
@@ -203,7 +203,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Moves the heap top to *_Dest, then fills the root with *_Val.
 		/// </summary>
-		internal static unsafe void adyu(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.ie _Pred, int* distanceType)
+		internal static unsafe void adyu(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.less _Pred, int* distanceType)
 		{
 			*_Dest = *_First;
 			adyo(_First, 0, (int)(_Last - _First), _Val, _Pred);
@@ -512,39 +512,39 @@ namespace CryptoCrack
 		{
 			cwx = false;
 		}
-		internal static unsafe void aflz()
+		internal static unsafe void initTrieNoChild()
 		{
-			cwp = -1;
+			trieNoChild = -1;
 		}
-		internal static unsafe void afma()
+		internal static unsafe void initTrieWordEnd()
 		{
-			cwn = 26;
+			trieWordEnd = 26;
 		}
-		internal static unsafe CScoring* afmb(CScoring* c)
+		internal static unsafe CScoring* constructScoring(CScoring* c)
 		{
 			return c;
 		}
-		internal static unsafe void afmc(CScoring* c)
+		internal static unsafe void destructScoring(CScoring* c)
 		{
 		}
 
-		internal static unsafe void afmq(string language)
+		internal static unsafe void loadWordTrie(string language)
 		{
 			bool isPattern = false;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
 			// The trie has 1,000,000 nodes of 27 ints. Columns 0-25 hold child node indexes and
-			// start as cwp, meaning no child. Column cwn is the end-of-word flag and starts at 0.
+			// start as trieNoChild, meaning no child. Column trieWordEnd is the end-of-word flag and starts at 0.
 			Globals.Trie = new int[1000000, 27];
 			for (int i = Globals.Trie.GetLowerBound(0); i <= Globals.Trie.GetUpperBound(0); i++)
 			{
 				for (int j = Globals.Trie.GetLowerBound(1); j <= Globals.Trie.GetUpperBound(1); j++)
 				{
-					Globals.Trie.SetValue(cwp, i, j);
+					Globals.Trie.SetValue(trieNoChild, i, j);
 				}
-				Globals.Trie.SetValue(0, i, cwn);
+				Globals.Trie.SetValue(0, i, trieWordEnd);
 			}
 			// Rows 0-25 are the root nodes, one per first letter, so the first free node is 26.
-			cwr = 26;
+			trieNextFreeNode = 26;
 			// Word lists are read for lengths 3 to 30. For each length the NonPat file is read
 			// before the Patt file, because isPattern starts false and flips after every pass.
 			// Missing files are skipped.
@@ -586,9 +586,9 @@ namespace CryptoCrack
 							{
 								// An empty line holds no word; a word takes at most one new node a letter, so it is added
 								// only while that many nodes are free.
-								if (lines[line].Length > 0 && cwr + lines[line].Length < Globals.Trie.GetUpperBound(0))
+								if (lines[line].Length > 0 && trieNextFreeNode + lines[line].Length < Globals.Trie.GetUpperBound(0))
 								{
-									afmr(lines[line].ToLower());
+									addWordToTrie(lines[line].ToLower());
 								}
 							}
 						}
@@ -600,11 +600,11 @@ namespace CryptoCrack
 
 		/// <summary>
 		/// The first letter selects a root row directly. Each later letter either follows an
-		/// existing child or takes the next free node from cwr. Letters outside a-z are skipped, so
+		/// existing child or takes the next free node from trieNextFreeNode. Letters outside a-z are skipped, so
 		/// "don't" is stored as "dont". A word whose first character is not a-z is not added at
 		/// all.
 		/// </summary>
-		internal static unsafe void afmr(string wrd)
+		internal static unsafe void addWordToTrie(string wrd)
 		{
 			string alphabet = "abcdefghijklmnopqrstuvwxyz";
 			string letter = wrd.Substring(0, 1);
@@ -616,7 +616,7 @@ namespace CryptoCrack
 				{
 					// A one-letter word has no child step, so the root row itself is marked as a
 					// word end.
-					Globals.Trie.SetValue(1, index, cwn);
+					Globals.Trie.SetValue(1, index, trieWordEnd);
 				}
 				else
 				{
@@ -626,17 +626,17 @@ namespace CryptoCrack
 						index = alphabet.IndexOf(letter);
 						if (index != -1)
 						{
-							if ((int)Globals.Trie.GetValue(node, index) == cwp)
+							if ((int)Globals.Trie.GetValue(node, index) == trieNoChild)
 							{
-								Globals.Trie.SetValue(cwr, node, index);
-								cwr = cwr + 1;
+								Globals.Trie.SetValue(trieNextFreeNode, node, index);
+								trieNextFreeNode = trieNextFreeNode + 1;
 							}
 							node = (int)Globals.Trie.GetValue(node, index);
 						}
 					}
 					// Only the final node is flagged, so prefixes of a word do not count as words
 					// unless they were added themselves.
-					Globals.Trie.SetValue(1, node, cwn);
+					Globals.Trie.SetValue(1, node, trieWordEnd);
 				}
 			}
 		}
@@ -647,7 +647,7 @@ namespace CryptoCrack
 		/// previous word. For example, "thecat" gives 9 + 9 = 18. Shorter matches advance one
 		/// character without scoring. A position with no match at all adds one miss.
 		/// </summary>
-		internal static unsafe int afms(sbyte* plain)
+		internal static unsafe int scorePlaintext(sbyte* plain)
 		{
 			sbyte* end = plain;
 			if (*plain != 0)
@@ -664,7 +664,7 @@ namespace CryptoCrack
 			int score = 0;
 			while (position < length)
 			{
-				int wordLength = afmt(length, position, plain);
+				int wordLength = longestWordAt(length, position, plain);
 				if (wordLength > 2)
 				{
 					score = wordLength * wordLength - misses + score;
@@ -689,26 +689,26 @@ namespace CryptoCrack
 		/// starting there, or 0 if none ends on the path. Only lowercase a-z is matched; any other
 		/// byte ends the walk.
 		/// </summary>
-		internal static unsafe int afmt(int buf_len, int n, sbyte* plain)
+		internal static unsafe int longestWordAt(int buf_len, int n, sbyte* plain)
 		{
 			int node = plain[n] - 97;
 			if ((uint)node <= 25u)
 			{
 				// The flag of the root node is the starting answer, so a stored one-letter word
 				// gives 1 even if no longer word follows.
-				int longest = Globals.Trie[node, cwn];
+				int longest = Globals.Trie[node, trieWordEnd];
 				int length = 1;
 				n++;
 				while (n < buf_len)
 				{
 					int letter = plain[n] - 97;
-					if ((uint)letter > 25u || Globals.Trie[node, letter] == cwp)
+					if ((uint)letter > 25u || Globals.Trie[node, letter] == trieNoChild)
 					{
 						break;
 					}
 					length++;
 					node = Globals.Trie[node, letter];
-					if (Globals.Trie[node, cwn] == 1)
+					if (Globals.Trie[node, trieWordEnd] == 1)
 					{
 						longest = length;
 					}
@@ -884,15 +884,15 @@ namespace CryptoCrack
 			bjk = 0;
 		}
 
-		internal static unsafe void agmt()
+		internal static unsafe void stopSolving()
 		{
-			cyv = false;
+			solvingFlag = false;
 		}
-		internal static unsafe void agmu()
+		internal static unsafe void clearDictionarySearch()
 		{
-			cyt = false;
+			dictionarySearchFlag = false;
 		}
-		internal static unsafe CSharedLibrary* agmv(CSharedLibrary* c)
+		internal static unsafe CSharedLibrary* constructSharedLibrary(CSharedLibrary* c)
 		{
 			return c;
 		}
@@ -906,13 +906,13 @@ namespace CryptoCrack
 		{
 			return cyx;
 		}
-		internal static void agnf(int trials)
+		internal static void setProgressValue(int trials)
 		{
-			czo = trials;
+			progressValue = trials;
 		}
-		internal static int agng()
+		internal static int getProgressValue()
 		{
-			return czo;
+			return progressValue;
 		}
 		internal static void agnh([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
 		{
@@ -923,31 +923,31 @@ namespace CryptoCrack
 		{
 			return cyr;
 		}
-		internal static unsafe void agnj(string language)
+		internal static unsafe void setPlaintextLanguage(string language)
 		{
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cze);
-			cze = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)plaintextLanguageAnsi);
+			plaintextLanguageAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
-		internal static unsafe string agnk()
+		internal static unsafe string getPlaintextLanguage()
 		{
-			return new string(cze);
+			return new string(plaintextLanguageAnsi);
 		}
-		internal static unsafe void agnl(string language)
+		internal static unsafe void setKeywordLanguage(string language)
 		{
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czf);
-			czf = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)keywordLanguageAnsi);
+			keywordLanguageAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
-		internal static unsafe string agnm()
+		internal static unsafe string getKeywordLanguage()
 		{
-			return new string(czf);
+			return new string(keywordLanguageAnsi);
 		}
-		internal static void agnn(int routes)
+		internal static void setRouteCount(int routes)
 		{
-			czn = routes;
+			routeCount = routes;
 		}
-		internal static int agno()
+		internal static int getRouteCount()
 		{
-			return czn;
+			return routeCount;
 		}
 		internal static void agnp([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool routes)
 		{
@@ -989,7 +989,7 @@ namespace CryptoCrack
 		/// Keeps only letters from the tip. The stored pointer refers to an unmanaged ANSI copy,
 		/// not the managed string.
 		/// </summary>
-		internal static unsafe void agnx(string tip)
+		internal static unsafe void setTip(string tip)
 		{
 			string text = "";
 			if (tip.Length > 0)
@@ -1002,42 +1002,42 @@ namespace CryptoCrack
 					}
 				}
 			}
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czd);
-			czd = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)tipAnsi);
+			tipAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
 		}
-		internal static unsafe sbyte* agny()
+		internal static unsafe sbyte* getTip()
 		{
-			return czd;
+			return tipAnsi;
 		}
-		internal static void agob(int maximumValue)
+		internal static void setProgressMaximum(int maximumValue)
 		{
-			czm = maximumValue;
+			progressMaximum = maximumValue;
 		}
-		internal static int agoc()
+		internal static int getProgressMaximum()
 		{
-			return czm;
+			return progressMaximum;
 		}
 		internal static int agod()
 		{
 			return czl;
 		}
-		internal static void agoo([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSolving)
+		internal static void setSolving([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSolving)
 		{
-			cyv = isSolving;
+			solvingFlag = isSolving;
 		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-		internal static bool agop()
+		internal static bool isSolverRunning()
 		{
-			return cyv;
+			return solvingFlag;
 		}
-		internal static void agoq([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isDictionary)
+		internal static void setDictionarySearch([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isDictionary)
 		{
-			cyt = isDictionary;
+			dictionarySearchFlag = isDictionary;
 		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-		internal static bool agor()
+		internal static bool isDictionarySearch()
 		{
-			return cyt;
+			return dictionarySearchFlag;
 		}
 		internal static void agos([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
 		{
@@ -1049,33 +1049,33 @@ namespace CryptoCrack
 			return cys;
 		}
 
-		// Shared solver state: cyv running, cyt dictionary search; czm/czo progress maximum/value;
-		// czn number of square routes; cwn/cwp/cwr end-of-word column, "no child" value and next free
-		// node of the word trie; cze/czf plaintext/keyword language; czd the tip.
-		internal static bool cyv, cyt, cys, cyr, cyx, cyy;
-		internal static int czm, czn, czo, czl, czp, cwn = 26, cwp = -1, cwr;
-		internal static unsafe sbyte* cze, czf, cyq, cyp, cyo, czd;
+		// Shared solver state: solvingFlag running, dictionarySearchFlag dictionary search; progressMaximum/progressValue progress maximum/value;
+		// routeCount number of square routes; trieWordEnd/trieNoChild/trieNextFreeNode end-of-word column, "no child" value and next free
+		// node of the word trie; plaintextLanguageAnsi/keywordLanguageAnsi plaintext/keyword language; tipAnsi the tip.
+		internal static bool solvingFlag, dictionarySearchFlag, cys, cyr, cyx, cyy;
+		internal static int progressMaximum, routeCount, progressValue, czl, czp, trieWordEnd = 26, trieNoChild = -1, trieNextFreeNode;
+		internal static unsafe sbyte* plaintextLanguageAnsi, keywordLanguageAnsi, cyq, cyp, cyo, tipAnsi;
 		// What the main window shows: the status text while a solve runs, and the best plaintext
 		// with its keys once the solve returns.
 		internal static string statusText = "";
 		internal static string solutionText = "";
 
-		internal static void agoe(string text)
+		internal static void setStatusText(string text)
 		{
 			statusText = text;
 		}
-		internal static void agoa()
+		internal static void beginSolve()
 		{
-			cyv = true;
-			czo = 0;
+			solvingFlag = true;
+			progressValue = 0;
 		}
-		internal static void agoi()
+		internal static void endSolve()
 		{
-			cyv = false;
+			solvingFlag = false;
 			statusText = "";
-			czo = 0;
+			progressValue = 0;
 		}
-		internal static unsafe void* anpp(uint size)
+		internal static unsafe void* allocateMemory(uint size)
 		{
 			byte* buffer = (byte*)Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
 			for (uint i = 0; i < size; i++)
@@ -1084,7 +1084,7 @@ namespace CryptoCrack
 			}
 			return buffer;
 		}
-		internal static unsafe void amfn(void* buffer)
+		internal static unsafe void freeMemory(void* buffer)
 		{
 			Marshal.FreeHGlobal((IntPtr)buffer);
 		}
@@ -1128,7 +1128,7 @@ namespace CryptoCrack
 		internal static void loadBruteForceDigraphs()
 		{
 			bruteForceDigraphs = null;
-			if (CTools.readStatisticsData(agnk()))
+			if (CTools.readStatisticsData(getPlaintextLanguage()))
 			{
 				bruteForceDigraphs = new int[26, 26];
 				for (int first = 0; first < 26; first++)
@@ -1141,7 +1141,7 @@ namespace CryptoCrack
 			}
 		}
 
-		// Scores a step of a brute force search: the word score (afms), and a twentieth of the digraph reference's
+		// Scores a step of a brute force search: the word score (scorePlaintext), and a twentieth of the digraph reference's
 		// value of each pair of neighbouring letters, which leads the search while the plaintext holds too few
 		// words to be scored by them.
 		internal static unsafe int bruteForceScore(sbyte* plain)
@@ -1157,7 +1157,7 @@ namespace CryptoCrack
 					}
 				}
 			}
-			return afms(plain) + digraphs / 20;
+			return scorePlaintext(plain) + digraphs / 20;
 		}
 
 		// Ends a brute force search: from its best keywords, every change of one keyword, then every two changes
@@ -1170,12 +1170,12 @@ namespace CryptoCrack
 			string[] best = (string[])keywords.Clone();
 			int bestScore = scoreKeys(best);
 			bool improved = true;
-			while (improved && agop())
+			while (improved && isSolverRunning())
 			{
 				improved = false;
 				for (int depth = 1; depth <= 2 && !improved; depth++)
 				{
-					for (int side = 0; side < best.Length && !improved && agop(); side++)
+					for (int side = 0; side < best.Length && !improved && isSolverRunning(); side++)
 					{
 						foreach (string first in keywordChanges(best[side], letters, maxKeyLength, hash))
 						{
@@ -1193,7 +1193,7 @@ namespace CryptoCrack
 								}
 							}
 							System.Windows.Forms.Application.DoEvents();
-							if (improved || !agop())
+							if (improved || !isSolverRunning())
 							{
 								break;
 							}
@@ -1237,10 +1237,10 @@ namespace CryptoCrack
 		/// Estimates the number of words in the selected dictionary files. Each line is taken as i
 		/// letters plus a two-byte line break, so a 5000-byte NonPat3 file counts as 1000 words.
 		/// </summary>
-		internal static unsafe int agow(int minKeyLength, int maxKeyLength, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countNonPatt, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countPatt)
+		internal static unsafe int countDictionaryWords(int minKeyLength, int maxKeyLength, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countNonPatt, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countPatt)
 		{
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			string language = new string(czf);
+			string language = new string(keywordLanguageAnsi);
 			int total = 0;
 			for (int i = minKeyLength; i <= maxKeyLength; i++)
 			{
@@ -1281,16 +1281,16 @@ namespace CryptoCrack
 			return total;
 		}
 
-		internal static Array agox(int gridSize)
+		internal static Array getRoutes(int gridSize)
 		{
-			return agpb(Array.CreateInstance(typeof(int), czn, gridSize), czn, gridSize);
+			return buildRoutes(Array.CreateInstance(typeof(int), routeCount, gridSize), routeCount, gridSize);
 		}
 
 		/// <summary>
 		/// Copies grid source into grid target flipped top to bottom, so row r of the square grid
 		/// of side width goes to row width-1-r. Both grids are stored row-major in one route row.
 		/// </summary>
-		internal static void agoy(Array routes, int width, int source, int target)
+		internal static void flipRouteTopToBottom(Array routes, int width, int source, int target)
 		{
 			int half = width / 2;
 			if (0 < half)
@@ -1343,7 +1343,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Copies grid source into target mirrored left to right within each row.
 		/// </summary>
-		internal static void agoz(Array routes, int width, int source, int target)
+		internal static void flipRouteLeftToRight(Array routes, int width, int source, int target)
 		{
 			if (0 < width)
 			{
@@ -1372,7 +1372,7 @@ namespace CryptoCrack
 		/// Copies grid source into target rotated a quarter turn clockwise. Target row c is source
 		/// column c read from bottom to top.
 		/// </summary>
-		internal static void agpa(Array routes, int gridSize, int source, int target)
+		internal static void rotateRouteClockwise(Array routes, int gridSize, int source, int target)
 		{
 			int column = 0;
 			if (0 < gridSize)

@@ -122,11 +122,11 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void adyb(sbyte* _First, sbyte* _Last, int _Ideal, std.ie _Pred)
+		internal static void adyb(sbyte* _First, sbyte* _Last, int _Ideal, std.less _Pred)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void adyp(sbyte* _First, sbyte* _Last, std.ie _Pred)
+		internal static void adyp(sbyte* _First, sbyte* _Last, std.less _Pred)
 		{
 			throw new NotSupportedException();
 		}

@@ -28,8 +28,8 @@ internal unsafe partial class Module1
    uint size;
    if (count <= 1073741823) size = count * 4;
    else size = 0xffffffff;
-   sortedKey = (sbyte*)anpp((uint)(*(((int*)c) + 2) + 1));
-   order = (int*)anpp(size);
+   sortedKey = (sbyte*)allocateMemory((uint)(*(((int*)c) + 2) + 1));
+   order = (int*)allocateMemory(size);
 
    // Starts from the identity order so each swap of letters carries the original column index with
    // it.
@@ -64,8 +64,8 @@ internal unsafe partial class Module1
       *(sortedColumnOrder + *(order+i)) = (sbyte) (i + 49);
    *(sortedColumnOrder + *(((int*)c)+2)) = 0;
 
-   amfn(order);
-   amfn(sortedKey);
+   freeMemory(order);
+   freeMemory(sortedKey);
 }
 
 /// <summary>
@@ -216,7 +216,7 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
    	}
 
     // The ANSI copy is held in unmanaged memory for the whole search and is released with
-    // FreeHGlobal at the end, while the keyword buffer goes back through amfn.
+    // FreeHGlobal at the end, while the keyword buffer goes back through freeMemory.
     cipherptr = Marshal.StringToHGlobalAnsi(originalCipher);
     cipher = (sbyte*)cipherptr.ToPointer();
     pcipher = cipher;
@@ -228,8 +228,8 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
         while (*pcipher != 0);
     j = ((int)pcipher - (int)cipher);
     *(((int*)c) + 1) = j;
-    sortedkeyword = (sbyte*)anpp((uint)(j + 1));
-	agoa();
+    sortedkeyword = (sbyte*)allocateMemory((uint)(j + 1));
+	beginSolve();
     *(((int*)c) + 36) = (int)cipher;
     *(((int*)c) + 37) = (int)sortedkeyword;
     *(((int*)c) + 2) = cipherType;
@@ -246,7 +246,7 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
             rgg(c);
          else
          {
-			afml(agnm());
+			afml(getKeywordLanguage());
 			rgl(c);
 			int w;
 			for (w=0; w<2; ++w)
@@ -256,22 +256,22 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
 					choice = "Testing A=0, Z=25";
 				else
 					choice = "Testing A=1, Z=26";
-				agoe(choice);
+				setStatusText(choice);
 				rgc(c, w);
 			}
-			agoe("");
+			setStatusText("");
 		 }
     }
     else
     {
-        // A supplied keyword is used only when agpg accepts it with argument 14.
-        if (agpg(userKeyword, 14))
+        // A supplied keyword is used only when checkValidCharacters accepts it with argument 14.
+        if (checkValidCharacters(userKeyword, 14))
             rgh(c, userKeyword);
 	}
-    agoi();
+    endSolve();
     System.IntPtr freecipherptr = new IntPtr((void*)cipher);
     Marshal.FreeHGlobal(freecipherptr);
-    amfn(sortedkeyword);
+    freeMemory(sortedkeyword);
 }
 
 /// <summary>
@@ -576,10 +576,10 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
         while (*((sbyte*)pcipher) != 0);
     en = (((int)pcipher) - ((int)cipherVal));
     *((int*)c) = en;
-    *(((int*)c) + 263) = (int)anpp((uint)(en + 1));
+    *(((int*)c) + 263) = (int)allocateMemory((uint)(en + 1));
 
     *(((int*)c) + 8) = 0;
- 	agoa();
+ 	beginSolve();
 
     if (period > 0)
     {
@@ -603,13 +603,13 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
 
     // Allocates one row buffer per key length 0..maxkeylength, each sized for the longest column
     // at the minimum length n plus room for a terminator. All of them are freed at the end.
-    pp = (sbyte**)anpp(size);
+    pp = (sbyte**)allocateMemory(size);
 
     j = 0;
     if (0 < maxkeylength + 1)
         do
         {
-            buffer = (int)anpp((uint)(*((int*)c) / n + 2));
+            buffer = (int)allocateMemory((uint)(*((int*)c) / n + 2));
             *(((int*)pp) + j) = buffer;
             j++;
         }
@@ -626,14 +626,14 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
         {
             do
             {
-                if (agop())
+                if (isSolverRunning())
                 {
                     keyLength = *(((int*)c) + 1);
                     // Skips lengths that divide the cipher evenly, since that would be a complete
                     // rectangle and not an incomplete one.
                     if (*((int*)c) % keyLength != 0)
                     {
-                        agoe("Testing key length " + Convert.ToString(keyLength));
+                        setStatusText("Testing key length " + Convert.ToString(keyLength));
                         m = (*(((int*)c) + 1));         // first key element to be permuted
                         to = (uint)*((int*)c);          // length of cipher
                         // For length 7 and 45 characters, temp = 6 gives short columns of 6 and
@@ -677,7 +677,7 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
         agog("");
     }
     else
-    if (!agph(userKeyword, 1) && !agph(userKeyword, 2))
+    if (!hasValidCharacters(userKeyword, 1) && !hasValidCharacters(userKeyword, 2))
     {
         MessageBox.Show(string.Concat(string.Concat("Keyword '", userKeyword), 
 		"' contains invalid characters\n" +
@@ -688,22 +688,22 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
     {
         sgj(c, userKeyword.ToUpper());
         *(((int*)c) + 8) = 1;
-        agnf(1);
+        setProgressValue(1);
     }
 
     // The unmanaged cipher copy is freed even when the search stopped early, so the pointer stored
     // at offset 264 becomes invalid after this point.
     System.IntPtr freecipherptr = new IntPtr(*(((int *)c) + 264));
     Marshal.FreeHGlobal(freecipherptr);
-    agoi();
+    endSolve();
     for (j = 0; j < maxkeylength + 1; j++)
     {
-        amfn((void*)*(((int*)pp) + j));
+        freeMemory((void*)*(((int*)pp) + j));
         *(((int*)pp) + j) = 0;
     }
 
-    amfn(pp);
-    amfn((void*)*(((int*)c) + 263));
+    freeMemory(pp);
+    freeMemory((void*)*(((int*)c) + 263));
     *(((int*)c) + 263) = 0;
 }
 
@@ -824,7 +824,7 @@ internal static unsafe void sun(CInterruptedKey* c)
 
 /// <summary>
 /// For each key length it reads the NonPat file and then the Patt file from the dictionary folder,
-/// passing each word, cut to 8 characters, to suq. It stops at every level as soon as agop returns
+/// passing each word, cut to 8 characters, to suq. It stops at every level as soon as isSolverRunning returns
 /// false.
 /// </summary>
 internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
@@ -842,10 +842,10 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
 
     System.Text.Encoding encoding = System.Text.Encoding.Default;
 
-    agob(agow(minKeyLength, maxKeyLength, true, true));
+    setProgressMaximum(countDictionaryWords(minKeyLength, maxKeyLength, true, true));
 
     string dwdp = CryptoCrack.Options.getDefaultDictionaryPath();
-	string mname = agnm();
+	string mname = getKeywordLanguage();
     keyLength = minKeyLength;
 
     while (keyLength <= maxKeyLength)
@@ -875,9 +875,9 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
                 nonPatParts[5] = ".txt";
                 fileName = string.Concat(nonPatParts);
             }
-            agoe(fileName);
+            setStatusText(fileName);
 
-			if (System.IO.File.Exists(fileName) && agop())
+			if (System.IO.File.Exists(fileName) && isSolverRunning())
 			{	
                 System.IO.FileStream stream = System.IO.File.OpenRead(fileName);
                 try
@@ -898,10 +898,10 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
                         // keeps the form responsive while the dictionary is read.
                         if ((filenum - filenum / 10 * 10) == 0)
                         {
-                            agnf(filenum);
+                            setProgressValue(filenum);
                             Application.DoEvents();
                         }
-	                    if (!agop()) break;
+	                    if (!isSolverRunning()) break;
                         lineIndex++;
                     }
                 }
@@ -914,16 +914,16 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
                 }
             }
 
-	        if (!agop()) break;
+	        if (!isSolverRunning()) break;
 
 	        pattern = !pattern;
         }
-		if (!agop()) break;
+		if (!isSolverRunning()) break;
         keyLength++;
     }
 
-    agoe("");
-    agnf(filenum);
+    setStatusText("");
+    setProgressValue(filenum);
     Application.DoEvents();
 }
 
@@ -1082,7 +1082,7 @@ internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
     string fileName;
     int pass;
 
-    string dwdp = agnk();
+    string dwdp = getPlaintextLanguage();
    
     string mnom = CryptoCrack.Options.getDefaultDictionaryPath();
     for (pass = 0; pass < 2; pass++)
@@ -1109,7 +1109,7 @@ internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
             nonPatParts[5] = ".txt";
             fileName = string.Concat(nonPatParts);
         }
-        agoe(fileName);
+        setStatusText(fileName);
         if (System.IO.File.Exists(fileName))
         {
             System.IO.FileStream stream = System.IO.File.OpenRead(fileName);

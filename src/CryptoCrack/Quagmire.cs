@@ -161,15 +161,15 @@ namespace CryptoCrack
 			this.cipherType = type;
 			this.keyLength = period;
 			Quagmire.cipherLength = cipher.Length;
-			Module1.agoa();
-			Module1.agoe("Reading keywords");
+			Module1.beginSolve();
+			Module1.setStatusText("Reading keywords");
 			// text is the plain keyword, text2 the cipher keyword. The first keyword typed keys the
 			// cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
 			// ",GARDEN" leaves the plain keyword to the dictionary. A run of delimiters, as the comma and
 			// space of "CASTLE, GARDEN", splits once.
 			string[] array = System.Text.RegularExpressions.Regex.Split(userKeyword.Trim().ToUpper(), @"[ ,:\-/\\]+");
-			string text = Module1.agpt(array[0]);
-			string text2 = (array.Length > 1) ? Module1.agpt(array[1]) : "";
+			string text = Module1.foldAccents(array[0]);
+			string text2 = (array.Length > 1) ? Module1.foldAccents(array[1]) : "";
 			if (type == 2 || type == 3)
 			{
 				text2 = text;
@@ -183,12 +183,12 @@ namespace CryptoCrack
 				{
 					foreach (string text3 in new string[] { "\\NonPat", "\\Patt" })
 					{
-						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.agnm() + text3 + Convert.ToString(i) + ".txt";
+						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.getKeywordLanguage() + text3 + Convert.ToString(i) + ".txt";
 						if (File.Exists(path))
 						{
 							foreach (string keyword in File.ReadAllLines(path))
 							{
-								list.Add(Module1.agpt(keyword));
+								list.Add(Module1.foldAccents(keyword));
 							}
 						}
 					}
@@ -197,18 +197,18 @@ namespace CryptoCrack
 			// The keyword "" gives the straight alphabet.
 			List<string> list2 = (type == 1) ? new List<string> { "" } : ((text2.Length > 0) ? new List<string> { text2 } : list);
 			List<string> list3 = (type == 2) ? new List<string> { "" } : ((text.Length > 0) ? new List<string> { text } : list);
-			sbyte* ptr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			sbyte* ptr = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
 			for (int i = 0; i < Quagmire.cipherLength; i++)
 			{
 				ptr[i] = (sbyte)cipher[i];
 			}
-			this.cipherPtr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
-			this.plain = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
-			int* plainScore = (int*)Module1.anpp((uint)(Quagmire.cipherLength * 4));
-			this.keyAlignment = (int*)Module1.anpp((uint)(period * 4));
-			sbyte* ptr2 = (sbyte*)Module1.anpp(27u);
-			sbyte* ptr3 = (sbyte*)Module1.anpp(27u);
-			this.plainAlphabetPtr = (sbyte*)Module1.anpp(27u);
+			this.cipherPtr = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
+			this.plain = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
+			int* plainScore = (int*)Module1.allocateMemory((uint)(Quagmire.cipherLength * 4));
+			this.keyAlignment = (int*)Module1.allocateMemory((uint)(period * 4));
+			sbyte* ptr2 = (sbyte*)Module1.allocateMemory(27u);
+			sbyte* ptr3 = (sbyte*)Module1.allocateMemory(27u);
+			this.plainAlphabetPtr = (sbyte*)Module1.allocateMemory(27u);
 			void setAlphabet(sbyte* alphabet, string keyword)
 			{
 				string text4 = "";
@@ -225,8 +225,8 @@ namespace CryptoCrack
 				}
 			}
 			setAlphabet(this.plainAlphabetPtr, "");
-			Module1.agoe("Loading the plaintext dictionary");
-			Module1.afmq(Module1.agnk());
+			Module1.setStatusText("Loading the plaintext dictionary");
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
 			// Within a period column the tip's plain letters stand as far apart in the plain alphabet as
 			// their cipher letters in the cipher alphabet. With both keywords from the dictionary, the
 			// plain keywords are indexed by the distances they give between the tip letters of each
@@ -236,7 +236,7 @@ namespace CryptoCrack
 				string text4 = "";
 				for (int i = period; i < Quagmire.tipText.Length; i++)
 				{
-					text4 += (char)((Module1.asjw(alphabet, letters[i]) - Module1.asjw(alphabet, letters[i - period]) + 26) % 26 + 65);
+					text4 += (char)((Module1.strchr(alphabet, letters[i]) - Module1.strchr(alphabet, letters[i - period]) + 26) % 26 + 65);
 				}
 				return text4;
 			}
@@ -256,13 +256,13 @@ namespace CryptoCrack
 				}
 			}
 			// A pruned search counts its progress in cipher keywords.
-			Module1.agob(flag2 ? list2.Count : (int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
-			Module1.agoe("Searching keywords");
+			Module1.setProgressMaximum(flag2 ? list2.Count : (int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
+			Module1.setStatusText("Searching keywords");
 			int num = int.MinValue;
 			int num2 = 0;
 			string text5 = "";
 			string keys = "";
-			for (int j = 0; j < list2.Count && Module1.agop(); j++)
+			for (int j = 0; j < list2.Count && Module1.isSolverRunning(); j++)
 			{
 				setAlphabet(ptr3, list2[j]);
 				// Rewrites the cipher as the straight letters at the places of its letters in the
@@ -274,7 +274,7 @@ namespace CryptoCrack
 				{
 					list4 = new List<string>();
 				}
-				for (int k = 0; k < list4.Count && Module1.agop(); k++)
+				for (int k = 0; k < list4.Count && Module1.isSolverRunning(); k++)
 				{
 					setAlphabet(ptr2, list4[k]);
 					this.getOffsetAlignments(ptr2, this.plainAlphabetPtr, tipLocation);
@@ -286,13 +286,13 @@ namespace CryptoCrack
 					{
 						this.decryptDictionary(ptr2, this.plainAlphabetPtr, this.plain, plainScore, 0);
 					}
-					int score = Module1.afms(this.plain);
+					int score = Module1.scorePlaintext(this.plain);
 					if (score > num)
 					{
 						num = score;
 						text5 = new string(this.plain);
 						// The indicator: in each column the cipher letter that plain A gives.
-						int num3 = (int)(Module1.asjw(ptr2, 65) - ptr2);
+						int num3 = (int)(Module1.strchr(ptr2, 65) - ptr2);
 						string text6 = "";
 						for (int m = 0; m < period; m++)
 						{
@@ -303,13 +303,13 @@ namespace CryptoCrack
 					num2++;
 					if (num2 % 200 == 0)
 					{
-						Module1.agnf(flag2 ? j : num2);
+						Module1.setProgressValue(flag2 ? j : num2);
 						Application.DoEvents();
 					}
 				}
 				if (flag2 && j % 200 == 0)
 				{
-					Module1.agnf(j);
+					Module1.setProgressValue(j);
 					Application.DoEvents();
 				}
 			}
@@ -317,15 +317,15 @@ namespace CryptoCrack
 			{
 				Module1.publishSolution(text5, keys);
 			}
-			Module1.agoi();
-			Module1.amfn(ptr);
-			Module1.amfn(this.cipherPtr);
-			Module1.amfn(this.plain);
-			Module1.amfn(plainScore);
-			Module1.amfn(this.keyAlignment);
-			Module1.amfn(ptr2);
-			Module1.amfn(ptr3);
-			Module1.amfn(this.plainAlphabetPtr);
+			Module1.endSolve();
+			Module1.freeMemory(ptr);
+			Module1.freeMemory(this.cipherPtr);
+			Module1.freeMemory(this.plain);
+			Module1.freeMemory(plainScore);
+			Module1.freeMemory(this.keyAlignment);
+			Module1.freeMemory(ptr2);
+			Module1.freeMemory(ptr3);
+			Module1.freeMemory(this.plainAlphabetPtr);
 		}
 
 		/// <summary>
@@ -377,7 +377,7 @@ namespace CryptoCrack
 			while (i < Quagmire.cipherLength)
 			{
 				int num2 = this.cipherPtr[i];
-				int num3 = (int)(Module1.asjw(alphabet, num2) - alphabet) / sizeof(sbyte);
+				int num3 = (int)(Module1.strchr(alphabet, num2) - alphabet) / sizeof(sbyte);
 				// Adding 32 turns the key letter from upper to lower case, so plainScore holds 0
 				// for 'a' up to 25 for 'z'.
 				plain[i] = (sbyte)(key[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
@@ -492,9 +492,9 @@ namespace CryptoCrack
 				do
 				{
 					int num3 = (int)Quagmire.tipText[num];
-					int num4 = (int)(Module1.asjw(plainAlphabet, num3) - plainAlphabet) / sizeof(sbyte);
+					int num4 = (int)(Module1.strchr(plainAlphabet, num3) - plainAlphabet) / sizeof(sbyte);
 					int num5 = (int)this.cipherPtr[num + num2];
-					int num6 = (int)(Module1.asjw(cipherAlphabet, num5) - cipherAlphabet) / sizeof(sbyte);
+					int num6 = (int)(Module1.strchr(cipherAlphabet, num5) - cipherAlphabet) / sizeof(sbyte);
 					// Stored by cipher column so the value lines up with keyAlignment[num] in the
 					// decrypt helpers; e.g. plain index 4 over cipher index 1 gives (4 - 1 + 25) %
 					// 26 = 2.
@@ -532,7 +532,7 @@ namespace CryptoCrack
 			while (i < Quagmire.cipherLength)
 			{
 				int num2 = this.cipherPtr[i];
-				int num3 = (int)(Module1.asjw(cipherKey, num2) - cipherKey) / sizeof(sbyte);
+				int num3 = (int)(Module1.strchr(cipherKey, num2) - cipherKey) / sizeof(sbyte);
 				plain[i] = (sbyte)(plainKey[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
 				num++;
 				plainScore[i] = (int)plain[i] - 97;

@@ -395,7 +395,7 @@ namespace CryptoCrack
                 else
                 {
                     //check for valid sudoku characters
-                    if (!Module1.agph(s, 11))
+                    if (!Module1.hasValidCharacters(s, 11))
                     {
                         MessageBox.Show("Sudoku puzzle contains invalid characters.\nOnly letters and numbers can be entered." + "\n", "Sudoku Solver", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }

@@ -167,7 +167,7 @@ namespace CryptoCrack
           // A keyword keeps only its letters A to Z, as the tip does; one left empty is unknown.
           for (int keyNum = 0; keyNum < userKeywords.Length; keyNum++)
           {
-            userKeywords[keyNum] = new string(Module1.agpt(userKeywords[keyNum]).Where(c => c >= 'A' && c <= 'Z').ToArray());
+            userKeywords[keyNum] = new string(Module1.foldAccents(userKeywords[keyNum]).Where(c => c >= 'A' && c <= 'Z').ToArray());
           }
         }
         // The ANSI copy is freed after the solve through cipherTextPtr. The plaintext buffer has a
@@ -182,8 +182,8 @@ namespace CryptoCrack
         charCount = (int)(cipherEndPtr - cipherTextPtr);
         cipherLength = charCount;
         cipherPtr = cipherTextPtr;
-        plainTextPtr = (sbyte*)Module1.anpp((uint)(charCount + 1));
-        Module1.agoa();
+        plainTextPtr = (sbyte*)Module1.allocateMemory((uint)(charCount + 1));
+        Module1.beginSolve();
         plainPtr = plainTextPtr;
         createKeyedAlphabets(userKeywords);
         bestKeyLeft = "";
@@ -202,31 +202,31 @@ namespace CryptoCrack
         {
           // Each step checks whether the solver is still running, so the user can stop it between
           // searches.
-          if (Module1.agop())
+          if (Module1.isSolverRunning())
           {
-            Module1.agoe("Searching for left keys");
+            Module1.setStatusText("Searching for left keys");
             getLettersInSameRowCol(leftSqr, ref rowText, ref columnText, nextLeftRow, nextLeftColumn);
             getPossibleKeywords(rowText, columnText);
             numberOfLeftKeys = searchDictionary(possibleKeysLeft, userKeywords[0], "left");
           }
-          if (Module1.agop())
+          if (Module1.isSolverRunning())
           {
-            Module1.agoe("Searching for top keys");
+            Module1.setStatusText("Searching for top keys");
             getLettersInSameRowCol(topSqr, ref rowText, ref columnText, nextTopRow, nextTopColumn);
             getPossibleKeywords(rowText, columnText);
             numberOfTopKeys = searchDictionary(possibleKeysTop, userKeywords[1], "top");
           }
         }
-        if (Module1.agop())
+        if (Module1.isSolverRunning())
         {
-          Module1.agoe("Searching for base keys");
+          Module1.setStatusText("Searching for base keys");
           findBaseKeys(numberOfLeftKeys, numberOfTopKeys);
           getPossibleBaseKeywords(numberOfLeftKeys, numberOfTopKeys, userKeywords[2]);
         }
-        Module1.agoi();
+        Module1.endSolve();
         cipherTextLocal = new IntPtr((void*)cipherTextPtr);
         Marshal.FreeHGlobal(cipherTextLocal);
-        Module1.amfn((void*)plainTextPtr);
+        Module1.freeMemory((void*)plainTextPtr);
         if (getLastUsedShowTable() == true)
         {
           showTable(parentLeft, parentTop, tipLocation);
@@ -1073,19 +1073,19 @@ namespace CryptoCrack
       int totalWords = 0;
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Module1.agow(keyMinimum, keyMaximum, true, true);
-      Module1.agob(keyLength);
-      int patternCount = Module1.agno();
+      int keyLength = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
+      Module1.setProgressMaximum(keyLength);
+      int patternCount = Module1.getRouteCount();
       // Dimension 0 holds the keyword and dimension 1 its 25-letter keyed alphabet. Only
       // GetUpperBound(1) entries are filled, so the last slot stays null and acts as the end
       // marker for getNumberOfKeys.
       int squareHeight = square.GetUpperBound(1) + 1;
       Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * squareHeight);
-      Array patternList = Module1.agox(25);
+      Array patternList = Module1.getRoutes(25);
       if (givenKeyword.Length > 0)
       {
         // A typed keyword is cleaned like the dictionary words, with the missing letter made the paired one.
-        givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
+        givenKeyword = Module1.foldAccents(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
         // The alphabet has no J, which gives 25 letters for a 5x5 square.
         keywordAlphabet = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
         if (square.GetUpperBound(1) > 0)
@@ -1093,7 +1093,7 @@ namespace CryptoCrack
           square.SetValue(givenKeyword, 0, 0);
           square.SetValue(keywordAlphabet, 1, 0);
           tempWordCount = 1;
-          Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+          Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
         }
         altKeywordAlphabet = keywordAlphabet;
         // Pattern 0 is the keyed alphabet as it stands. Patterns 1 and up re-order its 25 letters
@@ -1110,7 +1110,7 @@ namespace CryptoCrack
             square.SetValue(givenKeyword, 0, tempWordCount);
             square.SetValue(keywordAlphabet, 1, tempWordCount);
             tempWordCount++;
-            Module1.agoe("Possible keyword: " + givenKeyword);
+            Module1.setStatusText("Possible keyword: " + givenKeyword);
           }
         }
       }
@@ -1119,7 +1119,7 @@ namespace CryptoCrack
       {
         for (int wordCount = 0; wordCount <= keyedAlphabets.GetUpperBound(1); wordCount++)
         {
-          if (Module1.agop())
+          if (Module1.isSolverRunning())
           {
             keywordAlphabet = keyedAlphabets.GetValue(1, wordCount).ToString();
             if (testKeyedAlphabet(keywordAlphabet, 5))
@@ -1129,7 +1129,7 @@ namespace CryptoCrack
                 square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
                 square.SetValue(keywordAlphabet, 1, tempWordCount);
                 tempWordCount++;
-                Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
+                Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
               }
             }
 
@@ -1148,7 +1148,7 @@ namespace CryptoCrack
                   square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
                   square.SetValue(keywordAlphabet, 1, tempWordCount);
                   tempWordCount++;
-                  Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
+                  Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
                 }
               }
             }
@@ -1156,14 +1156,14 @@ namespace CryptoCrack
             // Progress is updated, and the UI pumped, only once every 200 words to limit overhead.
             if (totalWords - totalWords / 200 * 200 == 0)
             {
-              Module1.agnf(totalWords);
+              Module1.setProgressValue(totalWords);
               Application.DoEvents();
             }
           }
         }
       }
-      Module1.agoe("");
-      Module1.agnf(totalWords);
+      Module1.setStatusText("");
+      Module1.setProgressValue(totalWords);
       Application.DoEvents();
       return tempWordCount;
     }
@@ -1498,12 +1498,12 @@ namespace CryptoCrack
       getLettersInSameRowCol(baseSqr, ref rowText, ref columnText, nextLeftRow, nextTopColumn);
       getPossibleKeywords(rowText, columnText);
       int baseCount = searchDictionary(possibleKeysBase, baseKeyword, "base");
-      Module1.afmq(Module1.agnk());
-      Module1.agob(leftCount);
-      for (int leftKeyNum = 0; leftKeyNum < leftCount && Module1.agop(); leftKeyNum++)
+      Module1.loadWordTrie(Module1.getPlaintextLanguage());
+      Module1.setProgressMaximum(leftCount);
+      for (int leftKeyNum = 0; leftKeyNum < leftCount && Module1.isSolverRunning(); leftKeyNum++)
       {
         leftKey = possibleKeysLeft.GetValue(1, leftKeyNum).ToString();
-        Module1.agoe("Testing left keyword: " + possibleKeysLeft.GetValue(0, leftKeyNum));
+        Module1.setStatusText("Testing left keyword: " + possibleKeysLeft.GetValue(0, leftKeyNum));
         for (int topKeyNum = 0; topKeyNum < topCount; topKeyNum++)
         {
           topKey = possibleKeysTop.GetValue(1, topKeyNum).ToString();
@@ -1528,7 +1528,7 @@ namespace CryptoCrack
             if (isLinkValid)
             {
               decrypt(leftKey, topKey, baseKey, 5);
-              score = Module1.afms(plainPtr);
+              score = Module1.scorePlaintext(plainPtr);
               if (score > bestScore)
               {
                 bestScore = score;
@@ -1541,7 +1541,7 @@ namespace CryptoCrack
             }
           }
         }
-        Module1.agnf(leftKeyNum + 1);
+        Module1.setProgressValue(leftKeyNum + 1);
         Application.DoEvents();
       }
       if (bestScore > int.MinValue)
@@ -1571,8 +1571,8 @@ namespace CryptoCrack
       newCharacter = Options.getDefaultPairedGridLetter();
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Module1.agow(keyMinimum, keyMaximum, true, true);
-      Module1.agob(keyLength);
+      int keyLength = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
+      Module1.setProgressMaximum(keyLength);
       int keyCount = 0;
       for (wordCounter = 0; wordCounter <= userKeywords.GetUpperBound(0); wordCounter++)
       {
@@ -1596,7 +1596,7 @@ namespace CryptoCrack
         keyAction = userKeywords.GetValue(wordCounter).ToString();
         if (keyAction.Length > 0)
         {
-          keyAction = Module1.agpt(keyAction);
+          keyAction = Module1.foldAccents(keyAction);
           if (keyAction.Contains(padCharacter))
           {
             keyAction = keyAction.Replace(padCharacter, newCharacter);
@@ -1612,7 +1612,7 @@ namespace CryptoCrack
           if (!WordListFileLoaded)
           {
             string keyPath = Options.getDefaultDictionaryPath();
-            string keyFile = Module1.agnm();
+            string keyFile = Module1.getKeywordLanguage();
             for (int letterMax = keyMinimum; letterMax <= keyMaximum; letterMax++)
             {
               for (int sectionCounter = 0; sectionCounter < 2; sectionCounter++)
@@ -1627,7 +1627,7 @@ namespace CryptoCrack
                 {
                   filename = keyPath + "\\" + keyFile + "\\" + "NonPat" + Convert.ToString(letterMax) + ".txt";
                 }
-                Module1.agoe(filename);
+                Module1.setStatusText(filename);
                 if (File.Exists(filename))
                 using (FileStream wordListFileStream = File.OpenRead(filename))
                 {
@@ -1635,7 +1635,7 @@ namespace CryptoCrack
                   for (keyHeight = fileEntries.GetLowerBound(0); keyHeight <= fileEntries.GetUpperBound(0); keyHeight++)
                   {
                     keyAction = fileEntries[keyHeight];
-                    keyAction = Module1.agpt(keyAction);
+                    keyAction = Module1.foldAccents(keyAction);
                     if (keyAction.Contains(padCharacter))
                     {
                       keyAction = keyAction.Replace(padCharacter, newCharacter);
@@ -1648,7 +1648,7 @@ namespace CryptoCrack
                     // Progress is updated once every 800 words.
                     if (wordTally - wordTally / 800 * 800 == 0)
                     {
-                      Module1.agnf(wordTally);
+                      Module1.setProgressValue(wordTally);
                       Application.DoEvents();
                     }
                   }
@@ -1660,8 +1660,8 @@ namespace CryptoCrack
           WordListFileLoaded = true;
         }
       }
-      Module1.agoe("");
-      Module1.agnf(wordTally);
+      Module1.setStatusText("");
+      Module1.setProgressValue(wordTally);
       Application.DoEvents();
     }
 

@@ -57,7 +57,7 @@ namespace CryptoCrack
                     return;
                 }
                 TwoSquare.missingLetter = Options.getDefaultMissingGridLetter();
-                TwoSquare.alphabet = Module1.agpr(gridWidth, TwoSquare.missingLetter);
+                TwoSquare.alphabet = Module1.getGridAlphabet(gridWidth, TwoSquare.missingLetter);
             }
             this.gridSize = gridWidth;
             string defaultMissingGridLetter = Options.getDefaultMissingGridLetter();
@@ -79,11 +79,11 @@ namespace CryptoCrack
                 int num = (int)(ptr2 - ptr);
                 this.cipherLength = num;
                 this.cipherPtr = ptr;
-                sbyte* ptr3 = (sbyte*)Module1.anpp((uint)(num + 1));
-                Module1.agoa();
+                sbyte* ptr3 = (sbyte*)Module1.allocateMemory((uint)(num + 1));
+                Module1.beginSolve();
                 this.plainPtr = ptr3;
                 this.lowerCase = Options.getDefaultLowerCasePlaintext();
-                if (Module1.agor())
+                if (Module1.isDictionarySearch())
                 {
                     this.createKeyedAlphabets(array);
                 }
@@ -102,41 +102,41 @@ namespace CryptoCrack
                     num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
                     num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
                 }
-                else if (!Module1.agor())
+                else if (!Module1.isDictionarySearch())
                 {
                     this.bruteforce();
                 }
                 else if (this.isTipLocationValid(tipLocation))
                 {
-                    if (Module1.agop())
+                    if (Module1.isSolverRunning())
                     {
-                        Module1.agoe("Searching for left keys");
+                        Module1.setStatusText("Searching for left keys");
                         this.getLettersInSameRowCol(TwoSquare.leftSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextLeftColumn);
                         this.getPossibleKeywords(searchRowText, searchColText);
                         num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
                     }
-                    if (Module1.agop())
+                    if (Module1.isSolverRunning())
                     {
                         this.getLettersInSameRowCol(TwoSquare.rightSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextRightColumn);
-                        Module1.agoe("Searching for right keys");
+                        Module1.setStatusText("Searching for right keys");
                         this.getPossibleKeywords(searchRowText, searchColText);
                         num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
                     }
                 }
-                if (Module1.agop())
+                if (Module1.isSolverRunning())
                 {
-                    Module1.agoe("Searching for best matches");
+                    Module1.setStatusText("Searching for best matches");
                     this.getKeyLettersInSameRow(num2, num3);
                     this.testPossibleKeywords(num2, num3, array[1]);
                 }
-                if (Module1.agor() && TwoSquare.getLastUsedShowTable())
+                if (Module1.isDictionarySearch() && TwoSquare.getLastUsedShowTable())
                 {
                     this.showTable(parentLeft, parentTop, tipLocation);
                 }
-                Module1.agoi();
+                Module1.endSolve();
                 IntPtr ptr4 = new IntPtr((void*)ptr);
                 Marshal.FreeHGlobal(ptr4);
-                Module1.amfn((void*)ptr3);
+                Module1.freeMemory((void*)ptr3);
             }
         }
 
@@ -1069,7 +1069,7 @@ namespace CryptoCrack
             Encoding encoding = Encoding.Default;
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
-            int numberOfKeywords = Module1.agow(minDictKeyLen, maxDictKeyLen, true, true);
+            int numberOfKeywords = Module1.countDictionaryWords(minDictKeyLen, maxDictKeyLen, true, true);
             int num = 0;
             int num2 = 0;
             int num3 = 0;
@@ -1109,8 +1109,8 @@ namespace CryptoCrack
                 string text = userKeywords.GetValue(num4).ToString();
                 if (text.Length > 0)
                 {
-                    Module1.agox(this.gridSize * this.gridSize);
-                    text = Module1.agpt(text);
+                    Module1.getRoutes(this.gridSize * this.gridSize);
+                    text = Module1.foldAccents(text);
                     string text2;
                     if (this.gridSize == 5)
                     {
@@ -1129,11 +1129,11 @@ namespace CryptoCrack
                 {
                     if (!additionalDictionaryKeywordsGenerated)
                     {
-                        Module1.agob(numberOfKeywords);
+                        Module1.setProgressMaximum(numberOfKeywords);
                         int num10 = this.gridSize;
-                        Module1.agox(num10 * num10);
+                        Module1.getRoutes(num10 * num10);
                         string text3 = Options.getDefaultDictionaryPath();
-                        string text4 = Module1.agnm();
+                        string text4 = Module1.getKeywordLanguage();
                         for (int num12 = minDictKeyLen; num12 <= maxDictKeyLen; num12++)
                         {
                             for (int num13 = 0; num13 < 2; num13++)
@@ -1163,7 +1163,7 @@ namespace CryptoCrack
                                         ".txt"
                                     });
                                 }
-                                Module1.agoe(text5);
+                                Module1.setStatusText(text5);
                                 if (File.Exists(text5))
                                 {
                                     FileStream fileStream = File.OpenRead(text5);
@@ -1173,7 +1173,7 @@ namespace CryptoCrack
                                         for (int i = array4.GetLowerBound(0); i <= array4.GetUpperBound(0); i++)
                                         {
                                             text = array4[i];
-                                            text = Module1.agpt(text);
+                                            text = Module1.foldAccents(text);
                                             string text6;
                                             if (this.gridSize == 5)
                                             {
@@ -1190,7 +1190,7 @@ namespace CryptoCrack
                                             num5++;
                                             if (num5 - num5 / 800 * 800 == 0)
                                             {
-                                                Module1.agnf(num5);
+                                                Module1.setProgressValue(num5);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -1210,8 +1210,8 @@ namespace CryptoCrack
                     additionalDictionaryKeywordsGenerated = true;
                 }
             }
-            Module1.agoe("");
-            Module1.agnf(num5);
+            Module1.setStatusText("");
+            Module1.setProgressValue(num5);
             Application.DoEvents();
         }
 
@@ -1224,9 +1224,9 @@ namespace CryptoCrack
                 do
                 {
                     sbyte b = this.cipherPtr[num];
-                    int num3 = (int)(Module1.asjw(bottomLeftKey, b) - bottomLeftKey);
+                    int num3 = (int)(Module1.strchr(bottomLeftKey, b) - bottomLeftKey);
                     sbyte b2 = this.cipherPtr[num + 1];
-                    int num4 = (int)(Module1.asjw(topRightKey, b2) - topRightKey);
+                    int num4 = (int)(Module1.strchr(topRightKey, b2) - topRightKey);
                     int gridSize = this.gridSize;
                     int num5 = num3 / gridSize;
                     int num6 = num4 / gridSize;
@@ -1500,22 +1500,22 @@ namespace CryptoCrack
             int num2 = 0;
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
-            Module1.agob(Module1.agow(minDictKeyLen, maxDictKeyLen, true, true));
-            int patternCount = Module1.agno();
+            Module1.setProgressMaximum(Module1.countDictionaryWords(minDictKeyLen, maxDictKeyLen, true, true));
+            int patternCount = Module1.getRouteCount();
             int num3;
             if (givenKeyword.Length > 0)
             {
                 num3 = 48;
-                Module1.agnn(48);
+                Module1.setRouteCount(48);
             }
             else
             {
-                num3 = Module1.agno();
+                num3 = Module1.getRouteCount();
             }
             int upperBound = square.GetUpperBound(1) + 1;
             Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * upperBound);
             int num5 = this.gridSize;
-            Array array2 = Module1.agox(num5 * num5);
+            Array array2 = Module1.getRoutes(num5 * num5);
             if (givenKeyword.Length > 0)
             {
                 string text;
@@ -1533,7 +1533,7 @@ namespace CryptoCrack
                     square.SetValue(givenKeyword, 0, 0);
                     square.SetValue(text, 1, 0);
                     num = 1;
-                    Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+                    Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
                 }
                 string text2 = text;
                 int num6 = 1;
@@ -1557,13 +1557,13 @@ namespace CryptoCrack
                             square.SetValue(givenKeyword, 0, num);
                             square.SetValue(text, 1, num);
                             num++;
-                            Module1.agoe("Possible keyword: " + givenKeyword);
+                            Module1.setStatusText("Possible keyword: " + givenKeyword);
                         }
                         num6++;
                     }
                     while (num6 < num3);
                 }
-                Module1.agnn(patternCount);
+                Module1.setRouteCount(patternCount);
             }
             else
             {
@@ -1572,7 +1572,7 @@ namespace CryptoCrack
                 {
                     do
                     {
-                        if (Module1.agop())
+                        if (Module1.isSolverRunning())
                         {
                             string text = TwoSquare.keyedAlphabets.GetValue(1, num8).ToString();
                             if (this.testKeyedAlphabet(text) && num < square.GetUpperBound(1))
@@ -1580,7 +1580,7 @@ namespace CryptoCrack
                                 square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
                                 square.SetValue(text, 1, num);
                                 num++;
-                                Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                Module1.setStatusText("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
                             }
                             string text2 = text;
                             int num9 = 1;
@@ -1604,7 +1604,7 @@ namespace CryptoCrack
                                         square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
                                         square.SetValue(text, 1, num);
                                         num++;
-                                        Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                        Module1.setStatusText("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
                                     }
                                     num9++;
                                 }
@@ -1613,7 +1613,7 @@ namespace CryptoCrack
                             num2++;
                             if (num2 - num2 / 100 * 100 == 0)
                             {
-                                Module1.agnf(num2);
+                                Module1.setProgressValue(num2);
                                 Application.DoEvents();
                             }
                         }
@@ -1622,8 +1622,8 @@ namespace CryptoCrack
                     while (num8 <= TwoSquare.keyedAlphabets.GetUpperBound(1));
                 }
             }
-            Module1.agoe("");
-            Module1.agnf(num2);
+            Module1.setStatusText("");
+            Module1.setProgressValue(num2);
             Application.DoEvents();
             return num;
         }
@@ -2033,12 +2033,12 @@ namespace CryptoCrack
             {
                 return;
             }
-            Module1.afmq(Module1.agnk());
-            Module1.agob(leftCount);
+            Module1.loadWordTrie(Module1.getPlaintextLanguage());
+            Module1.setProgressMaximum(leftCount);
             int bestScore = int.MinValue;
             int bestLeft = 0;
             int bestRight = 0;
-            for (int i = 0; i < leftCount && Module1.agop(); i++)
+            for (int i = 0; i < leftCount && Module1.isSolverRunning(); i++)
             {
                 for (int j = 0; j < rightCount; j++)
                 {
@@ -2046,7 +2046,7 @@ namespace CryptoCrack
                     {
                         this.decrypt(TwoSquare.possibleKeysLeft.GetValue(1, i).ToString(), TwoSquare.possibleKeysRight.GetValue(1, j).ToString());
                         Module1._strlwr_s(this.plainPtr, (uint)(this.cipherLength + 1));
-                        int score = Module1.afms(this.plainPtr);
+                        int score = Module1.scorePlaintext(this.plainPtr);
                         if (score > bestScore)
                         {
                             bestScore = score;
@@ -2055,7 +2055,7 @@ namespace CryptoCrack
                         }
                     }
                 }
-                Module1.agnf(i + 1);
+                Module1.setProgressValue(i + 1);
                 Application.DoEvents();
             }
             if (bestScore == int.MinValue)
@@ -2082,7 +2082,7 @@ namespace CryptoCrack
             const int steps = 150000;
             int maxRounds = 25000 / this.cipherLength + 1;
             string missingLetter = Options.getDefaultMissingGridLetter();
-            string alphabet = Module1.agpr(this.gridSize, missingLetter);
+            string alphabet = Module1.getGridAlphabet(this.gridSize, missingLetter);
             // keywords are words: their common letters are tried more often
             string letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZEEEAARRIIOOTTNNSSLLC";
             if (this.gridSize == 5)
@@ -2093,7 +2093,7 @@ namespace CryptoCrack
             int maxKeyLength = Options.getDefaultMaxBruteForceKeyLen();
             Func<string, string> keyedSquare = keyword => this.gridSize == 5 ? this.getKeyedAlphabet(keyword, alphabet) : this.getKeyedAlphabet6(keyword, alphabet);
             // the left square, a NUL, the right square, a NUL
-            sbyte* squarePtr = (sbyte*)Module1.anpp((uint)(2 * (cells + 1)));
+            sbyte* squarePtr = (sbyte*)Module1.allocateMemory((uint)(2 * (cells + 1)));
             // a step that loses d points is kept with the chance exp(-d / temperature); scores grow with the length
             // of the text, and each round cools to a fiftieth of its first temperature
             double firstTemperature = this.cipherLength / 10.0;
@@ -2102,11 +2102,11 @@ namespace CryptoCrack
             int bestWords = int.MinValue;
             string[] bestKeywords = null;
             int lastBetterRound = 0;
-            Module1.agoe("Brute force search");
-            Module1.afmq(Module1.agnk());
+            Module1.setStatusText("Brute force search");
+            Module1.loadWordTrie(Module1.getPlaintextLanguage());
             Module1.loadBruteForceDigraphs();
-            Module1.agob(maxRounds * steps);
-            for (int round = 0; round < maxRounds && Module1.agop(); round++)
+            Module1.setProgressMaximum(maxRounds * steps);
+            for (int round = 0; round < maxRounds && Module1.isSolverRunning(); round++)
             {
                 bool readable = bestWords >= 3 * this.cipherLength;
                 if (readable && round - lastBetterRound > 4)
@@ -2139,7 +2139,7 @@ namespace CryptoCrack
                 // a round from the best keywords starts cooler, so that it stays near them
                 double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
                 double cooling = Math.Pow(0.02, 1.0 / steps);
-                for (int step = 0; step < steps && Module1.agop(); step++)
+                for (int step = 0; step < steps && Module1.isSolverRunning(); step++)
                 {
                     temperature *= cooling;
                     // a keyword letter added, removed or replaced (a letter already in the keyword changes places with it)
@@ -2182,7 +2182,7 @@ namespace CryptoCrack
                         if (score > bestScore)
                         {
                             bestScore = score;
-                            bestWords = Module1.afms(this.plainPtr);
+                            bestWords = Module1.scorePlaintext(this.plainPtr);
                             bestKeywords = (string[])keywords.Clone();
                             lastBetterRound = round;
                             TwoSquare.bestKeyLeft = squares[0];
@@ -2197,13 +2197,13 @@ namespace CryptoCrack
                     }
                     if ((step + 1) % 800 == 0)
                     {
-                        Module1.agnf(round * steps + step + 1);
+                        Module1.setProgressValue(round * steps + step + 1);
                         Application.DoEvents();
                     }
                 }
             }
             // the best keywords are polished
-            if (bestKeywords != null && Module1.agop())
+            if (bestKeywords != null && Module1.isSolverRunning())
             {
                 Func<string[], int> scoreKeys = keys =>
                 {
@@ -2212,17 +2212,17 @@ namespace CryptoCrack
                         TwoSquare.putSquare(squarePtr, side, keyedSquare(keys[side]));
                     }
                     this.decrypt(squarePtr, squarePtr + cells + 1);
-                    return Module1.afms(this.plainPtr);
+                    return Module1.scorePlaintext(this.plainPtr);
                 };
                 bestKeywords = Module1.polishKeywords(bestKeywords, alphabet, maxKeyLength, false, scoreKeys);
                 scoreKeys(bestKeywords);
                 TwoSquare.bestKeyLeft = new string(squarePtr);
                 TwoSquare.bestKeyRight = new string(squarePtr + cells + 1);
                 string plaintext = new string(this.plainPtr);
-                Module1.agnf(maxRounds * steps);
+                Module1.setProgressValue(maxRounds * steps);
                 Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + bestKeywords[0] + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + bestKeywords[1] + " " + TwoSquare.bestKeyRight);
             }
-            Module1.amfn((void*)squarePtr);
+            Module1.freeMemory((void*)squarePtr);
         }
 
         // Writes one side's keyed square into the buffer that bruteforce decrypts with: the left square, a NUL,

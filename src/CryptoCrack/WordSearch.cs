@@ -578,7 +578,7 @@ namespace CryptoCrack
 		{
 			int len = searchText.Length;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			language = Module1.agnk();
+			language = Module1.getPlaintextLanguage();
 			bool flag = false;
 			bool result = false;
 			int num2 = 0;
@@ -643,7 +643,7 @@ namespace CryptoCrack
 			{
 				num3 = uint.MaxValue;
 			}
-			int* ptr = (int*)(void*)Module1.anpp(num3);
+			int* ptr = (int*)(void*)Module1.allocateMemory(num3);
 			int num4 = 0;
 			int num6 = 0;
 			while (num6 < text2.Length)
@@ -668,7 +668,7 @@ namespace CryptoCrack
 			{
 				num9 = -1;
 			}
-			int* ptr2 = (int*)(void*)Module1.anpp((uint)num9);
+			int* ptr2 = (int*)(void*)Module1.allocateMemory((uint)num9);
 			uint num10 = (uint)(num7 + 1);
 			int num11;
 			if (num10 <= 1073741823)
@@ -679,7 +679,7 @@ namespace CryptoCrack
 			{
 				num11 = -1;
 			}
-			int* ptr3 = (int*)(void*)Module1.anpp((uint)num11);
+			int* ptr3 = (int*)(void*)Module1.allocateMemory((uint)num11);
 			for (int num13 = 0; num13 < num7; num13++)
 			{
 				ptr2[num13] = 0;
@@ -691,7 +691,7 @@ namespace CryptoCrack
 			{
 				num = num7;
 			}
-			Module1.agob(num - 2);
+			Module1.setProgressMaximum(num - 2);
 			int num14 = num - 1;
 			if (num14 > 1)
 			{
@@ -700,12 +700,12 @@ namespace CryptoCrack
 				do
 				{
 					Application.DoEvents();
-					if (!Module1.agop())
+					if (!Module1.isSolverRunning())
 					{
 						break;
 					}
-					Module1.agnf(num18 + num17);
-					Module1.agoe("Searching word length " + Convert.ToString(num14));
+					Module1.setProgressValue(num18 + num17);
+					Module1.setStatusText("Searching word length " + Convert.ToString(num14));
 					Application.DoEvents();
 					int num19 = num17;
 					int num20 = num14 + num17;
@@ -715,7 +715,7 @@ namespace CryptoCrack
 					do
 					{
 						Application.DoEvents();
-						if (!Module1.agop())
+						if (!Module1.isSolverRunning())
 						{
 							break;
 						}
@@ -751,10 +751,10 @@ namespace CryptoCrack
 				}
 				while (num14 > 1);
 			}
-			Module1.agnf(num - 1);
-			Module1.agoe("");
+			Module1.setProgressValue(num - 1);
+			Module1.setStatusText("");
 			Application.DoEvents();
-			if (Module1.agop())
+			if (Module1.isSolverRunning())
 			{
 				int num22 = num7 - 1;
 				while (num22 > 0)
@@ -782,9 +782,9 @@ namespace CryptoCrack
 			}
 			// The three buffers are released here on every path, including when the search is
 			// stopped.
-			Module1.amfn(ptr2);
-			Module1.amfn(ptr3);
-			Module1.amfn(ptr);
+			Module1.freeMemory(ptr2);
+			Module1.freeMemory(ptr3);
+			Module1.freeMemory(ptr);
 			return solution;
 		}
 

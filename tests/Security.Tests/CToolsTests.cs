@@ -58,7 +58,7 @@ namespace Security.Tests
 			{
 				window.txtCipher.Text = "ABCDEABCDE";
 				Assert.NotEqual("", window.kasiski());
-				Module1.agnj("German");
+				Module1.setPlaintextLanguage("German");
 				Assert.Equal("", window.identifyCipher());
 			}
 		}

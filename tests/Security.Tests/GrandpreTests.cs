@@ -65,7 +65,7 @@ namespace Security.Tests
 				Assert.Equal(BridgePlaintext.Length, plaintext.Length);
 				Assert.True(plaintext.Where((letter, i) => letter == BridgePlaintext[i]).Count() * 100 >= BridgePlaintext.Length * 95, plaintext);
 				Assert.Equal(10, window.txtPlaintext.Text.Split('\n')[2].Split(' ').Length);
-				Assert.False(Module1.agop());
+				Assert.False(Module1.isSolverRunning());
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace Security.Tests
 					Assert.Equal(new[] { "Tip placement invalid." }, TestEnvironment.AnswerMessageBoxes(() => dialog.solveGrandpre(digits, 10, "", 0, 0)));
 				}
 				Assert.Equal("", Module1.solutionText);
-				Assert.False(Module1.agop());
+				Assert.False(Module1.isSolverRunning());
 			}
 		}
 	}

@@ -126,7 +126,7 @@ namespace Security.Tests
 				TestEnvironment.Field<Button>(dialog, "cmdFindBestKey").PerformClick();
 				var best = TestEnvironment.Field<TextBox>(dialog, "txtBestKey");
 				Assert.Equal("ZEBRASCDFGHIKLMNOPQTUVWXY", best.Text);
-				Assert.Equal(48, Module1.agno());
+				Assert.Equal(48, Module1.getRouteCount());
 			}
 		}
 

@@ -16,10 +16,10 @@ namespace Security.Tests
 			using (var window = new MainForm())
 			{
 				Assert.Equal("Test Title", window.Text);
-				Assert.Equal("English", Module1.agnm());
-				Assert.Equal("English", Module1.agnk());
-				Assert.Equal(48, Module1.agno());
-				Assert.True(Module1.agor());
+				Assert.Equal("English", Module1.getKeywordLanguage());
+				Assert.Equal("English", Module1.getPlaintextLanguage());
+				Assert.Equal(48, Module1.getRouteCount());
+				Assert.True(Module1.isDictionarySearch());
 				Assert.True(window.mnuDictionarySearch.Checked);
 			}
 		}
