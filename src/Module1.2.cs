@@ -11,7 +11,7 @@ internal partial class Module1
     /// example, with "cab" (period 3) the output is "312". Period comes from offset 4 of the
     /// object, and keyword must have at least period characters.
     /// </summary>
-    internal static unsafe void zeg(CPeriodicGromark* c, sbyte* sortedColumnOrder, sbyte* keyword)
+    internal static unsafe void periodicGromarkColumnOrder(CPeriodicGromark* c, sbyte* sortedColumnOrder, sbyte* keyword)
     {
         int period = *(int*)((byte*)c + 4);
         sbyte* letters = (sbyte*)allocateMemory((uint)(period + 1));
@@ -66,75 +66,75 @@ internal partial class Module1
         freeMemory(letters);
     }
 
-    internal static void zes()
+    internal static void initGlobalsPhillips()
     {
         beo = 0;
     }
-    internal static void zet()
+    internal static void initGlobalsPhillipsToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void zeu()
+    internal static void initGlobalsPhillipsOnThisRun()
     {
         bek = 0;
     }
-    internal static void zev()
+    internal static void initGlobalsPhillipsKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void zex()
+    internal static void initGlobalsPhillipsKeyWordA()
     {
         bjs = 0;
     }
-    internal static void zez()
+    internal static void initGlobalsPhillipsKeyWordN()
     {
         bjo = 0;
     }
-    internal static void zfb()
+    internal static void initGlobalsPhillipsKeyWordCount()
     {
         bjk = 0;
     }
-    internal static unsafe long zrh(long* _Time)
+    internal static unsafe long timePhillips(long* _Time)
     {
         return _time64(_Time);
     }
 
-    internal static void zri()
+    internal static void fixupMemoryPhillips()
     {
-        cpf = double.PositiveInfinity;
+        thisScorePhillips = double.PositiveInfinity;
     }
-    internal static void zrj()
+    internal static void setBestScoreToInfinityPhillips()
     {
-        cpd = cpf;
+        bestScorePhillips = thisScorePhillips;
     }
-    internal static void zrk()
+    internal static void resetPhillipsDefaults()
     {
     }
-    internal static void zrl()
+    internal static void restorePhillipsIni()
     {
     }
 
-    internal static void zsa()
+    internal static void setPhillipsUseWalls()
     {
-        cox = false;
+        useWhiteSpaceBoundariesPhillips = false;
     }
-    internal static void zsb()
+    internal static void setPhillipsKeywordLength()
     {
-        cov = false;
+        useKeyWordSearchPhillips = false;
     }
-    internal static void zsc()
+    internal static void setPhillipsKeywordIterations()
     {
-        cot = -1;
+        keyWordIterationsPhillips = -1;
     }
-    internal static void zsd()
+    internal static void setPhillipsKeywordCryptographicAlpha()
     {
-        cor = 26;
+        letterIterationsPhillips = 26;
     }
-    internal static unsafe CPhillips* zse(CPhillips* c)
+    internal static unsafe CPhillips* initCPhillips(CPhillips* c)
     {
         return c;
     }
-    internal static unsafe void zsf(CPhillips* c)
+    internal static unsafe void freeCPhillips(CPhillips* c)
     {
     }
 
@@ -144,7 +144,7 @@ internal partial class Module1
     /// apart from offset 56. Each square is the base rows in a different order, followed by a
     /// terminator at offset +25.
     /// </summary>
-    internal static unsafe void zsl(CPhillips* c)
+    internal static unsafe void phillipsBuildSquares(CPhillips* c)
     {
         sbyte* b = (sbyte*)c;
         int k;
@@ -192,76 +192,76 @@ internal partial class Module1
         b[291] = 0;
     }
 
-    internal static void ztb()
+    internal static void initGlobalsPlayfair()
     {
         beo = 0;
     }
-    internal static void ztc()
+    internal static void initGlobalsPlayfairToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void ztd()
+    internal static void initGlobalsPlayfairOnThisRun()
     {
         bek = 0;
     }
-    internal static void zte()
+    internal static void initGlobalsPlayfairKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void ztg()
+    internal static void initGlobalsPlayfairKeyWordA()
     {
         bjs = 0;
     }
-    internal static void zti()
+    internal static void initGlobalsPlayfairKeyWordN()
     {
         bjo = 0;
     }
-    internal static void ztk()
+    internal static void initGlobalsPlayfairKeyWordCount()
     {
         bjk = 0;
     }
 
-    internal static unsafe long aafq(long* _Time)
+    internal static unsafe long timePlayfair(long* _Time)
     {
         return _time64(_Time);
     }
 
-    internal static void aafr()
+    internal static void fixupMemoryPlayfair()
     {
-        cpv = double.PositiveInfinity;
+        thisScorePlayfair = double.PositiveInfinity;
     }
-    internal static void aafs()
+    internal static void setBestScoreToInfinityPlayfair()
     {
-        cpt = cpv;
+        bestScorePlayfair = thisScorePlayfair;
     }
-    internal static void aaft()
+    internal static void resetPlayfairDefaults()
     {
     }
-    internal static void aafu()
+    internal static void restorePlayfairIni()
     {
     }
 
-    internal static void aagj()
+    internal static void setPlayfairUseWalls()
     {
-        cpn = false;
+        useWhiteSpaceBoundariesPlayfair = false;
     }
-    internal static void aagk()
+    internal static void setPlayfairKeywordLength()
     {
-        cpl = false;
+        useKeyWordSearchPlayfair = false;
     }
-    internal static void aagl()
+    internal static void setPlayfairKeywordIterations()
     {
-        cpj = -1;
+        keyWordIterationsPlayfair = -1;
     }
-    internal static void aagm()
+    internal static void setPlayfairKeywordCryptographicAlpha()
     {
-        cph = 26;
+        letterIterationsPlayfair = 26;
     }
-    internal static unsafe CPlayfair* aagn(CPlayfair* c)
+    internal static unsafe CPlayfair* initCPlayfair(CPlayfair* c)
     {
         return c;
     }
-    internal static unsafe void aago(CPlayfair* c)
+    internal static unsafe void freeCPlayfair(CPlayfair* c)
     {
     }
 
@@ -270,7 +270,7 @@ internal partial class Module1
     /// null-terminates it. An empty input gives an empty string. The buffer must hold the letter
     /// count plus one.
     /// </summary>
-    internal static unsafe void aagt(CPlayfair* c, sbyte* plain)
+    internal static unsafe void playfairFilterPlaintext(CPlayfair* c, sbyte* plain)
     {
         sbyte* source = plain;
         sbyte* target = (sbyte*)*(int*)((byte*)c + 16);
@@ -289,73 +289,73 @@ internal partial class Module1
         *target = 0;
     }
 
-    internal static void aahe()
+    internal static void initGlobalsPollux()
     {
         beo = 0;
     }
-    internal static void aahf()
+    internal static void initGlobalsPolluxToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void aahg()
+    internal static void initGlobalsPolluxOnThisRun()
     {
         bek = 0;
     }
-    internal static void aahh()
+    internal static void initGlobalsPolluxKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void aahj()
+    internal static void initGlobalsPolluxKeyWordA()
     {
         bjs = 0;
     }
-    internal static void aahl()
+    internal static void initGlobalsPolluxKeyWordN()
     {
         bjo = 0;
     }
-    internal static void aahn()
+    internal static void initGlobalsPolluxKeyWordCount()
     {
         bjk = 0;
     }
 
-    internal static void aatt()
+    internal static void fixupMemoryPollux()
     {
-        cql = double.PositiveInfinity;
+        thisScorePollux = double.PositiveInfinity;
     }
-    internal static void aatu()
+    internal static void setBestScoreToInfinityPollux()
     {
-        cqj = cql;
+        bestScorePollux = thisScorePollux;
     }
-    internal static void aatv()
-    {
-
-    }
-    internal static void aatw()
+    internal static void resetPolluxDefaults()
     {
 
     }
+    internal static void restorePolluxIni()
+    {
 
-    internal static void aaul()
-    {
-        cqd = false;
     }
-    internal static void aaum()
+
+    internal static void setPolluxUseWalls()
     {
-        cqb = false;
+        useWhiteSpaceBoundariesPollux = false;
     }
-    internal static void aaun()
+    internal static void setPolluxKeywordLength()
     {
-        cpz = -1;
+        useKeyWordSearchPollux = false;
     }
-    internal static void aauo()
+    internal static void setPolluxKeywordIterations()
     {
-        cpx = 26;
+        keyWordIterationsPollux = -1;
     }
-    internal static unsafe CPollux* aaup(CPollux* c)
+    internal static void setPolluxKeywordCryptographicAlpha()
+    {
+        letterIterationsPollux = 26;
+    }
+    internal static unsafe CPollux* initCPollux(CPollux* c)
     {
         return c;
     }
-    internal static unsafe void aauq(CPollux* c)
+    internal static unsafe void freeCPollux(CPollux* c)
     {
     }
     /// <summary>
@@ -363,7 +363,7 @@ internal partial class Module1
     /// characters, each '.', '-' or 'x' in either case. Nothing is left once those are removed,
     /// which is the validity test.
     /// </summary>
-    internal static unsafe void aaus(CPollux* c, string userKeyword, sbyte* cipher)
+    internal static unsafe void polluxSolver(CPollux* c, string userKeyword, sbyte* cipher)
     {
         if (userKeyword.Length == 10)
         {
@@ -375,10 +375,10 @@ internal partial class Module1
             {
                 CryptoCrack.Options.getDefaultLowerCasePlaintext();
                 // The ANSI copy in unmanaged memory is owned here and freed after the solve
-                // returns, so aaut must not keep the pointer.
+                // returns, so polluxSearchGivenKnownKeyword must not keep the pointer.
                 IntPtr buffer = Marshal.StringToHGlobalAnsi(userKeyword.ToLower());
                 sbyte* keyword = (sbyte*)buffer.ToPointer();
-                aaut(c, keyword, cipher);
+                polluxSearchGivenKnownKeyword(c, keyword, cipher);
                 setProgressValue(1);
                 System.Windows.Forms.Application.DoEvents();
                 var ptr = new IntPtr((void*)keyword);
@@ -396,10 +396,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same letter-only filter as aagt, but from the text at offset 16 into the buffer at offset
+    /// Same letter-only filter as playfairFilterPlaintext, but from the text at offset 16 into the buffer at offset
     /// 20.
     /// </summary>
-    internal static unsafe void aauu(CPollux* c)
+    internal static unsafe void polluxFilterPlaintext(CPollux* c)
     {
         sbyte* source = (sbyte*)*(int*)((byte*)c + 16);
         sbyte* target = (sbyte*)*(int*)((byte*)c + 20);
@@ -420,54 +420,54 @@ internal partial class Module1
         *target = 0;
     }
 
-    internal static void aavf()
+    internal static void initGlobalsPortax()
     {
         beo = 0;
     }
-    internal static void aavg()
+    internal static void initGlobalsPortaxToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void aavh()
+    internal static void initGlobalsPortaxOnThisRun()
     {
         bek = 0;
     }
-    internal static void abgo()
+    internal static void fixupMemoryPortax()
     {
-        crf = double.PositiveInfinity;
+        thisScorePortax = double.PositiveInfinity;
     }
-    internal static void abgp()
+    internal static void setBestScoreToInfinityPortax()
     {
-        crd = crf;
+        bestScorePortax = thisScorePortax;
     }
-    internal static void abgq()
+    internal static void resetPortaxDefaults()
     {
     }
-    internal static void abgr()
+    internal static void restorePortaxIni()
     {
     }
 
-    internal static void abhg()
+    internal static void setPortaxUseWalls()
     {
-        cqx = false;
+        useWhiteSpaceBoundariesPortax = false;
     }
-    internal static void abhh()
+    internal static void setPortaxKeywordLength()
     {
-        cqv = false;
+        useKeyWordSearchPortax = false;
     }
-    internal static void abhi()
+    internal static void setPortaxKeywordIterations()
     {
-        cqt = -1;
+        keyWordIterationsPortax = -1;
     }
-    internal static void abhj()
+    internal static void setPortaxKeywordCryptographicAlpha()
     {
-        cqr = 26;
+        letterIterationsPortax = 26;
     }
-    internal static unsafe CPortax* abhk(CPortax* c)
+    internal static unsafe CPortax* initCPortax(CPortax* c)
     {
         return c;
     }
-    internal static unsafe void abhl(CPortax* c)
+    internal static unsafe void freeCPortax(CPortax* c)
     {
 
     }
@@ -477,7 +477,7 @@ internal partial class Module1
     /// a 100-byte work area, all stored in the object as 32-bit pointers. All three are released
     /// here after the solve, so the object's pointers dangle afterwards.
     /// </summary>
-    internal static unsafe void abhm(CPortax* c, string originalCipher, int period, string userKeyword)
+    internal static unsafe void portaxSolver(CPortax* c, string originalCipher, int period, string userKeyword)
     {
         IntPtr buffer = Marshal.StringToHGlobalAnsi(originalCipher.ToLower());
         sbyte* cipher = (sbyte*)buffer.ToPointer();
@@ -504,16 +504,16 @@ internal partial class Module1
         {
             if (isDictionarySearch())
             {
-                abht(c, cipher, period);
+                portaxSearchProbableKeyword(c, cipher, period);
             }
             else
             {
-                abhn(c, period);
+                portaxSearchPeriod(c, period);
             }
         }
         else if (checkValidCharacters(userKeyword, 1))
         {
-            abhs(c, cipher, userKeyword);
+            portaxSearchGivenKnownKeyword(c, cipher, userKeyword);
             *(int*)((byte*)c + 20) = 1;
             setProgressValue(1);
         }
@@ -523,326 +523,326 @@ internal partial class Module1
         freeMemory(plain);
         freeMemory(work);
     }
-    internal static void abie()
+    internal static void initGlobalsProgressiveKey()
     {
         beo = 0;
     }
-    internal static void abif()
+    internal static void initGlobalsProgressiveKeyToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void abig()
+    internal static void initGlobalsProgressiveKeyOnThisRun()
     {
         bek = 0;
     }
-    internal static void abih()
+    internal static void initGlobalsProgressiveKeyKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void abij()
+    internal static void initGlobalsProgressiveKeyKeyWordA()
     {
         bjs = 0;
     }
-    internal static void abil()
+    internal static void initGlobalsProgressiveKeyKeyWordN()
     {
         bjo = 0;
     }
-    internal static void abin()
+    internal static void initGlobalsProgressiveKeyKeyWordCount()
     {
         bjk = 0;
     }
 
-    internal static void abut()
+    internal static void fixupMemoryProgressiveKey()
     {
-        crv = double.PositiveInfinity;
+        thisScoreProgressiveKey = double.PositiveInfinity;
     }
-    internal static void abuu()
+    internal static void setBestScoreToInfinityProgressiveKey()
     {
-        crt = crv;
+        bestScoreProgressiveKey = thisScoreProgressiveKey;
     }
-    internal static void abuv()
+    internal static void resetProgressiveKeyDefaults()
     {
     }
-    internal static void abuw()
+    internal static void restoreProgressiveKeyIni()
     {
     }
 
-    internal static void abvl()
+    internal static void setProgressiveKeyUseWalls()
     {
-        crn = false;
+        useWhiteSpaceBoundariesProgressiveKey = false;
     }
-    internal static void abvm()
+    internal static void setProgressiveKeyKeywordLength()
     {
-        crl = false;
+        useKeyWordSearchProgressiveKey = false;
     }
-    internal static void abvn()
+    internal static void setProgressiveKeyKeywordIterations()
     {
-        crj = -1;
+        keyWordIterationsProgressiveKey = -1;
     }
-    internal static void abvo()
+    internal static void setProgressiveKeyKeywordCryptographicAlpha()
     {
-        crh = 26;
+        letterIterationsProgressiveKey = 26;
     }
-    internal static unsafe CProgressiveKey* abvp(CProgressiveKey* c)
+    internal static unsafe CProgressiveKey* initCProgressiveKey(CProgressiveKey* c)
     {
         return c;
     }
-    internal static unsafe void abvq(CProgressiveKey* c)
+    internal static unsafe void freeCProgressiveKey(CProgressiveKey* c)
     {
     }
 
-    internal static void abwi()
+    internal static void initGlobalsQuagmire()
     {
         beo = 0;
     }
-    internal static void abwj()
+    internal static void initGlobalsQuagmireToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void abwk()
+    internal static void initGlobalsQuagmireOnThisRun()
     {
         bek = 0;
     }
-    internal static void abwl()
+    internal static void initGlobalsQuagmireKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void abwn()
+    internal static void initGlobalsQuagmireKeyWordA()
     {
         bjs = 0;
     }
-    internal static void abwp()
+    internal static void initGlobalsQuagmireKeyWordN()
     {
         bjo = 0;
     }
-    internal static void abwr()
+    internal static void initGlobalsQuagmireKeyWordCount()
     {
         bjk = 0;
     }
 
-    internal static unsafe long acix(long* _Time)
+    internal static unsafe long timeQuagmire(long* _Time)
     {
         return _time64(_Time);
     }
-    internal static void aciy()
+    internal static void fixupMemoryQuagmire()
     {
-        csm = double.PositiveInfinity;
+        thisScoreQuagmire = double.PositiveInfinity;
     }
 
-    internal static void aciz()
+    internal static void setBestScoreToInfinityQuagmire()
     {
-        csk = csm;
+        bestScoreQuagmire = thisScoreQuagmire;
     }
-    internal static void acja()
-    {
-    }
-    internal static void acjb()
+    internal static void resetQuagmireDefaults()
     {
     }
-
-    internal static void acjq()
+    internal static void restoreQuagmireIni()
     {
-        cse = false;
-    }
-    internal static void acjr()
-    {
-        csc = false;
-    }
-    internal static void acjs()
-    {
-        csa = -1;
-    }
-    internal static void acjt()
-    {
-        cry = 26;
     }
 
-    internal static unsafe int ackb(a.jv* _String)
+    internal static void setQuagmireUseWalls()
+    {
+        useWhiteSpaceBoundariesQuagmire = false;
+    }
+    internal static void setQuagmireKeywordLength()
+    {
+        useKeyWordSearchQuagmire = false;
+    }
+    internal static void setQuagmireKeywordIterations()
+    {
+        keyWordIterationsQuagmire = -1;
+    }
+    internal static void setQuagmireKeywordCryptographicAlpha()
+    {
+        letterIterationsQuagmire = 26;
+    }
+
+    internal static unsafe int _strupr_s(a.jv* _String)
     {
         return _strupr_s((sbyte*)_String, 30u);
     }
-    internal static void ackf()
+    internal static void initGlobalsRagbaby()
     {
         beo = 0;
     }
 
-    internal static void ackg()
+    internal static void initGlobalsRagbabyToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void ackh()
+    internal static void initGlobalsRagbabyOnThisRun()
     {
         bek = 0;
     }
 
-    internal static unsafe long acvo(long* _Time)
+    internal static unsafe long timeRagbaby(long* _Time)
     {
         return _time64(_Time);
     }
-    internal static void acvp()
+    internal static void fixupMemoryRagbaby()
     {
-        ctd = double.PositiveInfinity;
+        thisScoreRagbaby = double.PositiveInfinity;
     }
-    internal static void acvq()
+    internal static void setBestScoreToInfinityRagbaby()
     {
-        ctb = ctd;
+        bestScoreRagbaby = thisScoreRagbaby;
     }
-    internal static void acvr()
+    internal static void resetRagbabyDefaults()
     {
     }
-    internal static void acvs()
+    internal static void restoreRagbabyIni()
     {
     }
 
-    internal static void acwh()
+    internal static void setRagbabyUseWalls()
     {
-        csv = false;
+        useWhiteSpaceBoundariesRagbaby = false;
     }
-    internal static void acwi()
+    internal static void setRagbabyKeywordLength()
     {
-        cst = false;
+        useKeyWordSearchRagbaby = false;
     }
-    internal static void acwj()
+    internal static void setRagbabyKeywordIterations()
     {
-        csr = -1;
+        keyWordIterationsRagbaby = -1;
     }
-    internal static void acwk()
+    internal static void setRagbabyKeywordCryptographicAlpha()
     {
-        csp = 26;
+        letterIterationsRagbaby = 26;
     }
-    internal static unsafe CRagbaby* acwl(CRagbaby* c)
+    internal static unsafe CRagbaby* initCRagbaby(CRagbaby* c)
     {
         return c;
     }
-    internal static unsafe void acwm(CRagbaby* c)
+    internal static unsafe void freeCRagbaby(CRagbaby* c)
     {
 
     }
 
-    internal static void acxc()
+    internal static void initGlobalsRailfence()
     {
         beo = 0;
     }
 
-    internal static void acxd()
+    internal static void initGlobalsRailfenceToBestKeyFound()
     {
         bem = 0;
     }
-    internal static void acxe()
+    internal static void initGlobalsRailfenceOnThisRun()
     {
         bek = 0;
     }
-    internal static void acxf()
+    internal static void initGlobalsRailfenceKeyWordSave()
     {
         bjw = 0;
     }
-    internal static void acxh()
+    internal static void initGlobalsRailfenceKeyWordA()
     {
         bjs = 0;
     }
-    internal static void acxj()
+    internal static void initGlobalsRailfenceKeyWordN()
     {
         bjo = 0;
     }
-    internal static void acxl()
+    internal static void initGlobalsRailfenceKeyWordCount()
     {
         bjk = 0;
     }
 
-    internal static void adjr()
+    internal static void fixupMemoryRailfence()
     {
-        ctu = double.PositiveInfinity;
+        thisScoreRailfence = double.PositiveInfinity;
     }
-    internal static void adjs()
+    internal static void setBestScoreToInfinityRailfence()
     {
-        cts = ctu;
+        bestScoreRailfence = thisScoreRailfence;
     }
-    internal static void adjt()
+    internal static void resetRailfenceDefaults()
     {
     }
-    internal static void adju()
+    internal static void restoreRailfenceIni()
     {
     }
 
-    internal static void adkj()
+    internal static void setRailfenceUseWalls()
     {
-        ctm = false;
+        useWhiteSpaceBoundariesRailfence = false;
     }
-    internal static void adkk()
+    internal static void setRailfenceKeywordLength()
     {
-        ctk = false;
+        useKeyWordSearchRailfence = false;
     }
-    internal static void adkl()
+    internal static void setRailfenceKeywordIterations()
     {
-        cti = -1;
+        keyWordIterationsRailfence = -1;
     }
-    internal static void adkm()
+    internal static void setRailfenceKeywordCryptographicAlpha()
     {
-        ctg = 26;
+        letterIterationsRailfence = 26;
     }
-    internal static unsafe CRailfence* adkn(CRailfence* c)
+    internal static unsafe CRailfence* initCRailfence(CRailfence* c)
     {
         return c;
     }
-    internal static unsafe void adko(CRailfence* c)
+    internal static unsafe void freeCRailfence(CRailfence* c)
     {
 
     }
 
-    internal static void adla()
+    internal static void initGlobalsRedefence()
     {
         beo = 0;
     }
-    internal static void adlb()
+    internal static void initGlobalsRedefenceToBestKeyFound()
     {
         bem = 0;
     }
 
-    internal static void adlc()
+    internal static void initGlobalsRedefenceOnThisRun()
     {
         bek = 0;
     }
 
-    internal static void adwj()
+    internal static void fixupMemoryRedefence()
     {
-        cun = double.PositiveInfinity;
+        thisScoreRedefence = double.PositiveInfinity;
     }
-    internal static void adwk()
+    internal static void setBestScoreToInfinityRedefence()
     {
-        cul = cun;
+        bestScoreRedefence = thisScoreRedefence;
     }
-    internal static void adwl()
+    internal static void resetRedefenceDefaults()
     {
     }
-    internal static void adwm()
+    internal static void restoreRedefenceIni()
     {
     }
 
-    internal static void adxb()
+    internal static void setRedefenceUseWalls()
     {
-        cuf = false;
+        useWhiteSpaceBoundariesRedefence = false;
     }
-    internal static void adxc()
+    internal static void setRedefenceKeywordLength()
     {
-        cud = false;
+        useKeyWordSearchRedefence = false;
     }
-    internal static void adxd()
+    internal static void setRedefenceKeywordIterations()
     {
-        cub = -1;
+        keyWordIterationsRedefence = -1;
     }
-    internal static void adxe()
+    internal static void setRedefenceKeywordCryptographicAlpha()
     {
-        ctz = 26;
+        letterIterationsRedefence = 26;
     }
-    internal static void adxf()
+    internal static void setRedefenceNumberAssumptions()
     {
-        ctx = 32;
+        numberAssumptionsRedefence = 32;
     }
-    internal static unsafe CRedefence* adxg(CRedefence* c)
+    internal static unsafe CRedefence* initCRedefence(CRedefence* c)
     {
         return c;
     }
-    internal static unsafe void adxh(CRedefence* c)
+    internal static unsafe void freeCRedefence(CRedefence* c)
     {
 
     }
@@ -852,7 +852,7 @@ internal partial class Module1
     /// and an empty or inverted range gives 0. The full 3..10 total is 71,803,704, which fits in an
     /// int.
     /// </summary>
-    internal static unsafe int adxl(CRedefence* c, int minRails, int maxRails)
+    internal static unsafe int redefenceKeyCount(CRedefence* c, int minRails, int maxRails)
     {
         int total = 0;
         if (minRails <= 3)
@@ -899,31 +899,31 @@ internal partial class Module1
         return total;
     }
 
-    internal static void adxx()
+    internal static void initGlobalsRouteTransposition()
     {
         beo = 0;
     }
-    internal static void adxy()
+    internal static void initGlobalsRouteTranspositionToBestKeyFound()
     {
         bem = 0;
     }
 
-    internal static void adxz()
+    internal static void initGlobalsRouteTranspositionOnThisRun()
     {
         bek = 0;
     }
-    internal static unsafe void adya(sbyte* _First, sbyte* _Last, std.less _Pred)
+    internal static unsafe void sort(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
-        adyb(_First, _Last, (int)(_Last - _First), _Pred);
+        _Sort(_First, _Last, (int)(_Last - _First), _Pred);
     }
-    internal static unsafe std.pair* adyc(std.pair* c, sbyte* _First, sbyte* _Last, std.less _Pred)
+    internal static unsafe std.pair* _Unguarded_partition(std.pair* c, sbyte* _First, sbyte* _Last, std.less _Pred)
     {
         // Three-way partition around the median of first, middle and last: on return, [pFirst,
         // pLast) holds every element equal to the pivot, everything before it compares less and
         // everything after compares greater. The caller recurses only on the two outer ranges, so
         // runs of equal bytes are never revisited.
         sbyte* mid = _First + (_Last - _First) / 2;
-        adyg(_First, mid, _Last - 1, _Pred);
+        _Median(_First, mid, _Last - 1, _Pred);
         sbyte* pFirst = mid;
         sbyte* pLast = mid + 1;
         sbyte temp;
@@ -1051,10 +1051,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Repeatedly calls adyp on a range that shrinks from the end, down to two elements. A range of
+    /// Repeatedly calls pop_heap on a range that shrinks from the end, down to two elements. A range of
     /// 0 or 1 element is left untouched.
     /// </summary>
-    internal static unsafe void adye(sbyte* _First, sbyte* _Last, std.less _Pred)
+    internal static unsafe void sort_heap(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
         std.less pred = _Pred;
         sbyte* last = _Last;
@@ -1064,15 +1064,15 @@ internal partial class Module1
             int remaining = count;
             do
             {
-                adyp(_First, last, pred);
+                pop_heap(_First, last, pred);
                 last--;
                 remaining -= 1;
             } while (remaining > 1);
         }
     }
-    internal static unsafe void adyf(sbyte* _First, sbyte* _Last, std.less _Pred)
+    internal static unsafe void _Insertion_sort(sbyte* _First, sbyte* _Last, std.less _Pred)
     {
-        adym(_First, _Last, _Pred, null);
+        _Insertion_sort1(_First, _Last, _Pred, null);
     }
 }
 }

@@ -954,48 +954,48 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 	{
 		return Module1.strcpy_s((sbyte*)_Dest, 21000u, _Source);
 	}
-    internal static void agpv()
+    internal static void fixupMemorySlidefair()
 	{
-		Module1.dae = double.PositiveInfinity;
+		Module1.thisScoreSlidefair = double.PositiveInfinity;
 	}
-    internal static void agpw()
+    internal static void setBestScoreToInfinitySlidefair()
 	{
-		Module1.dac = Module1.dae;
+		Module1.bestScoreSlidefair = Module1.thisScoreSlidefair;
 	}
-    internal static void agpx()
-	{
-	}
-    internal static void agpy()
+    internal static void resetSlidefairDefaults()
 	{
 	}
-    internal static void agqn()
+    internal static void restoreSlidefairIni()
 	{
-		Module1.czw = false;
 	}
-    internal static void agqo()
+    internal static void setSlidefairUseWalls()
 	{
-		Module1.czu = false;
+		Module1.useWhiteSpaceBoundariesSlidefair = false;
 	}
-    internal static void agqp()
+    internal static void setSlidefairKeywordLength()
 	{
-		Module1.czs = -1;
+		Module1.useKeyWordSearchSlidefair = false;
 	}
-    internal static void agqq()
+    internal static void setSlidefairKeywordIterations()
 	{
-		Module1.czq = 26;
+		Module1.keyWordIterationsSlidefair = -1;
 	}
-    internal unsafe static Module1.CSlidefair* agqr(Module1.CSlidefair* c)
+    internal static void setSlidefairKeywordCryptographicAlpha()
+	{
+		Module1.letterIterationsSlidefair = 26;
+	}
+    internal unsafe static Module1.CSlidefair* initCSlidefair(Module1.CSlidefair* c)
 	{
 		return c;
 	}
-    internal unsafe static void agqs(Module1.CSlidefair* c)
+    internal unsafe static void freeCSlidefair(Module1.CSlidefair* c)
 	{
 	}
     /// <summary>
     /// Pairs are needed, so an odd trailing character is dropped before the text is copied into an
     /// unmanaged ANSI buffer. The length is stored in the first int of the struct.
     /// </summary>
-    internal unsafe static void agqt(Module1.CSlidefair* c, string originalCipher, int cipherType, string userKeyword)
+    internal unsafe static void slidefairSolver(Module1.CSlidefair* c, string originalCipher, int cipherType, string userKeyword)
 	{
 		if (originalCipher.Length % 2 == 1)
 		{
@@ -1017,11 +1017,11 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		sbyte* plainBuffer = (sbyte*)Module1.allocateMemory((uint)(length + 1));
 		sbyte* keyBuffer = (sbyte*)Module1.allocateMemory(100u);
 		Module1.beginSolve();
-		c->agxj = CryptoCrack.Options.getDefaultLowerCasePlaintext();
-		c->agxg = cipher;
-		c->agxh = cipherType;
-		c->agxi = plainBuffer;
-		c->agxk = keyBuffer;
+		c->slidefairLowerCasePlaintext = CryptoCrack.Options.getDefaultLowerCasePlaintext();
+		c->slidefairCipher = cipher;
+		c->slidefairCipherType = cipherType;
+		c->slidefairPlaintext = plainBuffer;
+		c->slidefairKey = keyBuffer;
 		c->agxf = 0;
 		// With no keyword, one of two search paths runs, chosen by isDictionarySearch. A keyword must contain
 		// only letters, and a rejected keyword skips solving silently after the message box.
@@ -1029,16 +1029,16 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		{
 			if (Module1.isDictionarySearch())
 			{
-				Module1.agra(c, cipher);
+				Module1.slidefairSearchProbableKeyword(c, cipher);
 			}
 			else
 			{
-				Module1.agqu(c);
+				Module1.slidefairSearchBruteforce(c);
 			}
 		}
 		else if (Module1.checkValidCharacters(userKeyword, 1))
 		{
-			Module1.agqz(c, cipher, userKeyword);
+			Module1.slidefairSearchGivenKnownKeyword(c, cipher, userKeyword);
 			c->agxf = 1;
 			Module1.setProgressValue(1);
 		}
@@ -1049,7 +1049,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		Module1.freeMemory((void*)plainBuffer);
 		Module1.freeMemory((void*)keyBuffer);
 	}
-    internal unsafe static void agrb(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
+    internal unsafe static void slidefairVigenerePair(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
 	{
 		checked
 		{
@@ -1082,7 +1082,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 			*pln2 = (sbyte)((int)(*pln2) + 97);
 		}
 	}
-    internal unsafe static void agrc(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
+    internal unsafe static void slidefairBeaufortPair(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
 	{
 		checked
 		{
@@ -1118,11 +1118,11 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 			*pln2 = (sbyte)((int)(*pln2) + 97);
 		}
 	}
-    internal unsafe static void agrd(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
+    internal unsafe static void slidefairVariantPair(Module1.CSlidefair* c, sbyte chr1, sbyte chr2, sbyte* pln1, sbyte* pln2, sbyte keyLtr)
 	{
 		checked
 		{
-			// The mirror of agrb with the roles of chr1 and chr2 swapped.
+			// The mirror of slidefairVigenerePair with the roles of chr1 and chr2 swapped.
 			if ((int)(unchecked((long)(chr1 - chr2) + 26L) % 26L) == (int)keyLtr)
 			{
 				*pln1 = (sbyte)((int)chr1 - 1);
@@ -1201,15 +1201,15 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
     internal static void ahei()
 	{
 	}
-    internal unsafe static void ahfh()
+    internal unsafe static void initGlobalsSwagman()
 	{
 		Module1.beo = 0;
 	}
-    internal unsafe static void ahfi()
+    internal unsafe static void initGlobalsSwagmanToBestKeyFound()
 	{
 		Module1.bem = 0;
 	}
-    internal unsafe static void ahfj()
+    internal unsafe static void initGlobalsSwagmanOnThisRun()
 	{
 		Module1.bek = 0;
 	}
@@ -1221,48 +1221,48 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 	{
 		Module1.dat = false;
 	}
-    internal static void ahqs()
+    internal static void fixupMemorySwagman()
 	{
-		Module1.dbn = double.PositiveInfinity;
+		Module1.thisScoreSwagman = double.PositiveInfinity;
 	}
-    internal static void ahqt()
+    internal static void setBestScoreToInfinitySwagman()
 	{
-		Module1.dbl = Module1.dbn;
+		Module1.bestScoreSwagman = Module1.thisScoreSwagman;
 	}
-    internal static void ahqu()
-	{
-	}
-    internal static void ahqv()
+    internal static void resetSwagmanDefaults()
 	{
 	}
-    internal static void ahrk()
+    internal static void restoreSwagmanIni()
 	{
-		Module1.dbf = false;
 	}
-    internal static void ahrl()
+    internal static void setSwagmanUseWalls()
 	{
-		Module1.dbd = false;
+		Module1.useWhiteSpaceBoundariesSwagman = false;
 	}
-    internal static void ahrm()
+    internal static void setSwagmanKeywordLength()
 	{
-		Module1.dbb = -1;
+		Module1.useKeyWordSearchSwagman = false;
 	}
-    internal static void ahrn()
+    internal static void setSwagmanKeywordIterations()
 	{
-		Module1.daz = 26;
+		Module1.keyWordIterationsSwagman = -1;
 	}
-    internal static void ahro()
+    internal static void setSwagmanKeywordCryptographicAlpha()
 	{
-		Module1.dax = 32;
+		Module1.letterIterationsSwagman = 26;
 	}
-    internal unsafe static Module1.CSwagman* ahrp(Module1.CSwagman* c)
+    internal static void setSwagmanNumberAssumptions()
+	{
+		Module1.numberAssumptionsSwagman = 32;
+	}
+    internal unsafe static Module1.CSwagman* initCSwagman(Module1.CSwagman* c)
 	{
 		return c;
 	}
-    internal unsafe static void ahrq(Module1.CSwagman* c)
+    internal unsafe static void freeCSwagman(Module1.CSwagman* c)
 	{
 	}
-    internal unsafe static void ahrr(Module1.CSwagman* c, string originalCipher, int blockSize, string userKeyword)
+    internal unsafe static void swagmanSolver(Module1.CSwagman* c, string originalCipher, int blockSize, string userKeyword)
 	{
 		c->agvz = 0;
 		c->agvx = 0;
@@ -1281,8 +1281,8 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 			minLength = blockSize;
 			maxLength = blockSize;
 		}
-		int keyCount = Module1.ahrw(c, minLength, maxLength);
-		c->agvy = keyCount;
+		int keyCount = Module1.swagmanCountKeys(c, minLength, maxLength);
+		c->swagmanTotalKeys = keyCount;
 		Module1.setProgressMaximum(keyCount);
 		IntPtr cipherHandle = Marshal.StringToHGlobalAnsi(originalCipher.ToLower());
 		sbyte* cipher = (sbyte*)cipherHandle.ToPointer();
@@ -1297,7 +1297,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		}
 		int length = (int)(end - cipher);
 		*(int*)c = length;
-		c->agwa = cipher;
+		c->swagmanCipher = cipher;
 		// Sized by the smallest block length. For example, a length-100 cipher with minLength 4
 		// gives 26 bytes. minLength must not be 0.
 		sbyte* buffer = (sbyte*)Module1.allocateMemory((uint)(length / minLength + 1));
@@ -1311,7 +1311,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 				// Only block lengths that divide the cipher length evenly are tried.
 				if (*(int*)c % blockLength == 0)
 				{
-					Module1.ahru(c, blockLength);
+					Module1.swagmanSearchBlockSize(c, blockLength);
 				}
 				blockLength++;
 			}
@@ -1319,7 +1319,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		}
 		else if (Module1.checkValidCharacters(userKeyword, 14))
 		{
-			Module1.ahrs(c, userKeyword);
+			Module1.swagmanSearchGivenKnownKeyword(c, userKeyword);
 			c->agvz = 1;
 			Module1.setProgressValue(1);
 		}
@@ -1329,7 +1329,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		Marshal.FreeHGlobal(cipherPointer);
 	}
     [return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ahrt(Module1.CSwagman* c, int blockSize, string key)
+	internal unsafe static bool swagmanCheckRowKey(Module1.CSwagman* c, int blockSize, string key)
 	{
 		// The message says "too short", but any length that differs from blockSize is rejected,
 		// including longer keys.
@@ -1353,7 +1353,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
     /// Sums n! for each block size n that falls in the range from 3 to 10. For the range 4-5 this
     /// gives 24 + 120 = 144. Sizes below 3 add nothing.
     /// </summary>
-    internal unsafe static int ahrw(Module1.CSwagman* c, int minBlock, int maxBlock)
+    internal unsafe static int swagmanCountKeys(Module1.CSwagman* c, int minBlock, int maxBlock)
 	{
 		checked
 		{
@@ -1402,53 +1402,53 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 			return count;
 		}
 	}
-    internal unsafe static void ahsh()
+    internal unsafe static void initGlobalsTest()
 	{
 		Module1.beo = 0;
 	}
-    internal unsafe static void ahsi()
+    internal unsafe static void initGlobalsTestToBestKeyFound()
 	{
 		Module1.bem = 0;
 	}
-    internal unsafe static void ahsj()
+    internal unsafe static void initGlobalsTestOnThisRun()
 	{
 		Module1.bek = 0;
 	}
-    internal static void aidq()
+    internal static void fixupMemoryTest()
 	{
-		Module1.dcd = double.PositiveInfinity;
+		Module1.thisScoreTest = double.PositiveInfinity;
 	}
-    internal static void aidr()
+    internal static void setBestScoreToInfinityTest()
 	{
-		Module1.dcb = Module1.dcd;
+		Module1.bestScoreTest = Module1.thisScoreTest;
 	}
-    internal static void aids()
-	{
-	}
-    internal static void aidt()
+    internal static void resetTestDefaults()
 	{
 	}
-    internal static void aiei()
+    internal static void restoreTestIni()
 	{
-		Module1.dbv = false;
 	}
-    internal static void aiej()
+    internal static void setTestUseWalls()
 	{
-		Module1.dbt = false;
+		Module1.useWhiteSpaceBoundariesTest = false;
 	}
-    internal static void aiek()
+    internal static void setTestKeywordLength()
 	{
-		Module1.dbr = -1;
+		Module1.useKeyWordSearchTest = false;
 	}
-    internal static void aiel()
+    internal static void setTestKeywordIterations()
 	{
-		Module1.dbp = 26;
+		Module1.keyWordIterationsTest = -1;
 	}
-    internal unsafe static Module1.CTest* aiem(Module1.CTest* c)
+    internal static void setTestKeywordCryptographicAlpha()
+	{
+		Module1.letterIterationsTest = 26;
+	}
+    internal unsafe static Module1.CTest* initCTest(Module1.CTest* c)
 	{
 		return c;
 	}
-    internal unsafe static void aien(Module1.CTest* c)
+    internal unsafe static void freeCTest(Module1.CTest* c)
 	{
 	}
     internal unsafe static void aiey()
@@ -1526,7 +1526,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
 		return (byte)failed == 0;
 	}
     [return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aisi(std.ios_base* c)
+	internal unsafe static bool fail(std.ios_base* c)
 	{
 		int result;
 		if ((*(int*)((byte*)c + 12) & 6) == 0)

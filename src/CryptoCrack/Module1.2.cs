@@ -10,34 +10,34 @@ namespace CryptoCrack
 		/// three when more than 40 elements are present. _Pred is not used; plain &lt; on signed
 		/// bytes decides the order.
 		/// </summary>
-		internal static unsafe void adyg(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
+		internal static unsafe void _Median(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 40)
 			{
 				int step = (count + 1) / 8;
-				adyn(_First, _First + step, _First + step * 2, _Pred);
-				adyn(_Mid - step, _Mid, _Mid + step, _Pred);
+				_Med3(_First, _First + step, _First + step * 2, _Pred);
+				_Med3(_Mid - step, _Mid, _Mid + step, _Pred);
 				sbyte* upper = _Last - step;
-				adyn(_Last - step * 2, upper, _Last, _Pred);
-				adyn(_First + step, _Mid, upper, _Pred);
+				_Med3(_Last - step * 2, upper, _Last, _Pred);
+				_Med3(_First + step, _Mid, upper, _Pred);
 			}
 			else
 			{
-				adyn(_First, _Mid, _Last, _Pred);
+				_Med3(_First, _Mid, _Last, _Pred);
 			}
 		}
-		internal static unsafe std.pair* adyh(std.pair* c, sbyte** _Val1, sbyte** _Val2)
+		internal static unsafe std.pair* pair(std.pair* c, sbyte** _Val1, sbyte** _Val2)
 		{
 			*(int*)c = *(int*)_Val1;
 			*(int*)((byte*)c + 4) = *(int*)_Val2;
 			return c;
 		}
-		internal static unsafe int* adyi(sbyte* value)
+		internal static unsafe int* _Dist_type(sbyte* value)
 		{
 			return null;
 		}
-		internal static unsafe sbyte* adyj(sbyte* value)
+		internal static unsafe sbyte* _Val_type(sbyte* value)
 		{
 			return null;
 		}
@@ -45,7 +45,7 @@ namespace CryptoCrack
 		/// Repeatedly moves the heap maximum to the end and shrinks the range, leaving the range
 		/// sorted ascending.
 		/// </summary>
-		internal static unsafe void adyl(sbyte* _First, sbyte* _Last, std.less _Pred)
+		internal static unsafe void _Sort_heap(sbyte* _First, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 1)
@@ -53,7 +53,7 @@ namespace CryptoCrack
 				int remaining = count;
 				do
 				{
-					adyp(_First, _Last, _Pred);
+					pop_heap(_First, _Last, _Pred);
 					_Last--;
 					remaining--;
 				}
@@ -64,7 +64,7 @@ namespace CryptoCrack
 		/// Insertion sort. An element smaller than the first is placed by shifting the whole prefix
 		/// up one with memmove, which allows the overlap.
 		/// </summary>
-		internal static unsafe void adym(sbyte* _First, sbyte* _Last, std.less _Pred, sbyte* valueType)
+		internal static unsafe void _Insertion_sort1(sbyte* _First, sbyte* _Last, std.less _Pred, sbyte* valueType)
 		{
 			if (_First == _Last)
 			{
@@ -101,7 +101,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Sorts the three pointed-to bytes so that *_First &lt;= *_Mid &lt;= *_Last.
 		/// </summary>
-		internal static unsafe void adyn(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
+		internal static unsafe void _Med3(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			sbyte middle = *_Mid;
 			sbyte first = *_First;
@@ -128,7 +128,7 @@ namespace CryptoCrack
 		/// higher than the starting hole. With an even _Bottom, the last node has only a left
 		/// child, handled separately.
 		/// </summary>
-		internal static unsafe void adyo(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.less _Pred)
+		internal static unsafe void _Adjust_heap(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.less _Pred)
 		{
 			int top = _Hole;
 			int child = _Hole * 2 + 2;
@@ -166,14 +166,14 @@ namespace CryptoCrack
 		/// Copies the range so that it ends just before _Dest and returns its new start. memmove
 		/// keeps overlapping ranges correct.
 		/// </summary>
-		internal static unsafe sbyte* adyq(sbyte* _First, sbyte* _Last, sbyte* _Dest)
+		internal static unsafe sbyte* _Move_backward(sbyte* _First, sbyte* _Last, sbyte* _Dest)
 		{
 			int count = (int)(_Last - _First);
 			sbyte* destination = _Dest - count;
 			memmove((void*)destination, (void*)_First, (uint)count);
 			return destination;
 		}
-		internal static unsafe void adyr(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.less _Pred)
+		internal static unsafe void _Push_heap(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.less _Pred)
 		{
 			int parent = (_Hole - 1) / 2;
 			while (_Top < _Hole)
@@ -189,11 +189,11 @@ namespace CryptoCrack
 			}
 			_First[_Hole] = *_Val;
 		}
-		internal static unsafe std._Scalar_ptr_iterator_tag adyt(sbyte* first, sbyte* last)
+		internal static unsafe std._Scalar_ptr_iterator_tag _Ptr_cat(sbyte* first, sbyte* last)
 		{
 			return default(std._Scalar_ptr_iterator_tag);
 		}
-		internal static unsafe sbyte* adyq(sbyte* _First, sbyte* _Last, sbyte* _Dest, std._Scalar_ptr_iterator_tag tag)
+		internal static unsafe sbyte* _Move_backward(sbyte* _First, sbyte* _Last, sbyte* _Dest, std._Scalar_ptr_iterator_tag tag)
 		{
 			int count = (int)(_Last - _First);
 			sbyte* destination = _Dest - count;
@@ -203,48 +203,48 @@ namespace CryptoCrack
 		/// <summary>
 		/// Moves the heap top to *_Dest, then fills the root with *_Val.
 		/// </summary>
-		internal static unsafe void adyu(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.less _Pred, int* distanceType)
+		internal static unsafe void _Pop_heap(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.less _Pred, int* distanceType)
 		{
 			*_Dest = *_First;
-			adyo(_First, 0, (int)(_Last - _First), _Val, _Pred);
+			_Adjust_heap(_First, 0, (int)(_Last - _First), _Val, _Pred);
 		}
 
-		internal static unsafe void aekb()
+		internal static unsafe void fixupMemoryRouteTransposition()
 		{
-			cvq = double.PositiveInfinity;
+			thisScoreRouteTransposition = double.PositiveInfinity;
 		}
-		internal static unsafe void aekc()
+		internal static unsafe void setBestScoreToInfinityRouteTransposition()
 		{
-			cvo = cvq;
+			bestScoreRouteTransposition = thisScoreRouteTransposition;
 		}
-		internal static unsafe void aekd()
-		{
-		}
-		internal static unsafe void aeke()
+		internal static unsafe void resetRouteTranspositionDefaults()
 		{
 		}
-		internal static unsafe void aekt()
+		internal static unsafe void restoreRouteTranspositionIni()
 		{
-			cvi = false;
 		}
-		internal static unsafe void aeku()
+		internal static unsafe void setRouteTranspositionUseWalls()
 		{
-			cvg = false;
+			useWhiteSpaceBoundariesRouteTransposition = false;
 		}
-		internal static unsafe void aekv()
+		internal static unsafe void setRouteTranspositionKeywordLength()
 		{
-			cve = -1;
+			useKeyWordSearchRouteTransposition = false;
 		}
-		internal static unsafe void aekw()
+		internal static unsafe void setRouteTranspositionKeywordIterations()
 		{
-			cvc = 26;
+			keyWordIterationsRouteTransposition = -1;
+		}
+		internal static unsafe void setRouteTranspositionKeywordCryptographicAlpha()
+		{
+			letterIterationsRouteTransposition = 26;
 		}
 
-		internal static unsafe CRouteTrans* aekx(CRouteTrans* c)
+		internal static unsafe CRouteTrans* initCRouteTrans(CRouteTrans* c)
 		{
 			return c;
 		}
-		internal static unsafe void aeky(CRouteTrans* c)
+		internal static unsafe void freeCRouteTrans(CRouteTrans* c)
 		{
 		}
 
@@ -252,7 +252,7 @@ namespace CryptoCrack
 		/// Sets sixteen ints as consecutive pairs, each pair one 0 and one +1 or -1, read as unit
 		/// step offsets.
 		/// </summary>
-		internal static unsafe void aelb(CRouteTrans* c)
+		internal static unsafe void setRouteStepOffsets(CRouteTrans* c)
 		{
 			*(int*)((byte*)c + 8) = 0;
 			*(int*)((byte*)c + 12) = 1;
@@ -276,7 +276,7 @@ namespace CryptoCrack
 		/// anti-diagonal. When the next start column passes the right edge, it moves down a row and
 		/// starts from the last column.
 		/// </summary>
-		internal static unsafe void aeld(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
+		internal static unsafe void routeDiagonalStepDownLeft(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
 		{
 			if (*(sbyte*)((byte*)c + 373) != 0 && *(sbyte*)((byte*)c + 374) != 0)
 			{
@@ -326,7 +326,7 @@ namespace CryptoCrack
 		/// The mirror of the walk above: moves up-right and restarts from the next row. Once the
 		/// start row passes the bottom, it restarts from the next column.
 		/// </summary>
-		internal static unsafe void aele(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
+		internal static unsafe void routeDiagonalStepUpRight(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
 		{
 			if (*(sbyte*)((byte*)c + 374) != 0)
 			{
@@ -377,7 +377,7 @@ namespace CryptoCrack
 		/// Order matters: grid baseGrid+3 is built from baseGrid+2, so baseGrid+2 must be produced
 		/// first.
 		/// </summary>
-		internal static unsafe void aelf(CRouteTrans* c, int baseGrid, int width)
+		internal static unsafe void buildRouteGridVariants(CRouteTrans* c, int baseGrid, int width)
 		{
 			aelg(c, baseGrid, baseGrid + 1, width);
 			int secondGrid = baseGrid + 2;
@@ -385,62 +385,62 @@ namespace CryptoCrack
 			aelg(c, secondGrid, baseGrid + 3, width);
 		}
 
-		internal static unsafe void aels()
+		internal static unsafe void initGlobalsRunningKey()
 		{
 			beo = 0;
 		}
-		internal static unsafe void aelt()
+		internal static unsafe void initGlobalsRunningKeyToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void aelu()
+		internal static unsafe void initGlobalsRunningKeyOnThisRun()
 		{
 			bek = 0;
 		}
 
-		internal static unsafe void aexb()
+		internal static unsafe void fixupMemoryRunningKey()
 		{
-			cwh = double.PositiveInfinity;
+			thisScoreRunningKey = double.PositiveInfinity;
 		}
-		internal static unsafe void aexc()
+		internal static unsafe void setBestScoreToInfinityRunningKey()
 		{
-			cwf = cwh;
+			bestScoreRunningKey = thisScoreRunningKey;
 		}
-		internal static unsafe void aexd()
-		{
-		}
-		internal static unsafe void aexe()
+		internal static unsafe void resetRunningKeyDefaults()
 		{
 		}
-		internal static unsafe void aext()
+		internal static unsafe void restoreRunningKeyIni()
 		{
-			cvz = false;
 		}
-		internal static unsafe void aexu()
+		internal static unsafe void setRunningKeyUseWalls()
 		{
-			cvx = false;
+			useWhiteSpaceBoundariesRunningKey = false;
 		}
-		internal static unsafe void aexv()
+		internal static unsafe void setRunningKeyKeywordLength()
 		{
-			cvv = -1;
+			useKeyWordSearchRunningKey = false;
 		}
-		internal static unsafe void aexw()
+		internal static unsafe void setRunningKeyKeywordIterations()
 		{
-			cvt = 26;
+			keyWordIterationsRunningKey = -1;
+		}
+		internal static unsafe void setRunningKeyKeywordCryptographicAlpha()
+		{
+			letterIterationsRunningKey = 26;
 		}
 
-		internal static unsafe CRunningKey* aexx(CRunningKey* c)
+		internal static unsafe CRunningKey* initCRunningKey(CRunningKey* c)
 		{
 			return c;
 		}
-		internal static unsafe void aexy(CRunningKey* c)
+		internal static unsafe void freeCRunningKey(CRunningKey* c)
 		{
 		}
 
 		/// <summary>
 		/// Picks the decoding rule by the mode int at offset 20. Any mode outside 0-3 gives 0.
 		/// </summary>
-		internal static unsafe sbyte aeyd(CRunningKey* c, sbyte cipher, sbyte key)
+		internal static unsafe sbyte runningKeyDecodeLetter(CRunningKey* c, sbyte cipher, sbyte key)
 		{
 			sbyte result = 0;
 			switch (*(int*)((byte*)c + 20))
@@ -461,56 +461,56 @@ namespace CryptoCrack
 			return result;
 		}
 
-		internal static unsafe void aeyq()
+		internal static unsafe void initGlobalsScoring()
 		{
 			beo = 0;
 		}
-		internal static unsafe void aeyr()
+		internal static unsafe void initGlobalsScoringToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void aeys()
+		internal static unsafe void initGlobalsScoringOnThisRun()
 		{
 			bek = 0;
 		}
-		internal static unsafe void aeyt()
+		internal static unsafe void initGlobalsScoringKeyWordSave()
 		{
 			bjw = 0;
 		}
-		internal static unsafe void aeyv()
+		internal static unsafe void initGlobalsScoringKeyWordA()
 		{
 			bjs = 0;
 		}
-		internal static unsafe void aeyx()
+		internal static unsafe void initGlobalsScoringKeyWordN()
 		{
 			bjo = 0;
 		}
-		internal static unsafe void aeyz()
+		internal static unsafe void initGlobalsScoringKeyWordCount()
 		{
 			bjk = 0;
 		}
 
-		internal static unsafe void aflf()
+		internal static unsafe void fixupMemoryScoring()
 		{
-			cxh = double.PositiveInfinity;
+			thisScoreScoring = double.PositiveInfinity;
 		}
-		internal static unsafe void aflg()
+		internal static unsafe void setBestScoreToInfinityScoring()
 		{
-			cxf = cxh;
+			bestScoreScoring = thisScoreScoring;
 		}
-		internal static unsafe void aflh()
-		{
-		}
-		internal static unsafe void afli()
+		internal static unsafe void resetScoringDefaults()
 		{
 		}
-		internal static unsafe void aflx()
+		internal static unsafe void restoreScoringIni()
 		{
-			cwz = false;
 		}
-		internal static unsafe void afly()
+		internal static unsafe void setScoringUseWalls()
 		{
-			cwx = false;
+			useWhiteSpaceBoundariesScoring = false;
+		}
+		internal static unsafe void setScoringKeywordLength()
+		{
+			useKeyWordSearchScoring = false;
 		}
 		internal static unsafe void initTrieNoChild()
 		{
@@ -520,11 +520,11 @@ namespace CryptoCrack
 		{
 			trieWordEnd = 26;
 		}
-		internal static unsafe CScoring* constructScoring(CScoring* c)
+		internal static unsafe CScoring* initCScoring(CScoring* c)
 		{
 			return c;
 		}
-		internal static unsafe void destructScoring(CScoring* c)
+		internal static unsafe void freeCScoring(CScoring* c)
 		{
 		}
 
@@ -719,58 +719,58 @@ namespace CryptoCrack
 			return 0;
 		}
 
-		internal static unsafe void afne()
+		internal static unsafe void initGlobalsSeriatedPlayfair()
 		{
 			beo = 0;
 		}
-		internal static unsafe void afnf()
+		internal static unsafe void initGlobalsSeriatedPlayfairToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void afng()
+		internal static unsafe void initGlobalsSeriatedPlayfairOnThisRun()
 		{
 			bek = 0;
 		}
-		internal static unsafe long afyn(long* _Time)
+		internal static unsafe long timeSeriatedPlayfair(long* _Time)
 		{
 			return _time64(_Time);
 		}
 
-		internal static unsafe void afyo()
+		internal static unsafe void fixupMemorySeriatedPlayfair()
 		{
-			cyb = double.PositiveInfinity;
+			thisScoreSeriatedPlayfair = double.PositiveInfinity;
 		}
-		internal static unsafe void afyp()
+		internal static unsafe void setBestScoreToInfinitySeriatedPlayfair()
 		{
-			cxz = cyb;
+			bestScoreSeriatedPlayfair = thisScoreSeriatedPlayfair;
 		}
-		internal static unsafe void afyq()
-		{
-		}
-		internal static unsafe void afyr()
+		internal static unsafe void resetSeriatedPlayfairDefaults()
 		{
 		}
-		internal static unsafe void afzg()
+		internal static unsafe void restoreSeriatedPlayfairIni()
 		{
-			cxt = false;
 		}
-		internal static unsafe void afzh()
+		internal static unsafe void setSeriatedPlayfairUseWalls()
 		{
-			cxr = false;
+			useWhiteSpaceBoundariesSeriatedPlayfair = false;
 		}
-		internal static unsafe void afzi()
+		internal static unsafe void setSeriatedPlayfairKeywordLength()
 		{
-			cxp = -1;
+			useKeyWordSearchSeriatedPlayfair = false;
 		}
-		internal static unsafe void afzj()
+		internal static unsafe void setSeriatedPlayfairKeywordIterations()
 		{
-			cxn = 26;
+			keyWordIterationsSeriatedPlayfair = -1;
 		}
-		internal static unsafe CSeriatedPlayfair* afzk(CSeriatedPlayfair* c)
+		internal static unsafe void setSeriatedPlayfairKeywordCryptographicAlpha()
+		{
+			letterIterationsSeriatedPlayfair = 26;
+		}
+		internal static unsafe CSeriatedPlayfair* initCSeriatedPlayfair(CSeriatedPlayfair* c)
 		{
 			return c;
 		}
-		internal static unsafe void afzl(CSeriatedPlayfair* c)
+		internal static unsafe void freeCSeriatedPlayfair(CSeriatedPlayfair* c)
 		{
 		}
 
@@ -780,7 +780,7 @@ namespace CryptoCrack
 		/// same column in the bottom half. Returns false at the first equal pair.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal static unsafe bool afzp(sbyte* cipher, int period)
+		internal static unsafe bool isSeriatedPlayfairCipher(sbyte* cipher, int period)
 		{
 			sbyte* current = cipher;
 			sbyte* end = cipher;
@@ -833,7 +833,7 @@ namespace CryptoCrack
 		/// the int at offset 4, into the buffer at offset 56. The output is always null-terminated
 		/// and may be shorter than count.
 		/// </summary>
-		internal static unsafe void afzt(CSeriatedPlayfair* c, sbyte* plain)
+		internal static unsafe void seriatedPlayfairFilterPlaintext(CSeriatedPlayfair* c, sbyte* plain)
 		{
 			sbyte* input = plain;
 			sbyte* output = *(sbyte**)((byte*)c + 56);
@@ -892,7 +892,7 @@ namespace CryptoCrack
 		{
 			dictionarySearchFlag = false;
 		}
-		internal static unsafe CSharedLibrary* constructSharedLibrary(CSharedLibrary* c)
+		internal static unsafe CSharedLibrary* initCSharedLibrary(CSharedLibrary* c)
 		{
 			return c;
 		}

@@ -46,19 +46,19 @@ namespace CryptoCrack
 		internal struct CSlidefair
 		{
 			internal int agxf;
-			internal sbyte* agxg;
-			internal int agxh;
-			internal sbyte* agxi;
-			internal bool agxj;
-			internal sbyte* agxk;
+			internal sbyte* slidefairCipher;
+			internal int slidefairCipherType;
+			internal sbyte* slidefairPlaintext;
+			internal bool slidefairLowerCasePlaintext;
+			internal sbyte* slidefairKey;
 		}
 
 		internal struct CSwagman
 		{
 			internal int agvx;
-			internal int agvy;
+			internal int swagmanTotalKeys;
 			internal int agvz;
-			internal sbyte* agwa;
+			internal sbyte* swagmanCipher;
 			internal sbyte* agwb;
 		}
 
@@ -66,30 +66,30 @@ namespace CryptoCrack
 
 		// per-cipher globals (int)
 		internal static int bek, bem, beo, bestKeyA, bestKeyAGlobalSave, bestKeyN, bjk, bjo, bjs, bjw;
-		internal static int cct, ccv, cdj, cdl, cdz, ceb, ceh, ces, ceu, cfi;
-		internal static int cfx, cfz, cgv, chh, chj, chq, cor, cot, cph, cpj;
-		internal static int cpx, cpz, cqr, cqt, crh, crj, cry, csa, csp, csr;
-		internal static int ctg, cti, ctx, ctz, cub, cvc, cve, cvt, cvv, cxn;
-		internal static int cxp, czq, czs, dax, daz, dbb, dbp, dbr, keyWordA, keyWordCount;
+		internal static int letterIterationsHill, keyWordIterationsHill, letterIterationsHomophonic, keyWordIterationsHomophonic, letterIterationsIncompleteColumnar, keyWordIterationsIncompleteColumnar, numberAssumptionsIncompleteColumnar, letterIterationsInterruptedKey, keyWordIterationsInterruptedKey, cfi;
+		internal static int letterIterationsKeyphrase, keyWordIterationsKeyphrase, cgv, letterIterationsMonomeDinome, keyWordIterationsMonomeDinome, numberAssumptionsMonomeDinome, letterIterationsPhillips, keyWordIterationsPhillips, letterIterationsPlayfair, keyWordIterationsPlayfair;
+		internal static int letterIterationsPollux, keyWordIterationsPollux, letterIterationsPortax, keyWordIterationsPortax, letterIterationsProgressiveKey, keyWordIterationsProgressiveKey, letterIterationsQuagmire, keyWordIterationsQuagmire, letterIterationsRagbaby, keyWordIterationsRagbaby;
+		internal static int letterIterationsRailfence, keyWordIterationsRailfence, numberAssumptionsRedefence, letterIterationsRedefence, keyWordIterationsRedefence, letterIterationsRouteTransposition, keyWordIterationsRouteTransposition, letterIterationsRunningKey, keyWordIterationsRunningKey, letterIterationsSeriatedPlayfair;
+		internal static int keyWordIterationsSeriatedPlayfair, letterIterationsSlidefair, keyWordIterationsSlidefair, numberAssumptionsSwagman, letterIterationsSwagman, keyWordIterationsSwagman, letterIterationsTest, keyWordIterationsTest, keyWordA, keyWordCount;
 		internal static int keyWordGlobalSave, keyWordIterations, keyWordIterationsMyszkowski, keyWordIterationsNicodemus, keyWordIterationsNihilistSubstitution, keyWordIterationsNihilistTransposition, keyWordIterationsNull, keyWordIterationsPatristocratSubs, keyWordIterationsPeriodic, keyWordIterationsPeriodicGromark;
 		internal static int keyWordN, letterIterations, letterIterationsMyszkowski, letterIterationsNicodemus, letterIterationsNihilistSubstitution, letterIterationsNihilistTransposition, letterIterationsNull, letterIterationsPatristocratSubs, letterIterationsPeriodic, letterIterationsPeriodicGromark;
 		internal static int numberAssumptionsNihilistTransposition;
 		// per-cipher globals (double)
 		internal static double bestScore, bestScoreMorseCode, bestScoreMyszkowski, bestScoreNicodemus, bestScoreNihilistSubstitution, bestScoreNihilistTransposition, bestScoreNull, bestScorePatristocratSubs, bestScorePeriodic, bestScorePeriodicGromark;
-		internal static double cdf, cdh, cdv, cdx, cen, cep, cfe, cfg, cfo, cfq;
-		internal static double cgj, cgl, chb, chd, chx, chz, cpd, cpf, cpt, cpv;
-		internal static double cqj, cql, crd, crf, crt, crv, csk, csm, ctb, ctd;
-		internal static double cts, ctu, cul, cun, cvo, cvq, cwf, cwh, cxf, cxh;
-		internal static double cxz, cyb, dac, dae, dak, dam, dbl, dbn, dcb, dcd;
+		internal static double bestScoreHill, thisScoreHill, bestScoreHomophonic, thisScoreHomophonic, bestScoreIncompleteColumnar, thisScoreIncompleteColumnar, bestScoreInterruptedKey, thisScoreInterruptedKey, cfo, cfq;
+		internal static double bestScoreKeyphrase, thisScoreKeyphrase, chb, chd, bestScoreMonomeDinome, thisScoreMonomeDinome, bestScorePhillips, thisScorePhillips, bestScorePlayfair, thisScorePlayfair;
+		internal static double bestScorePollux, thisScorePollux, bestScorePortax, thisScorePortax, bestScoreProgressiveKey, thisScoreProgressiveKey, bestScoreQuagmire, thisScoreQuagmire, bestScoreRagbaby, thisScoreRagbaby;
+		internal static double bestScoreRailfence, thisScoreRailfence, bestScoreRedefence, thisScoreRedefence, bestScoreRouteTransposition, thisScoreRouteTransposition, bestScoreRunningKey, thisScoreRunningKey, bestScoreScoring, thisScoreScoring;
+		internal static double bestScoreSeriatedPlayfair, thisScoreSeriatedPlayfair, bestScoreSlidefair, thisScoreSlidefair, dak, dam, bestScoreSwagman, thisScoreSwagman, bestScoreTest, thisScoreTest;
 		internal static double ddy, dea, thisScore, thisScoreMorseCode, thisScoreMyszkowski, thisScoreNicodemus, thisScoreNihilistSubstitution, thisScoreNihilistTransposition, thisScoreNull, thisScorePatristocratSubs;
 		internal static double thisScorePeriodic, thisScorePeriodicGromark;
 		// per-cipher globals (bool)
-		internal static bool ccx, ccz, cdn, cdp, ced, cef, cew, cey, cfs, cfu;
-		internal static bool cgb, cgd, cgn, cgp, cgr, cgt, chl, chn, chp, cov;
-		internal static bool cox, cpl, cpn, cqb, cqd, cqv, cqx, crl, crn, csc;
-		internal static bool cse, cst, csv, ctk, ctm, cud, cuf, cvg, cvi, cvx;
-		internal static bool cvz, cwx, cwz, cxr, cxt, czu, czw, dao, daq, dat;
-		internal static bool dav, dbd, dbf, dbt, dbv, dec, dee, useKeyWordSearch, useKeyWordSearchMyszkowski, useKeyWordSearchNicodemus;
+		internal static bool useKeyWordSearchHill, useWhiteSpaceBoundariesHill, useKeyWordSearchHomophonic, useWhiteSpaceBoundariesHomophonic, useKeyWordSearchIncompleteColumnar, useWhiteSpaceBoundariesIncompleteColumnar, useKeyWordSearchInterruptedKey, useWhiteSpaceBoundariesInterruptedKey, cfs, cfu;
+		internal static bool useKeyWordSearchKeyphrase, useWhiteSpaceBoundariesKeyphrase, cgn, cgp, cgr, cgt, useKeyWordSearchMonomeDinome, useWhiteSpaceBoundariesMonomeDinome, chp, useKeyWordSearchPhillips;
+		internal static bool useWhiteSpaceBoundariesPhillips, useKeyWordSearchPlayfair, useWhiteSpaceBoundariesPlayfair, useKeyWordSearchPollux, useWhiteSpaceBoundariesPollux, useKeyWordSearchPortax, useWhiteSpaceBoundariesPortax, useKeyWordSearchProgressiveKey, useWhiteSpaceBoundariesProgressiveKey, useKeyWordSearchQuagmire;
+		internal static bool useWhiteSpaceBoundariesQuagmire, useKeyWordSearchRagbaby, useWhiteSpaceBoundariesRagbaby, useKeyWordSearchRailfence, useWhiteSpaceBoundariesRailfence, useKeyWordSearchRedefence, useWhiteSpaceBoundariesRedefence, useKeyWordSearchRouteTransposition, useWhiteSpaceBoundariesRouteTransposition, useKeyWordSearchRunningKey;
+		internal static bool useWhiteSpaceBoundariesRunningKey, useKeyWordSearchScoring, useWhiteSpaceBoundariesScoring, useKeyWordSearchSeriatedPlayfair, useWhiteSpaceBoundariesSeriatedPlayfair, useKeyWordSearchSlidefair, useWhiteSpaceBoundariesSlidefair, dao, daq, dat;
+		internal static bool dav, useKeyWordSearchSwagman, useWhiteSpaceBoundariesSwagman, useKeyWordSearchTest, useWhiteSpaceBoundariesTest, dec, dee, useKeyWordSearch, useKeyWordSearchMyszkowski, useKeyWordSearchNicodemus;
 		internal static bool useKeyWordSearchNihilistSubstitution, useKeyWordSearchNihilistTransposition, useKeyWordSearchNull, useKeyWordSearchPatristocratSubs, useKeyWordSearchPeriodic, useKeyWordSearchPeriodicGromark, useWhiteSpaceBoundaries, useWhiteSpaceBoundariesMyszkowski, useWhiteSpaceBoundariesNicodemus, useWhiteSpaceBoundariesNihilistSubstitution;
 		internal static bool useWhiteSpaceBoundariesNihilistTransposition, useWhiteSpaceBoundariesNull, useWhiteSpaceBoundariesPatristocratSubs, useWhiteSpaceBoundariesPeriodic, useWhiteSpaceBoundariesPeriodicGromark;
 
@@ -106,27 +106,27 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void aaut(CPollux* c, sbyte* keyword, sbyte* cipher)
+		internal static void polluxSearchGivenKnownKeyword(CPollux* c, sbyte* keyword, sbyte* cipher)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void abhn(CPortax* c, int period)
+		internal static void portaxSearchPeriod(CPortax* c, int period)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void abhs(CPortax* c, sbyte* cipher, string userKeyword)
+		internal static void portaxSearchGivenKnownKeyword(CPortax* c, sbyte* cipher, string userKeyword)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void abht(CPortax* c, sbyte* cipher, int period)
+		internal static void portaxSearchProbableKeyword(CPortax* c, sbyte* cipher, int period)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void adyb(sbyte* _First, sbyte* _Last, int _Ideal, std.less _Pred)
+		internal static void _Sort(sbyte* _First, sbyte* _Last, int _Ideal, std.less _Pred)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void adyp(sbyte* _First, sbyte* _Last, std.less _Pred)
+		internal static void pop_heap(sbyte* _First, sbyte* _Last, std.less _Pred)
 		{
 			throw new NotSupportedException();
 		}
@@ -142,7 +142,7 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void agog(string searchMode)
+		internal static void setSearchMethodText(string searchMode)
 		{
 			throw new NotSupportedException();
 		}
@@ -150,23 +150,23 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void agqu(Module1.CSlidefair* c)
+		internal static void slidefairSearchBruteforce(Module1.CSlidefair* c)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void agqz(Module1.CSlidefair* c, sbyte* cipher, string userKeyword)
+		internal static void slidefairSearchGivenKnownKeyword(Module1.CSlidefair* c, sbyte* cipher, string userKeyword)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void agra(Module1.CSlidefair* c, sbyte* cipher)
+		internal static void slidefairSearchProbableKeyword(Module1.CSlidefair* c, sbyte* cipher)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void ahrs(Module1.CSwagman* c, string userKeyword)
+		internal static void swagmanSearchGivenKnownKeyword(Module1.CSwagman* c, string userKeyword)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void ahru(Module1.CSwagman* c, int blockLength)
+		internal static void swagmanSearchBlockSize(Module1.CSwagman* c, int blockLength)
 		{
 			throw new NotSupportedException();
 		}
@@ -214,7 +214,7 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void rgh(CHill* c, string userKeyword)
+		internal static void hillSearchGivenKnownKeyword(CHill* c, string userKeyword)
 		{
 			throw new NotSupportedException();
 		}
@@ -222,23 +222,23 @@ namespace CryptoCrack
 		{
 			throw new NotSupportedException();
 		}
-		internal static void sgj(CIncompleteCol* c, string userKeyword)
+		internal static void incompleteColumnarSearchGivenKnownKeyword(CIncompleteCol* c, string userKeyword)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void sgl(CIncompleteCol* c, int* permutation, int start, int length)
+		internal static void incompleteColumnarSearchBruteForce(CIncompleteCol* c, int* permutation, int start, int length)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void sgm(CIncompleteCol* c, int tries)
+		internal static void incompleteColumnarSearchHillClimbing(CIncompleteCol* c, int tries)
 		{
 			throw new NotSupportedException();
 		}
-		internal static void suq(CInterruptedKey* c, string word)
+		internal static void interruptedKeyTryKeyword(CInterruptedKey* c, string word)
 		{
 			throw new NotSupportedException();
 		}
-		internal static bool tka(CKeyPhrase* c, string cipherWord, string dictionaryWord)
+		internal static bool keyphraseWordMatches(CKeyPhrase* c, string cipherWord, string dictionaryWord)
 		{
 			throw new NotSupportedException();
 		}

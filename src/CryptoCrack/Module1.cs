@@ -14,7 +14,7 @@ internal unsafe partial class Module1
    /// key length. Each column receives the ASCII digit of its rank, so "CAB" yields "312" and equal
    /// letters keep left-to-right order.
    /// </summary>
-   internal static unsafe void qry(CGromark* c, sbyte* sortedColumnOrder, sbyte* keyword)
+   internal static unsafe void gromarkColumnOrder(CGromark* c, sbyte* sortedColumnOrder, sbyte* keyword)
 {
    int i;
    int pass;
@@ -73,7 +73,7 @@ internal unsafe partial class Module1
 /// each new digit is the sum mod 10 of the two digits one primer-length back. With primer "23452",
 /// the next digit is (2+3)%10 = 5.
 /// </summary>
-internal static unsafe void qsb(CGromark* c, int* runningKey, sbyte* primer)
+internal static unsafe void gromarkExpandPrimer(CGromark* c, int* runningKey, sbyte* primer)
 {
 
    int counter;
@@ -119,84 +119,84 @@ internal static unsafe void qsb(CGromark* c, int* runningKey, sbyte* primer)
    }
 }
 
-internal static unsafe void qsm()
+internal static unsafe void initGlobalsGromark()
 {
     beo = 0;
 }
 
-internal static unsafe void qsn()
+internal static unsafe void initGlobalsGromarkToBestKeyFound()
 {
     bem = 0;
 }
 
-internal static unsafe void qso()
+internal static unsafe void initGlobalsGromarkOnThisRun()
 {
     bek = 0;
 }
 
-internal static unsafe void qsp()
+internal static unsafe void initGlobalsGromarkKeyWordSave()
 {
     bjw = 0;
 }
 
-internal static unsafe void qsr()
+internal static unsafe void initGlobalsGromarkKeyWordA()
 {
     bjs = 0;
 }
 
-internal static unsafe void qst()
+internal static unsafe void initGlobalsGromarkKeyWordN()
 {
     bjo = 0;
 }
 
-internal static unsafe void qsv()
+internal static unsafe void initGlobalsGromarkKeyWordCount()
 {
     bjk = 0;
 }
 
-internal static void rfc()
+internal static void fixupMemoryHill()
 {
-    cdh = double.PositiveInfinity;
+    thisScoreHill = double.PositiveInfinity;
 }
 
-internal static void rfd()
+internal static void setBestScoreToInfinityHill()
 {
-    cdf = cdh;
+    bestScoreHill = thisScoreHill;
 }
 
-internal static void rfe()
-{
-}
-
-internal static void rff()
+internal static void resetHillDefaults()
 {
 }
 
-internal static void rfu()
+internal static void restoreHillIni()
 {
-    ccz = false;
 }
 
-internal static void rfv()
+internal static void setHillUseWalls()
 {
-    ccx = false;
+    useWhiteSpaceBoundariesHill = false;
 }
 
-internal static void rfw()
+internal static void setHillKeywordLength()
 {
-    ccv = -1;
+    useKeyWordSearchHill = false;
 }
 
-internal static void rfx()
+internal static void setHillKeywordIterations()
 {
-    cct = 26;
+    keyWordIterationsHill = -1;
+}
+
+internal static void setHillKeywordCryptographicAlpha()
+{
+    letterIterationsHill = 26;
 }
 
 /// <summary>
 /// Sets up a Hill solve: the cipher length must be a multiple of the block size cipherType + 2 (2x2
 /// for type 0, 3x3 otherwise), or a warning is shown and nothing is allocated.
 /// </summary>
-internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
+internal static unsafe void hillSolver(CHill* c, string originalCipher, int cipherType,
 								string userKeyword)
 {
     int j;
@@ -266,7 +266,7 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
     {
         // A supplied keyword is used only when checkValidCharacters accepts it with argument 14.
         if (checkValidCharacters(userKeyword, 14))
-            rgh(c, userKeyword);
+            hillSearchGivenKnownKeyword(c, userKeyword);
 	}
     endSolve();
     System.IntPtr freecipherptr = new IntPtr((void*)cipher);
@@ -278,7 +278,7 @@ internal static unsafe void rgb(CHill* c, string originalCipher, int cipherType,
 /// Inserts (keys, score) into a ranked table kept in row 1 in descending order, with keys in row 0.
 /// A score below the last entry is dropped, and ties go after existing equal scores.
 /// </summary>
-internal static unsafe void rge(CHill *c, int keys, int score,
+internal static unsafe void hillInsertBestScore(CHill *c, int keys, int score,
 		  System.Array bestScores)
 {
     if (score >= Convert.ToInt32(bestScores.GetValue(1, bestScores.GetUpperBound(1))))
@@ -310,10 +310,10 @@ internal static unsafe void rge(CHill *c, int keys, int score,
 
 /// <summary>
 /// Returns the determinant of the 2x2 or 3x3 key matrix reduced into 0..modulus-1, with the modulus
-/// held at offset 5 (set to 26 by rgb). Adding result before the second % keeps a negative value
+/// held at offset 5 (set to 26 by hillSolver). Adding result before the second % keeps a negative value
 /// such as -3 at 23 instead of -3.
 /// </summary>
-internal static unsafe int rgj(CHill* c, int* key)
+internal static unsafe int hillDeterminant(CHill* c, int* key)
 {
    int i3;
    int result;
@@ -338,9 +338,9 @@ internal static unsafe int rgj(CHill* c, int* key)
 }
 
 /// <summary>
-/// Reduces a value into 0..modulo-1 even when num is negative: rgk(-1, 26) is 25.
+/// Reduces a value into 0..modulo-1 even when num is negative: hillModulo(-1, 26) is 25.
 /// </summary>
-internal static unsafe int rgk(CHill* c, int num, int modulo)
+internal static unsafe int hillModulo(CHill* c, int num, int modulo)
 {
     return ((num % modulo) + modulo) % modulo;
 }
@@ -351,7 +351,7 @@ internal static unsafe int rgk(CHill* c, int num, int modulo)
 /// character code back from c, so it assumes the text holds only codes the table covers, and an
 /// empty string still scores its terminator once.
 /// </summary>
-internal static unsafe int rgm(CHill *c, sbyte* plain)
+internal static unsafe int hillScorePlaintext(CHill *c, sbyte* plain)
 {
     sbyte* curr;
     int accum = 0;
@@ -369,69 +369,69 @@ internal static unsafe int rgm(CHill *c, sbyte* plain)
     return accum;
 }
 
-internal static unsafe void rgx()
+internal static unsafe void initGlobalsHill()
 {
     beo = 0;
 }
 
-internal static unsafe void rgy()
+internal static unsafe void initGlobalsHillToBestKeyFound()
 {
     bem = 0;
 }
 
-internal static unsafe void rgz()
+internal static unsafe void initGlobalsHillOnThisRun()
 {
     bek = 0;
 }
 
-internal static void rsn()
+internal static void fixupMemoryHomophonic()
 {
-    cdx = double.PositiveInfinity;
+    thisScoreHomophonic = double.PositiveInfinity;
 }
 
-internal static void rso()
+internal static void setBestScoreToInfinityHomophonic()
 {
-    cdv = cdx;
+    bestScoreHomophonic = thisScoreHomophonic;
 }
 
-internal static void rsp()
-{
-}
-
-internal static void rsq()
+internal static void resetHomophonicDefaults()
 {
 }
 
-internal static void rtf()
+internal static void restoreHomophonicIni()
 {
-    cdp = false;
 }
 
-internal static void rtg()
+internal static void setHomophonicUseWalls()
 {
-    cdn = false;
+    useWhiteSpaceBoundariesHomophonic = false;
 }
 
-internal static void rth()
+internal static void setHomophonicKeywordLength()
 {
-    cdl = -1;
+    useKeyWordSearchHomophonic = false;
 }
 
-internal static void rti()
+internal static void setHomophonicKeywordIterations()
 {
-    cdj = 26;
+    keyWordIterationsHomophonic = -1;
 }
 
-internal static unsafe CHomophonic* rtj(CHomophonic* c)
+internal static void setHomophonicKeywordCryptographicAlpha()
+{
+    letterIterationsHomophonic = 26;
+}
+
+internal static unsafe CHomophonic* initCHomophonic(CHomophonic* c)
 {
     return c;
 }
 
-internal static unsafe void rtk(CHomophonic* c)
+internal static unsafe void freeCHomophonic(CHomophonic* c)
 {
 }
 
-internal static unsafe void rtn(CHomophonic *c, int *cipherPtr)
+internal static unsafe void homophonicDecode(CHomophonic *c, int *cipherPtr)
 {
 	// converts homophonic cipher position numbers to lowercase plaintext letters
     int column, j;
@@ -463,75 +463,75 @@ internal static unsafe void rtn(CHomophonic *c, int *cipherPtr)
     *text = 0;
 }
 
-internal static unsafe void rty()
+internal static unsafe void initGlobalsHomophonic()
 {
     beo = 0;
 }
 
-internal static unsafe void rtz()
+internal static unsafe void initGlobalsHomophonicToBestKeyFound()
 {
     bem = 0;
 }
 
-internal static unsafe void rua()
+internal static unsafe void initGlobalsHomophonicOnThisRun()
 {
     bek = 0;
 }
 
-internal static unsafe long sfi(long* _Time)
+internal static unsafe long timeIncompleteColumnar(long* _Time)
 {
     return _time64(_Time);
 }
 
-internal static void sfj()
+internal static void fixupMemoryIncompleteColumnar()
 {
-    cep = double.PositiveInfinity;
+    thisScoreIncompleteColumnar = double.PositiveInfinity;
 }
 
-internal static void sfk()
+internal static void setBestScoreToInfinityIncompleteColumnar()
 {
-    cen = cep;
+    bestScoreIncompleteColumnar = thisScoreIncompleteColumnar;
 }
 
-internal static void sfl()
-{
-}
-
-internal static void sfm()
+internal static void resetIncompleteColumnarDefaults()
 {
 }
 
-internal static void sgb()
+internal static void restoreIncompleteColumnarIni()
 {
-    ceh = 32;
 }
 
-internal static void sgc()
+internal static void setIncompleteColumnarNumberAssumptions()
 {
-    cef = false;
+    numberAssumptionsIncompleteColumnar = 32;
 }
 
-internal static void sgd()
+internal static void setIncompleteColumnarUseWalls()
 {
-    ced = false;
+    useWhiteSpaceBoundariesIncompleteColumnar = false;
 }
 
-internal static void sge()
+internal static void setIncompleteColumnarKeywordLength()
 {
-    ceb = -1;
+    useKeyWordSearchIncompleteColumnar = false;
 }
 
-internal static void sgf()
+internal static void setIncompleteColumnarKeywordIterations()
 {
-    cdz = 26;
+    keyWordIterationsIncompleteColumnar = -1;
 }
 
-internal static unsafe CIncompleteCol* sgg(CIncompleteCol* c)
+internal static void setIncompleteColumnarKeywordCryptographicAlpha()
+{
+    letterIterationsIncompleteColumnar = 26;
+}
+
+internal static unsafe CIncompleteCol* initCIncompleteCol(CIncompleteCol* c)
 {
     return c;
 }
 
-internal static unsafe void sgh(CIncompleteCol* c)
+internal static unsafe void freeCIncompleteCol(CIncompleteCol* c)
 {
 }
 
@@ -540,7 +540,7 @@ internal static unsafe void sgh(CIncompleteCol* c)
 /// 20 hill-climb tries per length, a fixed period uses 10000 tries, and periods above 50 are
 /// rejected because the key arrays hold at most 50 slots.
 /// </summary>
-internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
+internal static unsafe void incompleteColumnarSolver(CIncompleteCol * c, string originalCipher,
                          int period, string userKeyword)
 {
     *(((int*)c) + 8) = 0;
@@ -651,22 +651,22 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
                             *(((int*)c) + (60+k)) = k;
                         }
 
-                        // Short keys get every permutation through sgl, starting from the identity
+                        // Short keys get every permutation through incompleteColumnarSearchBruteForce, starting from the identity
                         // held at int offset 110. Longer keys use hill climbing instead, because
                         // the number of permutations grows factorially.
                         if (*(((int*)c) + 1) <= CryptoCrack.Options.getDefaultMaxBruteForceKeyLen())
                         {
-                            agog("Brute force search");
+                            setSearchMethodText("Brute force search");
                             for (k = 0; k < *(((int*)c) + 1); ++k)
                             {
                                 *(((int*)c) + (110+k)) = k;
                             }
-                            sgl(c, ((int*)c) + 110, 0, *(((int*) c) + 1));
+                            incompleteColumnarSearchBruteForce(c, ((int*)c) + 110, 0, *(((int*) c) + 1));
                         }
                         else
                         {
-                            agog("Hill climbing search");
-                            sgm(c, tries);
+                            setSearchMethodText("Hill climbing search");
+                            incompleteColumnarSearchHillClimbing(c, tries);
                         }
                     }
                 }
@@ -674,7 +674,7 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
             }
             while ((*(((int*)c) + 1)) <= maxkeylength);
         }
-        agog("");
+        setSearchMethodText("");
     }
     else
     if (!hasValidCharacters(userKeyword, 1) && !hasValidCharacters(userKeyword, 2))
@@ -686,7 +686,7 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
     }
     else
     {
-        sgj(c, userKeyword.ToUpper());
+        incompleteColumnarSearchGivenKnownKeyword(c, userKeyword.ToUpper());
         *(((int*)c) + 8) = 1;
         setProgressValue(1);
     }
@@ -712,7 +712,7 @@ internal static unsafe void sgi(CIncompleteCol * c, string originalCipher,
 /// posn times. An even count therefore leaves the key unchanged and an odd count swaps the two
 /// entries once.
 /// </summary>
-internal static unsafe void sgo(CIncompleteCol* c, int* columnKey, int posn,
+internal static unsafe void incompleteColumnarSwapColumns(CIncompleteCol* c, int* columnKey, int posn,
 		    int posn2, int len)
 {
     int count;
@@ -739,95 +739,95 @@ internal static unsafe void sgo(CIncompleteCol* c, int* columnKey, int posn,
     }
 }
 
-internal static unsafe void sgz()
+internal static unsafe void initGlobalsIncompleteColumnar()
 {
     beo = 0;
 }
 
-internal static unsafe void sha()
+internal static unsafe void initGlobalsIncompleteColumnarToBestKeyFound()
 {
     bem = 0;
 }
 
-internal static unsafe void shb()
+internal static unsafe void initGlobalsIncompleteColumnarOnThisRun()
 {
     bek = 0;
 }
 
-internal static unsafe void shc()
+internal static unsafe void initGlobalsIncompleteColumnarKeyWordSave()
 {
     bjw = 0;
 }
 
-internal static unsafe void she()
+internal static unsafe void initGlobalsIncompleteColumnarKeyWordA()
 {
     bjs = 0;
 }
 
-internal static unsafe void shg()
+internal static unsafe void initGlobalsIncompleteColumnarKeyWordN()
 {
     bjo = 0;
 }
 
-internal static unsafe void shi()
+internal static unsafe void initGlobalsIncompleteColumnarKeyWordCount()
 {
     bjk = 0;
 }
 
-internal static void stq()
+internal static void fixupMemoryInterruptedKey()
 {
-    cfg = double.PositiveInfinity;
+    thisScoreInterruptedKey = double.PositiveInfinity;
 }
 
-internal static void str()
+internal static void setBestScoreToInfinityInterruptedKey()
 {
-    cfe = cfg;
+    bestScoreInterruptedKey = thisScoreInterruptedKey;
 }
 
-internal static void sts()
-{
-}
-
-internal static void stt()
+internal static void resetInterruptedKeyDefaults()
 {
 }
 
-internal static void sui()
+internal static void restoreInterruptedKeyIni()
 {
-    cey = false;
 }
 
-internal static void suj()
+internal static void setInterruptedKeyUseWalls()
 {
-    cew = false;
+    useWhiteSpaceBoundariesInterruptedKey = false;
 }
 
-internal static void suk()
+internal static void setInterruptedKeyKeywordLength()
 {
-    ceu = -1;
+    useKeyWordSearchInterruptedKey = false;
 }
 
-internal static void sul()
+internal static void setInterruptedKeyKeywordIterations()
 {
-    ces = 26;
+    keyWordIterationsInterruptedKey = -1;
 }
 
-internal static unsafe CInterruptedKey* sum(CInterruptedKey* c)
+internal static void setInterruptedKeyKeywordCryptographicAlpha()
+{
+    letterIterationsInterruptedKey = 26;
+}
+
+internal static unsafe CInterruptedKey* initCInterruptedKey(CInterruptedKey* c)
 {
     return c;
 }
 
-internal static unsafe void sun(CInterruptedKey* c)
+internal static unsafe void freeCInterruptedKey(CInterruptedKey* c)
 {
 }
 
 
 /// <summary>
 /// For each key length it reads the NonPat file and then the Patt file from the dictionary folder,
-/// passing each word, cut to 8 characters, to suq. It stops at every level as soon as isSolverRunning returns
+/// passing each word, cut to 8 characters, to interruptedKeyTryKeyword. It stops at every level as soon as isSolverRunning returns
 /// false.
 /// </summary>
-internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
+internal static unsafe void interruptedKeySearchDictionary(CInterruptedKey * c, int minKeyLength,
                          int maxKeyLength)
 {
     int keyLength;
@@ -892,7 +892,7 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
                         {
                             word = word.Substring(0, 8);
                         }
-                        suq(c, word);
+                        interruptedKeyTryKeyword(c, word);
                         filenum++;
                         // Updates the progress count and pumps UI messages every 10 words, which
                         // keeps the form responsive while the dictionary is read.
@@ -927,36 +927,36 @@ internal static unsafe void sup(CInterruptedKey * c, int minKeyLength,
     Application.DoEvents();
 }
 
-internal static unsafe void sve()
+internal static unsafe void initGlobalsInterruptedKey()
 {
     beo = 0;
 }
-internal static unsafe void svf()
+internal static unsafe void initGlobalsInterruptedKeyToBestKeyFound()
 {
     bem = 0;
 }
 
-internal static unsafe void svg()
+internal static unsafe void initGlobalsInterruptedKeyOnThisRun()
 {
     bek = 0;
 }
 
-internal static unsafe void svh()
+internal static unsafe void initGlobalsInterruptedKeyKeyWordSave()
 {
     bjw = 0;
 }
 
-internal static unsafe void svj()
+internal static unsafe void initGlobalsInterruptedKeyKeyWordA()
 {
     bjs = 0;
 }
 
-internal static unsafe void svl()
+internal static unsafe void initGlobalsInterruptedKeyKeyWordN()
 {
     bjo = 0;
 }
 
-internal static unsafe void svn()
+internal static unsafe void initGlobalsInterruptedKeyKeyWordCount()
 {
     bjk = 0;
 }
@@ -994,50 +994,50 @@ internal static void thz()
     cfi = 32;
 }
 
-internal static void tiz()
+internal static void fixupMemoryKeyphrase()
 {
-    cgl = double.PositiveInfinity;
+    thisScoreKeyphrase = double.PositiveInfinity;
 }
 
-internal static void tja()
+internal static void setBestScoreToInfinityKeyphrase()
 {
-    cgj = cgl;
+    bestScoreKeyphrase = thisScoreKeyphrase;
 }
 
-internal static void tjb()
-{
-}
-
-internal static void tjc()
+internal static void resetKeyphraseDefaults()
 {
 }
 
-internal static void tjr()
+internal static void restoreKeyphraseIni()
 {
-    cgd = false;
 }
 
-internal static void tjs()
+internal static void setKeyphraseUseWalls()
 {
-    cgb = false;
+    useWhiteSpaceBoundariesKeyphrase = false;
 }
 
-internal static void tjt()
+internal static void setKeyphraseKeywordLength()
 {
-    cfz = -1;
+    useKeyWordSearchKeyphrase = false;
 }
 
-internal static void tju()
+internal static void setKeyphraseKeywordIterations()
 {
-    cfx = 26;
+    keyWordIterationsKeyphrase = -1;
 }
 
-internal static unsafe CKeyPhrase* tjv(CKeyPhrase* c)
+internal static void setKeyphraseKeywordCryptographicAlpha()
+{
+    letterIterationsKeyphrase = 26;
+}
+
+internal static unsafe CKeyPhrase* initCKeyPhrase(CKeyPhrase* c)
 {
     return c;
 }
 
-internal static unsafe void tjw(CKeyPhrase* c)
+internal static unsafe void freeCKeyPhrase(CKeyPhrase* c)
 {
 }
 
@@ -1045,7 +1045,7 @@ internal static unsafe void tjw(CKeyPhrase* c)
 /// Keeps only uppercase letters and spaces, with '=' treated as a space, and copies the words
 /// split at the spaces into words, which must have room for them.
 /// </summary>
-internal static unsafe void tjy(CKeyPhrase *c, string originalCipher, string[] words)
+internal static unsafe void keyphraseSplitWords(CKeyPhrase *c, string originalCipher, string[] words)
 {
     originalCipher = originalCipher.Replace('=', ' ');
     string cipherWord = "";
@@ -1064,11 +1064,11 @@ internal static unsafe void tjy(CKeyPhrase *c, string originalCipher, string[] w
 }
 
 /// <summary>
-/// Appends each dictionary word that tka matches to row wordNumber of dictionaryList, using the
+/// Appends each dictionary word that keyphraseWordMatches matches to row wordNumber of dictionaryList, using the
 /// running counter at byte offset 32 of c as the column. The array must have room for every match
 /// across both files.
 /// </summary>
-internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
+internal static unsafe void keyphraseFindDictionaryWords(CKeyPhrase* c, string cipherWord,
                          int wordNumber, System.Array dictionaryList)
 {
 
@@ -1119,7 +1119,7 @@ internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
                 j = lines.GetLowerBound(0);
                 while (j <= lines.GetUpperBound(0))
                 {
-                    if (tka(c, cipherWord, lines[j]))
+                    if (keyphraseWordMatches(c, cipherWord, lines[j]))
                     {
                         filecount = *((int*)((int)c + 32));
                         idx = filecount;
@@ -1145,7 +1145,7 @@ internal static unsafe void tjz(CKeyPhrase* c, string cipherWord,
 /// Marks each word length that occurs in the cipher with 1, splitting on spaces and punctuation. A
 /// word longer than the array's upper bound makes SetValue throw.
 /// </summary>
-internal static void tkg(string cipher, System.Array validWordLengths)
+internal static void keyphraseMarkWordLengths(string cipher, System.Array validWordLengths)
 {
     for (int val = validWordLengths.GetLowerBound(0); val <= validWordLengths.GetUpperBound(0); val++)
     {
@@ -1166,16 +1166,16 @@ internal static void tkg(string cipher, System.Array validWordLengths)
     }
 }
 
-internal static unsafe void tks()
+internal static unsafe void initGlobalsKeyphrase()
 {
     beo = 0;
 }
 
-internal static unsafe void tkt()
+internal static unsafe void initGlobalsKeyphraseToBestKeyFound()
 {
     bem = 0;
 }
-internal static unsafe void tku()
+internal static unsafe void initGlobalsKeyphraseOnThisRun()
 {
     bek = 0;
 }
@@ -1223,19 +1223,19 @@ internal static void twl()
     cgr = false;
 }
 
-internal static unsafe long txk(long* _Time)
+internal static unsafe long timeMonomeDinome(long* _Time)
 {
     return _time64(_Time);
 }
 
 internal static void txl()
 {
-    chz = double.PositiveInfinity;
+    thisScoreMonomeDinome = double.PositiveInfinity;
 }
 
 internal static void txm()
 {
-    chx = chz;
+    bestScoreMonomeDinome = thisScoreMonomeDinome;
 }
 
 internal static void txn()
@@ -1246,37 +1246,37 @@ internal static void txo()
 {
 }
 
-internal static void txp()
+internal static void setMonomeDinomeNumberAssumptions()
 {
-    chq = 32;
+    numberAssumptionsMonomeDinome = 32;
 }
 
-internal static void tye()
+internal static void setMonomeDinomeUseWalls()
 {
-    chn = false;
+    useWhiteSpaceBoundariesMonomeDinome = false;
 }
 
 internal static void tyf()
 {
-    chl = false;
+    useKeyWordSearchMonomeDinome = false;
 }
 
 internal static void tyg()
 {
-    chj = -1;
+    keyWordIterationsMonomeDinome = -1;
 }
 
 internal static void tyh()
 {
-    chh = 26;
+    letterIterationsMonomeDinome = 26;
 }
 
-internal static unsafe CMonomeDinome* tyi(CMonomeDinome *c)
+internal static unsafe CMonomeDinome* initCMonomeDinome(CMonomeDinome *c)
 {
     return c;
 }
 
-internal static unsafe void tyj(CMonomeDinome *c)
+internal static unsafe void freeCMonomeDinome(CMonomeDinome *c)
 {
 }
 
@@ -1286,7 +1286,7 @@ internal static unsafe void tyj(CMonomeDinome *c)
 /// key 50, fitness int) starting at byte 16. Entries below the stored minimum at int offset 2 are
 /// ignored, and a plaintext already present is never added twice.
 /// </summary>
-internal static unsafe void tym(CMonomeDinome* c, sbyte* plain, sbyte* key, int fitness)
+internal static unsafe void monomeDinomeInsertBestResult(CMonomeDinome* c, sbyte* plain, sbyte* key, int fitness)
 {
     int i4;
     sbyte* bestAddr;
@@ -1374,7 +1374,7 @@ internal static unsafe void tym(CMonomeDinome* c, sbyte* plain, sbyte* key, int 
 /// Clears the plaintext, key and fitness of all 100 records and resets the admission threshold to
 /// 0, so any nonnegative fitness can enter afterwards.
 /// </summary>
-internal static unsafe void tyn(CMonomeDinome* c)
+internal static unsafe void monomeDinomeClearBestResults(CMonomeDinome* c)
 {
 	int j=100;
 	CMonomeDinome * best;
@@ -1398,7 +1398,7 @@ internal static unsafe void tyn(CMonomeDinome* c)
 /// position, while a row1 or row2 digit combines with the next digit to index key at +8 or +16.
 /// Non-digits are skipped, and a trailing row digit is dropped.
 /// </summary>
-internal static unsafe void tyo(CMonomeDinome *c, sbyte *cipher, sbyte *key,  sbyte *plain,
+internal static unsafe void monomeDinomeDecode(CMonomeDinome *c, sbyte *cipher, sbyte *key,  sbyte *plain,
                          int *position, int row1, int row2)
 {
 	sbyte *cipherp;
@@ -1466,7 +1466,7 @@ internal static unsafe void tyo(CMonomeDinome *c, sbyte *cipher, sbyte *key,  sb
 /// Sorts the first *(c+1) columns by descending fitness in row 0 and moves rows 1 and 2 with them.
 /// Each value is parsed back through ToString, so it must hold integer text.
 /// </summary>
-internal static unsafe void tyq(CMonomeDinome* c, System.Array bestMatch)
+internal static unsafe void monomeDinomeSortBestMatches(CMonomeDinome* c, System.Array bestMatch)
 {
     // bubble sort by fitness 2 dimensional array
     int j;
