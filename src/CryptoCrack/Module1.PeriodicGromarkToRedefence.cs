@@ -657,7 +657,7 @@ internal partial class Module1
         letterIterationsQuagmire = 26;
     }
 
-    internal static unsafe int _strupr_s(a.jv* _String)
+    internal static unsafe int _strupr_s(FixedCharArrays.Chars30* _String)
     {
         return _strupr_s((sbyte*)_String, 30u);
     }

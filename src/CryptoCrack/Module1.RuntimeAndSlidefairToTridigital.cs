@@ -950,7 +950,7 @@ internal static Array buildRoutes(Array routes, int numberOfRoutes, int gridSize
     /// <summary>
     /// Copies into a destination of fixed size 21000.
     /// </summary>
-    internal unsafe static int strcpy_s(a.ge* _Dest, sbyte* _Source)
+    internal unsafe static int strcpy_s(FixedCharArrays.Chars21000* _Dest, sbyte* _Source)
 	{
 		return Module1.strcpy_s((sbyte*)_Dest, 21000u, _Source);
 	}

@@ -35,10 +35,10 @@ namespace CryptoCrack
 	internal struct CSeriatedPlayfair { }
 	internal struct CSharedLibrary { }
 
-	internal static class a
+	internal static class FixedCharArrays
 	{
-		internal struct ge { }
-		internal struct jv { }
+		internal struct Chars21000 { }
+		internal struct Chars30 { }
 	}
 
 	internal unsafe partial class Module1
