@@ -32,10 +32,10 @@ namespace CryptoCrack
                 MessageBox.Show("Cipher length must be multiple of two.\nLength is " + originalCipher.Length.ToString() + " characters.", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            string[] array;
+            string[] keywords;
             if (userKeyword.Length == 0)
             {
-                array = new string[]
+                keywords = new string[]
                 {
                     "",
                     ""
@@ -45,13 +45,13 @@ namespace CryptoCrack
             {
                 userKeyword = userKeyword.ToUpper();
                 // a run of separators, as in "LEFT, RIGHT", parts the keywords once
-                array = Regex.Split(userKeyword, @"[ ,:\-/\\]+");
-                if (array.GetUpperBound(0) > 1)
+                keywords = Regex.Split(userKeyword, @"[ ,:\-/\\]+");
+                if (keywords.GetUpperBound(0) > 1)
                 {
                     MessageBox.Show("A maximum of two keywords must be entered;\nleft key, right key", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                if (array.GetUpperBound(0) < 1)
+                if (keywords.GetUpperBound(0) < 1)
                 {
                     MessageBox.Show("Two keywords must be entered; left key, right key\nor use ',' for unknown key", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -66,41 +66,41 @@ namespace CryptoCrack
                 MessageBox.Show("Cipher contains invalid character '" + defaultMissingGridLetter + "'", "Two Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            IntPtr intPtr = Marshal.StringToHGlobalAnsi(originalCipher);
+            IntPtr cipherMemory = Marshal.StringToHGlobalAnsi(originalCipher);
             unsafe
             {
-                sbyte* ptr = (sbyte*)intPtr.ToPointer();
-                sbyte* ptr2 = ptr;
-                if (*ptr != 0)
+                sbyte* cipherStart = (sbyte*)cipherMemory.ToPointer();
+                sbyte* cipherEnd = cipherStart;
+                if (*cipherStart != 0)
                 {
-                    do ptr2++;
-                    while (*ptr2 != 0);
+                    do cipherEnd++;
+                    while (*cipherEnd != 0);
                 }
-                int num = (int)(ptr2 - ptr);
-                this.cipherLength = num;
-                this.cipherPtr = ptr;
-                sbyte* ptr3 = (sbyte*)Module1.anpp((uint)(num + 1));
+                int length = (int)(cipherEnd - cipherStart);
+                this.cipherLength = length;
+                this.cipherPtr = cipherStart;
+                sbyte* plainBuffer = (sbyte*)Module1.anpp((uint)(length + 1));
                 Module1.agoa();
-                this.plainPtr = ptr3;
+                this.plainPtr = plainBuffer;
                 this.lowerCase = Options.getDefaultLowerCasePlaintext();
                 if (Module1.agor())
                 {
-                    this.createKeyedAlphabets(array);
+                    this.createKeyedAlphabets(keywords);
                 }
                 this.initialisePossibleKeys();
                 TwoSquare.bestKeyLeft = "";
                 TwoSquare.bestKeyRight = "";
-                int num2 = 0;
-                int num3 = 0;
+                int leftKeyCount = 0;
+                int rightKeyCount = 0;
                 string searchRowText = null;
                 string searchColText = null;
-                if (array[0].Length > 0 && array[1].Length > 0)
+                if (keywords[0].Length > 0 && keywords[1].Length > 0)
                 {
                     Array.Clear(TwoSquare.alignedText, 0, TwoSquare.alignedText.GetUpperBound(1) + 1);
                     this.nextRow = 0;
                     this.setLastUsedShowTable(false);
-                    num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
-                    num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
+                    leftKeyCount = this.searchDictionary(TwoSquare.possibleKeysLeft, keywords[0], "left");
+                    rightKeyCount = this.searchDictionary(TwoSquare.possibleKeysRight, keywords[1], "right");
                 }
                 else if (!Module1.agor())
                 {
@@ -113,30 +113,29 @@ namespace CryptoCrack
                         Module1.agoe("Searching for left keys");
                         this.getLettersInSameRowCol(TwoSquare.leftSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextLeftColumn);
                         this.getPossibleKeywords(searchRowText, searchColText);
-                        num2 = this.searchDictionary(TwoSquare.possibleKeysLeft, array[0], "left");
+                        leftKeyCount = this.searchDictionary(TwoSquare.possibleKeysLeft, keywords[0], "left");
                     }
                     if (Module1.agop())
                     {
                         this.getLettersInSameRowCol(TwoSquare.rightSqr, ref searchRowText, ref searchColText, this.nextRow, this.nextRightColumn);
                         Module1.agoe("Searching for right keys");
                         this.getPossibleKeywords(searchRowText, searchColText);
-                        num3 = this.searchDictionary(TwoSquare.possibleKeysRight, array[1], "right");
+                        rightKeyCount = this.searchDictionary(TwoSquare.possibleKeysRight, keywords[1], "right");
                     }
                 }
                 if (Module1.agop())
                 {
                     Module1.agoe("Searching for best matches");
-                    this.getKeyLettersInSameRow(num2, num3);
-                    this.testPossibleKeywords(num2, num3, array[1]);
+                    this.getKeyLettersInSameRow(leftKeyCount, rightKeyCount);
+                    this.testPossibleKeywords(leftKeyCount, rightKeyCount, keywords[1]);
                 }
                 if (Module1.agor() && TwoSquare.getLastUsedShowTable())
                 {
                     this.showTable(parentLeft, parentTop, tipLocation);
                 }
                 Module1.agoi();
-                IntPtr ptr4 = new IntPtr((void*)ptr);
-                Marshal.FreeHGlobal(ptr4);
-                Module1.amfn((void*)ptr3);
+                Marshal.FreeHGlobal(new IntPtr((void*)cipherStart));
+                Module1.amfn(plainBuffer);
             }
         }
 
@@ -193,13 +192,12 @@ namespace CryptoCrack
         private bool findTipLocations(bool isFirstAccess)
         {
             TwoSquare.tipText = "";
-            string text = this.txtTip.Text.ToUpper();
+            string tip = this.txtTip.Text.ToUpper();
             this.gridSize = TwoSquare.getLastUsedGridWidth();
-            int num = 0;
+            int i = 0;
 
             int startCipherPosn;
-            int num3;
-            if (0 < text.Length)
+            if (0 < tip.Length)
             {
                 do
                 {
@@ -207,22 +205,21 @@ namespace CryptoCrack
                     {
                         string defaultMissingGridLetter = Options.getDefaultMissingGridLetter();
                         string defaultPairedGridLetter = Options.getDefaultPairedGridLetter();
-                        text = text.Replace(defaultMissingGridLetter, defaultPairedGridLetter);
-                        if (text[num] >= 'A' && text[num] <= 'Z')
+                        tip = tip.Replace(defaultMissingGridLetter, defaultPairedGridLetter);
+                        if (tip[i] >= 'A' && tip[i] <= 'Z')
                         {
-                            TwoSquare.tipText = TwoSquare.tipText + text[num];
+                            TwoSquare.tipText = TwoSquare.tipText + tip[i];
                         }
                     }
-                    else if ((text[num] >= 'A' && text[num] <= 'Z') || (text[num] >= '0' && text[num] <= '9'))
+                    else if ((tip[i] >= 'A' && tip[i] <= 'Z') || (tip[i] >= '0' && tip[i] <= '9'))
                     {
-                        TwoSquare.tipText = TwoSquare.tipText + text[num];
+                        TwoSquare.tipText = TwoSquare.tipText + tip[i];
                     }
-                    num++;
+                    i++;
                 }
-                while (num < text.Length);
+                while (i < tip.Length);
             }
-            int num2 = 1 - TwoSquare.tipText.Length;
-            if (0 < TwoSquare.cipherText.Length + num2)
+            if (0 < TwoSquare.cipherText.Length + (1 - TwoSquare.tipText.Length))
             {
                 startCipherPosn = 1;
                 do
@@ -246,9 +243,8 @@ namespace CryptoCrack
                         }
                     }
                     startCipherPosn += 2;
-                    num3 = 1 - TwoSquare.tipText.Length;
                 }
-                while (startCipherPosn - 1 < TwoSquare.cipherText.Length + num3);
+                while (startCipherPosn - 1 < TwoSquare.cipherText.Length + (1 - TwoSquare.tipText.Length));
             }
             return isFirstAccess;
         }
@@ -272,37 +268,37 @@ namespace CryptoCrack
             {
                 TwoSquare.alphabet = "A1B2C3D4E5F6G7H8I9J0KLMNOPQRSTUVWXYZ";
             }
-            int num = startCipherPosn / 2 * 2;
-            string text = string.Copy(TwoSquare.tipText);
+            int groupStart = startCipherPosn / 2 * 2;
+            string tip = string.Copy(TwoSquare.tipText);
             if (startCipherPosn % 2 != 0)
             {
-                text = " " + text;
+                tip = " " + tip;
             }
-            if (text.Length % 2 != 0)
+            if (tip.Length % 2 != 0)
             {
-                text += " ";
+                tip += " ";
             }
             this.initialiseTwoSquareGrids();
-            int num2 = num;
-            int num3 = 0;
-            if (num < text.Length + num)
+            int cipherPosn = groupStart;
+            int tipPosn = 0;
+            if (groupStart < tip.Length + groupStart)
             {
-                int num4 = num + 2;
+                int firstGroupEnd = groupStart + 2;
                 do
                 {
-                    if (TwoSquare.cipherText.Length >= num4 + num3)
+                    if (TwoSquare.cipherText.Length >= firstGroupEnd + tipPosn)
                     {
-                        TwoSquare.plainGroup = string.Copy(text.Substring(num3, 2));
-                        TwoSquare.cipherGroup = string.Copy(TwoSquare.cipherText.Substring(num2, 2));
+                        TwoSquare.plainGroup = string.Copy(tip.Substring(tipPosn, 2));
+                        TwoSquare.cipherGroup = string.Copy(TwoSquare.cipherText.Substring(cipherPosn, 2));
                         if (!this.addGroupToTable())
                         {
                             return false;
                         }
                     }
-                    num2 += 2;
-                    num3 += 2;
+                    cipherPosn += 2;
+                    tipPosn += 2;
                 }
-                while (num2 < text.Length + num);
+                while (cipherPosn < tip.Length + groupStart);
             }
             return true;
         }
@@ -399,13 +395,12 @@ namespace CryptoCrack
 
         private void insertLettersIntoBothSquares()
         {
-            int psnLeftPlain = this.psnLeftPlain;
-            if (psnLeftPlain < 0 && this.psnLeftCipher < 0 && this.psnRightPlain < 0 && this.psnRightCipher < 0)
+            if (this.psnLeftPlain < 0 && this.psnLeftCipher < 0 && this.psnRightPlain < 0 && this.psnRightCipher < 0)
             {
                 this.insertNewLetters();
                 return;
             }
-            if (psnLeftPlain >= 0)
+            if (this.psnLeftPlain >= 0)
             {
                 this.leftPlainRow = this.psnLeftPlain / TwoSquare.squareGridSize;
                 this.leftPlainColumn = this.psnLeftPlain % TwoSquare.squareGridSize;
@@ -658,13 +653,13 @@ namespace CryptoCrack
         {
             if (row <= TwoSquare.squareGridSize && col <= TwoSquare.squareGridSize)
             {
-                int num = TwoSquare.squareGridSize * row + col;
-                if (square.GetValue(num) != null)
+                int posn = TwoSquare.squareGridSize * row + col;
+                if (square.GetValue(posn) != null)
                 {
                     TwoSquare.isSucceeded = false;
                     return;
                 }
-                square.SetValue(letter, num);
+                square.SetValue(letter, posn);
                 this.nextRow += rowInc;
                 this.nextLeftColumn += leftSqrColInc;
                 this.nextRightColumn += rightSqrColInc;
@@ -678,7 +673,6 @@ namespace CryptoCrack
 
         private void insertNewLeftAndRightLetters()
         {
-            bool isSucceeded = true;
             if (this.psnLeftPlain == -1)
             {
                 if (this.psnLeftCipher == -1)
@@ -759,7 +753,7 @@ namespace CryptoCrack
                     this.rightCipherColumn = this.psnRightCipher % TwoSquare.squareGridSize;
                 }
             }
-            if (TwoSquare.isSucceeded == isSucceeded)
+            if (TwoSquare.isSucceeded)
             {
                 if (this.leftPlainRow != this.leftCipherRow)
                 {
@@ -782,118 +776,118 @@ namespace CryptoCrack
 
         private void moveColumnsLeftSqr(Array square, int column1, int column2)
         {
-            int num;
-            int oldColumn;
+            int higherColumn;
+            int lowerColumn;
             if (column1 > column2)
             {
-                num = column1;
-                oldColumn = column2;
+                higherColumn = column1;
+                lowerColumn = column2;
             }
             else
             {
-                num = column2;
-                oldColumn = column1;
+                higherColumn = column2;
+                lowerColumn = column1;
             }
-            this.moveColumnLetters(square, num, oldColumn);
-            int num2 = this.nextLeftColumn - 1;
-            this.nextLeftColumn = num2;
-            if (num2 != num)
+            this.moveColumnLetters(square, higherColumn, lowerColumn);
+            int lastColumn = this.nextLeftColumn - 1;
+            this.nextLeftColumn = lastColumn;
+            if (lastColumn != higherColumn)
             {
-                this.moveColumnLetters(square, num2, num);
+                this.moveColumnLetters(square, lastColumn, higherColumn);
             }
         }
 
         private void moveColumnsRightSqr(Array square, int column1, int column2)
         {
-            int num;
-            int oldColumn;
+            int higherColumn;
+            int lowerColumn;
             if (column1 > column2)
             {
-                num = column1;
-                oldColumn = column2;
+                higherColumn = column1;
+                lowerColumn = column2;
             }
             else
             {
-                num = column2;
-                oldColumn = column1;
+                higherColumn = column2;
+                lowerColumn = column1;
             }
-            this.moveColumnLetters(square, num, oldColumn);
-            int num2 = this.nextRightColumn - 1;
-            this.nextRightColumn = num2;
-            if (num2 != num)
+            this.moveColumnLetters(square, higherColumn, lowerColumn);
+            int lastColumn = this.nextRightColumn - 1;
+            this.nextRightColumn = lastColumn;
+            if (lastColumn != higherColumn)
             {
-                this.moveColumnLetters(square, num2, num);
+                this.moveColumnLetters(square, lastColumn, higherColumn);
             }
         }
 
         private void moveColumnLetters(Array square, int oldColumn, int newColumn)
         {
-            int num = oldColumn;
-            if (num < TwoSquare.squareGridSize * TwoSquare.squareGridSize + oldColumn)
+            int posn = oldColumn;
+            if (posn < TwoSquare.squareGridSize * TwoSquare.squareGridSize + oldColumn)
             {
                 do
                 {
-                    if (square.GetValue(num) != null)
+                    if (square.GetValue(posn) != null)
                     {
-                        this.moveLetter(square, num, oldColumn - newColumn);
+                        this.moveLetter(square, posn, oldColumn - newColumn);
                     }
-                    num += TwoSquare.squareGridSize;
+                    posn += TwoSquare.squareGridSize;
                 }
-                while (num < TwoSquare.squareGridSize * TwoSquare.squareGridSize + oldColumn);
+                while (posn < TwoSquare.squareGridSize * TwoSquare.squareGridSize + oldColumn);
             }
         }
 
         private void moveLetter(Array square, int posn, int shift)
         {
-            int num = posn - shift;
-            if (square.GetValue(num) != null && string.Compare(Convert.ToString(square.GetValue(num)), Convert.ToString(square.GetValue(posn))) != 0)
+            int newPosn = posn - shift;
+            if (square.GetValue(newPosn) != null && string.Compare(Convert.ToString(square.GetValue(newPosn)), Convert.ToString(square.GetValue(posn))) != 0)
             {
                 TwoSquare.isSucceeded = false;
                 return;
             }
-            square.SetValue(square.GetValue(posn), num);
+            square.SetValue(square.GetValue(posn), newPosn);
             square.SetValue(null, posn);
         }
 
         private void moveRows(int row1, int row2)
         {
             int oldRow;
-            int num;
+            int newRow;
             if (row1 > row2)
             {
                 oldRow = row1;
-                num = row2;
+                newRow = row2;
             }
             else
             {
                 oldRow = row2;
-                num = row1;
+                newRow = row1;
             }
-            this.moveRowUp(TwoSquare.leftSqr, oldRow, num);
-            this.moveRowUp(TwoSquare.rightSqr, oldRow, num);
-            int num2 = this.nextRow - 1;
-            this.nextRow = num2;
-            if (num2 > oldRow)
+            this.moveRowUp(TwoSquare.leftSqr, oldRow, newRow);
+            this.moveRowUp(TwoSquare.rightSqr, oldRow, newRow);
+            int lastRow = this.nextRow - 1;
+            this.nextRow = lastRow;
+            if (lastRow > oldRow)
             {
-                this.moveRowUp(TwoSquare.leftSqr, num2, oldRow);
+                this.moveRowUp(TwoSquare.leftSqr, lastRow, oldRow);
                 this.moveRowUp(TwoSquare.rightSqr, this.nextRow, oldRow);
             }
         }
 
         private void moveRowUp(Array square, int oldRow, int newRow)
         {
-            int num = TwoSquare.squareGridSize * oldRow;
-            if (num < TwoSquare.squareGridSize + TwoSquare.squareGridSize * oldRow)
+            int posn = TwoSquare.squareGridSize * oldRow;
+            if (posn < TwoSquare.squareGridSize + TwoSquare.squareGridSize * oldRow)
             {
                 do
                 {
-                    if (square.GetValue(num) != null)
+                    if (square.GetValue(posn) != null)
                     {
-                        this.moveLetter(square, num, TwoSquare.squareGridSize * (oldRow - newRow));
+                        this.moveLetter(square, posn, TwoSquare.squareGridSize * (oldRow - newRow));
                     }
-                    num++;
+                    posn++;
                 }
-                while (num < TwoSquare.squareGridSize + TwoSquare.squareGridSize * oldRow);
+                while (posn < TwoSquare.squareGridSize + TwoSquare.squareGridSize * oldRow);
             }
         }
 
@@ -901,62 +895,62 @@ namespace CryptoCrack
         {
             searchRowText = "";
             searchColText = "";
-            int num = 0;
-            int num2;
+            int rowIndex = 0;
+            int posnInRow;
             if (0 < maxRow)
             {
                 do
                 {
-                    string text = "";
-                    num2 = TwoSquare.squareGridSize * num;
-                    if (num2 < TwoSquare.squareGridSize * num + maxColumn)
+                    string rowText = "";
+                    posnInRow = TwoSquare.squareGridSize * rowIndex;
+                    if (posnInRow < TwoSquare.squareGridSize * rowIndex + maxColumn)
                     {
                         do
                         {
-                            if (square.GetValue(num2) != null)
+                            if (square.GetValue(posnInRow) != null)
                             {
-                                text += square.GetValue(num2);
+                                rowText += square.GetValue(posnInRow);
                             }
-                            num2++;
+                            posnInRow++;
                         }
-                        while (num2 < TwoSquare.squareGridSize * num + maxColumn);
+                        while (posnInRow < TwoSquare.squareGridSize * rowIndex + maxColumn);
                     }
-                    if (text.Length > 1)
+                    if (rowText.Length > 1)
                     {
-                        searchRowText = searchRowText + " " + text;
+                        searchRowText = searchRowText + " " + rowText;
                     }
-                    num++;
+                    rowIndex++;
                 }
-                while (num < maxRow);
+                while (rowIndex < maxRow);
             }
             searchRowText = searchRowText.Trim();
-            int num3 = 0;
+            int column = 0;
             if (0 < maxColumn)
             {
-                string text;
+                string columnText;
                 do
                 {
-                    text = "";
-                    int num4 = num3;
-                    if (num3 < TwoSquare.squareGridSize * maxRow + num3)
+                    columnText = "";
+                    int posnInColumn = column;
+                    if (column < TwoSquare.squareGridSize * maxRow + column)
                     {
                         do
                         {
-                            if (square.GetValue(num4) != null)
+                            if (square.GetValue(posnInColumn) != null)
                             {
-                                text += square.GetValue(num4);
+                                columnText += square.GetValue(posnInColumn);
                             }
-                            num4 += TwoSquare.squareGridSize;
+                            posnInColumn += TwoSquare.squareGridSize;
                         }
-                        while (num4 < TwoSquare.squareGridSize * maxRow + num3);
+                        while (posnInColumn < TwoSquare.squareGridSize * maxRow + column);
                     }
-                    if (text.Length > 1)
+                    if (columnText.Length > 1)
                     {
-                        searchColText = searchColText + " " + text;
+                        searchColText = searchColText + " " + columnText;
                     }
-                    num3++;
+                    column++;
                 }
-                while (num3 < maxColumn);
+                while (column < maxColumn);
             }
             searchColText = searchColText.Trim();
         }
@@ -981,16 +975,16 @@ namespace CryptoCrack
                     ' ',
                     ','
                 }).GetEnumerator();
-                int num = 0;
+                int rowWordCount = 0;
                 if (enumerator.MoveNext())
                 {
                     do
                     {
-                        string text = (string)enumerator.Current;
-                        if (!text.Trim().Equals(""))
+                        string word = (string)enumerator.Current;
+                        if (!word.Trim().Equals(""))
                         {
-                            TwoSquare.alignedText.SetValue(text, 0, num);
-                            num++;
+                            TwoSquare.alignedText.SetValue(word, 0, rowWordCount);
+                            rowWordCount++;
                         }
                     }
                     while (enumerator.MoveNext());
@@ -1003,16 +997,16 @@ namespace CryptoCrack
                     ' ',
                     ','
                 }).GetEnumerator();
-                int num2 = 0;
+                int colWordCount = 0;
                 if (enumerator.MoveNext())
                 {
                     do
                     {
-                        string text = (string)enumerator.Current;
-                        if (!text.Trim().Equals(""))
+                        string word = (string)enumerator.Current;
+                        if (!word.Trim().Equals(""))
                         {
-                            TwoSquare.alignedText.SetValue(text, 1, num2);
-                            num2++;
+                            TwoSquare.alignedText.SetValue(word, 1, colWordCount);
+                            colWordCount++;
                         }
                     }
                     while (enumerator.MoveNext());
@@ -1023,44 +1017,44 @@ namespace CryptoCrack
         private void getKeyLettersInSameRow(int numberOfLeftKeys, int numberOfTopKeys)
         {
             Array.Clear(TwoSquare.sameRow, 0, TwoSquare.sameRow.GetUpperBound(0) + 1);
-            int num = 0;
+            int rowIndex = 0;
             if (0 < this.nextRow)
             {
                 do
                 {
-                    string text = "";
-                    int num2 = 0;
+                    string leftLetters = "";
+                    int leftColumn = 0;
                     if (0 < this.nextLeftColumn)
                     {
                         do
                         {
-                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num + num2) != null)
+                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * rowIndex + leftColumn) != null)
                             {
-                                text += TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num + num2);
+                                leftLetters += TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * rowIndex + leftColumn);
                             }
-                            num2++;
+                            leftColumn++;
                         }
-                        while (num2 < this.nextLeftColumn);
+                        while (leftColumn < this.nextLeftColumn);
                     }
-                    TwoSquare.sameRow.SetValue(text, 0, num);
-                    string text2 = "";
-                    int num3 = 0;
+                    TwoSquare.sameRow.SetValue(leftLetters, 0, rowIndex);
+                    string rightLetters = "";
+                    int rightColumn = 0;
                     if (0 < this.nextRightColumn)
                     {
                         do
                         {
-                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num + num3) != null)
+                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * rowIndex + rightColumn) != null)
                             {
-                                text2 += TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num + num3);
+                                rightLetters += TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * rowIndex + rightColumn);
                             }
-                            num3++;
+                            rightColumn++;
                         }
-                        while (num3 < this.nextRightColumn);
+                        while (rightColumn < this.nextRightColumn);
                     }
-                    TwoSquare.sameRow.SetValue(text2, 1, num);
-                    num++;
+                    TwoSquare.sameRow.SetValue(rightLetters, 1, rowIndex);
+                    rowIndex++;
                 }
-                while (num < this.nextRow);
+                while (rowIndex < this.nextRow);
             }
         }
 
@@ -1070,25 +1064,25 @@ namespace CryptoCrack
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
             int numberOfKeywords = Module1.agow(minDictKeyLen, maxDictKeyLen, true, true);
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num5 = 0;
+            int userKeywordCount = 0;
+            int userKeywordIndex = 0;
+            int alphabetCount = 0;
+            int dictionaryKeywordCount = 0;
             bool isPatternFile = false;
             bool additionalDictionaryKeywordsGenerated = false;
             if (0 <= userKeywords.GetUpperBound(0))
             {
                 do
                 {
-                    if (userKeywords.GetValue(num2).ToString().Length > 0)
+                    if (userKeywords.GetValue(userKeywordIndex).ToString().Length > 0)
                     {
-                        num++;
+                        userKeywordCount++;
                     }
-                    num2++;
+                    userKeywordIndex++;
                 }
-                while (num2 <= userKeywords.GetUpperBound(0));
+                while (userKeywordIndex <= userKeywords.GetUpperBound(0));
             }
-            if (num == 2)
+            if (userKeywordCount == 2)
             {
                 TwoSquare.keyedAlphabets = Array.CreateInstance(typeof(string), new int[]
                 {
@@ -1101,96 +1095,95 @@ namespace CryptoCrack
                 TwoSquare.keyedAlphabets = Array.CreateInstance(typeof(string), new int[]
                 {
                     2,
-                    num + numberOfKeywords
+                    userKeywordCount + numberOfKeywords
                 });
             }
-            for (int num4 = 0; num4 <= userKeywords.GetUpperBound(0); num4++)
+            for (int keywordIndex = 0; keywordIndex <= userKeywords.GetUpperBound(0); keywordIndex++)
             {
-                string text = userKeywords.GetValue(num4).ToString();
-                if (text.Length > 0)
+                string keyword = userKeywords.GetValue(keywordIndex).ToString();
+                if (keyword.Length > 0)
                 {
                     Module1.agox(this.gridSize * this.gridSize);
-                    text = Module1.agpt(text);
-                    string text2;
+                    keyword = Module1.agpt(keyword);
+                    string keyedAlphabet;
                     if (this.gridSize == 5)
                     {
-                        text = text.Replace(TwoSquare.missingLetter, Options.getDefaultPairedGridLetter());
-                        text2 = this.getKeyedAlphabet(text, TwoSquare.alphabet);
+                        keyword = keyword.Replace(TwoSquare.missingLetter, Options.getDefaultPairedGridLetter());
+                        keyedAlphabet = this.getKeyedAlphabet(keyword, TwoSquare.alphabet);
                     }
                     else
                     {
-                        text2 = this.getKeyedAlphabet6(text, TwoSquare.alphabet);
+                        keyedAlphabet = this.getKeyedAlphabet6(keyword, TwoSquare.alphabet);
                     }
-                    TwoSquare.keyedAlphabets.SetValue(text, 0, num3);
-                    TwoSquare.keyedAlphabets.SetValue(text2, 1, num3);
-                    num3++;
+                    TwoSquare.keyedAlphabets.SetValue(keyword, 0, alphabetCount);
+                    TwoSquare.keyedAlphabets.SetValue(keyedAlphabet, 1, alphabetCount);
+                    alphabetCount++;
                 }
                 else
                 {
                     if (!additionalDictionaryKeywordsGenerated)
                     {
                         Module1.agob(numberOfKeywords);
-                        int num10 = this.gridSize;
-                        Module1.agox(num10 * num10);
-                        string text3 = Options.getDefaultDictionaryPath();
-                        string text4 = Module1.agnm();
-                        for (int num12 = minDictKeyLen; num12 <= maxDictKeyLen; num12++)
+                        Module1.agox(this.gridSize * this.gridSize);
+                        string dictionaryPath = Options.getDefaultDictionaryPath();
+                        string language = Module1.agnm();
+                        for (int keyLength = minDictKeyLen; keyLength <= maxDictKeyLen; keyLength++)
                         {
-                            for (int num13 = 0; num13 < 2; num13++)
+                            for (int pass = 0; pass < 2; pass++)
                             {
-                                string text5;
+                                string fileName;
                                 if (isPatternFile)
                                 {
-                                    text5 = string.Concat(new string[]
+                                    fileName = string.Concat(new string[]
                                     {
-                                        text3,
+                                        dictionaryPath,
                                         "\\",
-                                        text4,
+                                        language,
                                         "\\Patt",
-                                        Convert.ToString(num12),
+                                        Convert.ToString(keyLength),
                                         ".txt"
                                     });
                                 }
                                 else
                                 {
-                                    text5 = string.Concat(new string[]
+                                    fileName = string.Concat(new string[]
                                     {
-                                        text3,
+                                        dictionaryPath,
                                         "\\",
-                                        text4,
+                                        language,
                                         "\\NonPat",
-                                        Convert.ToString(num12),
+                                        Convert.ToString(keyLength),
                                         ".txt"
                                     });
                                 }
-                                Module1.agoe(text5);
-                                if (File.Exists(text5))
+                                Module1.agoe(fileName);
+                                if (File.Exists(fileName))
                                 {
-                                    FileStream fileStream = File.OpenRead(text5);
+                                    FileStream fileStream = File.OpenRead(fileName);
                                     try
                                     {
-                                        string[] array4 = File.ReadAllLines(text5, encoding);
-                                        for (int i = array4.GetLowerBound(0); i <= array4.GetUpperBound(0); i++)
+                                        string[] lines = File.ReadAllLines(fileName, encoding);
+                                        for (int i = lines.GetLowerBound(0); i <= lines.GetUpperBound(0); i++)
                                         {
-                                            text = array4[i];
-                                            text = Module1.agpt(text);
-                                            string text6;
+                                            keyword = lines[i];
+                                            keyword = Module1.agpt(keyword);
+                                            string keyedAlphabet;
                                             if (this.gridSize == 5)
                                             {
-                                                text = text.Replace(TwoSquare.missingLetter, Options.getDefaultPairedGridLetter());
-                                                text6 = this.getKeyedAlphabet(text, TwoSquare.alphabet);
+                                                keyword = keyword.Replace(TwoSquare.missingLetter, Options.getDefaultPairedGridLetter());
+                                                keyedAlphabet = this.getKeyedAlphabet(keyword, TwoSquare.alphabet);
                                             }
                                             else
                                             {
-                                                text6 = this.getKeyedAlphabet6(text, TwoSquare.alphabet);
+                                                keyedAlphabet = this.getKeyedAlphabet6(keyword, TwoSquare.alphabet);
                                             }
-                                            TwoSquare.keyedAlphabets.SetValue(text, 0, num3);
-                                            TwoSquare.keyedAlphabets.SetValue(text6, 1, num3);
-                                            num3++;
-                                            num5++;
-                                            if (num5 - num5 / 800 * 800 == 0)
+                                            TwoSquare.keyedAlphabets.SetValue(keyword, 0, alphabetCount);
+                                            TwoSquare.keyedAlphabets.SetValue(keyedAlphabet, 1, alphabetCount);
+                                            alphabetCount++;
+                                            dictionaryKeywordCount++;
+                                            if (dictionaryKeywordCount - dictionaryKeywordCount / 800 * 800 == 0)
                                             {
-                                                Module1.agnf(num5);
+                                                Module1.agnf(dictionaryKeywordCount);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -1211,91 +1204,91 @@ namespace CryptoCrack
                 }
             }
             Module1.agoe("");
-            Module1.agnf(num5);
+            Module1.agnf(dictionaryKeywordCount);
             Application.DoEvents();
         }
 
         private unsafe void decrypt(sbyte* topRightKey, sbyte* bottomLeftKey)
         {
-            int num = 0;
-            int num2 = 0;
+            int cipherPosn = 0;
+            int plainPosn = 0;
             if (0 < this.cipherLength)
             {
                 do
                 {
-                    sbyte b = this.cipherPtr[num];
-                    int num3 = (int)(Module1.asjw(bottomLeftKey, b) - bottomLeftKey);
-                    sbyte b2 = this.cipherPtr[num + 1];
-                    int num4 = (int)(Module1.asjw(topRightKey, b2) - topRightKey);
+                    sbyte b = this.cipherPtr[cipherPosn];
+                    int firstPosn = (int)(Module1.asjw(bottomLeftKey, b) - bottomLeftKey);
+                    sbyte b2 = this.cipherPtr[cipherPosn + 1];
+                    int secondPosn = (int)(Module1.asjw(topRightKey, b2) - topRightKey);
                     int gridSize = this.gridSize;
-                    int num5 = num3 / gridSize;
-                    int num6 = num4 / gridSize;
-                    if (num5 == num6)
+                    int firstRow = firstPosn / gridSize;
+                    int secondRow = secondPosn / gridSize;
+                    if (firstRow == secondRow)
                     {
-                        this.plainPtr[num2] = this.cipherPtr[num + 1];
-                        num2++;
-                        this.plainPtr[num2] = this.cipherPtr[num];
-                        num2++;
+                        this.plainPtr[plainPosn] = this.cipherPtr[cipherPosn + 1];
+                        plainPosn++;
+                        this.plainPtr[plainPosn] = this.cipherPtr[cipherPosn];
+                        plainPosn++;
                     }
                     else
                     {
-                        this.plainPtr[num2] = topRightKey[gridSize * num5 + num4 % gridSize];
-                        num2++;
+                        this.plainPtr[plainPosn] = topRightKey[gridSize * firstRow + secondPosn % gridSize];
+                        plainPosn++;
                         gridSize = this.gridSize;
-                        this.plainPtr[num2] = bottomLeftKey[gridSize * num6 + num3 % gridSize];
-                        num2++;
+                        this.plainPtr[plainPosn] = bottomLeftKey[gridSize * secondRow + firstPosn % gridSize];
+                        plainPosn++;
                     }
-                    num += 2;
+                    cipherPosn += 2;
                 }
-                while (num < this.cipherLength);
+                while (cipherPosn < this.cipherLength);
             }
-            this.plainPtr[num2] = 0;
-            sbyte* ptr = this.plainPtr;
-            sbyte* ptr2 = ptr;
-            if (*ptr != 0)
+            this.plainPtr[plainPosn] = 0;
+            sbyte* plainStart = this.plainPtr;
+            sbyte* plainEnd = plainStart;
+            if (*plainStart != 0)
             {
-                do ptr2++;
-                while (*ptr2 != 0);
+                do plainEnd++;
+                while (*plainEnd != 0);
             }
-            int num7 = (int)(ptr2 - ptr);
-            Module1._strlwr_s(this.plainPtr, (uint)(num7 + 1));
+            int plainLength = (int)(plainEnd - plainStart);
+            Module1._strlwr_s(this.plainPtr, (uint)(plainLength + 1));
         }
 
         private unsafe void decrypt(string leftSqr, string rightSqr)
         {
-            int num = 0;
-            int num2 = 0;
+            int cipherPosn = 0;
+            int plainPosn = 0;
             if (0 < this.cipherLength)
             {
                 do
                 {
-                    char c = (char)this.cipherPtr[num];
-                    int num4 = rightSqr.IndexOf(c.ToString());
-                    char c2 = (char)this.cipherPtr[num + 1];
-                    int num7 = leftSqr.IndexOf(c2.ToString());
-                    int num8 = this.gridSize;
-                    int num9 = num4 / num8;
-                    int num10 = num7 / num8;
-                    if (num9 == num10)
+                    char c = (char)this.cipherPtr[cipherPosn];
+                    int firstPosn = rightSqr.IndexOf(c.ToString());
+                    char c2 = (char)this.cipherPtr[cipherPosn + 1];
+                    int secondPosn = leftSqr.IndexOf(c2.ToString());
+                    int width = this.gridSize;
+                    int firstRow = firstPosn / width;
+                    int secondRow = secondPosn / width;
+                    if (firstRow == secondRow)
                     {
-                        this.plainPtr[num2] = this.cipherPtr[num + 1];
-                        num2++;
-                        this.plainPtr[num2] = this.cipherPtr[num];
-                        num2++;
+                        this.plainPtr[plainPosn] = this.cipherPtr[cipherPosn + 1];
+                        plainPosn++;
+                        this.plainPtr[plainPosn] = this.cipherPtr[cipherPosn];
+                        plainPosn++;
                     }
                     else
                     {
-                        this.plainPtr[num2] = (sbyte)Convert.ToChar(leftSqr.Substring(num7 % num8 + num8 * num9, 1));
-                        num2++;
-                        num8 = this.gridSize;
-                        this.plainPtr[num2] = (sbyte)Convert.ToChar(rightSqr.Substring(num4 % num8 + num8 * num10, 1));
-                        num2++;
+                        this.plainPtr[plainPosn] = (sbyte)Convert.ToChar(leftSqr.Substring(secondPosn % width + width * firstRow, 1));
+                        plainPosn++;
+                        width = this.gridSize;
+                        this.plainPtr[plainPosn] = (sbyte)Convert.ToChar(rightSqr.Substring(firstPosn % width + width * secondRow, 1));
+                        plainPosn++;
                     }
-                    num += 2;
+                    cipherPosn += 2;
                 }
-                while (num < this.cipherLength);
+                while (cipherPosn < this.cipherLength);
             }
-            this.plainPtr[num2] = 0;
+            this.plainPtr[plainPosn] = 0;
         }
 
         private void showTable(int parentLeft, int parentTop, int tipLocation)
