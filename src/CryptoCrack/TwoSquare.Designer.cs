@@ -1014,7 +1014,7 @@ namespace CryptoCrack
             }
         }
 
-        private void getKeyLettersInSameRow(int numberOfLeftKeys, int numberOfTopKeys)
+        private void getKeyLettersInSameRow(int numberOfLeftKeys, int numberOfRightKeys)
         {
             Array.Clear(TwoSquare.sameRow, 0, TwoSquare.sameRow.GetUpperBound(0) + 1);
             int rowIndex = 0;
@@ -1305,63 +1305,63 @@ namespace CryptoCrack
                     Visible = true
                 }
             };
-            int num = Math.Max(this.nextLeftColumn, this.gridSize);
-            int num2 = Math.Max(this.nextRow, this.gridSize);
-            int num3 = Math.Max(this.nextRightColumn, this.gridSize);
+            int leftColumnCount = Math.Max(this.nextLeftColumn, this.gridSize);
+            int rowCount = Math.Max(this.nextRow, this.gridSize);
+            int rightColumnCount = Math.Max(this.nextRightColumn, this.gridSize);
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder = stringBuilder.AppendLine("Table from tip");
             int num4 = 0;
-            if (0 < num2)
+            if (0 < rowCount)
             {
-                int num5 = num - 1;
+                int lastLeftColumn = leftColumnCount - 1;
                 do
                 {
-                    int num7 = num5;
-                    if (num7 >= 0)
+                    int leftColumn = lastLeftColumn;
+                    if (leftColumn >= 0)
                     {
                         do
                         {
-                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + num7) != null)
+                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + leftColumn) != null)
                             {
-                                stringBuilder = stringBuilder.Append(TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + num7));
+                                stringBuilder = stringBuilder.Append(TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + leftColumn));
                                 stringBuilder = stringBuilder.Append(' ');
                             }
                             else
                             {
                                 stringBuilder = stringBuilder.Append(". ");
                             }
-                            num7--;
+                            leftColumn--;
                         }
-                        while (num7 >= 0);
+                        while (leftColumn >= 0);
                     }
                     stringBuilder = stringBuilder.Append("|");
                     stringBuilder = stringBuilder.Append(' ');
-                    int num6 = 0;
-                    if (0 < num3)
+                    int rightColumn = 0;
+                    if (0 < rightColumnCount)
                     {
                         do
                         {
-                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + num6) != null)
+                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + rightColumn) != null)
                             {
-                                stringBuilder = stringBuilder.Append(TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + num6));
+                                stringBuilder = stringBuilder.Append(TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + rightColumn));
                                 stringBuilder = stringBuilder.Append(' ');
                             }
                             else
                             {
                                 stringBuilder = stringBuilder.Append(". ");
                             }
-                            num6++;
+                            rightColumn++;
                         }
-                        while (num6 < num3);
+                        while (rightColumn < rightColumnCount);
                     }
                     stringBuilder = stringBuilder.AppendLine();
                     num4++;
                 }
-                while (num4 < num2);
+                while (num4 < rowCount);
             }
             stringBuilder = stringBuilder.AppendLine();
-            int numberOfKeys = this.getNumberOfKeys(TwoSquare.possibleKeysLeft);
-            int numberOfKeys2 = this.getNumberOfKeys(TwoSquare.possibleKeysRight);
+            int numberOfLeftKeys = this.getNumberOfKeys(TwoSquare.possibleKeysLeft);
+            int numberOfRightKeys = this.getNumberOfKeys(TwoSquare.possibleKeysRight);
             if (TwoSquare.bestKeyRight.Length > 0 && TwoSquare.bestKeyLeft.Length > 0)
             {
                 stringBuilder = stringBuilder.AppendLine("Table from best match");
@@ -1370,43 +1370,43 @@ namespace CryptoCrack
                 {
                     do
                     {
-                        int num8 = 0;
+                        int leftColumn = 0;
                         if (0 < this.gridSize)
                         {
                             do
                             {
-                                if (TwoSquare.bestKeyLeft.Substring(this.gridSize * num4 + num8, 1) != null)
+                                if (TwoSquare.bestKeyLeft.Substring(this.gridSize * num4 + leftColumn, 1) != null)
                                 {
-                                    stringBuilder = stringBuilder.Append(TwoSquare.bestKeyLeft.Substring(this.gridSize * num4 + num8, 1));
+                                    stringBuilder = stringBuilder.Append(TwoSquare.bestKeyLeft.Substring(this.gridSize * num4 + leftColumn, 1));
                                     stringBuilder = stringBuilder.Append(' ');
                                 }
                                 else
                                 {
                                     stringBuilder = stringBuilder.Append(". ");
                                 }
-                                num8++;
+                                leftColumn++;
                             }
-                            while (num8 < this.gridSize);
+                            while (leftColumn < this.gridSize);
                         }
                         stringBuilder = stringBuilder.Append("|");
                         stringBuilder = stringBuilder.Append(' ');
-                        int num9 = 0;
+                        int rightColumn = 0;
                         if (0 < this.gridSize)
                         {
                             do
                             {
-                                if (TwoSquare.bestKeyRight.Substring(this.gridSize * num4 + num9, 1) != null)
+                                if (TwoSquare.bestKeyRight.Substring(this.gridSize * num4 + rightColumn, 1) != null)
                                 {
-                                    stringBuilder = stringBuilder.Append(TwoSquare.bestKeyRight.Substring(this.gridSize * num4 + num9, 1));
+                                    stringBuilder = stringBuilder.Append(TwoSquare.bestKeyRight.Substring(this.gridSize * num4 + rightColumn, 1));
                                     stringBuilder = stringBuilder.Append(' ');
                                 }
                                 else
                                 {
                                     stringBuilder = stringBuilder.Append(". ");
                                 }
-                                num9++;
+                                rightColumn++;
                             }
-                            while (num9 < this.gridSize);
+                            while (rightColumn < this.gridSize);
                         }
                         stringBuilder = stringBuilder.AppendLine();
                         num4++;
@@ -1415,43 +1415,43 @@ namespace CryptoCrack
                 }
                 stringBuilder = stringBuilder.AppendLine();
             }
-            else if (numberOfKeys == 0 || numberOfKeys2 == 0)
+            else if (numberOfLeftKeys == 0 || numberOfRightKeys == 0)
             {
                 stringBuilder = stringBuilder.AppendLine(this.fillPartialGrid(tipLocation));
             }
-            string text = "Left keywords";
-            string text2 = "Right keywords";
-            int num10 = text.Length + 3;
-            for (int k = 0; k <= numberOfKeys; k++)
+            string leftHeading = "Left keywords";
+            string rightHeading = "Right keywords";
+            int leftFieldWidth = leftHeading.Length + 3;
+            for (int k = 0; k <= numberOfLeftKeys; k++)
             {
-                num10 = Math.Max(num10, TwoSquare.possibleKeysLeft.GetValue(0, k).ToString().Length + 3);
+                leftFieldWidth = Math.Max(leftFieldWidth, TwoSquare.possibleKeysLeft.GetValue(0, k).ToString().Length + 3);
             }
-            int num11 = text2.Length + 3;
-            for (int k = 0; k <= numberOfKeys2; k++)
+            int rightFieldWidth = rightHeading.Length + 3;
+            for (int k = 0; k <= numberOfRightKeys; k++)
             {
-                num11 = Math.Max(num11, TwoSquare.possibleKeysRight.GetValue(0, k).ToString().Length + 3);
+                rightFieldWidth = Math.Max(rightFieldWidth, TwoSquare.possibleKeysRight.GetValue(0, k).ToString().Length + 3);
             }
-            stringBuilder = stringBuilder.Append(text);
-            stringBuilder = stringBuilder.Append(' ', num10 - text.Length);
-            stringBuilder = stringBuilder.Append(text2);
+            stringBuilder = stringBuilder.Append(leftHeading);
+            stringBuilder = stringBuilder.Append(' ', leftFieldWidth - leftHeading.Length);
+            stringBuilder = stringBuilder.Append(rightHeading);
             stringBuilder = stringBuilder.AppendLine();
             stringBuilder = stringBuilder.AppendLine();
-            int num12 = 0;
-            while (num12 <= numberOfKeys || num12 <= numberOfKeys2)
+            int keyIndex = 0;
+            while (keyIndex <= numberOfLeftKeys || keyIndex <= numberOfRightKeys)
             {
-                if (num12 <= numberOfKeys)
+                if (keyIndex <= numberOfLeftKeys)
                 {
-                    stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysLeft.GetValue(0, num12).ToString());
-                    stringBuilder = stringBuilder.Append(' ', num10 - TwoSquare.possibleKeysLeft.GetValue(0, num12).ToString().Length);
+                    stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysLeft.GetValue(0, keyIndex).ToString());
+                    stringBuilder = stringBuilder.Append(' ', leftFieldWidth - TwoSquare.possibleKeysLeft.GetValue(0, keyIndex).ToString().Length);
                 }
                 else
                 {
-                    stringBuilder = stringBuilder.Append(' ', num10);
+                    stringBuilder = stringBuilder.Append(' ', leftFieldWidth);
                 }
-                if (num12 <= numberOfKeys2)
+                if (keyIndex <= numberOfRightKeys)
                 {
-                    stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysRight.GetValue(0, num12).ToString());
-                    stringBuilder = stringBuilder.Append(' ', num11 - TwoSquare.possibleKeysRight.GetValue(0, num12).ToString().Length);
+                    stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysRight.GetValue(0, keyIndex).ToString());
+                    stringBuilder = stringBuilder.Append(' ', rightFieldWidth - TwoSquare.possibleKeysRight.GetValue(0, keyIndex).ToString().Length);
                 }
                 stringBuilder = stringBuilder.AppendLine();
                 num4 = 0;
@@ -1459,19 +1459,19 @@ namespace CryptoCrack
                 {
                     do
                     {
-                        if (num12 <= numberOfKeys)
+                        if (keyIndex <= numberOfLeftKeys)
                         {
-                            stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysLeft.GetValue(1, num12).ToString().Substring(num4, this.gridSize));
-                            stringBuilder = stringBuilder.Append(' ', num10 - this.gridSize);
+                            stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysLeft.GetValue(1, keyIndex).ToString().Substring(num4, this.gridSize));
+                            stringBuilder = stringBuilder.Append(' ', leftFieldWidth - this.gridSize);
                         }
                         else
                         {
-                            stringBuilder = stringBuilder.Append(' ', num10);
+                            stringBuilder = stringBuilder.Append(' ', leftFieldWidth);
                         }
-                        if (num12 <= numberOfKeys2)
+                        if (keyIndex <= numberOfRightKeys)
                         {
-                            stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysRight.GetValue(1, num12).ToString().Substring(num4, this.gridSize));
-                            stringBuilder = stringBuilder.Append(' ', num11 - this.gridSize);
+                            stringBuilder = stringBuilder.Append(TwoSquare.possibleKeysRight.GetValue(1, keyIndex).ToString().Substring(num4, this.gridSize));
+                            stringBuilder = stringBuilder.Append(' ', rightFieldWidth - this.gridSize);
                         }
                         stringBuilder = stringBuilder.AppendLine();
                         num4 += this.gridSize;
@@ -1479,221 +1479,219 @@ namespace CryptoCrack
                     while (num4 < this.gridSize * this.gridSize);
                 }
                 stringBuilder = stringBuilder.AppendLine();
-                num12++;
+                keyIndex++;
             }
-            string text3 = stringBuilder.ToString();
-            form.Form2TextBox.Text = text3;
+            form.Form2TextBox.Text = stringBuilder.ToString();
             form.Show();
             form.Form2TextBox.DeselectAll();
         }
 
         private int searchDictionary(Array square, string givenKeyword, string squareName)
         {
-            int num = 0;
-            int num2 = 0;
+            int keyCount = 0;
+            int testedCount = 0;
             int minDictKeyLen = Options.getDefaultMinDictKeyLen();
             int maxDictKeyLen = Options.getDefaultMaxDictKeyLen();
             Module1.agob(Module1.agow(minDictKeyLen, maxDictKeyLen, true, true));
             int patternCount = Module1.agno();
-            int num3;
+            int routeCount;
             if (givenKeyword.Length > 0)
             {
-                num3 = 48;
+                routeCount = 48;
                 Module1.agnn(48);
             }
             else
             {
-                num3 = Module1.agno();
+                routeCount = Module1.agno();
             }
             int upperBound = square.GetUpperBound(1) + 1;
             Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * upperBound);
-            int num5 = this.gridSize;
-            Array array2 = Module1.agox(num5 * num5);
+            Array routes = Module1.agox(this.gridSize * this.gridSize);
             if (givenKeyword.Length > 0)
             {
-                string text;
+                string keyedAlphabet;
                 if (this.gridSize == 5)
                 {
                     givenKeyword = givenKeyword.Replace(TwoSquare.missingLetter, Options.getDefaultPairedGridLetter());
-                    text = this.getKeyedAlphabet(givenKeyword, TwoSquare.alphabet);
+                    keyedAlphabet = this.getKeyedAlphabet(givenKeyword, TwoSquare.alphabet);
                 }
                 else
                 {
-                    text = this.getKeyedAlphabet6(givenKeyword, TwoSquare.alphabet);
+                    keyedAlphabet = this.getKeyedAlphabet6(givenKeyword, TwoSquare.alphabet);
                 }
                 if (0 < square.GetUpperBound(1))
                 {
                     square.SetValue(givenKeyword, 0, 0);
-                    square.SetValue(text, 1, 0);
-                    num = 1;
+                    square.SetValue(keyedAlphabet, 1, 0);
+                    keyCount = 1;
                     Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
                 }
-                string text2 = text;
-                int num6 = 1;
-                if (1 < num3)
+                string originalAlphabet = keyedAlphabet;
+                int route = 1;
+                if (1 < routeCount)
                 {
                     do
                     {
-                        text = "";
-                        int num7 = 0;
+                        keyedAlphabet = "";
+                        int posn = 0;
                         if (0 < this.gridSize * this.gridSize)
                         {
                             do
                             {
-                                text += text2.Substring((int)array2.GetValue(num6, num7), 1);
-                                num7++;
+                                keyedAlphabet += originalAlphabet.Substring((int)routes.GetValue(route, posn), 1);
+                                posn++;
                             }
-                            while (num7 < this.gridSize * this.gridSize);
+                            while (posn < this.gridSize * this.gridSize);
                         }
-                        if (num < square.GetUpperBound(1))
+                        if (keyCount < square.GetUpperBound(1))
                         {
-                            square.SetValue(givenKeyword, 0, num);
-                            square.SetValue(text, 1, num);
-                            num++;
+                            square.SetValue(givenKeyword, 0, keyCount);
+                            square.SetValue(keyedAlphabet, 1, keyCount);
+                            keyCount++;
                             Module1.agoe("Possible keyword: " + givenKeyword);
                         }
-                        num6++;
+                        route++;
                     }
-                    while (num6 < num3);
+                    while (route < routeCount);
                 }
                 Module1.agnn(patternCount);
             }
             else
             {
-                int num8 = 0;
+                int alphabetIndex = 0;
                 if (0 <= TwoSquare.keyedAlphabets.GetUpperBound(1))
                 {
                     do
                     {
                         if (Module1.agop())
                         {
-                            string text = TwoSquare.keyedAlphabets.GetValue(1, num8).ToString();
-                            if (this.testKeyedAlphabet(text) && num < square.GetUpperBound(1))
+                            string keyedAlphabet = TwoSquare.keyedAlphabets.GetValue(1, alphabetIndex).ToString();
+                            if (this.testKeyedAlphabet(keyedAlphabet) && keyCount < square.GetUpperBound(1))
                             {
-                                square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
-                                square.SetValue(text, 1, num);
-                                num++;
-                                Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, alphabetIndex), 0, keyCount);
+                                square.SetValue(keyedAlphabet, 1, keyCount);
+                                keyCount++;
+                                Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, alphabetIndex).ToString());
                             }
-                            string text2 = text;
-                            int num9 = 1;
-                            if (1 < num3)
+                            string originalAlphabet = keyedAlphabet;
+                            int route = 1;
+                            if (1 < routeCount)
                             {
                                 do
                                 {
-                                    text = "";
-                                    int num10 = 0;
+                                    keyedAlphabet = "";
+                                    int posn = 0;
                                     if (0 < this.gridSize * this.gridSize)
                                     {
                                         do
                                         {
-                                            text += text2.Substring((int)array2.GetValue(num9, num10), 1);
-                                            num10++;
+                                            keyedAlphabet += originalAlphabet.Substring((int)routes.GetValue(route, posn), 1);
+                                            posn++;
                                         }
-                                        while (num10 < this.gridSize * this.gridSize);
+                                        while (posn < this.gridSize * this.gridSize);
                                     }
-                                    if (this.testKeyedAlphabet(text) && num < square.GetUpperBound(1))
+                                    if (this.testKeyedAlphabet(keyedAlphabet) && keyCount < square.GetUpperBound(1))
                                     {
-                                        square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, num8), 0, num);
-                                        square.SetValue(text, 1, num);
-                                        num++;
-                                        Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, num8).ToString());
+                                        square.SetValue(TwoSquare.keyedAlphabets.GetValue(0, alphabetIndex), 0, keyCount);
+                                        square.SetValue(keyedAlphabet, 1, keyCount);
+                                        keyCount++;
+                                        Module1.agoe("Possible " + squareName + " keyword: " + TwoSquare.keyedAlphabets.GetValue(0, alphabetIndex).ToString());
                                     }
-                                    num9++;
+                                    route++;
                                 }
-                                while (num9 < num3);
+                                while (route < routeCount);
                             }
-                            num2++;
-                            if (num2 - num2 / 100 * 100 == 0)
+                            testedCount++;
+                            if (testedCount - testedCount / 100 * 100 == 0)
                             {
-                                Module1.agnf(num2);
+                                Module1.agnf(testedCount);
                                 Application.DoEvents();
                             }
                         }
-                        num8++;
+                        alphabetIndex++;
                     }
-                    while (num8 <= TwoSquare.keyedAlphabets.GetUpperBound(1));
+                    while (alphabetIndex <= TwoSquare.keyedAlphabets.GetUpperBound(1));
                 }
             }
             Module1.agoe("");
-            Module1.agnf(num2);
+            Module1.agnf(testedCount);
             Application.DoEvents();
-            return num;
+            return keyCount;
         }
 
         private int getNumberOfKeys(Array square)
         {
-            int num = 0;
+            int keyCount = 0;
             if (square.GetValue(0, 0) != null)
             {
-                while (num < square.GetUpperBound(1))
+                while (keyCount < square.GetUpperBound(1))
                 {
-                    num++;
-                    if (square.GetValue(0, num) == null)
+                    keyCount++;
+                    if (square.GetValue(0, keyCount) == null)
                     {
                         break;
                     }
                 }
             }
-            return num - 1;
+            return keyCount - 1;
         }
 
         private string getKeyedAlphabet(string keyword, string alphabet)
         {
             string firstLetter = keyword.Substring(0, 1);
-            string text = firstLetter;
+            string keyLetters = firstLetter;
             alphabet = alphabet.Replace(firstLetter, "");
-            int num = 1;
+            int posn = 1;
             int length = keyword.Length;
-            if (num < length)
+            if (posn < length)
             {
                 do
                 {
-                    string nextLetter = keyword.Substring(num, 1);
-                    if (!text.Contains(nextLetter))
+                    string nextLetter = keyword.Substring(posn, 1);
+                    if (!keyLetters.Contains(nextLetter))
                     {
-                        text += nextLetter;
+                        keyLetters += nextLetter;
                         alphabet = alphabet.Replace(nextLetter, "");
                     }
-                    num++;
+                    posn++;
                 }
-                while (num < length);
+                while (posn < length);
             }
-            return text + alphabet;
+            return keyLetters + alphabet;
         }
 
         private string getKeyedAlphabet6(string keyword, string alphabet)
         {
-            string text = "";
-            int num = 0;
+            string keyLetters = "";
+            int posn = 0;
             int length = keyword.Length;
-            if (num < length)
+            if (posn < length)
             {
                 do
                 {
-                    string text2 = keyword.Substring(num, 1);
-                    if (!text.Contains(text2))
+                    string nextLetter = keyword.Substring(posn, 1);
+                    if (!keyLetters.Contains(nextLetter))
                     {
-                        text += text2;
-                        if (Convert.ToChar(text2) <= 'I')
+                        keyLetters += nextLetter;
+                        if (Convert.ToChar(nextLetter) <= 'I')
                         {
-                            char c = (char)(Convert.ToChar(text2) - 16);
-                            text += Convert.ToString(c);
+                            char c = (char)(Convert.ToChar(nextLetter) - 16);
+                            keyLetters += Convert.ToString(c);
                             alphabet = alphabet.Replace(Convert.ToString(c), "");
-                            alphabet = alphabet.Replace(Convert.ToString(Convert.ToChar(text2) - 16), "");
+                            alphabet = alphabet.Replace(Convert.ToString(Convert.ToChar(nextLetter) - 16), "");
                         }
-                        else if (text2 == "J")
+                        else if (nextLetter == "J")
                         {
-                            text += "0";
+                            keyLetters += "0";
                             alphabet = alphabet.Replace("0", "");
                         }
-                        alphabet = alphabet.Replace(text2, "");
+                        alphabet = alphabet.Replace(nextLetter, "");
                     }
-                    num++;
+                    posn++;
                 }
-                while (num < length);
+                while (posn < length);
             }
-            return text + alphabet;
+            return keyLetters + alphabet;
         }
 
         private string fillPartialGrid(int tipLocation)
@@ -1759,32 +1757,32 @@ namespace CryptoCrack
             {
                 this.nextRightColumn = 0;
             }
-            int num = tipLocation / 2 * 2;
-            string text = string.Copy(TwoSquare.tipText);
+            int groupStart = tipLocation / 2 * 2;
+            string tip = string.Copy(TwoSquare.tipText);
             if (tipLocation % 2 != 0)
             {
-                text = " " + text;
+                tip = " " + tip;
             }
-            if (text.Length % 2 != 0)
+            if (tip.Length % 2 != 0)
             {
-                text += " ";
+                tip += " ";
             }
-            int num2 = num;
-            int num3 = 0;
-            if (num < text.Length + num)
+            int cipherPosn = groupStart;
+            int tipPosn = 0;
+            if (groupStart < tip.Length + groupStart)
             {
                 do
                 {
-                    TwoSquare.plainGroup = string.Copy(text.Substring(num3, 2));
-                    TwoSquare.cipherGroup = string.Copy(TwoSquare.cipherText.Substring(num2, 2));
+                    TwoSquare.plainGroup = string.Copy(tip.Substring(tipPosn, 2));
+                    TwoSquare.cipherGroup = string.Copy(TwoSquare.cipherText.Substring(cipherPosn, 2));
                     if (!this.addGroupToTable())
                     {
                         return result;
                     }
-                    num2 += 2;
-                    num3 += 2;
+                    cipherPosn += 2;
+                    tipPosn += 2;
                 }
-                while (num2 < text.Length + num);
+                while (cipherPosn < tip.Length + groupStart);
             }
             int leftColumns = Math.Max(this.nextLeftColumn, this.gridSize);
             int rows = Math.Max(this.nextRow, this.gridSize);
@@ -1792,53 +1790,53 @@ namespace CryptoCrack
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder = stringBuilder.AppendLine("Table from best match");
             stringBuilder = stringBuilder.AppendLine();
-            int num4 = 0;
+            int rowIndex = 0;
             if (0 < rows)
             {
                 do
                 {
-                    int num5 = 0;
+                    int leftColumn = 0;
                     if (0 < leftColumns)
                     {
                         do
                         {
-                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + num5) != null)
+                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * rowIndex + leftColumn) != null)
                             {
-                                stringBuilder = stringBuilder.Append(TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num4 + num5));
+                                stringBuilder = stringBuilder.Append(TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * rowIndex + leftColumn));
                                 stringBuilder = stringBuilder.Append(' ');
                             }
                             else
                             {
                                 stringBuilder = stringBuilder.Append(". ");
                             }
-                            num5++;
+                            leftColumn++;
                         }
-                        while (num5 < leftColumns);
+                        while (leftColumn < leftColumns);
                     }
                     stringBuilder = stringBuilder.Append("|");
                     stringBuilder = stringBuilder.Append(' ');
-                    int num6 = 0;
+                    int rightColumn = 0;
                     if (0 < rightColumns)
                     {
                         do
                         {
-                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + num6) != null)
+                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * rowIndex + rightColumn) != null)
                             {
-                                stringBuilder = stringBuilder.Append(TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num4 + num6));
+                                stringBuilder = stringBuilder.Append(TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * rowIndex + rightColumn));
                                 stringBuilder = stringBuilder.Append(' ');
                             }
                             else
                             {
                                 stringBuilder = stringBuilder.Append(". ");
                             }
-                            num6++;
+                            rightColumn++;
                         }
-                        while (num6 < rightColumns);
+                        while (rightColumn < rightColumns);
                     }
                     stringBuilder = stringBuilder.AppendLine();
-                    num4++;
+                    rowIndex++;
                 }
-                while (num4 < rows);
+                while (rowIndex < rows);
             }
             stringBuilder = stringBuilder.AppendLine();
             result = stringBuilder.ToString();
@@ -1848,30 +1846,30 @@ namespace CryptoCrack
         private bool testKeyedAlphabet(string keyedAlphabet)
         {
             bool result = true;
-            int num = 0;
+            int wordIndex = 0;
             if (0 < TwoSquare.alignedText.GetUpperBound(1))
             {
                 do
                 {
-                    if (TwoSquare.alignedText.GetValue(0, num) != null)
+                    if (TwoSquare.alignedText.GetValue(0, wordIndex) != null)
                     {
-                        string text = (string)TwoSquare.alignedText.GetValue(0, num);
-                        if (text.Length > 1)
+                        string rowWord = (string)TwoSquare.alignedText.GetValue(0, wordIndex);
+                        if (rowWord.Length > 1)
                         {
-                            int num2 = keyedAlphabet.IndexOf(text.Substring(0, 1)) / this.gridSize;
-                            int num3 = 1;
-                            if (1 < text.Length)
+                            int firstRow = keyedAlphabet.IndexOf(rowWord.Substring(0, 1)) / this.gridSize;
+                            int posn = 1;
+                            if (1 < rowWord.Length)
                             {
                                 do
                                 {
-                                    if (keyedAlphabet.IndexOf(text.Substring(num3, 1)) / this.gridSize != num2)
+                                    if (keyedAlphabet.IndexOf(rowWord.Substring(posn, 1)) / this.gridSize != firstRow)
                                     {
                                         result = false;
                                         break;
                                     }
-                                    num3++;
+                                    posn++;
                                 }
-                                while (num3 < text.Length);
+                                while (posn < rowWord.Length);
                             }
                         }
                     }
@@ -1879,38 +1877,38 @@ namespace CryptoCrack
                     {
                         break;
                     }
-                    num++;
+                    wordIndex++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
+                while (wordIndex < TwoSquare.alignedText.GetUpperBound(1) + 1);
                 if (!result)
                 {
                     return result;
                 }
             }
-            num = 0;
+            wordIndex = 0;
             if (0 < TwoSquare.alignedText.GetUpperBound(1))
             {
                 do
                 {
-                    if (TwoSquare.alignedText.GetValue(1, num) != null)
+                    if (TwoSquare.alignedText.GetValue(1, wordIndex) != null)
                     {
-                        string text2 = (string)TwoSquare.alignedText.GetValue(1, num);
-                        if (text2.Length > 1)
+                        string columnWord = (string)TwoSquare.alignedText.GetValue(1, wordIndex);
+                        if (columnWord.Length > 1)
                         {
-                            int num4 = keyedAlphabet.IndexOf(text2.Substring(0, 1)) % this.gridSize;
-                            int num5 = 1;
-                            if (1 < text2.Length)
+                            int firstColumn = keyedAlphabet.IndexOf(columnWord.Substring(0, 1)) % this.gridSize;
+                            int posn = 1;
+                            if (1 < columnWord.Length)
                             {
                                 do
                                 {
-                                    if (keyedAlphabet.IndexOf(text2.Substring(num5, 1)) % this.gridSize != num4)
+                                    if (keyedAlphabet.IndexOf(columnWord.Substring(posn, 1)) % this.gridSize != firstColumn)
                                     {
                                         result = false;
                                         break;
                                     }
-                                    num5++;
+                                    posn++;
                                 }
-                                while (num5 < text2.Length);
+                                while (posn < columnWord.Length);
                             }
                         }
                     }
@@ -1918,9 +1916,9 @@ namespace CryptoCrack
                     {
                         break;
                     }
-                    num++;
+                    wordIndex++;
                 }
-                while (num < TwoSquare.alignedText.GetUpperBound(1) + 1);
+                while (wordIndex < TwoSquare.alignedText.GetUpperBound(1) + 1);
             }
             return result;
         }
@@ -1931,24 +1929,24 @@ namespace CryptoCrack
             int num = 0;
             if (0 < this.nextLeftColumn)
             {
-                int num2;
+                int columnLetterCount;
                 do
                 {
-                    num2 = 0;
-                    int num3 = 0;
+                    columnLetterCount = 0;
+                    int rowIndex = 0;
                     if (0 < this.nextRow)
                     {
                         do
                         {
-                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * num3 + num) != null)
+                            if (TwoSquare.leftSqr.GetValue(TwoSquare.squareGridSize * rowIndex + num) != null)
                             {
-                                num2++;
+                                columnLetterCount++;
                             }
-                            num3++;
+                            rowIndex++;
                         }
-                        while (num3 < this.nextRow);
+                        while (rowIndex < this.nextRow);
                     }
-                    if (num2 > this.gridSize)
+                    if (columnLetterCount > this.gridSize)
                     {
                         result = false;
                         break;
@@ -1964,24 +1962,24 @@ namespace CryptoCrack
             num = 0;
             if (0 < this.nextRow)
             {
-                int num4;
+                int rowLetterCount;
                 do
                 {
-                    num4 = 0;
-                    int num5 = 0;
+                    rowLetterCount = 0;
+                    int columnIndex = 0;
                     if (0 < this.nextRightColumn)
                     {
                         do
                         {
-                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num + num5) != null)
+                            if (TwoSquare.rightSqr.GetValue(TwoSquare.squareGridSize * num + columnIndex) != null)
                             {
-                                num4++;
+                                rowLetterCount++;
                             }
-                            num5++;
+                            columnIndex++;
                         }
-                        while (num5 < this.nextRightColumn);
+                        while (columnIndex < this.nextRightColumn);
                     }
-                    if (num4 > this.gridSize)
+                    if (rowLetterCount > this.gridSize)
                     {
                         result = false;
                         break;
@@ -1996,26 +1994,26 @@ namespace CryptoCrack
         private bool doRowsAlign(int leftKeyedAlphabet, int rightKeyedAlphabet)
         {
             bool result = true;
-            int num = 0;
+            int rowIndex = 0;
             if (0 < this.nextRow)
             {
                 do
                 {
-                    if (TwoSquare.sameRow.GetValue(0, num).ToString().Length > 0 && TwoSquare.sameRow.GetValue(1, num).ToString().Length != 0)
+                    if (TwoSquare.sameRow.GetValue(0, rowIndex).ToString().Length > 0 && TwoSquare.sameRow.GetValue(1, rowIndex).ToString().Length != 0)
                     {
-                        string text = TwoSquare.sameRow.GetValue(0, num).ToString().Substring(0, 1);
-                        string s = TwoSquare.sameRow.GetValue(1, num).ToString().Substring(0, 1);
-                        int num2 = TwoSquare.possibleKeysLeft.GetValue(1, leftKeyedAlphabet).ToString().IndexOf(text) / this.gridSize;
-                        int num3 = TwoSquare.possibleKeysRight.GetValue(1, rightKeyedAlphabet).ToString().IndexOf(s) / this.gridSize;
-                        if (num2 != num3)
+                        string leftLetter = TwoSquare.sameRow.GetValue(0, rowIndex).ToString().Substring(0, 1);
+                        string rightLetter = TwoSquare.sameRow.GetValue(1, rowIndex).ToString().Substring(0, 1);
+                        int leftRow = TwoSquare.possibleKeysLeft.GetValue(1, leftKeyedAlphabet).ToString().IndexOf(leftLetter) / this.gridSize;
+                        int rightRow = TwoSquare.possibleKeysRight.GetValue(1, rightKeyedAlphabet).ToString().IndexOf(rightLetter) / this.gridSize;
+                        if (leftRow != rightRow)
                         {
                             result = false;
                             break;
                         }
                     }
-                    num++;
+                    rowIndex++;
                 }
-                while (num < this.nextRow);
+                while (rowIndex < this.nextRow);
             }
             return result;
         }
@@ -2215,7 +2213,7 @@ namespace CryptoCrack
                 Module1.agnf(maxRounds * steps);
                 Module1.publishSolution(this.lowerCase ? plaintext : plaintext.ToUpper(), "Left key: " + bestKeywords[0] + " " + TwoSquare.bestKeyLeft + "\r\nRight key: " + bestKeywords[1] + " " + TwoSquare.bestKeyRight);
             }
-            Module1.amfn((void*)squarePtr);
+            Module1.amfn(squarePtr);
         }
 
         // Writes one side's keyed square into the buffer that bruteforce decrypts with: the left square, a NUL,
@@ -2384,42 +2382,42 @@ namespace CryptoCrack
         private void cmbTwoSquareTipLocation_SelectedIndexChanged(object sender, EventArgs e)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            string value = " ";
-            int num = Convert.ToInt32(this.cmbTwoSquareTipLocation.SelectedItem);
-            int num2 = num % 2;
-            int num3 = (num2 != 0) ? 0 : 1;
-            int num4 = num - num3 - 1;
-            if (num4 < TwoSquare.tipText.Length + (num - 1))
+            string separator = " ";
+            int tipLocation = Convert.ToInt32(this.cmbTwoSquareTipLocation.SelectedItem);
+            int parity = tipLocation % 2;
+            int firstPairPosn = (parity != 0) ? 0 : 1;
+            int cipherPosn = tipLocation - firstPairPosn - 1;
+            if (cipherPosn < TwoSquare.tipText.Length + (tipLocation - 1))
             {
                 do
                 {
-                    stringBuilder = stringBuilder.Append(TwoSquare.cipherText.Substring(num4, 2));
-                    stringBuilder = stringBuilder.Append(value);
-                    num4 += 2;
+                    stringBuilder = stringBuilder.Append(TwoSquare.cipherText.Substring(cipherPosn, 2));
+                    stringBuilder = stringBuilder.Append(separator);
+                    cipherPosn += 2;
                 }
-                while (num4 < TwoSquare.tipText.Length + (num - 1));
+                while (cipherPosn < TwoSquare.tipText.Length + (tipLocation - 1));
             }
             stringBuilder = stringBuilder.Append("\r\n");
-            if (num2 == 0)
+            if (parity == 0)
             {
-                stringBuilder = stringBuilder.Append(value);
+                stringBuilder = stringBuilder.Append(separator);
                 stringBuilder = stringBuilder.Append(TwoSquare.tipText.ToLower().Substring(0, 1));
-                stringBuilder = stringBuilder.Append(value);
+                stringBuilder = stringBuilder.Append(separator);
             }
-            int num5 = num3;
-            if (num3 < TwoSquare.tipText.Length - 1)
+            int tipPosn = firstPairPosn;
+            if (firstPairPosn < TwoSquare.tipText.Length - 1)
             {
                 do
                 {
-                    stringBuilder = stringBuilder.Append(TwoSquare.tipText.ToLower().Substring(num5, 2));
-                    stringBuilder = stringBuilder.Append(value);
-                    num5 += 2;
+                    stringBuilder = stringBuilder.Append(TwoSquare.tipText.ToLower().Substring(tipPosn, 2));
+                    stringBuilder = stringBuilder.Append(separator);
+                    tipPosn += 2;
                 }
-                while (num5 < TwoSquare.tipText.Length - 1);
+                while (tipPosn < TwoSquare.tipText.Length - 1);
             }
-            if (num5 < TwoSquare.tipText.Length)
+            if (tipPosn < TwoSquare.tipText.Length)
             {
-                stringBuilder = stringBuilder.Append(TwoSquare.tipText.ToLower().Substring(num5, 1));
+                stringBuilder = stringBuilder.Append(TwoSquare.tipText.ToLower().Substring(tipPosn, 1));
             }
             this.txtCipherLocation.Text = stringBuilder.ToString();
             this.cmdOK.Enabled = true;
