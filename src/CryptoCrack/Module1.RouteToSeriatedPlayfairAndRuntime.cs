@@ -1049,9 +1049,8 @@ namespace CryptoCrack
 			return cys;
 		}
 
-		// Shared solver state: solvingFlag running, dictionarySearchFlag dictionary search; progressMaximum/progressValue progress maximum/value;
-		// routeCount number of square routes; trieWordEnd/trieNoChild/trieNextFreeNode end-of-word column, "no child" value and next free
-		// node of the word trie; plaintextLanguageAnsi/keywordLanguageAnsi plaintext/keyword language; tipAnsi the tip.
+		// Shared solver state; trieWordEnd is the end-of-word column of the word trie, trieNoChild its "no child"
+		// value; the languages and the tip are unmanaged ANSI copies.
 		internal static bool solvingFlag, dictionarySearchFlag, cys, cyr, cyx, cyy;
 		internal static int progressMaximum, routeCount, progressValue, czl, czp, trieWordEnd = 26, trieNoChild = -1, trieNextFreeNode;
 		internal static unsafe sbyte* plaintextLanguageAnsi, keywordLanguageAnsi, cyq, cyp, cyo, tipAnsi;
