@@ -27,10 +27,9 @@ namespace CryptoCrack
             {
                 try
                 {
-                    Container components = this.components;
-                    if (components != null)
+                    if (this.components != null)
                     {
-                        components.Dispose();
+                        this.components.Dispose();
                     }
                 }
                 finally
@@ -50,10 +49,10 @@ namespace CryptoCrack
         /// </summary>
         public static void findBestKeyedAlph(string keyedAlphabet)
         {
-            int num = keyedAlphabet.Length;
+            int alphabetLength = keyedAlphabet.Length;
             // Only 5x5 (25) and 6x6 (36) grids are supported; every later index assumes a full
             // square of gridWidth * gridWidth.
-            if ((num != 0x19) && (num != 0x24))
+            if ((alphabetLength != 0x19) && (alphabetLength != 0x24))
             {
                 MessageBox.Show("Keyed alphabet must be 25 or 36 characters long.", "Keyed Alphabet Finder", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -63,7 +62,7 @@ namespace CryptoCrack
             }
             else
             {
-                if (num == 0x19)
+                if (alphabetLength == 0x19)
                 {
                     if (!Module1.agph(keyedAlphabet, 1))
                     {
@@ -71,7 +70,7 @@ namespace CryptoCrack
                         return;
                     }
                 }
-                else if ((num == 0x24) && !Module1.agph(keyedAlphabet, 3))
+                else if ((alphabetLength == 0x24) && !Module1.agph(keyedAlphabet, 3))
                 {
                     MessageBox.Show("Keyword '" + keyedAlphabet + "' contains invalid characters for this type of cipher.\nKeywords must contain only letters.", "Checkerboard Cipher", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -82,21 +81,21 @@ namespace CryptoCrack
                 bestScore = 0;
                 // The caller's route limit is saved here and put back at the end, so this search
                 // leaves the shared setting as it found it.
-                int num3 = Module1.agno();
+                int savedRouteLimit = Module1.agno();
                 // The first pass uses 8 routes, and gridWidth must be set before the rotations
                 // below run.
                 maximumRoutes = 8;
                 Module1.agnn(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
-                if (num == 0x19)
+                if (alphabetLength == 0x19)
                 {
                     keywordRoutes25 = Module1.agox(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.agox(num);
+                    keywordRoutes36 = Module1.agox(alphabetLength);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
@@ -106,19 +105,19 @@ namespace CryptoCrack
                 Module1.agnn(maximumRoutes);
                 keywordRoutes25 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x19 });
                 keywordRoutes36 = Array.CreateInstance(typeof(int), new int[] { maximumRoutes, 0x24 });
-                if (num == 0x19)
+                if (alphabetLength == 0x19)
                 {
                     keywordRoutes25 = Module1.agox(0x19);
                     gridWidth = 5;
                 }
                 else
                 {
-                    keywordRoutes36 = Module1.agox(num);
+                    keywordRoutes36 = Module1.agox(alphabetLength);
                     gridWidth = 6;
                 }
                 rotatePlayfairSquare(keyedAlphabet);
                 rotateSquare(keyedAlphabet);
-                Module1.agnn(num3);
+                Module1.agnn(savedRouteLimit);
             }
         }
 
@@ -130,23 +129,23 @@ namespace CryptoCrack
         private static unsafe string rotateGrid(string keyedAlph, int* colKey)
         {
             int gridWidth = KeyedAlphFinder.gridWidth;
-            int num5 = (gridWidth * gridWidth) - 1;
-            string[] array = new string[num5 + 1];
-            int num;
-            int num2;
+            int lastIndex = (gridWidth * gridWidth) - 1;
+            string[] cells = new string[lastIndex + 1];
+            int row;
+            int col;
             int index = 0;
-            int num4 = KeyedAlphFinder.gridWidth - 1;
-            for (num = 0; num <= num4; num++)
+            int lastRow = KeyedAlphFinder.gridWidth - 1;
+            for (row = 0; row <= lastRow; row++)
             {
-                int* numPtr = colKey + num;
-                int num3 = KeyedAlphFinder.gridWidth - 1;
-                for (num2 = 0; num2 <= num3; num2++)
+                int* rowKey = colKey + row;
+                int lastCol = KeyedAlphFinder.gridWidth - 1;
+                for (col = 0; col <= lastCol; col++)
                 {
-                    array[index] = keyedAlph.Substring((gridWidth * numPtr[0]) + colKey[num2], 1);
+                    cells[index] = keyedAlph.Substring((gridWidth * rowKey[0]) + colKey[col], 1);
                     index++;
                 }
             }
-            return string.Join("", array);
+            return string.Join("", cells);
         }
 
         /// <summary>
@@ -190,27 +189,27 @@ namespace CryptoCrack
         /// </summary>
         private static void testRoutes(string key, int type)
         {
-            int num4 = key.Length;
-            int num2 = 0;
-            int num = 0;
-            int num3 = KeyedAlphFinder.maximumRoutes - 1;
-            for (num = 0; num <= num3; num++)
+            int keyLength = key.Length;
+            int step = 0;
+            int route = 0;
+            int lastRoute = KeyedAlphFinder.maximumRoutes - 1;
+            for (route = 0; route <= lastRoute; route++)
             {
                 string text = "";
                 if (type == 0)
                 {
                     if (KeyedAlphFinder.gridWidth == 5)
                     {
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            text = text + key[(int)KeyedAlphFinder.keywordRoutes25.GetValue(num, num2)];
+                            text = text + key[(int)KeyedAlphFinder.keywordRoutes25.GetValue(route, step)];
                         }
                     }
                     else
                     {
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            text = text + key[(int)KeyedAlphFinder.keywordRoutes36.GetValue(num, num2)];
+                            text = text + key[(int)KeyedAlphFinder.keywordRoutes36.GetValue(route, step)];
                         }
                     }
                 }
@@ -222,24 +221,24 @@ namespace CryptoCrack
                     int[] positions = new int[gridWidth * gridWidth];
                     if (KeyedAlphFinder.gridWidth == 5)
                     {
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            positions[(int)KeyedAlphFinder.keywordRoutes25.GetValue(num, num2)] = num2;
+                            positions[(int)KeyedAlphFinder.keywordRoutes25.GetValue(route, step)] = step;
                         }
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            text = text + key[positions[num2]];
+                            text = text + key[positions[step]];
                         }
                     }
                     else
                     {
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            positions[(int)KeyedAlphFinder.keywordRoutes36.GetValue(num, num2)] = num2;
+                            positions[(int)KeyedAlphFinder.keywordRoutes36.GetValue(route, step)] = step;
                         }
-                        for (num2 = 0; num2 < num4; num2++)
+                        for (step = 0; step < keyLength; step++)
                         {
-                            text = text + key[positions[num2]];
+                            text = text + key[positions[step]];
                         }
                     }
                 }
@@ -262,21 +261,21 @@ namespace CryptoCrack
         private static string rotatePlayfairGrid(string keyedAlph, int row, int col)
         {
             int gridWidth = KeyedAlphFinder.gridWidth;
-            int num5 = (gridWidth * gridWidth) - 1;
-            string[] array = new string[num5 + 1];
+            int lastIndex = (gridWidth * gridWidth) - 1;
+            string[] cells = new string[lastIndex + 1];
             int index = 0;
-            int num3 = KeyedAlphFinder.gridWidth - 1;
-            for (int i = 0; i <= num3; i++)
+            int lastRow = KeyedAlphFinder.gridWidth - 1;
+            for (int i = 0; i <= lastRow; i++)
             {
-                int num4 = KeyedAlphFinder.gridWidth - 1;
-                for (int j = 0; j <= num4; j++)
+                int lastCol = KeyedAlphFinder.gridWidth - 1;
+                for (int j = 0; j <= lastCol; j++)
                 {
-                    int num2 = (KeyedAlphFinder.gridWidth * ((i + row) % KeyedAlphFinder.gridWidth)) + ((j + col) % KeyedAlphFinder.gridWidth);
-                    array[index] = keyedAlph.Substring(num2, 1);
+                    int sourceIndex = (KeyedAlphFinder.gridWidth * ((i + row) % KeyedAlphFinder.gridWidth)) + ((j + col) % KeyedAlphFinder.gridWidth);
+                    cells[index] = keyedAlph.Substring(sourceIndex, 1);
                     index++;
                 }
             }
-            return string.Join("", array);
+            return string.Join("", cells);
         }
 
         /// <summary>
@@ -285,11 +284,11 @@ namespace CryptoCrack
         /// </summary>
         private static void rotatePlayfairSquare(string keyedAlph)
         {
-            int num2 = KeyedAlphFinder.gridWidth - 1;
-            for (int row = 0; row <= num2; row++)
+            int lastRow = KeyedAlphFinder.gridWidth - 1;
+            for (int row = 0; row <= lastRow; row++)
             {
-                int num4 = KeyedAlphFinder.gridWidth - 1;
-                for (int col = 0; col <= num4; col++)
+                int lastCol = KeyedAlphFinder.gridWidth - 1;
+                for (int col = 0; col <= lastCol; col++)
                 {
                     KeyedAlphFinder.testRoutes(KeyedAlphFinder.rotatePlayfairGrid(keyedAlph, row, col), 0);
                 }
@@ -303,24 +302,24 @@ namespace CryptoCrack
         /// </summary>
         private static int getScore(string key)
         {
-            int num3 = 0;
-            int num = 0;
-            int num2 = key.Length - 1;
-            for (int i = 1; i <= num2; i++)
+            int longestRun = 0;
+            int currentRun = 0;
+            int lastIndex = key.Length - 1;
+            for (int i = 1; i <= lastIndex; i++)
             {
                 if (string.Compare(key.Substring(i, 1), key.Substring(i - 1), true) > 0)
                 {
-                    num++;
+                    currentRun++;
                 }
                 else
                 {
                     // The run is closed here. The final Max below covers a run that reaches the
                     // end of the string.
-                    num3 = Math.Max(num3, num);
-                    num = 0;
+                    longestRun = Math.Max(longestRun, currentRun);
+                    currentRun = 0;
                 }
             }
-            return Math.Max(num3, num);
+            return Math.Max(longestRun, currentRun);
         }
 
         /// <summary>
@@ -330,8 +329,8 @@ namespace CryptoCrack
         private static string setBestKeySquare(string key)
         {
             StringBuilder builder = new StringBuilder();
-            int index = key.Length - 1;
-            for (int i = 0; i <= index; i++)
+            int lastIndex = key.Length - 1;
+            for (int i = 0; i <= lastIndex; i++)
             {
                 if ((i % KeyedAlphFinder.gridWidth) == 0)
                 {
