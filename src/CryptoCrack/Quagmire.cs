@@ -163,65 +163,65 @@ namespace CryptoCrack
 			Quagmire.cipherLength = cipher.Length;
 			Module1.agoa();
 			Module1.agoe("Reading keywords");
-			// text is the plain keyword, text2 the cipher keyword. The first keyword typed keys the
-			// cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
+			// plainKeyword is the plain keyword, cipherKeyword the cipher keyword. The first keyword
+			// typed keys the cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
 			// ",GARDEN" leaves the plain keyword to the dictionary. A run of delimiters, as the comma and
 			// space of "CASTLE, GARDEN", splits once.
-			string[] array = System.Text.RegularExpressions.Regex.Split(userKeyword.Trim().ToUpper(), @"[ ,:\-/\\]+");
-			string text = Module1.agpt(array[0]);
-			string text2 = (array.Length > 1) ? Module1.agpt(array[1]) : "";
+			string[] keywords = System.Text.RegularExpressions.Regex.Split(userKeyword.Trim().ToUpper(), @"[ ,:\-/\\]+");
+			string plainKeyword = Module1.agpt(keywords[0]);
+			string cipherKeyword = (keywords.Length > 1) ? Module1.agpt(keywords[1]) : "";
 			if (type == 2 || type == 3)
 			{
-				text2 = text;
-				text = "";
+				cipherKeyword = plainKeyword;
+				plainKeyword = "";
 			}
-			bool flag = (type == 2 || text.Length > 0) && (type == 1 || text2.Length > 0);
-			List<string> list = new List<string>();
-			if (!flag)
+			bool keywordsKnown = (type == 2 || plainKeyword.Length > 0) && (type == 1 || cipherKeyword.Length > 0);
+			List<string> dictionaryWords = new List<string>();
+			if (!keywordsKnown)
 			{
 				for (int i = Options.getDefaultMinDictKeyLen(); i <= Options.getDefaultMaxDictKeyLen(); i++)
 				{
-					foreach (string text3 in new string[] { "\\NonPat", "\\Patt" })
+					foreach (string fileType in new string[] { "\\NonPat", "\\Patt" })
 					{
-						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.agnm() + text3 + Convert.ToString(i) + ".txt";
+						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.agnm() + fileType + Convert.ToString(i) + ".txt";
 						if (File.Exists(path))
 						{
 							foreach (string keyword in File.ReadAllLines(path))
 							{
-								list.Add(Module1.agpt(keyword));
+								dictionaryWords.Add(Module1.agpt(keyword));
 							}
 						}
 					}
 				}
 			}
 			// The keyword "" gives the straight alphabet.
-			List<string> list2 = (type == 1) ? new List<string> { "" } : ((text2.Length > 0) ? new List<string> { text2 } : list);
-			List<string> list3 = (type == 2) ? new List<string> { "" } : ((text.Length > 0) ? new List<string> { text } : list);
-			sbyte* ptr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			List<string> cipherKeywords = (type == 1) ? new List<string> { "" } : ((cipherKeyword.Length > 0) ? new List<string> { cipherKeyword } : dictionaryWords);
+			List<string> plainKeywords = (type == 2) ? new List<string> { "" } : ((plainKeyword.Length > 0) ? new List<string> { plainKeyword } : dictionaryWords);
+			sbyte* cipherCopy = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
 			for (int i = 0; i < Quagmire.cipherLength; i++)
 			{
-				ptr[i] = (sbyte)cipher[i];
+				cipherCopy[i] = (sbyte)cipher[i];
 			}
 			this.cipherPtr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
 			this.plain = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
 			int* plainScore = (int*)Module1.anpp((uint)(Quagmire.cipherLength * 4));
 			this.keyAlignment = (int*)Module1.anpp((uint)(period * 4));
-			sbyte* ptr2 = (sbyte*)Module1.anpp(27u);
-			sbyte* ptr3 = (sbyte*)Module1.anpp(27u);
+			sbyte* plainKeyAlphabet = (sbyte*)Module1.anpp(27u);
+			sbyte* cipherKeyAlphabet = (sbyte*)Module1.anpp(27u);
 			this.plainAlphabetPtr = (sbyte*)Module1.anpp(27u);
 			void setAlphabet(sbyte* alphabet, string keyword)
 			{
-				string text4 = "";
+				string keyedAlphabet = "";
 				foreach (char c in keyword + "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
 				{
-					if (c >= 'A' && c <= 'Z' && text4.IndexOf(c) < 0)
+					if (c >= 'A' && c <= 'Z' && keyedAlphabet.IndexOf(c) < 0)
 					{
-						text4 += c;
+						keyedAlphabet += c;
 					}
 				}
 				for (int i = 0; i < 26; i++)
 				{
-					alphabet[i] = (sbyte)text4[i];
+					alphabet[i] = (sbyte)keyedAlphabet[i];
 				}
 			}
 			setAlphabet(this.plainAlphabetPtr, "");
@@ -233,134 +233,134 @@ namespace CryptoCrack
 			// column, and a cipher keyword is paired only with the plain keywords of its own distances.
 			string getDistances(sbyte* alphabet, string letters)
 			{
-				string text4 = "";
+				string distances = "";
 				for (int i = period; i < Quagmire.tipText.Length; i++)
 				{
-					text4 += (char)((Module1.asjw(alphabet, letters[i]) - Module1.asjw(alphabet, letters[i - period]) + 26) % 26 + 65);
+					distances += (char)((Module1.asjw(alphabet, letters[i]) - Module1.asjw(alphabet, letters[i - period]) + 26) % 26 + 65);
 				}
-				return text4;
+				return distances;
 			}
-			bool flag2 = type == 4 && text.Length == 0 && text2.Length == 0;
-			Dictionary<string, List<string>> dictionary = new Dictionary<string, List<string>>();
-			if (flag2)
+			bool prunedSearch = type == 4 && plainKeyword.Length == 0 && cipherKeyword.Length == 0;
+			Dictionary<string, List<string>> plainKeywordsByDistances = new Dictionary<string, List<string>>();
+			if (prunedSearch)
 			{
-				foreach (string keyword in list3)
+				foreach (string keyword in plainKeywords)
 				{
-					setAlphabet(ptr2, keyword);
-					string key = getDistances(ptr2, Quagmire.tipText);
-					if (!dictionary.ContainsKey(key))
+					setAlphabet(plainKeyAlphabet, keyword);
+					string key = getDistances(plainKeyAlphabet, Quagmire.tipText);
+					if (!plainKeywordsByDistances.ContainsKey(key))
 					{
-						dictionary[key] = new List<string>();
+						plainKeywordsByDistances[key] = new List<string>();
 					}
-					dictionary[key].Add(keyword);
+					plainKeywordsByDistances[key].Add(keyword);
 				}
 			}
 			// A pruned search counts its progress in cipher keywords.
-			Module1.agob(flag2 ? list2.Count : (int)Math.Min((long)list2.Count * ((type == 3) ? 1 : list3.Count), int.MaxValue));
+			Module1.agob(prunedSearch ? cipherKeywords.Count : (int)Math.Min((long)cipherKeywords.Count * ((type == 3) ? 1 : plainKeywords.Count), int.MaxValue));
 			Module1.agoe("Searching keywords");
-			int num = int.MinValue;
-			int num2 = 0;
-			string text5 = "";
+			int bestScore = int.MinValue;
+			int pairCount = 0;
+			string bestPlain = "";
 			string keys = "";
-			for (int j = 0; j < list2.Count && Module1.agop(); j++)
+			for (int j = 0; j < cipherKeywords.Count && Module1.agop(); j++)
 			{
-				setAlphabet(ptr3, list2[j]);
+				setAlphabet(cipherKeyAlphabet, cipherKeywords[j]);
 				// Rewrites the cipher as the straight letters at the places of its letters in the
 				// cipher alphabet, so that every type is solved as a keyed plain alphabet over a
 				// straight one.
-				this.decrypt(ptr, ptr3, this.cipherPtr, plainScore);
-				List<string> list4 = (type == 3) ? new List<string> { list2[j] } : list3;
-				if (flag2 && !dictionary.TryGetValue(getDistances(ptr3, cipher.Substring(tipLocation - 1, Quagmire.tipText.Length)), out list4))
+				this.decrypt(cipherCopy, cipherKeyAlphabet, this.cipherPtr, plainScore);
+				List<string> plainKeywordsToTry = (type == 3) ? new List<string> { cipherKeywords[j] } : plainKeywords;
+				if (prunedSearch && !plainKeywordsByDistances.TryGetValue(getDistances(cipherKeyAlphabet, cipher.Substring(tipLocation - 1, Quagmire.tipText.Length)), out plainKeywordsToTry))
 				{
-					list4 = new List<string>();
+					plainKeywordsToTry = new List<string>();
 				}
-				for (int k = 0; k < list4.Count && Module1.agop(); k++)
+				for (int k = 0; k < plainKeywordsToTry.Count && Module1.agop(); k++)
 				{
-					setAlphabet(ptr2, list4[k]);
-					this.getOffsetAlignments(ptr2, this.plainAlphabetPtr, tipLocation);
-					if (flag)
+					setAlphabet(plainKeyAlphabet, plainKeywordsToTry[k]);
+					this.getOffsetAlignments(plainKeyAlphabet, this.plainAlphabetPtr, tipLocation);
+					if (keywordsKnown)
 					{
-						this.decryptUserKeywords(ptr2, this.plainAlphabetPtr, this.plain, plainScore, 0);
+						this.decryptUserKeywords(plainKeyAlphabet, this.plainAlphabetPtr, this.plain, plainScore, 0);
 					}
 					else
 					{
-						this.decryptDictionary(ptr2, this.plainAlphabetPtr, this.plain, plainScore, 0);
+						this.decryptDictionary(plainKeyAlphabet, this.plainAlphabetPtr, this.plain, plainScore, 0);
 					}
 					int score = Module1.afms(this.plain);
-					if (score > num)
+					if (score > bestScore)
 					{
-						num = score;
-						text5 = new string(this.plain);
+						bestScore = score;
+						bestPlain = new string(this.plain);
 						// The indicator: in each column the cipher letter that plain A gives.
-						int num3 = (int)(Module1.asjw(ptr2, 65) - ptr2);
-						string text6 = "";
+						int plainAIndex = (int)(Module1.asjw(plainKeyAlphabet, 65) - plainKeyAlphabet);
+						string indicator = "";
 						for (int m = 0; m < period; m++)
 						{
-							text6 += (char)ptr3[(num3 + 25 - this.keyAlignment[m]) % 26];
+							indicator += (char)cipherKeyAlphabet[(plainAIndex + 25 - this.keyAlignment[m]) % 26];
 						}
-						keys = "Plain keyword: " + list4[k] + "\r\nCipher keyword: " + list2[j] + "\r\nIndicator: " + text6;
+						keys = "Plain keyword: " + plainKeywordsToTry[k] + "\r\nCipher keyword: " + cipherKeywords[j] + "\r\nIndicator: " + indicator;
 					}
-					num2++;
-					if (num2 % 200 == 0)
+					pairCount++;
+					if (pairCount % 200 == 0)
 					{
-						Module1.agnf(flag2 ? j : num2);
+						Module1.agnf(prunedSearch ? j : pairCount);
 						Application.DoEvents();
 					}
 				}
-				if (flag2 && j % 200 == 0)
+				if (prunedSearch && j % 200 == 0)
 				{
 					Module1.agnf(j);
 					Application.DoEvents();
 				}
 			}
-			if (text5.Length > 0)
+			if (bestPlain.Length > 0)
 			{
-				Module1.publishSolution(text5, keys);
+				Module1.publishSolution(bestPlain, keys);
 			}
 			Module1.agoi();
-			Module1.amfn(ptr);
+			Module1.amfn(cipherCopy);
 			Module1.amfn(this.cipherPtr);
 			Module1.amfn(this.plain);
 			Module1.amfn(plainScore);
 			Module1.amfn(this.keyAlignment);
-			Module1.amfn(ptr2);
-			Module1.amfn(ptr3);
+			Module1.amfn(plainKeyAlphabet);
+			Module1.amfn(cipherKeyAlphabet);
 			Module1.amfn(this.plainAlphabetPtr);
 		}
 
 		/// <summary>
 		/// Each cipher letter is looked up in key two entries at a time; when neither entry of a
-		/// pair matches, num3 advances by two.
+		/// pair matches, keyIndex advances by two.
 		/// </summary>
 		private unsafe void decrypt(sbyte* cipher, sbyte* key, sbyte* plain, int* plainScore)
 		{
-			int num = 0;
-			if (num < Quagmire.cipherLength)
+			int position = 0;
+			if (position < Quagmire.cipherLength)
 			{
-				sbyte* ptr = plain;
+				sbyte* plainPtr = plain;
 				do
 				{
-					int num3 = 0;
-					sbyte b = cipher[num];
+					int keyIndex = 0;
+					sbyte cipherLetter = cipher[position];
 					do
 					{
-						if (b == key[num3])
+						if (cipherLetter == key[keyIndex])
 						{
 							break;
 						}
-						if (b == key[num3 + 1])
+						if (cipherLetter == key[keyIndex + 1])
 						{
-							num3++;
+							keyIndex++;
 							break;
 						}
-						num3 += 2;
+						keyIndex += 2;
 					}
-					while (num3 < 26);
-					*ptr = this.plainAlphabetPtr[num3];
-					num++;
-					ptr++;
+					while (keyIndex < 26);
+					*plainPtr = this.plainAlphabetPtr[keyIndex];
+					position++;
+					plainPtr++;
 				}
-				while (num < Quagmire.cipherLength);
+				while (position < Quagmire.cipherLength);
 			}
 			// Writes a terminating zero, so plain needs room for cipherLength + 1 bytes.
 			plain[Quagmire.cipherLength] = 0;
@@ -373,19 +373,19 @@ namespace CryptoCrack
 		private unsafe void decryptDictionary(sbyte* key, sbyte* alphabet, sbyte* plain, int* plainScore, int offset)
 		{
 			int i = 0;
-			int num = 0;
+			int column = 0;
 			while (i < Quagmire.cipherLength)
 			{
-				int num2 = this.cipherPtr[i];
-				int num3 = (int)(Module1.asjw(alphabet, num2) - alphabet) / sizeof(sbyte);
+				int cipherLetter = this.cipherPtr[i];
+				int alphabetIndex = (int)(Module1.asjw(alphabet, cipherLetter) - alphabet) / sizeof(sbyte);
 				// Adding 32 turns the key letter from upper to lower case, so plainScore holds 0
 				// for 'a' up to 25 for 'z'.
-				plain[i] = (sbyte)(key[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
-				num++;
-				plainScore[i] = (int)plain[i] - 97;
-				if (num == this.keyLength)
+				plain[i] = (sbyte)(key[(offset + (this.keyAlignment[column] + alphabetIndex) + 1) % 26] + 32);
+				column++;
+				plainScore[i] = plain[i] - 97;
+				if (column == this.keyLength)
 				{
-					num = 0;
+					column = 0;
 				}
 				i++;
 			}
@@ -395,50 +395,50 @@ namespace CryptoCrack
 		[return: MarshalAs(UnmanagedType.U1)]
 		private bool findTipLocations([MarshalAs(UnmanagedType.U1)] bool isFirstAccess)
 		{
-			string text = "";
-			string text2 = this.txtTip.Text.ToUpper();
-			int num = 0;
-			while (num < text2.Length)
+			string tipLetters = "";
+			string upperTip = this.txtTip.Text.ToUpper();
+			int charIndex = 0;
+			while (charIndex < upperTip.Length)
 			{
-				char c = text2[num];
+				char c = upperTip[charIndex];
 				if (c >= 'A' && c <= 'Z')
 				{
-					text += text2[num];
+					tipLetters += upperTip[charIndex];
 				}
-				num++;
+				charIndex++;
 			}
 			// Letters other than A to Z are dropped first, so the pattern of a tip with spaces
 			// still matches contiguous ciphertext.
-			string pattern = Quagmire.getPattern(text);
+			string pattern = Quagmire.getPattern(tipLetters);
 			if (pattern == "")
 			{
 				return isFirstAccess;
 			}
-			Quagmire.tipText = string.Copy(text);
-			int num2 = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
+			Quagmire.tipText = string.Copy(tipLetters);
+			int period = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
 			int i = 0;
 			// Tries every start where the whole tip fits; e.g. cipher length 100 and tip length 8
 			// gives starts 0 to 92.
-			if (i < Quagmire.setupCipher.Length + (1 - text.Length))
+			if (i < Quagmire.setupCipher.Length + (1 - tipLetters.Length))
 			{
 				do
 				{
-					string ptn = Quagmire.setupCipher.Substring(i, text.Length);
+					string cipherPart = Quagmire.setupCipher.Substring(i, tipLetters.Length);
 					// Only letters of the same period column share an alphabet, so the tip and the
 					// cipher must repeat alike within each column; across columns nothing is known.
-					bool flag = true;
-					for (int j = 0; j < num2; j++)
+					bool columnsMatch = true;
+					for (int j = 0; j < period; j++)
 					{
-						string text3 = "";
-						string text4 = "";
-						for (int k = j; k < text.Length; k += num2)
+						string tipColumn = "";
+						string cipherColumn = "";
+						for (int k = j; k < tipLetters.Length; k += period)
 						{
-							text3 += text[k];
-							text4 += ptn[k];
+							tipColumn += tipLetters[k];
+							cipherColumn += cipherPart[k];
 						}
-						flag = flag && Quagmire.getPattern(text3) == Quagmire.getPattern(text4);
+						columnsMatch = columnsMatch && Quagmire.getPattern(tipColumn) == Quagmire.getPattern(cipherColumn);
 					}
-					if (flag)
+					if (columnsMatch)
 					{
 						// Locations are listed 1-based; the selection handler subtracts one again.
 						this.cmbQuagmireTipLocation.Items.Add(Convert.ToString(i + 1));
@@ -450,7 +450,7 @@ namespace CryptoCrack
 					}
 					i++;
 				}
-				while (i < Quagmire.setupCipher.Length + (1 - text.Length));
+				while (i < Quagmire.setupCipher.Length + (1 - tipLetters.Length));
 			}
 			return isFirstAccess;
 		}
@@ -461,47 +461,47 @@ namespace CryptoCrack
 		/// </summary>
 		private static string getPattern(string text)
 		{
-			string text2 = "";
+			string pattern = "";
 			char c = 'A';
 			for (int i = 0; i < text.Length; i++)
 			{
-				int num = text.IndexOf(text[i]);
-				if (num < i)
+				int firstIndex = text.IndexOf(text[i]);
+				if (firstIndex < i)
 				{
-					text2 += text2[num];
+					pattern += pattern[firstIndex];
 				}
 				else
 				{
-					text2 += c;
+					pattern += c;
 					c++;
 				}
 			}
-			return text2;
+			return pattern;
 		}
 		
 		/// <summary>
-		/// Needs at least keyLength tip letters, since tipText[num] is read for num up to keyLength
-		/// - 1.
+		/// Needs at least keyLength tip letters, since tipText[tipIndex] is read for tipIndex up to
+		/// keyLength - 1.
 		/// </summary>
 		private unsafe void getOffsetAlignments(sbyte* plainAlphabet, sbyte* cipherAlphabet, int tipLocation)
 		{
-			int num = 0;
-			if (num < this.keyLength)
+			int tipIndex = 0;
+			if (tipIndex < this.keyLength)
 			{
-				int num2 = tipLocation - 1;
+				int tipStart = tipLocation - 1;
 				do
 				{
-					int num3 = (int)Quagmire.tipText[num];
-					int num4 = (int)(Module1.asjw(plainAlphabet, num3) - plainAlphabet) / sizeof(sbyte);
-					int num5 = (int)this.cipherPtr[num + num2];
-					int num6 = (int)(Module1.asjw(cipherAlphabet, num5) - cipherAlphabet) / sizeof(sbyte);
-					// Stored by cipher column so the value lines up with keyAlignment[num] in the
+					int tipLetter = Quagmire.tipText[tipIndex];
+					int plainIndex = (int)(Module1.asjw(plainAlphabet, tipLetter) - plainAlphabet) / sizeof(sbyte);
+					int cipherLetter = this.cipherPtr[tipIndex + tipStart];
+					int cipherIndex = (int)(Module1.asjw(cipherAlphabet, cipherLetter) - cipherAlphabet) / sizeof(sbyte);
+					// Stored by cipher column so the value lines up with keyAlignment[column] in the
 					// decrypt helpers; e.g. plain index 4 over cipher index 1 gives (4 - 1 + 25) %
 					// 26 = 2.
-					this.keyAlignment[(num + num2) % this.keyLength] = (num4 - num6 + 25) % 26;
-					num++;
+					this.keyAlignment[(tipIndex + tipStart) % this.keyLength] = (plainIndex - cipherIndex + 25) % 26;
+					tipIndex++;
 				}
-				while (num < this.keyLength);
+				while (tipIndex < this.keyLength);
 			}
 		}
 
@@ -528,17 +528,17 @@ namespace CryptoCrack
 		private unsafe void decryptUserKeywords(sbyte* plainKey, sbyte* cipherKey, sbyte* plain, int* plainScore, int offset)
 		{
 			int i = 0;
-			int num = 0;
+			int column = 0;
 			while (i < Quagmire.cipherLength)
 			{
-				int num2 = this.cipherPtr[i];
-				int num3 = (int)(Module1.asjw(cipherKey, num2) - cipherKey) / sizeof(sbyte);
-				plain[i] = (sbyte)(plainKey[(offset + (this.keyAlignment[num] + num3) + 1) % 26] + 32);
-				num++;
-				plainScore[i] = (int)plain[i] - 97;
-				if (num == this.keyLength)
+				int cipherLetter = this.cipherPtr[i];
+				int alphabetIndex = (int)(Module1.asjw(cipherKey, cipherLetter) - cipherKey) / sizeof(sbyte);
+				plain[i] = (sbyte)(plainKey[(offset + (this.keyAlignment[column] + alphabetIndex) + 1) % 26] + 32);
+				column++;
+				plainScore[i] = plain[i] - 97;
+				if (column == this.keyLength)
 				{
-					num = 0;
+					column = 0;
 				}
 				i++;
 			}
@@ -717,39 +717,39 @@ namespace CryptoCrack
 				return;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
-			string value = " ";
-			int num = Convert.ToInt32(this.cmbQuagmireTipLocation.SelectedItem) - 1;
-			int num2 = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
-			bool flag = false;
+			string separator = " ";
+			int tipStart = Convert.ToInt32(this.cmbQuagmireTipLocation.SelectedItem) - 1;
+			int period = Convert.ToInt32(this.cmbQuagmirePeriod.Text);
+			bool appendLastBlock = false;
 			// Rounds the tip start down to a period boundary so the cipher is shown in whole
 			// blocks; e.g. start 7 with period 5 gives 5.
-			int num3 = num / num2 * num2;
-			int i = (Quagmire.tipText.Length + num) / num2 * num2;
-			if ((Quagmire.tipText.Length + num) % num2 != 0)
+			int blockStart = tipStart / period * period;
+			int blockEnd = (Quagmire.tipText.Length + tipStart) / period * period;
+			if ((Quagmire.tipText.Length + tipStart) % period != 0)
 			{
 				// Rounds the end up to the next period boundary when the tip ends inside a block.
-				i = num2 + i;
+				blockEnd = period + blockEnd;
 			}
 			// When the rounded end passes the cipher, the last partial block is added whole after
 			// the loop.
-			if (i >= Quagmire.cipherLength)
+			if (blockEnd >= Quagmire.cipherLength)
 			{
-				i = Quagmire.cipherLength - num2;
-				flag = true;
+				blockEnd = Quagmire.cipherLength - period;
+				appendLastBlock = true;
 			}
-			int num5;
-			int startIndex = num3;
-			if (num3 < i)
+			int leadLength;
+			int startIndex = blockStart;
+			if (blockStart < blockEnd)
 			{
 				do
 				{
-					stringBuilder = stringBuilder.Append(Quagmire.setupCipher.Substring(startIndex, num2));
-					stringBuilder = stringBuilder.Append(value);
-					startIndex = num2 + startIndex;
+					stringBuilder = stringBuilder.Append(Quagmire.setupCipher.Substring(startIndex, period));
+					stringBuilder = stringBuilder.Append(separator);
+					startIndex = period + startIndex;
 				}
-				while (startIndex < i);
+				while (startIndex < blockEnd);
 			}
-			if (flag)
+			if (appendLastBlock)
 			{
 				stringBuilder = stringBuilder.Append(Quagmire.setupCipher.Substring(startIndex, Quagmire.cipherLength - startIndex));
 			}
@@ -757,32 +757,32 @@ namespace CryptoCrack
 			// The first tip line is indented by the start's offset within its block so each tip
 			// letter sits under its cipher letter; e.g. offset 2 with period 5 puts 3 letters in
 			// the first block.
-			int num6 = num % num2;
-			if (num6 != 0)
+			int offset = tipStart % period;
+			if (offset != 0)
 			{
-				stringBuilder = stringBuilder.Append(Convert.ToChar(value), num6);
-				num5 = num2 - num6;
-				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(0, num5));
-				stringBuilder = stringBuilder.Append(value);
+				stringBuilder = stringBuilder.Append(Convert.ToChar(separator), offset);
+				leadLength = period - offset;
+				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(0, leadLength));
+				stringBuilder = stringBuilder.Append(separator);
 			}
 			else
 			{
-				num5 = 0;
+				leadLength = 0;
 			}
-			int startIndex2 = num5;
-			if (num5 < (Quagmire.tipText.Length - num5) / num2 * num2)
+			int tipIndex = leadLength;
+			if (leadLength < (Quagmire.tipText.Length - leadLength) / period * period)
 			{
 				do
 				{
-					stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(startIndex2, num2));
-					stringBuilder = stringBuilder.Append(value);
-					startIndex2 = num2 + startIndex2;
+					stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(tipIndex, period));
+					stringBuilder = stringBuilder.Append(separator);
+					tipIndex = period + tipIndex;
 				}
-				while (startIndex2 < (Quagmire.tipText.Length - num5) / num2 * num2);
+				while (tipIndex < (Quagmire.tipText.Length - leadLength) / period * period);
 			}
-			if (startIndex2 < Quagmire.tipText.Length)
+			if (tipIndex < Quagmire.tipText.Length)
 			{
-				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(startIndex2));
+				stringBuilder = stringBuilder.Append(Quagmire.tipText.ToLower().Substring(tipIndex));
 			}
 			this.txtCipherLocation.Text = stringBuilder.ToString();
 			this.cmdOK.Enabled = true;
