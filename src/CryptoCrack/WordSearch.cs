@@ -93,15 +93,15 @@ namespace CryptoCrack
 			{
 				foreach (string fileType in new string[] { "\\NonPat", "\\Patt" })
 				{
-					string text = defaultDictionaryPath + "\\" + language + fileType + Convert.ToString(length) + ".txt";
-					if (File.Exists(text))
+					string path = defaultDictionaryPath + "\\" + language + fileType + Convert.ToString(length) + ".txt";
+					if (File.Exists(path))
 					{
-						string[] array = File.ReadAllLines(text);
-						for (int i = 0; i < array.Length && !searchStopped; i++)
+						string[] words = File.ReadAllLines(path);
+						for (int i = 0; i < words.Length && !searchStopped; i++)
 						{
-							if (array[i].Contains(searchText))
+							if (words[i].Contains(searchText))
 							{
-								stringBuilder = stringBuilder.AppendLine(array[i]);
+								stringBuilder = stringBuilder.AppendLine(words[i]);
 								numberFound = numberFound + 1;
 							}
 							// lets the Stop button set searchStopped
@@ -121,60 +121,60 @@ namespace CryptoCrack
 		{
 			// With a '*' wildcard the match can be any length, so every file from 3 to 30 letters
 			// is scanned; without one only the file for the input's own length can match.
-			int num = 3;
-			int num2 = 30;
+			int minLength = 3;
+			int maxLength = 30;
 			StringBuilder stringBuilder;
 			if (!searchText.Contains("*"))
 			{
-				num = searchText.Length;
-				num2 = searchText.Length;
+				minLength = searchText.Length;
+				maxLength = searchText.Length;
 			}
 			Regex regex = new Regex(getSearchExpression(searchText), RegexOptions.Compiled | RegexOptions.IgnoreCase);
 			stringBuilder = new StringBuilder();
-			bool flag = false;
+			bool usePattFile = false;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			int searchText2 = num;
-			while (searchText2 <= num2)
+			int length = minLength;
+			while (length <= maxLength)
 			{
 				// Each length has two files, NonPat (no repeated letter) and Patt (a repeated
-				// letter); flag switches between them on every pass.
+				// letter); usePattFile switches between them on every pass.
 				for (int i = 0; i < 2; i++)
 				{
-					string text;
-					if (flag)
+					string path;
+					if (usePattFile)
 					{
-						text = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText2) + ".txt";
+						path = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(length) + ".txt";
 					}
 					else
 					{
-						text = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(searchText2) + ".txt";
+						path = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(length) + ".txt";
 					}
-					if (File.Exists(text))
+					if (File.Exists(path))
 					{
-						FileStream fileStream = File.OpenRead(text);
+						FileStream fileStream = File.OpenRead(path);
 						try
 						{
-							string[] array = File.ReadAllLines(text);
-							int num6 = array.GetLowerBound(0);
-							while (num6 <= array.GetUpperBound(0))
+							string[] words = File.ReadAllLines(path);
+							int lineIndex = words.GetLowerBound(0);
+							while (lineIndex <= words.GetUpperBound(0))
 							{
-								if (regex.Match(array[num6]).Success)
+								if (regex.Match(words[lineIndex]).Success)
 								{
-									stringBuilder = stringBuilder.AppendLine(array[num6]);
+									stringBuilder = stringBuilder.AppendLine(words[lineIndex]);
 									numberFound = numberFound + 1;
 								}
 								// Every 500 lines the UI gets to run its events so the Stop button
 								// can set searchStopped; moving the index to the end ends the
 								// current file only, and later files are still opened.
-								if (num6 % 500 == 0)
+								if (lineIndex % 500 == 0)
 								{
 									Application.DoEvents();
 									if (searchStopped)
 									{
-										num6 = array.GetUpperBound(0);
+										lineIndex = words.GetUpperBound(0);
 									}
 								}
-								num6 = num6 + 1;
+								lineIndex = lineIndex + 1;
 							}
 						}
 						finally
@@ -185,9 +185,9 @@ namespace CryptoCrack
 							}
 						}
 					}
-					flag = !flag;
+					usePattFile = !usePattFile;
 				}
-				searchText2++;
+				length++;
 			}
 			stringBuilder = stringBuilder.AppendLine();
 			stringBuilder = stringBuilder.Append("Found ");
@@ -216,30 +216,30 @@ namespace CryptoCrack
 				return;
 			}
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			string text = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
-			if (File.Exists(text))
+			string path = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
+			if (File.Exists(path))
 			{
-				FileStream fileStream = File.OpenRead(text);
+				FileStream fileStream = File.OpenRead(path);
 				try
 				{
-					string[] array = File.ReadAllLines(text);
-					int num2 = array.GetLowerBound(0);
-					while (num2 <= array.GetUpperBound(0))
+					string[] words = File.ReadAllLines(path);
+					int lineIndex = words.GetLowerBound(0);
+					while (lineIndex <= words.GetUpperBound(0))
 					{
-						if (pattern == getPattern(array[num2]))
+						if (pattern == getPattern(words[lineIndex]))
 						{
-							stringBuilder = stringBuilder.AppendLine(array[num2]);
+							stringBuilder = stringBuilder.AppendLine(words[lineIndex]);
 							numberFound = numberFound + 1;
 						}
-						if (num2 % 500 == 0)
+						if (lineIndex % 500 == 0)
 						{
 							Application.DoEvents();
 							if (searchStopped)
 							{
-								num2 = array.GetUpperBound(0);
+								lineIndex = words.GetUpperBound(0);
 							}
 						}
-						num2 = num2 + 1;
+						lineIndex = lineIndex + 1;
 					}
 				}
 				finally
@@ -266,59 +266,57 @@ namespace CryptoCrack
 
 		private static void getAnagrams(string searchText)
 		{
-			bool flag = true;
+			bool usePattFile = true;
 			StringBuilder stringBuilder = new StringBuilder();
 			string pattern = getPattern(searchText);
-			bool flag2;
 			// The same no-repeat test as in getPattern's caller: a word with a repeated letter is
 			// looked up in Patt<n>.txt, one without in NonPat<n>.txt, where every anagram of it
 			// must lie.
 			if (pattern[pattern.Length - 1] != (pattern.Length - 64 & 127))
 			{
-				flag2 = true;
+				usePattFile = true;
 			}
 			else
 			{
-				flag2 = false;
+				usePattFile = false;
 			}
-			flag = flag2;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			string text;
-			if (flag)
+			string path;
+			if (usePattFile)
 			{
-				text = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
+				path = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
 			}
 			else
 			{
-				text = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(searchText.Length) + ".txt";
+				path = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(searchText.Length) + ".txt";
 			}
-			if (File.Exists(text))
+			if (File.Exists(path))
 			{
-				FileStream fileStream = File.OpenRead(text);
+				FileStream fileStream = File.OpenRead(path);
 				try
 				{
-					string[] array = File.ReadAllLines(text);
-					int num2 = array.GetLowerBound(0);
-					while (num2 <= array.GetUpperBound(0))
+					string[] words = File.ReadAllLines(path);
+					int lineIndex = words.GetLowerBound(0);
+					while (lineIndex <= words.GetUpperBound(0))
 					{
 						// matchesAnagram only checks that each letter of the test word occurs
 						// somewhere in the search word. With repeated letters that is too loose
 						// ("AAB" would accept "ABB"), so for Patt words matchesPatternAnagram also
 						// takes one matching letter out per use.
-						if (matchesAnagram(searchText, array[num2]) && (!flag || matchesPatternAnagram(searchText, array[num2])))
+						if (matchesAnagram(searchText, words[lineIndex]) && (!usePattFile || matchesPatternAnagram(searchText, words[lineIndex])))
 						{
-							stringBuilder = stringBuilder.AppendLine(array[num2]);
+							stringBuilder = stringBuilder.AppendLine(words[lineIndex]);
 							numberFound = numberFound + 1;
 						}
-						if (num2 % 500 == 0)
+						if (lineIndex % 500 == 0)
 						{
 							Application.DoEvents();
 							if (searchStopped)
 							{
-								num2 = array.GetUpperBound(0);
+								lineIndex = words.GetUpperBound(0);
 							}
 						}
-						num2 = num2 + 1;
+						lineIndex = lineIndex + 1;
 					}
 				}
 				finally
@@ -353,43 +351,43 @@ namespace CryptoCrack
 			}
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = false;
-			int num2 = 0;
-			while (num2 < 2)
+			bool usePattFile = false;
+			int pass = 0;
+			while (pass < 2)
 			{
-				string text;
-				if (flag)
+				string path;
+				if (usePattFile)
 				{
-					text = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
+					path = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(searchText.Length) + ".txt";
 				}
 				else
 				{
-					text = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(searchText.Length) + ".txt";
+					path = defaultDictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(searchText.Length) + ".txt";
 				}
-				if (File.Exists(text))
+				if (File.Exists(path))
 				{
-					FileStream fileStream = File.OpenRead(text);
+					FileStream fileStream = File.OpenRead(path);
 					try
 					{
-						string[] array = File.ReadAllLines(text);
-						int num4 = array.GetLowerBound(0);
-						while (num4 <= array.GetUpperBound(0))
+						string[] words = File.ReadAllLines(path);
+						int lineIndex = words.GetLowerBound(0);
+						while (lineIndex <= words.GetUpperBound(0))
 						{
-							if (order == getOrder(array[num4]))
+							if (order == getOrder(words[lineIndex]))
 							{
-								stringBuilder = stringBuilder.AppendLine(array[num4]);
+								stringBuilder = stringBuilder.AppendLine(words[lineIndex]);
 								numberFound = numberFound + 1;
 								Application.DoEvents();
 							}
-							if (num4 % 500 == 0)
+							if (lineIndex % 500 == 0)
 							{
 								Application.DoEvents();
 								if (searchStopped)
 								{
-									num4 = array.GetUpperBound(0);
+									lineIndex = words.GetUpperBound(0);
 								}
 							}
-							num4 = num4 + 1;
+							lineIndex = lineIndex + 1;
 						}
 					}
 					finally
@@ -400,8 +398,8 @@ namespace CryptoCrack
 						}
 					}
 				}
-				flag = !flag;
-				num2++;
+				usePattFile = !usePattFile;
+				pass++;
 			}
 			stringBuilder = stringBuilder.AppendLine();
 			stringBuilder = stringBuilder.Append("Found ");
@@ -429,37 +427,37 @@ namespace CryptoCrack
 		/// </summary>
 		private static string getPattern(string searchText)
 		{
-			string text = "A";
-			sbyte b = 66;
-			int num = 1;
-			if (num < searchText.Length)
+			string pattern = "A";
+			sbyte nextCode = 66;
+			int position = 1;
+			if (position < searchText.Length)
 			{
 				do
 				{
 					// Only the part before the current position is searched, so a repeat copies
 					// the code already given to its first occurrence.
-					int num2 = searchText.Substring(0, num).IndexOf(searchText[num]);
-					if (num2 != -1)
+					int firstIndex = searchText.Substring(0, position).IndexOf(searchText[position]);
+					if (firstIndex != -1)
 					{
-						text = text + text[num2];
+						pattern = pattern + pattern[firstIndex];
 					}
 					else
 					{
-						text = text + Convert.ToChar((int)b);
-						b = unchecked((sbyte)(b + 1));
+						pattern = pattern + Convert.ToChar((int)nextCode);
+						nextCode = unchecked((sbyte)(nextCode + 1));
 					}
-					num++;
+					position++;
 				}
-				while (num < searchText.Length);
+				while (position < searchText.Length);
 			}
-			return text;
+			return pattern;
 		}
 
 		private static string getSearchExpression(string searchText)
 		{
-			string text = "^" + Regex.Escape(searchText) + "$";
-			text = text.Replace("\\?", "[A-Z]");
-			return text.Replace("\\*", "[A-Z]*");
+			string expression = "^" + Regex.Escape(searchText) + "$";
+			expression = expression.Replace("\\?", "[A-Z]");
+			return expression.Replace("\\*", "[A-Z]*");
 		}
 
 		/// <summary>
@@ -470,78 +468,78 @@ namespace CryptoCrack
 		/// </summary>
 		private static string getOrder(string searchText)
 		{
-			string result = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-			string result2 = "";
-			if (searchText.Length > result.Length)
+			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+			string order = "";
+			if (searchText.Length > alphabet.Length)
 			{
 				// The ranks are drawn from the 26 letters, so a longer input has no code; an empty
 				// result tells the caller to stop.
 				MessageBox.Show("Entered search text must be less than 27 letters.", "Letter Order Search", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				return result2;
+				return order;
 			}
-			char[] array = searchText.ToCharArray();
-			char[] sourceArray = result.ToCharArray();
-			Array array2 = Array.CreateInstance(typeof(char), searchText.Length);
-			Array.Copy(sourceArray, array2, searchText.Length);
-			int lowerBound = array.GetLowerBound(0);
-			if (lowerBound < array.GetUpperBound(0))
+			char[] letters = searchText.ToCharArray();
+			char[] alphabetLetters = alphabet.ToCharArray();
+			Array ranks = Array.CreateInstance(typeof(char), searchText.Length);
+			Array.Copy(alphabetLetters, ranks, searchText.Length);
+			int pass = letters.GetLowerBound(0);
+			if (pass < letters.GetUpperBound(0))
 			{
 				do
 				{
-					int lowerBound2 = array.GetLowerBound(0);
-					if (lowerBound2 < array.GetUpperBound(0) - lowerBound)
+					int position = letters.GetLowerBound(0);
+					if (position < letters.GetUpperBound(0) - pass)
 					{
 						do
 						{
-							if (Convert.ToInt32(array.GetValue(lowerBound2)) > Convert.ToInt32(array.GetValue(lowerBound2 + 1)))
+							if (Convert.ToInt32(letters.GetValue(position)) > Convert.ToInt32(letters.GetValue(position + 1)))
 							{
-								object value = array2.GetValue(lowerBound2 + 1);
-								array2.SetValue(array2.GetValue(lowerBound2), lowerBound2 + 1);
-								array2.SetValue(value, lowerBound2);
-								object value2 = array.GetValue(lowerBound2 + 1);
-								array.SetValue(array.GetValue(lowerBound2), lowerBound2 + 1);
-								array.SetValue(value2, lowerBound2);
+								object rank = ranks.GetValue(position + 1);
+								ranks.SetValue(ranks.GetValue(position), position + 1);
+								ranks.SetValue(rank, position);
+								object letter = letters.GetValue(position + 1);
+								letters.SetValue(letters.GetValue(position), position + 1);
+								letters.SetValue(letter, position);
 							}
-							lowerBound2 = lowerBound2 + 1;
+							position = position + 1;
 						}
-						while (lowerBound2 < array.GetUpperBound(0) - lowerBound);
+						while (position < letters.GetUpperBound(0) - pass);
 					}
-					lowerBound = lowerBound + 1;
+					pass = pass + 1;
 				}
-				while (lowerBound < array.GetUpperBound(0));
+				while (pass < letters.GetUpperBound(0));
 			}
-			int num = 0;
+			int i = 0;
 			if (0 < searchText.Length)
 			{
 				do
 				{
-					result2 = result2 + array2.GetValue(num);
-					num = num + 1;
+					order = order + ranks.GetValue(i);
+					i = i + 1;
 				}
-				while (num < searchText.Length);
+				while (i < searchText.Length);
 			}
-			return result2;
+			return order;
 		}
 
 		private static bool matchesAnagram(string searchWord, string testWord)
 		{
 			bool result = true;
-			int num = 0;
+			int position = 0;
 			if (0 < searchWord.Length)
 			{
 				do
 				{
 					// Indexes testWord by searchWord's positions, so both must be the same length;
 					// the callers ensure that by reading only the file for searchText.Length.
-					string value = testWord.Substring(num, 1);
-					if (searchWord.IndexOf(value) == -1)
+					string letter = testWord.Substring(position, 1);
+					if (searchWord.IndexOf(letter) == -1)
 					{
 						result = false;
-						num = searchWord.Length;
+						position = searchWord.Length;
 					}
-					num = num + 1;
+					position = position + 1;
 				}
-				while (num < searchWord.Length);
+				while (position < searchWord.Length);
 			}
 			return result;
 		}
@@ -549,27 +547,27 @@ namespace CryptoCrack
 		private static bool matchesPatternAnagram(string searchWord, string testWord)
 		{
 			bool result = true;
-			int num = 0;
+			int position = 0;
 			if (0 < searchWord.Length)
 			{
 				do
 				{
-					string value = searchWord.Substring(num, 1);
-					int num2 = testWord.IndexOf(value);
-					if (num2 == -1)
+					string letter = searchWord.Substring(position, 1);
+					int foundAt = testWord.IndexOf(letter);
+					if (foundAt == -1)
 					{
 						result = false;
-						num = searchWord.Length;
+						position = searchWord.Length;
 					}
 					else
 					{
 						// Taking out the matched letter makes each letter count only once, so
 						// letter counts must agree and not just the set of letters.
-						testWord = testWord.Remove(num2, 1);
+						testWord = testWord.Remove(foundAt, 1);
 					}
-					num = num + 1;
+					position = position + 1;
 				}
-				while (num < searchWord.Length);
+				while (position < searchWord.Length);
 			}
 			return result;
 		}
@@ -579,13 +577,13 @@ namespace CryptoCrack
 			int len = searchText.Length;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
 			language = Module1.agnk();
-			bool flag = false;
+			bool usePattFile = false;
 			bool result = false;
-			int num2 = 0;
-			while (num2 < 2)
+			int pass = 0;
+			while (pass < 2)
 			{
 				string path;
-				if (flag)
+				if (usePattFile)
 				{
 					path = defaultDictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(len) + ".txt";
 				}
@@ -605,7 +603,7 @@ namespace CryptoCrack
 							result = true;
 							// Setting the counter to 1 lets the following increment end the loop,
 							// so the second file is skipped once the word is found.
-							num2 = 1;
+							pass = 1;
 						}
 					}
 					finally
@@ -616,87 +614,88 @@ namespace CryptoCrack
 						}
 					}
 				}
-				flag = !flag;
-				num2++;
+				usePattFile = !usePattFile;
+				pass++;
 			}
 			return result;
 		}
 
 		/// <summary>
-		/// Splits running text into words from longest to shortest. ptr maps each letter's index in
-		/// the letters-only text back to its place in solution; ptr3 marks letters already used by
-		/// a word with -1; ptr2 holds the length of the word that starts at each letter.
+		/// Splits running text into words from longest to shortest. letterPositions maps each
+		/// letter's index in the letters-only text back to its place in solution; usedMarks marks
+		/// letters already used by a word with -1; wordLengths holds the length of the word that
+		/// starts at each letter.
 		/// </summary>
 		public static unsafe string getWordBreaks(string solution)
 		{
 			bool flag = true;
-			string text = "";
-			int num = 21;
-			string text2 = solution.ToUpper();
-			uint num2 = (uint)(solution.Length + 1);
-			uint num3;
-			if (num2 <= 1073741823)
+			string letters = "";
+			int windowLimit = 21;
+			string upperSolution = solution.ToUpper();
+			uint positionCount = (uint)(solution.Length + 1);
+			uint positionBytes;
+			if (positionCount <= 1073741823)
 			{
-				num3 = num2 * 4;
+				positionBytes = positionCount * 4;
 			}
 			else
 			{
-				num3 = uint.MaxValue;
+				positionBytes = uint.MaxValue;
 			}
-			int* ptr = (int*)(void*)Module1.anpp(num3);
-			int num4 = 0;
-			int num6 = 0;
-			while (num6 < text2.Length)
+			int* letterPositions = (int*)Module1.anpp(positionBytes);
+			int letterIndex = 0;
+			int charIndex = 0;
+			while (charIndex < upperSolution.Length)
 			{
-				if (text2[num6] >= 'A' && text2[num6] <= 'Z')
+				if (upperSolution[charIndex] >= 'A' && upperSolution[charIndex] <= 'Z')
 				{
-					text = text + text2[num6];
-					ptr[num4] = num6;
-					num4++;
+					letters = letters + upperSolution[charIndex];
+					letterPositions[letterIndex] = charIndex;
+					letterIndex++;
 				}
-				num6++;
+				charIndex++;
 			}
-			// text is empty when solution holds no A–Z letter.
-			int num7 = text.Length;
-			uint num8 = (uint)(num7 + 1);
-			int num9;
-			if (num8 <= 1073741823)
+			// letters is empty when solution holds no A–Z letter.
+			int letterCount = letters.Length;
+			uint wordLengthCount = (uint)(letterCount + 1);
+			int wordLengthBytes;
+			if (wordLengthCount <= 1073741823)
 			{
-				num9 = (int)(num8 * 4);
-			}
-			else
-			{
-				num9 = -1;
-			}
-			int* ptr2 = (int*)(void*)Module1.anpp((uint)num9);
-			uint num10 = (uint)(num7 + 1);
-			int num11;
-			if (num10 <= 1073741823)
-			{
-				num11 = (int)(num10 * 4);
+				wordLengthBytes = (int)(wordLengthCount * 4);
 			}
 			else
 			{
-				num11 = -1;
+				wordLengthBytes = -1;
 			}
-			int* ptr3 = (int*)(void*)Module1.anpp((uint)num11);
-			for (int num13 = 0; num13 < num7; num13++)
+			int* wordLengths = (int*)Module1.anpp((uint)wordLengthBytes);
+			uint usedCount = (uint)(letterCount + 1);
+			int usedBytes;
+			if (usedCount <= 1073741823)
 			{
-				ptr2[num13] = 0;
-				ptr3[num13] = 0;
+				usedBytes = (int)(usedCount * 4);
+			}
+			else
+			{
+				usedBytes = -1;
+			}
+			int* usedMarks = (int*)Module1.anpp((uint)usedBytes);
+			for (int i = 0; i < letterCount; i++)
+			{
+				wordLengths[i] = 0;
+				usedMarks[i] = 0;
 			}
 			// The longest word tried is 20 letters, or fewer for short input; the count uses
 			// the letters of solution, so that every window stays inside them.
-			if (21 > num7)
+			if (21 > letterCount)
 			{
-				num = num7;
+				windowLimit = letterCount;
 			}
-			Module1.agob(num - 2);
-			int num14 = num - 1;
-			if (num14 > 1)
+			Module1.agob(windowLimit - 2);
+			int wordLength = windowLimit - 1;
+			if (wordLength > 1)
 			{
-				int num17 = num7 - num14;
-				int num18 = num - num7;
+				int firstStart = letterCount - wordLength;
+				int progressOffset = windowLimit - letterCount;
 				do
 				{
 					Application.DoEvents();
@@ -704,13 +703,13 @@ namespace CryptoCrack
 					{
 						break;
 					}
-					Module1.agnf(num18 + num17);
-					Module1.agoe("Searching word length " + Convert.ToString(num14));
+					Module1.agnf(progressOffset + firstStart);
+					Module1.agoe("Searching word length " + Convert.ToString(wordLength));
 					Application.DoEvents();
-					int num19 = num17;
-					int num20 = num14 + num17;
-					// Slides a window of num14 letters from right to left. On a dictionary hit the
-					// window jumps back by its own length so the next word cannot overlap this
+					int windowStart = firstStart;
+					int windowEnd = wordLength + firstStart;
+					// Slides a window of wordLength letters from right to left. On a dictionary hit
+					// the window jumps back by its own length so the next word cannot overlap this
 					// one.
 					do
 					{
@@ -721,70 +720,70 @@ namespace CryptoCrack
 						}
 						// A window is tried only when its two end letters are free. Letters inside
 						// can already be taken, as the marks are not checked there.
-						if (ptr3[num19] != -1 && ptr3[num20 - 1] != -1)
+						if (usedMarks[windowStart] != -1 && usedMarks[windowEnd - 1] != -1)
 						{
-							if (wordInDictionary(text.Substring(num19, num14)) == flag)
+							if (wordInDictionary(letters.Substring(windowStart, wordLength)) == flag)
 							{
-								for (int num21 = num19; num21 < num20; num21++)
+								for (int j = windowStart; j < windowEnd; j++)
 								{
-									ptr3[num21] = -1;
+									usedMarks[j] = -1;
 								}
-								ptr2[num19] = num14;
-								num19 -= num14;
-								num20 -= num14;
+								wordLengths[windowStart] = wordLength;
+								windowStart -= wordLength;
+								windowEnd -= wordLength;
 							}
 							else
 							{
-								num19--;
-								num20--;
+								windowStart--;
+								windowEnd--;
 							}
 						}
 						else
 						{
-							num19--;
-							num20--;
+							windowStart--;
+							windowEnd--;
 						}
 					}
-					while (num19 >= 0);
-					num14--;
-					num17++;
+					while (windowStart >= 0);
+					wordLength--;
+					firstStart++;
 				}
-				while (num14 > 1);
+				while (wordLength > 1);
 			}
-			Module1.agnf(num - 1);
+			Module1.agnf(windowLimit - 1);
 			Module1.agoe("");
 			Application.DoEvents();
 			if (Module1.agop())
 			{
-				int num22 = num7 - 1;
-				while (num22 > 0)
+				int breakIndex = letterCount - 1;
+				while (breakIndex > 0)
 				{
-					// Inserting from the end keeps the earlier ptr offsets valid, since each space
-					// only moves text to the right of it. A break goes before every word start and
-					// before every letter that no word covered.
-					if (ptr2[num22] > 0 || ptr3[num22] == 0)
+					// Inserting from the end keeps the earlier letterPositions offsets valid, since
+					// each space only moves text to the right of it. A break goes before every word
+					// start and before every letter that no word covered.
+					if (wordLengths[breakIndex] > 0 || usedMarks[breakIndex] == 0)
 					{
-						solution = solution.Insert(ptr[num22], " ");
+						solution = solution.Insert(letterPositions[breakIndex], " ");
 					}
-					num22--;
+					breakIndex--;
 				}
-				int num25 = solution.Length - 1;
-				while (num25 > 0)
+				int digitIndex = solution.Length - 1;
+				while (digitIndex > 0)
 				{
 					// Also puts a space where a digit follows a letter, so numbers stay apart from
 					// the words next to them.
-					if (Module1.isdigit(solution[num25]) != 0 && Module1.isalpha(solution[num25 - 1]) != 0)
+					if (Module1.isdigit(solution[digitIndex]) != 0 && Module1.isalpha(solution[digitIndex - 1]) != 0)
 					{
-						solution = solution.Insert(num25, " ");
+						solution = solution.Insert(digitIndex, " ");
 					}
-					num25--;
+					digitIndex--;
 				}
 			}
 			// The three buffers are released here on every path, including when the search is
 			// stopped.
-			Module1.amfn(ptr2);
-			Module1.amfn(ptr3);
-			Module1.amfn(ptr);
+			Module1.amfn(wordLengths);
+			Module1.amfn(usedMarks);
+			Module1.amfn(letterPositions);
 			return solution;
 		}
 
@@ -860,36 +859,36 @@ namespace CryptoCrack
 			if (e.KeyChar == '\r')
 			{
 				result.Text = "";
-				string value = wordSearchTextBox.Text.Trim();
+				string searchText = wordSearchTextBox.Text.Trim();
 				// A dash is treated like '?', so each one stands for a single letter.
-				value = value.Replace('-', '?');
+				searchText = searchText.Replace('-', '?');
 				wordSearchStopSearch.Enabled = true;
 				// The form's caption has the shape "<mode> ... [<language>]": the part in brackets
 				// picks the dictionary folder and the first four characters pick the search type.
-				int num = Text.IndexOf("[");
-				language = Text.Substring(num + 1, Text.Length - 2 - num);
-				if (value.Length > 0)
+				int bracketIndex = Text.IndexOf("[");
+				language = Text.Substring(bracketIndex + 1, Text.Length - 2 - bracketIndex);
+				if (searchText.Length > 0)
 				{
 					result.Text = "Searching. Please wait...";
 					if (Text.Substring(0, 4) == "Word")
 					{
-						startWordSearch(value, 0);
+						startWordSearch(searchText, 0);
 					}
 					if (Text.Substring(0, 4) == "Patt")
 					{
-						startWordSearch(value, 1);
+						startWordSearch(searchText, 1);
 					}
 					if (Text.Substring(0, 4) == "Anag")
 					{
-						startWordSearch(value, 2);
+						startWordSearch(searchText, 2);
 					}
 					if (Text.Substring(0, 4) == "Lett")
 					{
-						startWordSearch(value, 3);
+						startWordSearch(searchText, 3);
 					}
 					if (Text.Substring(0, 4) == "n-Gr")
 					{
-						startWordSearch(value, 4);
+						startWordSearch(searchText, 4);
 					}
 					result.Text = getWordSearchResult();
 				}
