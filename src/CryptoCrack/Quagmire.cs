@@ -161,15 +161,15 @@ namespace CryptoCrack
 			this.cipherType = type;
 			this.keyLength = period;
 			Quagmire.cipherLength = cipher.Length;
-			Module1.agoa();
-			Module1.agoe("Reading keywords");
+			Module1.beginSolve();
+			Module1.setStatusText("Reading keywords");
 			// plainKeyword is the plain keyword, cipherKeyword the cipher keyword. The first keyword
 			// typed keys the cipher alphabet for types 2 and 3; type 4 takes its cipher keyword second, so that
 			// ",GARDEN" leaves the plain keyword to the dictionary. A run of delimiters, as the comma and
 			// space of "CASTLE, GARDEN", splits once.
 			string[] keywords = System.Text.RegularExpressions.Regex.Split(userKeyword.Trim().ToUpper(), @"[ ,:\-/\\]+");
-			string plainKeyword = Module1.agpt(keywords[0]);
-			string cipherKeyword = (keywords.Length > 1) ? Module1.agpt(keywords[1]) : "";
+			string plainKeyword = Module1.foldAccents(keywords[0]);
+			string cipherKeyword = (keywords.Length > 1) ? Module1.foldAccents(keywords[1]) : "";
 			if (type == 2 || type == 3)
 			{
 				cipherKeyword = plainKeyword;
@@ -183,12 +183,12 @@ namespace CryptoCrack
 				{
 					foreach (string fileType in new string[] { "\\NonPat", "\\Patt" })
 					{
-						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.agnm() + fileType + Convert.ToString(i) + ".txt";
+						string path = Options.getDefaultDictionaryPath() + "\\" + Module1.getKeywordLanguage() + fileType + Convert.ToString(i) + ".txt";
 						if (File.Exists(path))
 						{
 							foreach (string keyword in File.ReadAllLines(path))
 							{
-								dictionaryWords.Add(Module1.agpt(keyword));
+								dictionaryWords.Add(Module1.foldAccents(keyword));
 							}
 						}
 					}
@@ -197,18 +197,18 @@ namespace CryptoCrack
 			// The keyword "" gives the straight alphabet.
 			List<string> cipherKeywords = (type == 1) ? new List<string> { "" } : ((cipherKeyword.Length > 0) ? new List<string> { cipherKeyword } : dictionaryWords);
 			List<string> plainKeywords = (type == 2) ? new List<string> { "" } : ((plainKeyword.Length > 0) ? new List<string> { plainKeyword } : dictionaryWords);
-			sbyte* cipherCopy = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
+			sbyte* cipherCopy = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
 			for (int i = 0; i < Quagmire.cipherLength; i++)
 			{
 				cipherCopy[i] = (sbyte)cipher[i];
 			}
-			this.cipherPtr = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
-			this.plain = (sbyte*)Module1.anpp((uint)(Quagmire.cipherLength + 1));
-			int* plainScore = (int*)Module1.anpp((uint)(Quagmire.cipherLength * 4));
-			this.keyAlignment = (int*)Module1.anpp((uint)(period * 4));
-			sbyte* plainKeyAlphabet = (sbyte*)Module1.anpp(27u);
-			sbyte* cipherKeyAlphabet = (sbyte*)Module1.anpp(27u);
-			this.plainAlphabetPtr = (sbyte*)Module1.anpp(27u);
+			this.cipherPtr = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
+			this.plain = (sbyte*)Module1.allocateMemory((uint)(Quagmire.cipherLength + 1));
+			int* plainScore = (int*)Module1.allocateMemory((uint)(Quagmire.cipherLength * 4));
+			this.keyAlignment = (int*)Module1.allocateMemory((uint)(period * 4));
+			sbyte* plainKeyAlphabet = (sbyte*)Module1.allocateMemory(27u);
+			sbyte* cipherKeyAlphabet = (sbyte*)Module1.allocateMemory(27u);
+			this.plainAlphabetPtr = (sbyte*)Module1.allocateMemory(27u);
 			void setAlphabet(sbyte* alphabet, string keyword)
 			{
 				string keyedAlphabet = "";
@@ -225,8 +225,8 @@ namespace CryptoCrack
 				}
 			}
 			setAlphabet(this.plainAlphabetPtr, "");
-			Module1.agoe("Loading the plaintext dictionary");
-			Module1.afmq(Module1.agnk());
+			Module1.setStatusText("Loading the plaintext dictionary");
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
 			// Within a period column the tip's plain letters stand as far apart in the plain alphabet as
 			// their cipher letters in the cipher alphabet. With both keywords from the dictionary, the
 			// plain keywords are indexed by the distances they give between the tip letters of each
@@ -236,7 +236,7 @@ namespace CryptoCrack
 				string distances = "";
 				for (int i = period; i < Quagmire.tipText.Length; i++)
 				{
-					distances += (char)((Module1.asjw(alphabet, letters[i]) - Module1.asjw(alphabet, letters[i - period]) + 26) % 26 + 65);
+					distances += (char)((Module1.strchr(alphabet, letters[i]) - Module1.strchr(alphabet, letters[i - period]) + 26) % 26 + 65);
 				}
 				return distances;
 			}
@@ -256,13 +256,13 @@ namespace CryptoCrack
 				}
 			}
 			// A pruned search counts its progress in cipher keywords.
-			Module1.agob(prunedSearch ? cipherKeywords.Count : (int)Math.Min((long)cipherKeywords.Count * ((type == 3) ? 1 : plainKeywords.Count), int.MaxValue));
-			Module1.agoe("Searching keywords");
+			Module1.setProgressMaximum(prunedSearch ? cipherKeywords.Count : (int)Math.Min((long)cipherKeywords.Count * ((type == 3) ? 1 : plainKeywords.Count), int.MaxValue));
+			Module1.setStatusText("Searching keywords");
 			int bestScore = int.MinValue;
 			int pairCount = 0;
 			string bestPlain = "";
 			string keys = "";
-			for (int j = 0; j < cipherKeywords.Count && Module1.agop(); j++)
+			for (int j = 0; j < cipherKeywords.Count && Module1.isSolverRunning(); j++)
 			{
 				setAlphabet(cipherKeyAlphabet, cipherKeywords[j]);
 				// Rewrites the cipher as the straight letters at the places of its letters in the
@@ -274,7 +274,7 @@ namespace CryptoCrack
 				{
 					plainKeywordsToTry = new List<string>();
 				}
-				for (int k = 0; k < plainKeywordsToTry.Count && Module1.agop(); k++)
+				for (int k = 0; k < plainKeywordsToTry.Count && Module1.isSolverRunning(); k++)
 				{
 					setAlphabet(plainKeyAlphabet, plainKeywordsToTry[k]);
 					this.getOffsetAlignments(plainKeyAlphabet, this.plainAlphabetPtr, tipLocation);
@@ -286,13 +286,13 @@ namespace CryptoCrack
 					{
 						this.decryptDictionary(plainKeyAlphabet, this.plainAlphabetPtr, this.plain, plainScore, 0);
 					}
-					int score = Module1.afms(this.plain);
+					int score = Module1.scorePlaintext(this.plain);
 					if (score > bestScore)
 					{
 						bestScore = score;
 						bestPlain = new string(this.plain);
 						// The indicator: in each column the cipher letter that plain A gives.
-						int plainAIndex = (int)(Module1.asjw(plainKeyAlphabet, 65) - plainKeyAlphabet);
+						int plainAIndex = (int)(Module1.strchr(plainKeyAlphabet, 65) - plainKeyAlphabet);
 						string indicator = "";
 						for (int m = 0; m < period; m++)
 						{
@@ -303,13 +303,13 @@ namespace CryptoCrack
 					pairCount++;
 					if (pairCount % 200 == 0)
 					{
-						Module1.agnf(prunedSearch ? j : pairCount);
+						Module1.setProgressValue(prunedSearch ? j : pairCount);
 						Application.DoEvents();
 					}
 				}
 				if (prunedSearch && j % 200 == 0)
 				{
-					Module1.agnf(j);
+					Module1.setProgressValue(j);
 					Application.DoEvents();
 				}
 			}
@@ -317,15 +317,15 @@ namespace CryptoCrack
 			{
 				Module1.publishSolution(bestPlain, keys);
 			}
-			Module1.agoi();
-			Module1.amfn(cipherCopy);
-			Module1.amfn(this.cipherPtr);
-			Module1.amfn(this.plain);
-			Module1.amfn(plainScore);
-			Module1.amfn(this.keyAlignment);
-			Module1.amfn(plainKeyAlphabet);
-			Module1.amfn(cipherKeyAlphabet);
-			Module1.amfn(this.plainAlphabetPtr);
+			Module1.endSolve();
+			Module1.freeMemory(cipherCopy);
+			Module1.freeMemory(this.cipherPtr);
+			Module1.freeMemory(this.plain);
+			Module1.freeMemory(plainScore);
+			Module1.freeMemory(this.keyAlignment);
+			Module1.freeMemory(plainKeyAlphabet);
+			Module1.freeMemory(cipherKeyAlphabet);
+			Module1.freeMemory(this.plainAlphabetPtr);
 		}
 
 		/// <summary>
@@ -377,7 +377,7 @@ namespace CryptoCrack
 			while (i < Quagmire.cipherLength)
 			{
 				int cipherLetter = this.cipherPtr[i];
-				int alphabetIndex = (int)(Module1.asjw(alphabet, cipherLetter) - alphabet) / sizeof(sbyte);
+				int alphabetIndex = (int)(Module1.strchr(alphabet, cipherLetter) - alphabet) / sizeof(sbyte);
 				// Adding 32 turns the key letter from upper to lower case, so plainScore holds 0
 				// for 'a' up to 25 for 'z'.
 				plain[i] = (sbyte)(key[(offset + (this.keyAlignment[column] + alphabetIndex) + 1) % 26] + 32);
@@ -492,9 +492,9 @@ namespace CryptoCrack
 				do
 				{
 					int tipLetter = Quagmire.tipText[tipIndex];
-					int plainIndex = (int)(Module1.asjw(plainAlphabet, tipLetter) - plainAlphabet) / sizeof(sbyte);
+					int plainIndex = (int)(Module1.strchr(plainAlphabet, tipLetter) - plainAlphabet) / sizeof(sbyte);
 					int cipherLetter = this.cipherPtr[tipIndex + tipStart];
-					int cipherIndex = (int)(Module1.asjw(cipherAlphabet, cipherLetter) - cipherAlphabet) / sizeof(sbyte);
+					int cipherIndex = (int)(Module1.strchr(cipherAlphabet, cipherLetter) - cipherAlphabet) / sizeof(sbyte);
 					// Stored by cipher column so the value lines up with keyAlignment[column] in the
 					// decrypt helpers; e.g. plain index 4 over cipher index 1 gives (4 - 1 + 25) %
 					// 26 = 2.
@@ -532,7 +532,7 @@ namespace CryptoCrack
 			while (i < Quagmire.cipherLength)
 			{
 				int cipherLetter = this.cipherPtr[i];
-				int alphabetIndex = (int)(Module1.asjw(cipherKey, cipherLetter) - cipherKey) / sizeof(sbyte);
+				int alphabetIndex = (int)(Module1.strchr(cipherKey, cipherLetter) - cipherKey) / sizeof(sbyte);
 				plain[i] = (sbyte)(plainKey[(offset + (this.keyAlignment[column] + alphabetIndex) + 1) % 26] + 32);
 				column++;
 				plainScore[i] = plain[i] - 97;

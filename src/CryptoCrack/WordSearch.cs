@@ -576,7 +576,7 @@ namespace CryptoCrack
 		{
 			int len = searchText.Length;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			language = Module1.agnk();
+			language = Module1.getPlaintextLanguage();
 			bool usePattFile = false;
 			bool result = false;
 			int pass = 0;
@@ -642,7 +642,7 @@ namespace CryptoCrack
 			{
 				positionBytes = uint.MaxValue;
 			}
-			int* letterPositions = (int*)Module1.anpp(positionBytes);
+			int* letterPositions = (int*)Module1.allocateMemory(positionBytes);
 			int letterIndex = 0;
 			int charIndex = 0;
 			while (charIndex < upperSolution.Length)
@@ -667,7 +667,7 @@ namespace CryptoCrack
 			{
 				wordLengthBytes = -1;
 			}
-			int* wordLengths = (int*)Module1.anpp((uint)wordLengthBytes);
+			int* wordLengths = (int*)Module1.allocateMemory((uint)wordLengthBytes);
 			uint usedCount = (uint)(letterCount + 1);
 			int usedBytes;
 			if (usedCount <= 1073741823)
@@ -678,7 +678,7 @@ namespace CryptoCrack
 			{
 				usedBytes = -1;
 			}
-			int* usedMarks = (int*)Module1.anpp((uint)usedBytes);
+			int* usedMarks = (int*)Module1.allocateMemory((uint)usedBytes);
 			for (int i = 0; i < letterCount; i++)
 			{
 				wordLengths[i] = 0;
@@ -690,7 +690,7 @@ namespace CryptoCrack
 			{
 				windowLimit = letterCount;
 			}
-			Module1.agob(windowLimit - 2);
+			Module1.setProgressMaximum(windowLimit - 2);
 			int wordLength = windowLimit - 1;
 			if (wordLength > 1)
 			{
@@ -699,12 +699,12 @@ namespace CryptoCrack
 				do
 				{
 					Application.DoEvents();
-					if (!Module1.agop())
+					if (!Module1.isSolverRunning())
 					{
 						break;
 					}
-					Module1.agnf(progressOffset + firstStart);
-					Module1.agoe("Searching word length " + Convert.ToString(wordLength));
+					Module1.setProgressValue(progressOffset + firstStart);
+					Module1.setStatusText("Searching word length " + Convert.ToString(wordLength));
 					Application.DoEvents();
 					int windowStart = firstStart;
 					int windowEnd = wordLength + firstStart;
@@ -714,7 +714,7 @@ namespace CryptoCrack
 					do
 					{
 						Application.DoEvents();
-						if (!Module1.agop())
+						if (!Module1.isSolverRunning())
 						{
 							break;
 						}
@@ -750,10 +750,10 @@ namespace CryptoCrack
 				}
 				while (wordLength > 1);
 			}
-			Module1.agnf(windowLimit - 1);
-			Module1.agoe("");
+			Module1.setProgressValue(windowLimit - 1);
+			Module1.setStatusText("");
 			Application.DoEvents();
-			if (Module1.agop())
+			if (Module1.isSolverRunning())
 			{
 				int breakIndex = letterCount - 1;
 				while (breakIndex > 0)
@@ -781,9 +781,9 @@ namespace CryptoCrack
 			}
 			// The three buffers are released here on every path, including when the search is
 			// stopped.
-			Module1.amfn(wordLengths);
-			Module1.amfn(usedMarks);
-			Module1.amfn(letterPositions);
+			Module1.freeMemory(wordLengths);
+			Module1.freeMemory(usedMarks);
+			Module1.freeMemory(letterPositions);
 			return solution;
 		}
 
