@@ -68,21 +68,21 @@ namespace CryptoCrack
             // create array of unused cipher alphabet letters.
             // find keyword by permuting letters using this array as the key.
             int ctr;
-            string usedCipherLetters;
+            string unusedLetters;
             string sortedUnusedLetters;
             char[] caArray;
 
             // plainAlphabet is static and is later read by makeKeyChain and keywordType3Finder, so
             // it must be set before permuteKey runs.
             plainAlphabet = (string)straightAlphabet.Clone();
-            usedCipherLetters = getUnusedCipherLetters(straightAlphabet, keyedAlphabet);
-            caArray = usedCipherLetters.ToCharArray();
+            unusedLetters = getUnusedCipherLetters(straightAlphabet, keyedAlphabet);
+            caArray = unusedLetters.ToCharArray();
             Array.Sort(caArray);
 
             sortedUnusedLetters = "";
             // Rebuilds the sorted letters as a string. It has the same length as the unsorted set,
             // so the loop bound is valid.
-            for (ctr = 0; ctr < usedCipherLetters.Length; ctr++)
+            for (ctr = 0; ctr < unusedLetters.Length; ctr++)
             {
                 sortedUnusedLetters = sortedUnusedLetters + caArray.GetValue(ctr);
             }
@@ -155,8 +155,7 @@ namespace CryptoCrack
         
         /// <summary>
         /// Returns the straight-alphabet letters that are missing from the keyed alphabet, in
-        /// straight-alphabet order. The name of the receiving variable says "used", but it holds
-        /// these missing letters.
+        /// straight-alphabet order.
         /// </summary>
         private static string getUnusedCipherLetters(string straightAlphabet, string keyedAlphabet)
         {
@@ -312,7 +311,7 @@ namespace CryptoCrack
                     // trying every starting offset of both cycles.
 
                     string secondKeyword;
-                    string tmpKeyword = (string)keyChain.Clone();
+                    string firstKeyword = (string)keyChain.Clone();
 
                     // Scans upward from 'A' (65) for the first letter that is not in the first
                     // cycle. That letter is used as the start of the second cycle.
@@ -342,7 +341,7 @@ namespace CryptoCrack
                                 for (loop = 0; loop < plainAlphabet.Length / 2; loop++)
                                 {
                                     // Get the next pair to form the new keyword.
-                                    uint tmpChar = tmpKeyword[n2];
+                                    uint tmpChar = firstKeyword[n2];
                                     n2++;
                                     bothKeywords = bothKeywords + (char)tmpChar;
                                     tmpChar = secondKeyword[m2];
@@ -423,7 +422,7 @@ namespace CryptoCrack
                     cycleLength = 0;
                 }
             }
-            return (int)(longestCycle);
+            return longestCycle;
         }
        
         /// <summary>
