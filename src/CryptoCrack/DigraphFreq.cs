@@ -173,7 +173,7 @@ namespace CryptoCrack
             int cellValue;
             int xLocation;
             int yLocation;
-            short cellFreqLocation;
+            short shadeStep;
 
 
             Label gridLabel;
@@ -239,23 +239,20 @@ namespace CryptoCrack
                             if (!(row == col))
                             {
                                 //not a diagonal from upper left to lower right
-                                cellFreqLocation = (short)(256 / maxFreq);
-                                Color colorOfPixel = Color.FromArgb((maxFreq - cellValue) * cellFreqLocation * 256 - 65281);
-                                gridLabel.BackColor = colorOfPixel;
+                                shadeStep = (short)(256 / maxFreq);
+                                gridLabel.BackColor = Color.FromArgb((maxFreq - cellValue) * shadeStep * 256 - 65281);
                             }
                             else
                             {
                                 //displaying diagonal with its own shading
-                                short cellFreqLocation1 = (short)(256 / (int)maxFreq);
-                                Color colorOfPixel = Color.FromArgb((((int)maxFreq - cellValue) * cellFreqLocation1 - 256) * 256);
-                                gridLabel.BackColor = colorOfPixel;
+                                short diagonalShadeStep = (short)(256 / maxFreq);
+                                gridLabel.BackColor = Color.FromArgb(((maxFreq - cellValue) * diagonalShadeStep - 256) * 256);
                             }
                         }
                         else
                         {
                             //show no color
-                            Color colorOfPixel = Color.White;
-                            gridLabel.BackColor = colorOfPixel;
+                            gridLabel.BackColor = Color.White;
                         }
                     }
                     else
@@ -272,8 +269,7 @@ namespace CryptoCrack
                         }
 
                         //headers, corners and anything else
-                        Color colorOfPixel = Color.BlanchedAlmond;
-                        gridLabel.BackColor = colorOfPixel;
+                        gridLabel.BackColor = Color.BlanchedAlmond;
                         gridLabel.Font = headerFont;
                     }
 
