@@ -35,7 +35,7 @@ internal partial class CTools
 		string lenStr;
 		var firstLine = true;
 		int lenGap = 0;
-		int ia = 9;
+		int wordLength = 9;
 		int endLen = 21;
 
 		outputText = "";
@@ -47,13 +47,12 @@ internal partial class CTools
 			if (outputText.Length < 100000)
 			{
 				Module1.setProgressValue(endLen - 21);
-				Module1.setStatusText("Searching word length " + Convert.ToString(ia));
+				Module1.setStatusText("Searching word length " + Convert.ToString(wordLength));
 				Application.DoEvents();
 				// loop through ciphertext looking for repeats
-				var loopTo = cipher.Length - ia - 1;
-				for (loc = 0; loc <= loopTo; loc++)
+				for (loc = 0; loc <= cipher.Length - wordLength - 1; loc++)
 				{
-					findString = cipher.Substring(loc, ia);
+					findString = cipher.Substring(loc, wordLength);
 					// Searching from loc + 1 finds only later copies, so every hit is above zero
 					// and each pair is listed once from its first copy.
 					search = cipher.IndexOf(findString, loc + 1);
@@ -65,7 +64,7 @@ internal partial class CTools
 							// column is at least separator wide so that short words still line up.
 							if (firstLine)
 							{
-								firstTab = ia;
+								firstTab = wordLength;
 								if (firstTab < separator)
 									firstTab = separator;
 								outputText = "Rpts";
@@ -93,8 +92,7 @@ internal partial class CTools
 									// 4, 6 and 12.
 									if (lenGap % factor == 0)
 									{
-											Array arrayTemp = freqCount;
-											arrayTemp.SetValue((int)arrayTemp.GetValue(factor) + 1, factor);
+											freqCount.SetValue((int)freqCount.GetValue(factor) + 1, factor);
 											lenStr = Convert.ToString(factor);
 											outputText += lenStr.PadLeft(5);
 									}
@@ -118,7 +116,7 @@ internal partial class CTools
 			}
 
 			Application.DoEvents();
-			ia -= 1;
+			wordLength -= 1;
 			endLen += 1;
 		}
 		while (endLen < 29);
@@ -178,8 +176,7 @@ internal partial class CTools
 	{
 		int ai = 0;
 		string lc = "";
-		var loopTo = cipher.Length - 1;
-		for (ai = 0; ai <= loopTo; ai++)
+		for (ai = 0; ai <= cipher.Length - 1; ai++)
 		{
 			string tempChar = Convert.ToString(cipher[ai]);
 			if (validCipherChars.Contains(tempChar))
@@ -218,7 +215,7 @@ internal partial class CTools
 		string lowerChars;
 		int i;
 		int j = 0;
-		int dev;
+		int highest;
 		Array deviations;
 		int temp = 0;
 		scores = Array.CreateInstance(typeof(int), 9);
@@ -232,7 +229,7 @@ internal partial class CTools
 			i = Convert.ToInt32(Statistics.calculateIOC(lowerChars, 1, 1, validCipherChars.Length) * 1000d);
 			scores.SetValue(i, 0);
 			outputText = "IC: " + Convert.ToString(i);
-			dev = 0;
+			highest = 0;
 			i = 1;
 			// For each period from 1 to 20, the column ICs are averaged with integer division. For
 			// example, period 3 sums three column ICs and divides by 3. The highest average is
@@ -240,29 +237,28 @@ internal partial class CTools
 			do
 			{
 				temp = 0;
-				var loopTo = i;
-				for (j = 1; j <= loopTo; j++)
+				for (j = 1; j <= i; j++)
 					temp += Convert.ToInt32(Statistics.calculateIOC(lowerChars, i, j, validCipherChars.Length) * 1000d);
 				temp = temp / i;
-				if (temp > dev)
-					dev = temp;
+				if (temp > highest)
+					highest = temp;
 				i += 1;
 			}
 			while (i <= 20);
-			scores.SetValue(dev, 1);
-			outputText += ",  Max IC: " + Convert.ToString(dev);
-			dev = 0;
+			scores.SetValue(highest, 1);
+			outputText += ",  Max IC: " + Convert.ToString(highest);
+			highest = 0;
 			i = 1;
 			do
 			{
 				temp = Convert.ToInt32(Statistics.calculateKappa(lowerChars, i) * 1000d);
-				if (temp > dev)
-					dev = temp;
+				if (temp > highest)
+					highest = temp;
 				i += 1;
 			}
 			while (i <= 20);
-			scores.SetValue(dev, 2);
-			outputText += ",  Max Kappa: " + Convert.ToString(dev);
+			scores.SetValue(highest, 2);
+			outputText += ",  Max Kappa: " + Convert.ToString(highest);
 			i = Convert.ToInt32(Statistics.calculateDigraphicIOC(lowerChars, 1, 1, validCipherChars.Length, 1) * 10000d);
 			scores.SetValue(i, 3);
 			outputText += "\r\nDigraphic IC: " + Convert.ToString(i);
@@ -287,13 +283,12 @@ internal partial class CTools
 			// Sorting deviations carries cipherName along, so names stay paired with their scores
 			// and the lowest score comes first.
 			Array.Sort(deviations, cipherName);
-			var loopTo1 = deviations.GetUpperBound(0);
-			for (i = 0; i <= loopTo1; i++)
+			for (i = 0; i <= deviations.GetUpperBound(0); i++)
 			{
 				// Dots pad each name so that name plus number spans 25 characters.
 				temp = 25 - Convert.ToString(deviations.GetValue(i)).Length;
-				string si = Convert.ToString(cipherName.GetValue(i));
-				outputText += string.Concat(si.PadRight(temp, '.'), deviations.GetValue(i)) + "\r\n";
+				string typeName = Convert.ToString(cipherName.GetValue(i));
+				outputText += string.Concat(typeName.PadRight(temp, '.'), deviations.GetValue(i)) + "\r\n";
 			}
 		}
 	}
