@@ -35,11 +35,9 @@ internal class CFrequency : IDisposable
 		Array letterCount = Array.CreateInstance(typeof(int), 255);
 		unsortedLetterCount = Array.CreateInstance(typeof(int), validChars.Length);
 		unsortedLetters = Array.CreateInstance(typeof(char), validChars.Length);
-		int loopTo = ciphertext.Length - 1;
-		for (ai = 0; ai <= loopTo; ai++)
+		for (ai = 0; ai <= ciphertext.Length - 1; ai++)
 			letterCount.SetValue((int)letterCount.GetValue((int)ciphertext[ai]) + 1, (int)ciphertext[ai]);
-		int loopTo1 = validChars.Length - 1;
-		for (ai = 0; ai <= loopTo1; ai++)
+		for (ai = 0; ai <= validChars.Length - 1; ai++)
 		{
 			// Output slot ai holds the count for validChars[ai], so the two arrays stay parallel.
 			unsortedLetterCount.SetValue((int)letterCount.GetValue((int)validChars[ai]), ai);
@@ -62,8 +60,7 @@ internal class CFrequency : IDisposable
 			endPos = ciphertext.Length;
 		else
 			endPos = ciphertext.Length - 1;
-		int loopTo = endPos - 1;
-		for (ai = 0; ai <= loopTo; ai += step)
+		for (ai = 0; ai <= endPos - 1; ai += step)
 		{
 			// A pair is keyed as first code * 256 + second code. For example, 'A','B' gives 65 *
 			// 256 + 66 = 16706. Keys must stay below the table size of 255 * 255 = 65025.
@@ -85,18 +82,15 @@ internal class CFrequency : IDisposable
 		sortedLetters = Array.CreateInstance(typeof(char), alphabet.Length);
 		Array.Copy(alphabet, sortedLetters, alphabet.GetLength(0));
 		Array.Copy(letterCount, sortedLetterCount, letterCount.GetLength(0));
-		int loopTo = sortedLetterCount.GetUpperBound(0);
-		for (ai = sortedLetterCount.GetLowerBound(0); ai < loopTo; ai++)
+		for (ai = sortedLetterCount.GetLowerBound(0); ai < sortedLetterCount.GetUpperBound(0); ai++)
 		{
-			int loopTo1 = sortedLetterCount.GetUpperBound(0) - ai;
-			for (ic = sortedLetterCount.GetLowerBound(0); ic < loopTo1; ic++)
+			for (ic = sortedLetterCount.GetLowerBound(0); ic < sortedLetterCount.GetUpperBound(0) - ai; ic++)
 			{
 				// Swapping only on a strictly greater count keeps tied entries in their original
 				// order.
 				if ((int)sortedLetterCount.GetValue(ic + 1) > (int)sortedLetterCount.GetValue(ic))
 				{
-					Array swapping = sortedLetterCount;
-					int swap = (int)swapping.GetValue(ic + 1);
+					int swap = (int)sortedLetterCount.GetValue(ic + 1);
 					sortedLetterCount.SetValue(sortedLetterCount.GetValue(ic), ic + 1);
 					sortedLetterCount.SetValue(swap, ic);
 					// The letter moves with its count, so sortedLetters[i] still names
@@ -119,16 +113,13 @@ internal class CFrequency : IDisposable
 		sortedDigraphs = Array.CreateInstance(typeof(char), alphabet.Length);
 		Array.Copy(alphabet, sortedDigraphs, alphabet.GetLength(0));
 		Array.Copy(letterCount, sortedDigraphCount, letterCount.GetLength(0));
-		int loopTo = sortedDigraphCount.GetUpperBound(0);
-		for (ai = sortedDigraphCount.GetLowerBound(0); ai < loopTo; ai++)
+		for (ai = sortedDigraphCount.GetLowerBound(0); ai < sortedDigraphCount.GetUpperBound(0); ai++)
 		{
-			int loopTo1 = sortedDigraphCount.GetUpperBound(0) - ai;
-			for (ic = sortedDigraphCount.GetLowerBound(0); ic < loopTo1; ic++)
+			for (ic = sortedDigraphCount.GetLowerBound(0); ic < sortedDigraphCount.GetUpperBound(0) - ai; ic++)
 			{
 				if ((int)sortedDigraphCount.GetValue(ic + 1) > (int)sortedDigraphCount.GetValue(ic))
 				{
-					Array swapping = sortedDigraphCount;
-					int swap = (int)swapping.GetValue(ic + 1);
+					int swap = (int)sortedDigraphCount.GetValue(ic + 1);
 					sortedDigraphCount.SetValue(sortedDigraphCount.GetValue(ic), ic + 1);
 					sortedDigraphCount.SetValue(swap, ic);
 					object swapLetter = sortedDigraphs.GetValue(ic + 1);
