@@ -113,25 +113,24 @@ namespace CryptoCrack
             )
         {
             int possibleRightKeyCount = 0, possibleLeftKeyCount = 0;
-            bool isTableCreated = true;
 
             # region Split the user keywords
 
-            string[] splitIt;
+            string[] userKeys;
             if (userKeyword.Length == 0)
             {
-                splitIt = new string[2];
-                splitIt[0] = "";
-                splitIt[1] = "";
+                userKeys = new string[2];
+                userKeys[0] = "";
+                userKeys[1] = "";
             }
             else
             {
                 userKeyword = userKeyword.ToUpper();
                 // A run of delimiters, as the comma and space of "left key, right key", splits once
-                splitIt = System.Text.RegularExpressions.Regex.Split(userKeyword, @"[ ,:\-/\\]+");
+                userKeys = System.Text.RegularExpressions.Regex.Split(userKeyword, @"[ ,:\-/\\]+");
 
                 // Exit function if more than two keywords has been entered.
-                if (splitIt.GetUpperBound(0) > 1)
+                if (userKeys.GetUpperBound(0) > 1)
                 {
                     MessageBox.Show("A maximum of two keywords must be entered;\nleft key, right key",
                         "CM Bifid Solver", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -139,7 +138,7 @@ namespace CryptoCrack
                 }
 
                 // Exit function if missing required comma to indicate first user keyword only.
-                if (splitIt.GetUpperBound(0) < 1)
+                if (userKeys.GetUpperBound(0) < 1)
                 {
                     MessageBox.Show("Two keywords must be entered; left key, right key" +
                         "\nor use ',' for unknown key",
@@ -153,74 +152,73 @@ namespace CryptoCrack
             #region Begin CM Bifid Solver
 
             // Setup the original cipher.
-            sbyte* originalCipherPtr, originalCipherPtrWorking, tempPtr;
-            IntPtr tempIntPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(originalCipher);
-            originalCipherPtr = (sbyte*)tempIntPtr.ToPointer();
-            originalCipherPtrWorking = originalCipherPtr;
+            sbyte* originalCipherPtr, cipherEndPtr, plainBuffer;
+            IntPtr cipherIntPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(originalCipher);
+            originalCipherPtr = (sbyte*)cipherIntPtr.ToPointer();
+            cipherEndPtr = originalCipherPtr;
             if (*originalCipherPtr != '\0')
             {
                 do
                 {
-                    originalCipherPtrWorking += 1;
-                } while (*originalCipherPtrWorking != 0);
+                    cipherEndPtr += 1;
+                } while (*cipherEndPtr != 0);
             }
-            cipherLength = (int)(originalCipherPtrWorking - originalCipherPtr);
+            cipherLength = (int)(cipherEndPtr - originalCipherPtr);
 
             // Allocate memory for the plain text to be used.
             cipherPtr = originalCipherPtr;
-            tempPtr = (sbyte*)(Module1.anpp((uint)(cipherLength + 1)));
+            plainBuffer = (sbyte*)(Module1.anpp((uint)(cipherLength + 1)));
 
             Module1.agoa();
 
             // Set up the plain text properly
-            plainPtr = tempPtr;
+            plainPtr = plainBuffer;
 
             // Setup the keyed alphabets.
-            createKeyedAlphabets(splitIt);
+            createKeyedAlphabets(userKeys);
 
             // Initialise globals for use in performing CMBifid.
             bestKeyLeft = "";
             bestKeyRight = "";
 
-            if (splitIt[0].Length > 0 && splitIt[1].Length > 0)
+            if (userKeys[0].Length > 0 && userKeys[1].Length > 0)
             {
                 setLastUsedShowTable(false);
-                createKeyedAlphabets(splitIt);
-                possibleLeftKeyCount = searchDictionary(possibleKeysLeft, splitIt[0], 0);
-                possibleRightKeyCount = searchDictionary(possibleKeysRight, splitIt[1], 1);
+                createKeyedAlphabets(userKeys);
+                possibleLeftKeyCount = searchDictionary(possibleKeysLeft, userKeys[0], 0);
+                possibleRightKeyCount = searchDictionary(possibleKeysRight, userKeys[1], 1);
             }
             else if (isTipLocationValid(tipLocation))
             {
                 if (Module1.agop())
                 {
                     Module1.agoe("Searching for cipher text keys");
-                    possibleLeftKeyCount = searchDictionary(possibleKeysLeft, splitIt[0], 0);
+                    possibleLeftKeyCount = searchDictionary(possibleKeysLeft, userKeys[0], 0);
                 }
 
                 if (Module1.agop())
                 {
                     Module1.agoe("Searching for plain text keys");
-                    possibleRightKeyCount = searchDictionary(possibleKeysRight, splitIt[1], 1);
+                    possibleRightKeyCount = searchDictionary(possibleKeysRight, userKeys[1], 1);
                 }
             }
 
             if (Module1.agop())
             {
                 Module1.agoe("Searching for best matches");
-                testPossibleKeywords(possibleLeftKeyCount, possibleRightKeyCount, splitIt[1]);
+                testPossibleKeywords(possibleLeftKeyCount, possibleRightKeyCount, userKeys[1]);
             }
 
             Module1.agoi();
 
             // Clean up any used memory.
-            System.IntPtr tempIntPtr2 = new System.IntPtr(originalCipherPtr);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(tempIntPtr2);
-            Module1.amfn(tempPtr);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(new System.IntPtr(originalCipherPtr));
+            Module1.amfn(plainBuffer);
             #endregion
 
             #region Show CM Bifid Table
 
-            if (getLastUsedShowTable() == isTableCreated)
+            if (getLastUsedShowTable())
             {
                 showTable(parentLeft, parentTop, tipLocation);
             }
@@ -244,8 +242,6 @@ namespace CryptoCrack
 
         public void initialiseSetup(string cipher)
         {
-            bool showTable = true;
-
             cipherText = String.Copy(cipher);
             cipherLength = cipherText.Length;
 
@@ -267,7 +263,7 @@ namespace CryptoCrack
                 }
             }
 
-            if (getLastUsedShowTable() == showTable)
+            if (getLastUsedShowTable())
             {
                 chkShowTable.Checked = true;
             }
@@ -519,61 +515,61 @@ namespace CryptoCrack
 
         void getLettersInSameRowCol(int side, ref string searchRowText, ref string searchColText)
         {
-            int ctrPtr;
-            int colCount, preCount;
-            string colTemp, rowTemp, rowColText;
-            colTemp = ""; rowTemp = "";
+            int letterIndex;
+            int groupCount, groupIndex;
+            string colLetters, rowLetters, groupText;
+            colLetters = ""; rowLetters = "";
 
             searchRowText = "";
             searchColText = "";
 
-            colCount = 0;
+            groupCount = 0;
             do
             {
-                if (sameRowColumns.GetValue(0, colCount).ToString().Length > 0
-                    || sameRowColumns.GetValue(1, colCount).ToString().Length > 0)
+                if (sameRowColumns.GetValue(0, groupCount).ToString().Length > 0
+                    || sameRowColumns.GetValue(1, groupCount).ToString().Length > 0)
                 {
-                    colCount += 1;
+                    groupCount += 1;
                 }
-            } while ((sameRowColumns.GetValue(0, colCount).ToString().Length > 0 || 
-                sameRowColumns.GetValue(1, colCount).ToString().Length > 0)
-                    && colCount < sameRowColumns.GetUpperBound(1));
+            } while ((sameRowColumns.GetValue(0, groupCount).ToString().Length > 0 || 
+                sameRowColumns.GetValue(1, groupCount).ToString().Length > 0)
+                    && groupCount < sameRowColumns.GetUpperBound(1));
 
-            preCount = 0;
-            if (preCount < colCount)
+            groupIndex = 0;
+            if (groupIndex < groupCount)
             {
                 do
                 {
-                    rowTemp = "";
-                    colTemp = "";
-                    rowColText = sameRowColumns.GetValue(side, preCount).ToString();
-                    ctrPtr = 0;
-                    if (ctrPtr < rowColText.Length)
+                    rowLetters = "";
+                    colLetters = "";
+                    groupText = sameRowColumns.GetValue(side, groupIndex).ToString();
+                    letterIndex = 0;
+                    if (letterIndex < groupText.Length)
                     {
                         do
                         {
-                            if (char.IsUpper(rowColText, ctrPtr))
+                            if (char.IsUpper(groupText, letterIndex))
                             {
-                                rowTemp = rowTemp + rowColText.Substring(ctrPtr, 1);
+                                rowLetters = rowLetters + groupText.Substring(letterIndex, 1);
                             }
                             else
                             {
-                                colTemp = colTemp + rowColText.Substring(ctrPtr, 1);
+                                colLetters = colLetters + groupText.Substring(letterIndex, 1);
                             }
-                            ctrPtr += 1;
-                        } while (ctrPtr < rowColText.Length);
+                            letterIndex += 1;
+                        } while (letterIndex < groupText.Length);
                     }
 
-                    if (rowTemp.Length > 1)
+                    if (rowLetters.Length > 1)
                     {
-                        searchRowText = searchRowText + " " + rowTemp;
+                        searchRowText = searchRowText + " " + rowLetters;
                     }
-                    if (colTemp.Length > 1)
+                    if (colLetters.Length > 1)
                     {
-                        searchColText = searchColText + " " + colTemp;
+                        searchColText = searchColText + " " + colLetters;
                     }
-                    preCount = preCount + 1;
-                } while (preCount < colCount);
+                    groupIndex = groupIndex + 1;
+                } while (groupIndex < groupCount);
             }
 
             searchRowText = searchRowText.Trim();
@@ -600,22 +596,22 @@ namespace CryptoCrack
             #region Setup variables
 
             string testKeyword;
-            int altCount, keyCount, dictIndex;
+            int altCount, keyIndex, dictIndex;
             int goodKeyCounter = 0;
-            int preCount = 0;
-            int buildAlphaIndex, caseInt;
-            string keyAls1, buildAlphas, defaultAlpha, alphaTemp;
-            string tempMissing, tempPaired;
-            int buildSquareRow;
+            int wordCount = 0;
+            int filePass, caseInt;
+            string keyedAlphabet, dictionaryPath, defaultAlpha, language;
+            string missingLetter, pairedLetter;
+            int gridSizeRow;
             Encoding fileReadEncoding = System.Text.Encoding.Default;
-            bool buildAlphaTest = false;
-            string testUserKeyword;
-            string keyAl1Temp;
+            bool dictionaryLoaded = false;
+            string filePath;
+            string userKeyedAlphabet;
             string[] patternDictionary;
-            int buildKeyIndex;
-            int buildKeyWordMax;
-            int buildKeyWordMin;
-            bool isPatternLoaded = false;
+            int dictionarySize;
+            int maxKeyLength;
+            int minKeyLength;
+            bool isPatternFile = false;
 
             defaultAlpha = "ABCDEFGHIKLMNOPQRSTUVWXYZ";
 
@@ -625,28 +621,28 @@ namespace CryptoCrack
 
             // Minimise number of dictionary files opened by 
             // setting keyword min and max length possible.
-            buildKeyWordMin = Options.getDefaultMinDictKeyLen(); 
-            buildKeyWordMax = Options.getDefaultMaxDictKeyLen(); 
+            minKeyLength = Options.getDefaultMinDictKeyLen(); 
+            maxKeyLength = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            buildKeyIndex = Module1.agow(buildKeyWordMin, buildKeyWordMax, true, true);
+            dictionarySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
 
             #endregion
 
             #region Setup tempLength
 
             altCount = 0;
-            keyCount = 0;
+            keyIndex = 0;
             if (0 <= userKeywords.GetUpperBound(0))
             {
                 do
                 {
-                    if (userKeywords.GetValue(keyCount).ToString().Length > 0)
+                    if (userKeywords.GetValue(keyIndex).ToString().Length > 0)
                     {
                         altCount += 1;
                     }
-                    keyCount = keyCount + 1;
-                } while (keyCount <= userKeywords.GetUpperBound(0));
+                    keyIndex = keyIndex + 1;
+                } while (keyIndex <= userKeywords.GetUpperBound(0));
             }
 
             if (altCount == 2)
@@ -657,96 +653,96 @@ namespace CryptoCrack
             else
             { 
                 // Create dictionary base keyword, combinations of square alphabet and dictionary words
-                keyedAlphabets = Array.CreateInstance(typeof(System.String), 2, altCount + buildKeyIndex);
+                keyedAlphabets = Array.CreateInstance(typeof(System.String), 2, altCount + dictionarySize);
             }
 
             #endregion
 
-            tempMissing = Options.getDefaultMissingGridLetter();
-            tempPaired = Options.getDefaultPairedGridLetter();
-            buildSquareRow = 5;
+            missingLetter = Options.getDefaultMissingGridLetter();
+            pairedLetter = Options.getDefaultPairedGridLetter();
+            gridSizeRow = 5;
 
             #region Main
 
-            keyCount = 0;
-            while (keyCount <= userKeywords.GetUpperBound(0))
+            keyIndex = 0;
+            while (keyIndex <= userKeywords.GetUpperBound(0))
             {
-                testKeyword = userKeywords.GetValue(keyCount).ToString();
+                testKeyword = userKeywords.GetValue(keyIndex).ToString();
                 //Check for base keywords
                 if (testKeyword.Length > 0)
                 {
-                    int tempPtr = Module1.agno();
+                    int savedRouteCount = Module1.agno();
                     Module1.agnn(48);
                     Array gridAddition = Array.CreateInstance(typeof(System.Int32), 48, 25);
-                    Module1.agox(buildSquareRow * buildSquareRow);
+                    Module1.agox(gridSizeRow * gridSizeRow);
                     altCount = defaultAlpha.Length;
                     testKeyword = Module1.agpt(testKeyword);
 
-                    if (testKeyword.Contains(tempMissing))
-                        testKeyword = testKeyword.Replace(tempMissing, tempPaired);
+                    if (testKeyword.Contains(missingLetter))
+                        testKeyword = testKeyword.Replace(missingLetter, pairedLetter);
 
-                    keyAl1Temp = getKeyedAlphabet(testKeyword, defaultAlpha);
+                    userKeyedAlphabet = getKeyedAlphabet(testKeyword, defaultAlpha);
                     keyedAlphabets.SetValue(testKeyword, 0, goodKeyCounter);
-                    keyedAlphabets.SetValue(keyAl1Temp, 1, goodKeyCounter);
+                    keyedAlphabets.SetValue(userKeyedAlphabet, 1, goodKeyCounter);
                     goodKeyCounter = goodKeyCounter + 1;
-                    Module1.agnn(tempPtr);
+                    Module1.agnn(savedRouteCount);
                 }
                 else
                 {
-                    if (!buildAlphaTest)
+                    if (!dictionaryLoaded)
                     { 
                         // Generate dictionary based words
-                        Module1.agob(buildKeyIndex);
+                        Module1.agob(dictionarySize);
                         caseInt = Module1.agno();
                         Array gridMod = Array.CreateInstance(typeof(System.Int32), caseInt, 25);
-                        Module1.agox(buildSquareRow * buildSquareRow);
-                        buildAlphas = Options.getDefaultDictionaryPath();
-                        alphaTemp = Module1.agnm();
+                        Module1.agox(gridSizeRow * gridSizeRow);
+                        dictionaryPath = Options.getDefaultDictionaryPath();
+                        language = Module1.agnm();
                         altCount = defaultAlpha.Length;
-                        caseInt = buildKeyWordMin;
-                        while (caseInt <= buildKeyWordMax)
+                        caseInt = minKeyLength;
+                        while (caseInt <= maxKeyLength)
                         {
-                            buildAlphaIndex = 0;
+                            filePass = 0;
 
-                            while (buildAlphaIndex < 2)
+                            while (filePass < 2)
                             {
-                                if (isPatternLoaded)
+                                if (isPatternFile)
                                 {
-                                    testUserKeyword = buildAlphas + "\\" + alphaTemp + "\\Patt" +
+                                    filePath = dictionaryPath + "\\" + language + "\\Patt" +
                                         Convert.ToString(caseInt) + ".txt";
                                 }
                                 else
                                 {
-                                    testUserKeyword = buildAlphas + "\\" + alphaTemp + "\\NonPat" +
+                                    filePath = dictionaryPath + "\\" + language + "\\NonPat" +
                                         Convert.ToString(caseInt) + ".txt";
                                 }
 
-                                Module1.agoe(testUserKeyword);
+                                Module1.agoe(filePath);
 
-                                if (File.Exists(testUserKeyword))
+                                if (File.Exists(filePath))
                                 {
-                                    using (FileStream dictFile = File.OpenRead(testUserKeyword))
+                                    using (FileStream dictFile = File.OpenRead(filePath))
                                     {
-                                        patternDictionary = File.ReadAllLines(testUserKeyword, fileReadEncoding);
+                                        patternDictionary = File.ReadAllLines(filePath, fileReadEncoding);
 
                                         dictIndex = patternDictionary.GetLowerBound(0);
                                         while (dictIndex <= patternDictionary.GetUpperBound(0))
                                         {
                                             testKeyword = patternDictionary[dictIndex];
                                             testKeyword = Module1.agpt(testKeyword);
-                                            if (testKeyword.Contains(tempMissing))
-                                                testKeyword = testKeyword.Replace(tempMissing, tempPaired);
+                                            if (testKeyword.Contains(missingLetter))
+                                                testKeyword = testKeyword.Replace(missingLetter, pairedLetter);
 
-                                            keyAls1 = getKeyedAlphabet(testKeyword, defaultAlpha);
+                                            keyedAlphabet = getKeyedAlphabet(testKeyword, defaultAlpha);
 
                                             keyedAlphabets.SetValue(testKeyword, 0, goodKeyCounter);
-                                            keyedAlphabets.SetValue(keyAls1, 1, goodKeyCounter);
+                                            keyedAlphabets.SetValue(keyedAlphabet, 1, goodKeyCounter);
                                             goodKeyCounter++;
 
-                                            preCount++;
-                                            if ((preCount - ((preCount / 800) * 800)) == 0)
+                                            wordCount++;
+                                            if ((wordCount - ((wordCount / 800) * 800)) == 0)
                                             {
-                                                Module1.agnf(preCount);
+                                                Module1.agnf(wordCount);
                                                 System.Windows.Forms.Application.DoEvents();
                                             }
 
@@ -754,23 +750,23 @@ namespace CryptoCrack
                                         }
                                     }
                                 }
-                                isPatternLoaded = !isPatternLoaded;
+                                isPatternFile = !isPatternFile;
                                 
-                                buildAlphaIndex += 1;
+                                filePass += 1;
                             }
 
                             caseInt += 1;
                         }
                     }
 
-                    buildAlphaTest = true;
+                    dictionaryLoaded = true;
                 }
-                keyCount += 1;
+                keyIndex += 1;
             }
 
             Module1.agoe("");
 
-            Module1.agnf(preCount);
+            Module1.agnf(wordCount);
 
             System.Windows.Forms.Application.DoEvents();
             #endregion
@@ -793,39 +789,37 @@ namespace CryptoCrack
 
         unsafe void decrypt(string cipherSqr, string plainSqr, int gridSizeRow)
         {
-            int slashLoc, bottomLoc, ctrPtr;
+            int plainRow, plainColumn, position;
 
-            ctrPtr = 0;
+            position = 0;
             if (0 < cipherLength)
             {
                 do
                 {
-                    if (topRowIndicator.Substring(ctrPtr, 1) == "r")
+                    if (topRowIndicator.Substring(position, 1) == "r")
                     {
-                        slashLoc = cipherSqr.IndexOf(cipherTopRow.Substring(ctrPtr, 1)) / gridSizeRow;
+                        plainRow = cipherSqr.IndexOf(cipherTopRow.Substring(position, 1)) / gridSizeRow;
                     }
                     else
                     {
-                        int temp;
-                        Math.DivRem(cipherSqr.IndexOf(cipherTopRow.Substring(ctrPtr, 1)), gridSizeRow, out temp);
-                        slashLoc = temp;
+                        Math.DivRem(cipherSqr.IndexOf(cipherTopRow.Substring(position, 1)), gridSizeRow, out plainRow);
                     }
 
-                    if (bottomRowIndicator.Substring(ctrPtr, 1) == "r")
+                    if (bottomRowIndicator.Substring(position, 1) == "r")
                     {
-                        bottomLoc = cipherSqr.IndexOf(cipherBottomRow.Substring(ctrPtr, 1)) / gridSizeRow;
+                        plainColumn = cipherSqr.IndexOf(cipherBottomRow.Substring(position, 1)) / gridSizeRow;
                     }
                     else
                     {
-                        Math.DivRem(cipherSqr.IndexOf(cipherBottomRow.Substring(ctrPtr, 1)), gridSizeRow, out bottomLoc);                         
+                        Math.DivRem(cipherSqr.IndexOf(cipherBottomRow.Substring(position, 1)), gridSizeRow, out plainColumn);                         
                     }
 
-                    *((sbyte*)plainPtr + ctrPtr) = (sbyte)(plainSqr[(slashLoc * gridSizeRow) + bottomLoc] + 32);
-                    ctrPtr = ctrPtr + 1;
-                } while (ctrPtr < cipherLength);
+                    *(plainPtr + position) = (sbyte)(plainSqr[(plainRow * gridSizeRow) + plainColumn] + 32);
+                    position = position + 1;
+                } while (position < cipherLength);
             }
 
-            *((sbyte*)plainPtr + ctrPtr) = (sbyte)0;
+            *(plainPtr + position) = 0;
         }
 
         #endregion
@@ -906,55 +900,55 @@ namespace CryptoCrack
             StringBuilder tableBuilder;
             int tableCountA, tableCountB;                   // Both arrays
             int prepLoop;
-            int fpGap, columnGap, maxLenPossKeys, maxWordLen;
-            string patCountStr, leftCountStr, rightCountStr;
-            int elementCount;
-            uint mostLettersOne;
-            uint sndPatternTrend;
-            int ctrPtrStr, ctrIndex;
+            int groupLength, columnWidth, leftColumnWidth, rightColumnWidth;
+            string blankCell, leftHeading, rightHeading;
+            int keyIndex;
+            uint leftCellsLeft;
+            uint rightCellsLeft;
+            int pairIndex, pairCount;
 
-            Form2 CMBifidTip = new Form2();                // For the CM Bifid display form
-            Size resize = new Size();
+            Form2 tableForm = new Form2();                // For the CM Bifid display form
+            Size formSize = new Size();
 
             // Resize the CM Bifid display form
-            resize.Width = 400; resize.Height = 600;
-            CMBifidTip.Size = resize;
+            formSize.Width = 400; formSize.Height = 600;
+            tableForm.Size = formSize;
 
             // Send to display
-            CMBifidTip.Text = "CM Bifid Table and Possible Keys";                // Window title
-            CMBifidTip.StartPosition = FormStartPosition.Manual;        // Set display location 
-            CMBifidTip.Left = parentLeft + 30;
-            CMBifidTip.Top = parentTop + 30;
+            tableForm.Text = "CM Bifid Table and Possible Keys";                // Window title
+            tableForm.StartPosition = FormStartPosition.Manual;        // Set display location 
+            tableForm.Left = parentLeft + 30;
+            tableForm.Top = parentTop + 30;
            
-            CMBifidTip.Form2TextBox.Visible = true; //Load the text box
+            tableForm.Form2TextBox.Visible = true; //Load the text box
 
             #region Find how far to go to get number of matched pairs
 
             // find how many pairs are used
-            ctrIndex = 0;
-            columnGap = 8;
+            pairCount = 0;
+            columnWidth = 8;
             if (sameRowColumns.GetValue(0, 0).ToString().Length > 0)
             {
                 do
                 {
-                    if (sameRowColumns.GetValue(1, ctrIndex).ToString().Length == 0)
+                    if (sameRowColumns.GetValue(1, pairCount).ToString().Length == 0)
                         break;
-                    ctrIndex = ctrIndex + 1;
-                    if (sameRowColumns.GetValue(0, ctrIndex).ToString().Length == 0)
+                    pairCount = pairCount + 1;
+                    if (sameRowColumns.GetValue(0, pairCount).ToString().Length == 0)
                         break;
-                } while (sameRowColumns.GetValue(1, ctrIndex).ToString().Length > 0 && ctrIndex < sameRowColumns.GetUpperBound(1));
+                } while (sameRowColumns.GetValue(1, pairCount).ToString().Length > 0 && pairCount < sameRowColumns.GetUpperBound(1));
             }
 
             // maximum length of string in column (8 is minimum)
-            ctrPtrStr = 0;
-            if (0 < ctrIndex)
+            pairIndex = 0;
+            if (0 < pairCount)
             {
                 do
                 {
-                    if (sameRowColumns.GetValue(0, ctrPtrStr).ToString().Length > columnGap)
-                        columnGap = sameRowColumns.GetValue(0, ctrPtrStr).ToString().Length;
-                    ctrPtrStr = ctrPtrStr + 1;
-                } while (ctrPtrStr < ctrIndex);
+                    if (sameRowColumns.GetValue(0, pairIndex).ToString().Length > columnWidth)
+                        columnWidth = sameRowColumns.GetValue(0, pairIndex).ToString().Length;
+                    pairIndex = pairIndex + 1;
+                } while (pairIndex < pairCount);
             }
             #endregion
 
@@ -965,23 +959,23 @@ namespace CryptoCrack
             tableBuilder = tableBuilder.AppendLine("Table from tip");
             tableBuilder = tableBuilder.AppendLine("Uppercase: common rows, Lowercase: common columns");
             tableBuilder = tableBuilder.AppendLine("CipherSq | PlainSq");
-            tableBuilder = tableBuilder.Append('-', (columnGap + 10));
+            tableBuilder = tableBuilder.Append('-', (columnWidth + 10));
             tableBuilder = tableBuilder.AppendLine();
 
             tableCountA = 0;
-            if (0 < ctrIndex)
+            if (0 < pairCount)
             {
                 do
                 {
-                    fpGap = sameRowColumns.GetValue(0, tableCountA).ToString().Length;
-                    tableBuilder = tableBuilder.Append(' ', columnGap - fpGap);
+                    groupLength = sameRowColumns.GetValue(0, tableCountA).ToString().Length;
+                    tableBuilder = tableBuilder.Append(' ', columnWidth - groupLength);
                     tableBuilder = tableBuilder.Append(sameRowColumns.GetValue(0, tableCountA).ToString());
                     tableBuilder = tableBuilder.Append(' ');
                     tableBuilder = tableBuilder.Append("|");
                     tableBuilder = tableBuilder.Append(' ');
                     tableBuilder = tableBuilder.AppendLine(sameRowColumns.GetValue(1, tableCountA).ToString());
                     tableCountA = tableCountA + 1;
-                } while (tableCountA < ctrIndex);
+                } while (tableCountA < pairCount);
             }
             tableBuilder = tableBuilder.AppendLine();
             #endregion
@@ -989,7 +983,7 @@ namespace CryptoCrack
             #region Create the best keyword table
 
             // Show table from best pair only if found
-            patCountStr = ". ";
+            blankCell = ". ";
             if (bestKeyRight.Length > 0 && bestKeyLeft.Length > 0)
             {
                 tableBuilder = tableBuilder.AppendLine("Table from best match");
@@ -999,7 +993,7 @@ namespace CryptoCrack
                 {
                     tableCountB = tableCountA;
 
-                    mostLettersOne = 5; // Cipher square
+                    leftCellsLeft = 5; // Cipher square
                     do
                     {
                         if (bestKeyLeft.Substring(tableCountB, 1) != null)
@@ -1008,16 +1002,16 @@ namespace CryptoCrack
                         }
                         else
                         {
-                            tableBuilder = tableBuilder.Append(patCountStr);
+                            tableBuilder = tableBuilder.Append(blankCell);
                         }
                         tableCountB = tableCountB + 1;
-                        mostLettersOne--;
-                    } while (mostLettersOne > 0);
+                        leftCellsLeft--;
+                    } while (leftCellsLeft > 0);
 
                     tableBuilder = tableBuilder.Append("|"); tableBuilder = tableBuilder.Append(' ');
                     
                     tableCountB = tableCountA;
-                    sndPatternTrend = 5;
+                    rightCellsLeft = 5;
                     do
                     {
                         if (bestKeyRight.Substring(tableCountB, 1) != null)
@@ -1026,11 +1020,11 @@ namespace CryptoCrack
                         }
                         else
                         {
-                            tableBuilder = tableBuilder.Append(patCountStr);
+                            tableBuilder = tableBuilder.Append(blankCell);
                         }
                         tableCountB += 1;
-                        sndPatternTrend--;
-                    } while (sndPatternTrend > 0);
+                        rightCellsLeft--;
+                    } while (rightCellsLeft > 0);
 
                     tableBuilder = tableBuilder.AppendLine();
                     tableCountA = tableCountB;
@@ -1044,70 +1038,70 @@ namespace CryptoCrack
             #region Create possible keywords lists
 
             // Set up the headings
-            leftCountStr = "Cipher keywords"; rightCountStr = "Plain keywords";
+            leftHeading = "Cipher keywords"; rightHeading = "Plain keywords";
 
             // Find out how many total keys
             prepLoop = getNumberOfKeys(possibleKeysLeft); tableCountB = getNumberOfKeys(possibleKeysRight);
 
             // store the output sizes
-            maxLenPossKeys = leftCountStr.Length + 3;
+            leftColumnWidth = leftHeading.Length + 3;
             if (prepLoop >= 0)
-                if ((possibleKeysLeft.GetValue(0, prepLoop).ToString().Length + 3) > maxLenPossKeys)
-                    maxLenPossKeys = possibleKeysLeft.GetValue(0, prepLoop).ToString().Length + 3;
+                if ((possibleKeysLeft.GetValue(0, prepLoop).ToString().Length + 3) > leftColumnWidth)
+                    leftColumnWidth = possibleKeysLeft.GetValue(0, prepLoop).ToString().Length + 3;
 
-            maxWordLen = rightCountStr.Length + 3;
+            rightColumnWidth = rightHeading.Length + 3;
             if (tableCountB >= 0)
-                if ((possibleKeysRight.GetValue(0, tableCountB).ToString().Length + 3) > maxWordLen)
-                    maxWordLen = possibleKeysRight.GetValue(0, tableCountB).ToString().Length + 3;
+                if ((possibleKeysRight.GetValue(0, tableCountB).ToString().Length + 3) > rightColumnWidth)
+                    rightColumnWidth = possibleKeysRight.GetValue(0, tableCountB).ToString().Length + 3;
             
             // Sent headings to the output
-            tableBuilder = tableBuilder.Append(leftCountStr); tableBuilder = tableBuilder.Append(' ', maxLenPossKeys - leftCountStr.Length); 
-            tableBuilder = tableBuilder.Append(rightCountStr); tableBuilder = tableBuilder.AppendLine();
+            tableBuilder = tableBuilder.Append(leftHeading); tableBuilder = tableBuilder.Append(' ', leftColumnWidth - leftHeading.Length); 
+            tableBuilder = tableBuilder.Append(rightHeading); tableBuilder = tableBuilder.AppendLine();
             tableBuilder = tableBuilder.AppendLine();
 
             // Begin the loop
-            elementCount = 0;
-            while (elementCount <= prepLoop || elementCount <= tableCountB)
+            keyIndex = 0;
+            while (keyIndex <= prepLoop || keyIndex <= tableCountB)
             {
-                if (elementCount <= prepLoop)
+                if (keyIndex <= prepLoop)
                 {
-                    tableBuilder = tableBuilder.Append(possibleKeysLeft.GetValue(0, elementCount).ToString());
-                    tableBuilder = tableBuilder.Append(' ', maxLenPossKeys - possibleKeysLeft.GetValue(0, elementCount).ToString().Length);
+                    tableBuilder = tableBuilder.Append(possibleKeysLeft.GetValue(0, keyIndex).ToString());
+                    tableBuilder = tableBuilder.Append(' ', leftColumnWidth - possibleKeysLeft.GetValue(0, keyIndex).ToString().Length);
                 }
                 else
                 {
-                    tableBuilder = tableBuilder.Append(' ', maxLenPossKeys);
+                    tableBuilder = tableBuilder.Append(' ', leftColumnWidth);
                 }
-                if (elementCount <= tableCountB)
+                if (keyIndex <= tableCountB)
                 {
-                    tableBuilder = tableBuilder.Append(possibleKeysRight.GetValue(0, elementCount).ToString());
-                    tableBuilder = tableBuilder.Append(' ', (maxWordLen - possibleKeysRight.GetValue(0, elementCount).ToString().Length));
+                    tableBuilder = tableBuilder.Append(possibleKeysRight.GetValue(0, keyIndex).ToString());
+                    tableBuilder = tableBuilder.Append(' ', (rightColumnWidth - possibleKeysRight.GetValue(0, keyIndex).ToString().Length));
                 }
                 tableBuilder = tableBuilder.AppendLine();
 
                 tableCountA = 0;
                 do
                 {
-                    if (elementCount <= prepLoop)
+                    if (keyIndex <= prepLoop)
                     {
-                        tableBuilder = tableBuilder.Append(possibleKeysLeft.GetValue(1, elementCount).ToString().Substring(tableCountA, 5));
-                        tableBuilder = tableBuilder.Append(' ', (maxLenPossKeys - 5));
+                        tableBuilder = tableBuilder.Append(possibleKeysLeft.GetValue(1, keyIndex).ToString().Substring(tableCountA, 5));
+                        tableBuilder = tableBuilder.Append(' ', (leftColumnWidth - 5));
                     }
                     else
                     {
-                        tableBuilder = tableBuilder.Append(' ', maxLenPossKeys);
+                        tableBuilder = tableBuilder.Append(' ', leftColumnWidth);
                     }
-                    if (elementCount <= tableCountB)
+                    if (keyIndex <= tableCountB)
                     {
-                        tableBuilder = tableBuilder.Append(possibleKeysRight.GetValue(1, elementCount).ToString().Substring(tableCountA, 5));
-                        tableBuilder = tableBuilder.Append(' ', (maxWordLen - 5));
+                        tableBuilder = tableBuilder.Append(possibleKeysRight.GetValue(1, keyIndex).ToString().Substring(tableCountA, 5));
+                        tableBuilder = tableBuilder.Append(' ', (rightColumnWidth - 5));
                     }
                     tableBuilder = tableBuilder.AppendLine();
                     tableCountA = tableCountA + 5;
 
                 } while (tableCountA < 25);
                 tableBuilder = tableBuilder.AppendLine();
-                elementCount = elementCount + 1;
+                keyIndex = keyIndex + 1;
             }
             #endregion
             
@@ -1115,9 +1109,9 @@ namespace CryptoCrack
 
             #region Display the table
 
-            CMBifidTip.Form2TextBox.Text = tableBuilder.ToString();
-            CMBifidTip.Show();
-            CMBifidTip.Form2TextBox.DeselectAll();
+            tableForm.Form2TextBox.Text = tableBuilder.ToString();
+            tableForm.Show();
+            tableForm.Form2TextBox.DeselectAll();
 
             #endregion
         }
@@ -1140,88 +1134,88 @@ namespace CryptoCrack
 
         void rearrangeCipher(int period)
         {
-            int cipherCount, moduloCount;
-            uint tempPtr;
-            int countFive = 0;
-            int cipherLoopLength;
+            int cipherPosn, halfBlock;
+            uint cellsLeft;
+            int blockCount = 0;
+            int partialLength;
             ushort asciiChar, asciiChart, asciiCharm, asciiCharn, asciiCharp;
-            cipherCount = 0;
+            cipherPosn = 0;
             cipherTopRow = "";
             cipherBottomRow = "";
 
             if (0 < cipherLength / period)
             {
-                moduloCount = period / 2;
+                halfBlock = period / 2;
                 do
                 {
-                    if (0 < moduloCount)
+                    if (0 < halfBlock)
                     {
-                        tempPtr = (uint)moduloCount; 
+                        cellsLeft = (uint)halfBlock; 
                         do
                         {
-                            cipherTopRow = cipherTopRow + cipherText[cipherCount];
-                            asciiChar = cipherText[cipherCount];
-                            cipherCount = cipherCount + 1;
+                            cipherTopRow = cipherTopRow + cipherText[cipherPosn];
+                            asciiChar = cipherText[cipherPosn];
+                            cipherPosn = cipherPosn + 1;
                             cipherTopRow = cipherTopRow + (char)asciiChar;
-                            tempPtr--;
-                        } while (tempPtr > 0);
+                            cellsLeft--;
+                        } while (cellsLeft > 0);
                     }
                     if (periodIsOdd)
                     {
-                        cipherTopRow = cipherTopRow + cipherText[cipherCount];
-                        asciiChart = cipherText[cipherCount];
-                        cipherCount = cipherCount + 1;
+                        cipherTopRow = cipherTopRow + cipherText[cipherPosn];
+                        asciiChart = cipherText[cipherPosn];
+                        cipherPosn = cipherPosn + 1;
                         cipherBottomRow = cipherBottomRow + (char)asciiChart;      // Make it bottom for odd sized arrays
                     }
-                    if (0 < moduloCount)
+                    if (0 < halfBlock)
                     {
-                        tempPtr = (uint)moduloCount;
+                        cellsLeft = (uint)halfBlock;
                         do
                         {
-                            cipherBottomRow = cipherBottomRow + cipherText[cipherCount];
-                            asciiCharm = cipherText[cipherCount];
-                            cipherCount = cipherCount + 1;
+                            cipherBottomRow = cipherBottomRow + cipherText[cipherPosn];
+                            asciiCharm = cipherText[cipherPosn];
+                            cipherPosn = cipherPosn + 1;
                             cipherBottomRow = cipherBottomRow + (char)asciiCharm;
-                            tempPtr--;
-                        } while (tempPtr > 0);
+                            cellsLeft--;
+                        } while (cellsLeft > 0);
                     }
-                    countFive = countFive + 1;
-                } while (countFive < cipherLength / period);
+                    blockCount = blockCount + 1;
+                } while (blockCount < cipherLength / period);
             }
 
-            cipherLoopLength = cipherLength % period;
+            partialLength = cipherLength % period;
 
-            moduloCount = cipherLoopLength / 2;
-            if (0 < moduloCount)
+            halfBlock = partialLength / 2;
+            if (0 < halfBlock)
             {
-                tempPtr = (uint)moduloCount;
+                cellsLeft = (uint)halfBlock;
                 do
                 {
-                    cipherTopRow = cipherTopRow + cipherText[cipherCount];
-                    asciiCharn = cipherText[cipherCount];
-                    cipherCount = cipherCount + 1;
+                    cipherTopRow = cipherTopRow + cipherText[cipherPosn];
+                    asciiCharn = cipherText[cipherPosn];
+                    cipherPosn = cipherPosn + 1;
                     cipherTopRow = cipherTopRow + (char)asciiCharn;
-                    tempPtr--;
-                } while (tempPtr > 0);
+                    cellsLeft--;
+                } while (cellsLeft > 0);
             }
-            if (cipherLoopLength % 2 == 1)
+            if (partialLength % 2 == 1)
             {
-                cipherTopRow = cipherTopRow + cipherText[cipherCount];
-                asciiCharp = cipherText[cipherCount];
-                cipherCount = cipherCount + 1;
+                cipherTopRow = cipherTopRow + cipherText[cipherPosn];
+                asciiCharp = cipherText[cipherPosn];
+                cipherPosn = cipherPosn + 1;
                 cipherBottomRow = cipherBottomRow + (char)asciiCharp;
             }
-            if (0 < moduloCount)
+            if (0 < halfBlock)
             {
-                tempPtr = (uint)moduloCount;
+                cellsLeft = (uint)halfBlock;
                 do
                 {
-                    cipherBottomRow = cipherBottomRow + cipherText[cipherCount];
-                    asciiChar = cipherText[cipherCount];
-                    cipherCount = cipherCount + 1;
+                    cipherBottomRow = cipherBottomRow + cipherText[cipherPosn];
+                    asciiChar = cipherText[cipherPosn];
+                    cipherPosn = cipherPosn + 1;
                     cipherBottomRow = cipherBottomRow + (char)asciiChar;
-                    tempPtr--;
-                } while (tempPtr > 0);
+                    cellsLeft--;
+                } while (cellsLeft > 0);
             }
             return;
         }
@@ -1245,47 +1239,47 @@ namespace CryptoCrack
         void createCoordinates(int period)
         {
             string sourceCoords = "rcrcrcrcrcrcrcrcrcrc";  // start with 'r'
-            int index1, index2;
+            int topBlocksLeft, bottomBlocksLeft;
             
             topRowIndicator = "";
             bottomRowIndicator = "";
-            int moduloCount = cipherLength / period;
-            int cipherLoopLength = cipherLength % period;   // Get cipher length remainder if any
+            int wholeBlocks = cipherLength / period;
+            int partialLength = cipherLength % period;   // Get cipher length remainder if any
 
-            if (0 < moduloCount)
+            if (0 < wholeBlocks)
             {
-                index1 = moduloCount;
+                topBlocksLeft = wholeBlocks;
                 do
                 {
                     topRowIndicator = topRowIndicator + sourceCoords.Substring(0, period);
-                    index1 -= 1;
-                } while (index1 > 0);
+                    topBlocksLeft -= 1;
+                } while (topBlocksLeft > 0);
             }
-            topRowIndicator = topRowIndicator + sourceCoords.Substring(0, cipherLoopLength);
+            topRowIndicator = topRowIndicator + sourceCoords.Substring(0, partialLength);
 
             if (periodIsOdd)       //If the period is odd the bottom row starts one place on
             {
-                if (0 < moduloCount)
+                if (0 < wholeBlocks)
                 {
-                    index2 = moduloCount;
+                    bottomBlocksLeft = wholeBlocks;
                     do
                     {
                         bottomRowIndicator = bottomRowIndicator + sourceCoords.Substring(1, period);
-                        index2 -= 1;
-                    } while (index2 > 0);
+                        bottomBlocksLeft -= 1;
+                    } while (bottomBlocksLeft > 0);
                 }
-                if (cipherLoopLength % 2 == 1)
+                if (partialLength % 2 == 1)
                 {
-                    bottomRowIndicator = bottomRowIndicator + sourceCoords.Substring(1, cipherLoopLength);
+                    bottomRowIndicator = bottomRowIndicator + sourceCoords.Substring(1, partialLength);
                 }
                 else
                 {
-                    bottomRowIndicator = bottomRowIndicator + sourceCoords.Substring(0, cipherLoopLength);
+                    bottomRowIndicator = bottomRowIndicator + sourceCoords.Substring(0, partialLength);
                 }
             }
             else
             {
-                bottomRowIndicator = topRowIndicator.Substring(0, cipherLength - cipherLoopLength) + sourceCoords.Substring(cipherLoopLength % 2, cipherLoopLength);
+                bottomRowIndicator = topRowIndicator.Substring(0, cipherLength - partialLength) + sourceCoords.Substring(partialLength % 2, partialLength);
             }
         }
 
@@ -1305,86 +1299,86 @@ namespace CryptoCrack
 
          void addLettersToTable()
         {
-            int counter;
-            int counter2;
+            int colGroupIndex;
+            int rowGroupIndex;
             bool sameColFound;
             bool sameRowFound = false;
 
-            counter2 = 0;
+            rowGroupIndex = 0;
             
-            while ((sameRowColumns.GetValue(0, counter2).ToString().Length > 0 || 
-                sameRowColumns.GetValue(1, counter2).ToString().Length > 0) && 
-                counter2 < sameRowColumns.GetUpperBound(1))
+            while ((sameRowColumns.GetValue(0, rowGroupIndex).ToString().Length > 0 || 
+                sameRowColumns.GetValue(1, rowGroupIndex).ToString().Length > 0) && 
+                rowGroupIndex < sameRowColumns.GetUpperBound(1))
             {
                 if (sameRowFound)
                     break;
 
-                if ((sameRowColumns.GetValue(0, counter2)).ToString().Contains(cipherTopLetter) || 
-                    sameRowColumns.GetValue(1, counter2).ToString().Contains(plainGroup))
+                if ((sameRowColumns.GetValue(0, rowGroupIndex)).ToString().Contains(cipherTopLetter) || 
+                    sameRowColumns.GetValue(1, rowGroupIndex).ToString().Contains(plainGroup))
                 {
-                    if (sameRowColumns.GetValue(0, counter2).ToString().Contains(cipherTopLetter) && 
-                        !sameRowColumns.GetValue(1, counter2).ToString().Contains(plainGroup))
+                    if (sameRowColumns.GetValue(0, rowGroupIndex).ToString().Contains(cipherTopLetter) && 
+                        !sameRowColumns.GetValue(1, rowGroupIndex).ToString().Contains(plainGroup))
                     {
-                        sameRowColumns.SetValue(plainGroup + sameRowColumns.GetValue(1, counter2).ToString(), 1, counter2);
+                        sameRowColumns.SetValue(plainGroup + sameRowColumns.GetValue(1, rowGroupIndex).ToString(), 1, rowGroupIndex);
                     }
 
-                    if (!sameRowColumns.GetValue(0, counter2).ToString().Contains(cipherTopLetter) && 
-                        sameRowColumns.GetValue(1, counter2).ToString().Contains(plainGroup))
+                    if (!sameRowColumns.GetValue(0, rowGroupIndex).ToString().Contains(cipherTopLetter) && 
+                        sameRowColumns.GetValue(1, rowGroupIndex).ToString().Contains(plainGroup))
                     {
                         sameRowColumns.SetValue
-                            (sameRowColumns.GetValue(0, counter2).ToString() + cipherTopLetter, 0, counter2);
+                            (sameRowColumns.GetValue(0, rowGroupIndex).ToString() + cipherTopLetter, 0, rowGroupIndex);
                     }
 
                     sameRowFound = true;
                 }
 
-                counter2 = counter2 + 1;
+                rowGroupIndex = rowGroupIndex + 1;
             }
 
-            if (!sameRowFound && counter2 < sameRowColumns.GetUpperBound(1))
+            if (!sameRowFound && rowGroupIndex < sameRowColumns.GetUpperBound(1))
             {
-                sameRowColumns.SetValue(sameRowColumns.GetValue(0, counter2).ToString() + cipherTopLetter, 0, counter2);
-                sameRowColumns.SetValue(sameRowColumns.GetValue(1, counter2).ToString() + plainGroup, 1, counter2);
+                sameRowColumns.SetValue(sameRowColumns.GetValue(0, rowGroupIndex).ToString() + cipherTopLetter, 0, rowGroupIndex);
+                sameRowColumns.SetValue(sameRowColumns.GetValue(1, rowGroupIndex).ToString() + plainGroup, 1, rowGroupIndex);
             }
 
-            counter = 0;
+            colGroupIndex = 0;
             sameColFound = false;
 
-            while ((sameRowColumns.GetValue(0, counter).ToString().Length > 0 || 
-                sameRowColumns.GetValue(1, counter).ToString().Length > 0) && 
-                counter < sameRowColumns.GetUpperBound(1))
+            while ((sameRowColumns.GetValue(0, colGroupIndex).ToString().Length > 0 || 
+                sameRowColumns.GetValue(1, colGroupIndex).ToString().Length > 0) && 
+                colGroupIndex < sameRowColumns.GetUpperBound(1))
             {
                 if (sameColFound)
                     break;
 
-                if (sameRowColumns.GetValue(0, counter).ToString().Contains(cipherBottomLetter) || 
-                    sameRowColumns.GetValue(1, counter).ToString().Contains(plainGroup.ToLower()))
+                if (sameRowColumns.GetValue(0, colGroupIndex).ToString().Contains(cipherBottomLetter) || 
+                    sameRowColumns.GetValue(1, colGroupIndex).ToString().Contains(plainGroup.ToLower()))
                 {
-                    if (sameRowColumns.GetValue(0, counter).ToString().Contains(cipherBottomLetter) && 
-                        !sameRowColumns.GetValue(1, counter).ToString().Contains(plainGroup.ToLower()))
+                    if (sameRowColumns.GetValue(0, colGroupIndex).ToString().Contains(cipherBottomLetter) && 
+                        !sameRowColumns.GetValue(1, colGroupIndex).ToString().Contains(plainGroup.ToLower()))
                     {
                         sameRowColumns.SetValue
-                            (sameRowColumns.GetValue(1, counter).ToString() + plainGroup.ToLower(), 1, counter);
+                            (sameRowColumns.GetValue(1, colGroupIndex).ToString() + plainGroup.ToLower(), 1, colGroupIndex);
                     }
 
-                    if (!sameRowColumns.GetValue(0, counter).ToString().Contains(cipherBottomLetter) && 
-                        sameRowColumns.GetValue(1, counter).ToString().Contains(plainGroup.ToLower()))
+                    if (!sameRowColumns.GetValue(0, colGroupIndex).ToString().Contains(cipherBottomLetter) && 
+                        sameRowColumns.GetValue(1, colGroupIndex).ToString().Contains(plainGroup.ToLower()))
                     {
                         sameRowColumns.SetValue(
-                            sameRowColumns.GetValue(0, counter).ToString() + cipherBottomLetter, 0, counter);
+                            sameRowColumns.GetValue(0, colGroupIndex).ToString() + cipherBottomLetter, 0, colGroupIndex);
                     }
 
                     sameColFound = true;
                 }
 
-                counter = counter + 1;
+                colGroupIndex = colGroupIndex + 1;
             }
 
-            if (!sameColFound && counter < sameRowColumns.GetUpperBound(1))
+            if (!sameColFound && colGroupIndex < sameRowColumns.GetUpperBound(1))
             {
-                sameRowColumns.SetValue(sameRowColumns.GetValue(0, counter).ToString() + cipherBottomLetter, 0, counter);
+                sameRowColumns.SetValue(sameRowColumns.GetValue(0, colGroupIndex).ToString() + cipherBottomLetter, 0, colGroupIndex);
                 sameRowColumns.SetValue(
-                    sameRowColumns.GetValue(1, counter).ToString() + plainGroup.ToLower(), 1, counter);
+                    sameRowColumns.GetValue(1, colGroupIndex).ToString() + plainGroup.ToLower(), 1, colGroupIndex);
             }
         }
 
@@ -1404,39 +1398,38 @@ namespace CryptoCrack
         
         void compressTable()
         {
-            int lettersInSameRow, lettersInSameCol;
-            int lettersCounter;
+            int groupCount, groupIndex;
+            int side;
 
-            lettersInSameRow = 0;
+            groupCount = 0;
 
-            while ((sameRowColumns.GetValue(0, lettersInSameRow).ToString().Length > 0 || 
-                sameRowColumns.GetValue(1, lettersInSameRow).ToString().Length > 0) && 
-                lettersInSameRow < sameRowColumns.GetUpperBound(1))
+            while ((sameRowColumns.GetValue(0, groupCount).ToString().Length > 0 || 
+                sameRowColumns.GetValue(1, groupCount).ToString().Length > 0) && 
+                groupCount < sameRowColumns.GetUpperBound(1))
             {
-                lettersInSameRow = lettersInSameRow + 1;
+                groupCount = groupCount + 1;
             }
-            lettersCounter = 0;
+            side = 0;
 
             do
             {
-                lettersInSameCol = lettersInSameRow - 1;
-                if (lettersInSameCol >= 0)
+                groupIndex = groupCount - 1;
+                if (groupIndex >= 0)
                 {
                     do
                     {
-                        var tempLetter = sameRowColumns.GetValue(lettersCounter, lettersInSameCol).ToString();
-                        if (tempLetter.Length > 0)
+                        var groupLetters = sameRowColumns.GetValue(side, groupIndex).ToString();
+                        if (groupLetters.Length > 0)
                         {
-                            for (var tempCounter = lettersInSameCol - 1; tempCounter >= 0; tempCounter--)
+                            for (var priorGroup = groupIndex - 1; priorGroup >= 0; priorGroup--)
                             {
-                                var insertLetter = tempLetter;
-                                if (sameRowColumns.GetValue(lettersCounter, tempCounter).ToString().Length > 0)
+                                if (sameRowColumns.GetValue(side, priorGroup).ToString().Length > 0)
                                 {
-                                    int letterCounter;
+                                    int letterIndex;
                                     bool hasSameLetter = false;
-                                    for (letterCounter = 0; letterCounter < insertLetter.Length; letterCounter++)
+                                    for (letterIndex = 0; letterIndex < groupLetters.Length; letterIndex++)
                                     {
-                                        if (sameRowColumns.GetValue(lettersCounter, tempCounter).ToString().Contains(insertLetter.Substring(letterCounter, 1)))
+                                        if (sameRowColumns.GetValue(side, priorGroup).ToString().Contains(groupLetters.Substring(letterIndex, 1)))
                                         {
                                             hasSameLetter = true;
                                             break;
@@ -1445,18 +1438,18 @@ namespace CryptoCrack
 
                                     if (hasSameLetter)
                                     {
-                                        combineRows(lettersInSameCol, tempCounter, lettersInSameRow);
-                                        lettersInSameRow = lettersInSameRow - 1;
-                                        tempCounter = 0;     // Ends the loop as the count decreases by one
+                                        combineRows(groupIndex, priorGroup, groupCount);
+                                        groupCount = groupCount - 1;
+                                        priorGroup = 0;     // Ends the loop as the count decreases by one
                                     }
                                 }
                             }
                         }
-                        lettersInSameCol = lettersInSameCol - 1;
-                    } while (lettersInSameCol >= 0);
+                        groupIndex = groupIndex - 1;
+                    } while (groupIndex >= 0);
                 }
-                lettersCounter = lettersCounter + 1;
-            } while (lettersCounter < 2);
+                side = side + 1;
+            } while (side < 2);
 
         }
 
@@ -1476,38 +1469,38 @@ namespace CryptoCrack
 
         void combineRows(int source, int target, int maxRow)
         {
-            int lettersCounter, lettersCounter2;
+            int side, row;
             
-            lettersCounter = 0;
+            side = 0;
 
             do
             {
                 int i;
-                string copyString = sameRowColumns.GetValue(lettersCounter, source).ToString();
+                string copyString = sameRowColumns.GetValue(side, source).ToString();
                 for (i = 0; i < copyString.Length; i++)
                 {
-                    if (!sameRowColumns.GetValue(lettersCounter, target).ToString().Contains(copyString.Substring(i, 1)))
+                    if (!sameRowColumns.GetValue(side, target).ToString().Contains(copyString.Substring(i, 1)))
                     {
                         sameRowColumns.SetValue(
-                            sameRowColumns.GetValue(lettersCounter, target).ToString() + copyString[i],
-                            lettersCounter, target);
+                            sameRowColumns.GetValue(side, target).ToString() + copyString[i],
+                            side, target);
                     }
                 }
-                sameRowColumns.SetValue("", lettersCounter, source);
-                lettersCounter = lettersCounter + 1;
-            } while (lettersCounter < 2);
+                sameRowColumns.SetValue("", side, source);
+                side = side + 1;
+            } while (side < 2);
 
             // Shift the columns
-            lettersCounter2 = source;
+            row = source;
             if (source < maxRow)
             {
                 do
                 {
-                    int lettersCounter3 = lettersCounter2 + 1;
-                    sameRowColumns.SetValue(sameRowColumns.GetValue(0, lettersCounter3).ToString(), 0, lettersCounter2);
-                    sameRowColumns.SetValue(sameRowColumns.GetValue(1, lettersCounter3).ToString(), 1, lettersCounter2);
-                    lettersCounter2 = lettersCounter3;
-                } while (lettersCounter2 < maxRow);
+                    int nextRow = row + 1;
+                    sameRowColumns.SetValue(sameRowColumns.GetValue(0, nextRow).ToString(), 0, row);
+                    sameRowColumns.SetValue(sameRowColumns.GetValue(1, nextRow).ToString(), 1, row);
+                    row = nextRow;
+                } while (row < maxRow);
             }
         }
 
@@ -1530,30 +1523,30 @@ namespace CryptoCrack
         {
             int i;
             string buildKeyWord;
-            int possibleKeyCount, keyWordLength, alphaCounter;
-            string alphabet, keyWord2;
+            int possibleKeyCount, minKeyLength, cellPos;
+            string language, keyWord2;
             int altCount;
             string backupkeyWord;
-            Array buildAlpha;
+            Array routes;
              
-            int keyWordMax, idxTemp, gridSize;
-            int availableKeyedAlphabets;
-            int preCount = 0;
+            int maxKeyLength, route, routeCount;
+            int savedRouteCount;
+            int testedCount = 0;
             Encoding fileReadEncoding = System.Text.Encoding.Default;
 
                 possibleKeyCount = 0;
-                alphaCounter = 0; 
+                cellPos = 0; 
 
                 #region Set up dictionary length to work with
 
             // Minimise number of dictionary files opened by 
             // setting keyword min and max length possible.
-            keyWordLength = Options.getDefaultMinDictKeyLen(); 
-            keyWordMax = Options.getDefaultMaxDictKeyLen(); 
+            minKeyLength = Options.getDefaultMinDictKeyLen(); 
+            maxKeyLength = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            Module1.agob(Module1.agow(keyWordLength, keyWordMax, true, true));
-            availableKeyedAlphabets = Module1.agno();
+            Module1.agob(Module1.agow(minKeyLength, maxKeyLength, true, true));
+            savedRouteCount = Module1.agno();
 
                 #endregion
 
@@ -1562,31 +1555,31 @@ namespace CryptoCrack
                 // Allocate memory based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
                 {
-                    gridSize = 48;
+                    routeCount = 48;
                     Module1.agnn(48);
                 }
                 else
                 {
-                    gridSize = Module1.agno();
+                    routeCount = Module1.agno();
                 }
-                Array gridAddition = Array.CreateInstance(typeof(System.Int32), gridSize, 25);
+                Array gridAddition = Array.CreateInstance(typeof(System.Int32), routeCount, 25);
                 altCount = square.GetUpperBound(1) + 1;
                 Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * altCount);
 
                 #endregion
 
-                buildAlpha = Module1.agox(5 * 5);
+                routes = Module1.agox(5 * 5);
 
                 //Get dictionary path in the path
                 buildKeyWord = Options.getDefaultDictionaryPath(); //Use buildKeyWord temporarily
-                alphabet = Module1.agnm();
+                language = Module1.agnm();
 
-                string CPTemp;
+                string squareName;
                
                 if (side == 0)
-                    CPTemp = "Cipher";
+                    squareName = "Cipher";
                 else
-                    CPTemp = "Plain";
+                    squareName = "Plain";
 
                 // Process based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
@@ -1598,23 +1591,23 @@ namespace CryptoCrack
                         square.SetValue(givenKeyword, 0, 0);
                         square.SetValue(keyWord2, 1, 0);
                         possibleKeyCount = 1;    //The first entry holds the keyed alphabet itself
-                        Module1.agoe("Possible " + CPTemp + " keyword: " + givenKeyword);
+                        Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
                     }
 
                     // Perform transpositions to give all rotations of digrams.
                     buildKeyWord=keyWord2;
-                    idxTemp = 1; 
-                    if (1 < gridSize)
+                    route = 1; 
+                    if (1 < routeCount)
                     {
                         do
                         {
                             keyWord2 = "";
-                            alphaCounter = 0;
+                            cellPos = 0;
                             do
                             {
-                                keyWord2 = keyWord2 + buildKeyWord.Substring((int)buildAlpha.GetValue(idxTemp, alphaCounter),1);
-                                alphaCounter = alphaCounter + 1;
-                            } while (alphaCounter < (5 * 5));
+                                keyWord2 = keyWord2 + buildKeyWord.Substring((int)routes.GetValue(route, cellPos),1);
+                                cellPos = cellPos + 1;
+                            } while (cellPos < (5 * 5));
                             if ((possibleKeyCount < square.GetUpperBound(1)))
                             {
                                 square.SetValue(givenKeyword, 0, possibleKeyCount);
@@ -1622,11 +1615,11 @@ namespace CryptoCrack
                                 possibleKeyCount++;
                                Module1.agoe("Possible keyword: " + givenKeyword);
                             }
-                            idxTemp++;
-                        } while (idxTemp < gridSize);
+                            route++;
+                        } while (route < routeCount);
                     }
 
-                    Module1.agnn(availableKeyedAlphabets);
+                    Module1.agnn(savedRouteCount);
                 }
                 else
                 {
@@ -1643,24 +1636,24 @@ namespace CryptoCrack
                                     square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                     square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                     possibleKeyCount++;
-                                    Module1.agoe("Possible " + CPTemp + " keyword: " + 
+                                    Module1.agoe("Possible " + squareName + " keyword: " + 
                                     keyedAlphabets.GetValue(0, i).ToString());
                                 }
                             }
                             //Perform transpositions to give rotations of digrams.
                             keyWord2 = backupkeyWord;
-                            idxTemp = 1;
-                            if (1 < gridSize)
+                            route = 1;
+                            if (1 < routeCount)
                             {
                                 do
                                 {
                                     backupkeyWord = "";
-                                    alphaCounter = 0;
+                                    cellPos = 0;
                                     do
                                     {
-                                        backupkeyWord += keyWord2.Substring((int)buildAlpha.GetValue(idxTemp, alphaCounter), 1);
-                                        alphaCounter++;
-                                    } while (alphaCounter < ((5 * 5)));
+                                        backupkeyWord += keyWord2.Substring((int)routes.GetValue(route, cellPos), 1);
+                                        cellPos++;
+                                    } while (cellPos < ((5 * 5)));
                                     if (testKeyedAlphabet(backupkeyWord, 5, side))
                                     {
                                         if (possibleKeyCount < square.GetUpperBound(1))
@@ -1668,19 +1661,19 @@ namespace CryptoCrack
                                             square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                             square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                             possibleKeyCount = possibleKeyCount + 1;
-                                            Module1.agoe("Possible " + CPTemp + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+                                            Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
                                         }
                                     }
-                                    idxTemp = idxTemp + 1;
-                                } while (idxTemp < gridSize);
+                                    route = route + 1;
+                                } while (route < routeCount);
                             }
 
                             // Update the progress count.
-                            preCount = preCount + 1;
-                            if ((preCount - ((preCount / 100) * 100)) == 0)
+                            testedCount = testedCount + 1;
+                            if ((testedCount - ((testedCount / 100) * 100)) == 0)
                             {
-                                Module1.agnf(preCount);
-                                System.Windows.Forms.Application.DoEvents(); //Code to display increments of preCount.
+                                Module1.agnf(testedCount);
+                                System.Windows.Forms.Application.DoEvents(); //Code to display increments of testedCount.
                             }
                         }
                     }
@@ -1689,7 +1682,7 @@ namespace CryptoCrack
             Module1.agoe("");
 
             // Update the progress count.
-            Module1.agnf(preCount);
+            Module1.agnf(testedCount);
             System.Windows.Forms.Application.DoEvents();
 
             return possibleKeyCount;
@@ -1740,60 +1733,60 @@ namespace CryptoCrack
         bool testKeyedAlphabet(string keyedAlphabet, int gridSizeRow, int side)
         {
             string lettersInSameRow;
-            int counter;
+            int groupIndex;
             bool match;
-            bool letterFound;
+            bool fits;
 
-            letterFound = true;
+            fits = true;
             // Test all rows to see if rows in gridSizeRow is maintained.
-            counter = 0;
+            groupIndex = 0;
             if (0 < sameRowColumns.GetUpperBound(1))
             {
                 do
                 {
-                    if (sameRowColumns.GetValue(side, counter).ToString().Length > 1)
+                    if (sameRowColumns.GetValue(side, groupIndex).ToString().Length > 1)
                     {
-                        lettersInSameRow = sameRowColumns.GetValue(side, counter).ToString();
-                        int resultLetter, tempLetter;
+                        lettersInSameRow = sameRowColumns.GetValue(side, groupIndex).ToString();
+                        int firstLine, letterIndex;
                         if (char.IsUpper(lettersInSameRow, 0))
                         {
-                            resultLetter = keyedAlphabet.IndexOf(lettersInSameRow.Substring(0, 1)) / gridSizeRow;
+                            firstLine = keyedAlphabet.IndexOf(lettersInSameRow.Substring(0, 1)) / gridSizeRow;
                         }
                         else
                         {
-                            Math.DivRem(keyedAlphabet.IndexOf(lettersInSameRow.Substring(0, 1).ToUpper()), gridSizeRow, out resultLetter);
+                            Math.DivRem(keyedAlphabet.IndexOf(lettersInSameRow.Substring(0, 1).ToUpper()), gridSizeRow, out firstLine);
                         }
-                        tempLetter = 1;
+                        letterIndex = 1;
                         if (1 < lettersInSameRow.Length)
                         {
                             do
                             {
-                                if (char.IsUpper(lettersInSameRow, tempLetter))
+                                if (char.IsUpper(lettersInSameRow, letterIndex))
                                 {
-                                    match = keyedAlphabet.IndexOf(lettersInSameRow.Substring(tempLetter, 1)) / gridSizeRow == resultLetter;
+                                    match = keyedAlphabet.IndexOf(lettersInSameRow.Substring(letterIndex, 1)) / gridSizeRow == firstLine;
                                 }
                                 else
                                 {
                                     int remainder;
-                                    Math.DivRem(keyedAlphabet.IndexOf(lettersInSameRow.Substring(tempLetter, 1).ToUpper()), gridSizeRow, out remainder);
-                                    match = remainder == resultLetter;
+                                    Math.DivRem(keyedAlphabet.IndexOf(lettersInSameRow.Substring(letterIndex, 1).ToUpper()), gridSizeRow, out remainder);
+                                    match = remainder == firstLine;
                                 }
                                 if (!match)
                                 {
-                                    letterFound = false;
+                                    fits = false;
                                     break;
                                 }
-                                tempLetter = tempLetter + 1;
-                            } while (tempLetter < lettersInSameRow.Length);
+                                letterIndex = letterIndex + 1;
+                            } while (letterIndex < lettersInSameRow.Length);
                         }
                     }
-                    counter = counter + 1;
-                    if (counter >= sameRowColumns.GetUpperBound(1))
+                    groupIndex = groupIndex + 1;
+                    if (groupIndex >= sameRowColumns.GetUpperBound(1))
                         break;
-                } while (letterFound == true);
+                } while (fits == true);
             }
 
-            return letterFound;
+            return fits;
         }
     #endregion
 
@@ -1810,23 +1803,23 @@ namespace CryptoCrack
 
         bool findTipLocations([MarshalAs(UnmanagedType.U1)] bool isFirstAccess, int period)
         {
-            int startCipherPosn, locationCounter, offsetLength;
-            string missingLetter, pairedLetter, asciiTip;
+            int startCipherPosn, letterIndex, offsetLength;
+            string missingLetter, pairedLetter, upperTip;
 
             tipText = "";
             missingLetter = Options.getDefaultMissingGridLetter();
             pairedLetter = Options.getDefaultPairedGridLetter();
-            asciiTip = txtTip.Text.ToUpper().Replace(missingLetter, pairedLetter);
-            locationCounter = 0;
-            if (0 < asciiTip.Length)
+            upperTip = txtTip.Text.ToUpper().Replace(missingLetter, pairedLetter);
+            letterIndex = 0;
+            if (0 < upperTip.Length)
             {
                 do
                 {
-                    if (asciiTip[locationCounter] >= 65 && asciiTip[locationCounter] <= 90)
-                        tipText = tipText + asciiTip[locationCounter];
-                    locationCounter = locationCounter + 1;
+                    if (upperTip[letterIndex] >= 65 && upperTip[letterIndex] <= 90)
+                        tipText = tipText + upperTip[letterIndex];
+                    letterIndex = letterIndex + 1;
                 }
-                while ((locationCounter < asciiTip.Length));
+                while ((letterIndex < upperTip.Length));
             }
 
             periodIsOdd = (period % 2 == 1 ? true : false);
@@ -1872,46 +1865,46 @@ namespace CryptoCrack
         */
         bool isTipLocationValid(int startCipherPosn)
         {
-            bool isMatchSame = true;
-            int tipCounter, defaultCounter;
+            bool isValid = true;
+            int cipherPosn, tipPosn;
             string tempTip;
 
             // Set up the temporary tip
             tempTip = (String.Copy(tipText));
             initialiseCMBifidGrids();
             // make compare squares for tip and cipher text
-            tipCounter = startCipherPosn; 
-            defaultCounter = 0;
+            cipherPosn = startCipherPosn; 
+            tipPosn = 0;
             if (startCipherPosn < tipText.Length + startCipherPosn)
             {
                 do
                 {
-                    plainGroup = tempTip.Substring(defaultCounter, 1);
+                    plainGroup = tempTip.Substring(tipPosn, 1);
 
-                    if ((string)topRowIndicator.Substring(tipCounter, 1) == "r")
+                    if (topRowIndicator.Substring(cipherPosn, 1) == "r")
                     {
-                        cipherTopLetter = cipherTopRow.Substring(tipCounter, 1);
+                        cipherTopLetter = cipherTopRow.Substring(cipherPosn, 1);
                     }
                     else
                     {
-                        cipherTopLetter = cipherTopRow.Substring(tipCounter, 1).ToLower();
+                        cipherTopLetter = cipherTopRow.Substring(cipherPosn, 1).ToLower();
                     }
 
-                    if ((string)bottomRowIndicator.Substring(tipCounter, 1) == "r")
+                    if (bottomRowIndicator.Substring(cipherPosn, 1) == "r")
                     {
-                        cipherBottomLetter = cipherBottomRow.Substring(tipCounter, 1);
+                        cipherBottomLetter = cipherBottomRow.Substring(cipherPosn, 1);
                     }
                     else
                     {
-                        cipherBottomLetter = cipherBottomRow.Substring(tipCounter, 1).ToLower();
+                        cipherBottomLetter = cipherBottomRow.Substring(cipherPosn, 1).ToLower();
                     }
 
                     // Check to see if the letter needs to be added to the table
                     addLettersToTable();
 
-                    tipCounter = tipCounter + 1;
-                    defaultCounter = defaultCounter + 1;
-                } while (tipCounter < tipText.Length + startCipherPosn);
+                    cipherPosn = cipherPosn + 1;
+                    tipPosn = tipPosn + 1;
+                } while (cipherPosn < tipText.Length + startCipherPosn);
             }
 
             // Check table by compressing it
@@ -1919,9 +1912,9 @@ namespace CryptoCrack
             
            // Check it for possible letter set up
             if (!isTablePossible())
-                isMatchSame = false;
+                isValid = false;
 
-            return isMatchSame;
+            return isValid;
         }
     #endregion
         #region isTablePossible
@@ -1938,49 +1931,49 @@ namespace CryptoCrack
 
         bool isTablePossible()
         {
-            string tempTip;
-            int colTwo;
-            int indexLetter;
-            int aboveLetter;
-            int letterCount, counter;
+            string group;
+            int letterIndex;
+            int side;
+            int groupIndex;
+            int upperCount, groupCount;
             bool tableIsPossible;
             tableIsPossible = true;
 
-            counter = 0;
-            letterCount = 0;
-            while ((sameRowColumns.GetValue(0, counter).ToString().Length > 0 || sameRowColumns.GetValue(1, counter).ToString().Length > 0) && counter < sameRowColumns.GetUpperBound(1))
+            groupCount = 0;
+            upperCount = 0;
+            while ((sameRowColumns.GetValue(0, groupCount).ToString().Length > 0 || sameRowColumns.GetValue(1, groupCount).ToString().Length > 0) && groupCount < sameRowColumns.GetUpperBound(1))
             {
-                counter = counter + 1;
+                groupCount = groupCount + 1;
             }
 
-            for (indexLetter = 0; indexLetter < 2 && tableIsPossible; indexLetter++)
+            for (side = 0; side < 2 && tableIsPossible; side++)
             {
-                for (aboveLetter = counter - 1; aboveLetter >= 0; aboveLetter--)
+                for (groupIndex = groupCount - 1; groupIndex >= 0; groupIndex--)
                 {
-                    tempTip = sameRowColumns.GetValue(indexLetter, aboveLetter).ToString();
+                    group = sameRowColumns.GetValue(side, groupIndex).ToString();
 
                     // too many letters in a row
-                    if (tempTip.Length > (5 * 2))
+                    if (group.Length > (5 * 2))
                     {
                         tableIsPossible = false;
                         break;
                     }
 
                     // count the uppercase (row) letters
-                    if (tempTip.Length > 5)
+                    if (group.Length > 5)
                     {
-                        letterCount = 0;
-                        colTwo = 0;
+                        upperCount = 0;
+                        letterIndex = 0;
                         do
                         {
-                            if (Char.IsUpper(tempTip, colTwo))
-                                letterCount = letterCount + 1;
-                            colTwo = colTwo + 1;
-                        } while (colTwo < tempTip.Length);
+                            if (Char.IsUpper(group, letterIndex))
+                                upperCount = upperCount + 1;
+                            letterIndex = letterIndex + 1;
+                        } while (letterIndex < group.Length);
                     }
 
                     // check the rows and columns
-                    if (letterCount > 5 || (tempTip.Length - letterCount > 5))
+                    if (upperCount > 5 || (group.Length - upperCount > 5))
                     {
                         tableIsPossible = false;
                         break;
@@ -2008,28 +2001,28 @@ namespace CryptoCrack
 
         string getKeyedAlphabet(string keyword, string alphabet)
         {
-            string translation;
-            int counter;
-            string temp;
+            string mixedKeyword;
+            int i;
+            string nextChar;
 
-            temp = keyword.Substring(0, 1);
-            translation = temp;
-            alphabet = alphabet.Replace(temp, ""); //Remove given keyword
-            counter = 1;
+            nextChar = keyword.Substring(0, 1);
+            mixedKeyword = nextChar;
+            alphabet = alphabet.Replace(nextChar, ""); //Remove given keyword
+            i = 1;
             if (1 < keyword.Length)
             {
                 do
                 {
-                    temp = keyword.Substring(counter, 1);
-                    if (translation.Contains(temp) == false)  //If pattern not there add
+                    nextChar = keyword.Substring(i, 1);
+                    if (mixedKeyword.Contains(nextChar) == false)  //If pattern not there add
                     {
-                        translation = translation + temp;
-                        alphabet = alphabet.Replace(temp, ""); //Remove given keyword                      
+                        mixedKeyword = mixedKeyword + nextChar;
+                        alphabet = alphabet.Replace(nextChar, ""); //Remove given keyword                      
                     }
-                    counter = counter + 1;
-                }while (counter < keyword.Length);
+                    i = i + 1;
+                }while (i < keyword.Length);
             }
-            return translation + alphabet;
+            return mixedKeyword + alphabet;
         }
 
         #endregion
@@ -2308,9 +2301,9 @@ namespace CryptoCrack
         void cmbCMBifidTipLocation_SelectedIndexChanged(System.Object sender, System.EventArgs e)
         {
             StringBuilder cipherBank;                           // For output
-            int plainCounter, cipherCounter, openBase, moduloCount, dimensions, ctrOne; 
-            int tipStartLocation, baseOffset, cipherBase;
-            string stringSpaces = " ";
+            int firstChunkLength, tipBlockStart, tipIndex, cipherPosn, period, blockOffset; 
+            int tipStartLocation, endCipherPosn, startCipherPosn;
+            string space = " ";
 
             cipherBank = new StringBuilder();                // For output
 
@@ -2318,66 +2311,66 @@ namespace CryptoCrack
             if (cmbCMBifidPeriod.Text != "")
             {
                 tipStartLocation = Convert.ToInt32(cmbCMBifidTipLocation.SelectedItem) - 1;
-                dimensions = Convert.ToInt32(cmbCMBifidPeriod.Text);
+                period = Convert.ToInt32(cmbCMBifidPeriod.Text);
 
                 // Set a flag for a cipher end split
-                bool graterThan = false;
+                bool partial = false;
 
                 // If the tip falls in the cipher set up, split the cipher
-                cipherBase = (tipStartLocation / dimensions) * dimensions;
-                baseOffset = ((tipText.Length + tipStartLocation) / dimensions) * dimensions;
+                startCipherPosn = (tipStartLocation / period) * period;
+                endCipherPosn = ((tipText.Length + tipStartLocation) / period) * period;
 
-                if (((tipText.Length + tipStartLocation) % dimensions) != 0)
-                    baseOffset = dimensions + baseOffset;
-                if (baseOffset >= (cipherLength))
+                if (((tipText.Length + tipStartLocation) % period) != 0)
+                    endCipherPosn = period + endCipherPosn;
+                if (endCipherPosn >= (cipherLength))
                 {
-                    baseOffset = cipherLength - dimensions;
-                    graterThan = true;
+                    endCipherPosn = cipherLength - period;
+                    partial = true;
                 }
                     
                 // Send to display from 1st split to tip
-                moduloCount = cipherBase;
-                if (cipherBase < baseOffset)
+                cipherPosn = startCipherPosn;
+                if (startCipherPosn < endCipherPosn)
                 {
                     do
                     {
-                        cipherBank = cipherBank.Append(cipherText.Substring(moduloCount, dimensions));
-                        cipherBank = cipherBank.Append(stringSpaces);
-                        moduloCount = dimensions + moduloCount;
-                    } while (moduloCount < baseOffset);
+                        cipherBank = cipherBank.Append(cipherText.Substring(cipherPosn, period));
+                        cipherBank = cipherBank.Append(space);
+                        cipherPosn = period + cipherPosn;
+                    } while (cipherPosn < endCipherPosn);
                 }
 
                 // Finish of any partial split at end
-                if (graterThan)
+                if (partial)
                 {
-                    cipherBank = cipherBank.Append(cipherText.Substring(moduloCount, (cipherLength - moduloCount)));
+                    cipherBank = cipherBank.Append(cipherText.Substring(cipherPosn, (cipherLength - cipherPosn)));
                 }
                 cipherBank = cipherBank.AppendLine();
 
                 // Start tip display
-                cipherCounter = 0;
-                ctrOne = tipStartLocation % dimensions;
-                if (ctrOne != 0)
+                tipBlockStart = 0;
+                blockOffset = tipStartLocation % period;
+                if (blockOffset != 0)
                 {
-                    cipherBank = cipherBank.Append(Convert.ToChar(stringSpaces), ctrOne);
-                    plainCounter = Math.Min(dimensions - ctrOne, tipText.Length);
-                    cipherBank = cipherBank.Append(tipText.ToLower().Substring(0, plainCounter));
-                    cipherBank = cipherBank.Append(stringSpaces);
-                    cipherCounter = plainCounter;
+                    cipherBank = cipherBank.Append(Convert.ToChar(space), blockOffset);
+                    firstChunkLength = Math.Min(period - blockOffset, tipText.Length);
+                    cipherBank = cipherBank.Append(tipText.ToLower().Substring(0, firstChunkLength));
+                    cipherBank = cipherBank.Append(space);
+                    tipBlockStart = firstChunkLength;
                 }
-                openBase = cipherCounter;
-                if (cipherCounter < ((tipText.Length - cipherCounter) / dimensions) * dimensions)
+                tipIndex = tipBlockStart;
+                if (tipBlockStart < ((tipText.Length - tipBlockStart) / period) * period)
                 {
                     do
                     {
-                        cipherBank = cipherBank.Append(tipText.ToLower().Substring(openBase, dimensions));
-                        cipherBank = cipherBank.Append(stringSpaces);
-                        openBase = dimensions + openBase;
-                    } while (openBase < (((tipText.Length - cipherCounter) / dimensions) * dimensions));
+                        cipherBank = cipherBank.Append(tipText.ToLower().Substring(tipIndex, period));
+                        cipherBank = cipherBank.Append(space);
+                        tipIndex = period + tipIndex;
+                    } while (tipIndex < (((tipText.Length - tipBlockStart) / period) * period));
                 }
-                if (openBase < tipText.Length)
+                if (tipIndex < tipText.Length)
                 {
-                    cipherBank = cipherBank.Append(tipText.ToLower().Substring(openBase));
+                    cipherBank = cipherBank.Append(tipText.ToLower().Substring(tipIndex));
                 }
 
                 // Send to output
