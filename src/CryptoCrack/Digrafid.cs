@@ -65,7 +65,7 @@ namespace CryptoCrack
 
 		public unsafe void solveDigrafid(string originalCipher, int period, int tipLocation, string userKeyword, int parentLeft, int parentTop)
 		{
-			int hKeyPosn = default, vKeyPosn = default;
+			int horizontalKeyCount = default, verticalKeyCount = default;
 
 			//Split user entered keyword. Allow for primary delimiters and additional delimiters.
 			string[] usrKeysArray;
@@ -112,9 +112,9 @@ namespace CryptoCrack
 				setLastUsedShowTable(false);
 				initialiseTable();
 				createKeyedAlphabets(usrKeysArray);
-				hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
-				vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
-				testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
+				horizontalKeyCount = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
+				verticalKeyCount = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
+				testPossibleKeywords(horizontalKeyCount, verticalKeyCount, usrKeysArray[1]);
 			} else if ((Module1.agor() == false)) {
 				//No dictionary words. Proceed with brute force attack like Bifid.
 				bruteForce(cipherPtr, period);
@@ -131,26 +131,25 @@ namespace CryptoCrack
 					getSameRows();
 					if ((Module1.agop())) {
 						Module1.agoe("Searching for horizontal keys");
-						hKeyPosn = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
+						horizontalKeyCount = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 					}
 					if ((Module1.agop())) {
 						Module1.agoe("Searching for vertical keys");
-						vKeyPosn = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
+						verticalKeyCount = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 					}
 				}
 
 				//Finished dictionary search. Test possible square key combinations.
 				if ((Module1.agop())) {
 					Module1.agoe("Searching for best matches");
-					testPossibleKeywords(hKeyPosn, vKeyPosn, usrKeysArray[1]);
+					testPossibleKeywords(horizontalKeyCount, verticalKeyCount, usrKeysArray[1]);
 				}
 			}
 
 			Module1.agoi();
 
 			//Free allocated memory.
-			System.IntPtr cipherIntPtr2 = new System.IntPtr(cipherPtr);
-			System.Runtime.InteropServices.Marshal.FreeHGlobal(cipherIntPtr2);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(new System.IntPtr(cipherPtr));
 			Module1.amfn(plainPtr);
 
 			// The table is shown only when the option is on, after cleanup has been done.
@@ -166,8 +165,6 @@ namespace CryptoCrack
 		/// <remarks></remarks>
 		public void initialiseSetup(string cipher)
 		{
-			bool flag = true;
-
 			cipherText = string.Copy(cipher);
 			cipherLength = cipherText.Length;
 			isFirstAccess = true;
@@ -184,7 +181,7 @@ namespace CryptoCrack
 				}
 			}
 
-			if ((getLastUsedShowTable() == flag)) {
+			if ((getLastUsedShowTable())) {
 				chkShowTable.Checked = true;
 			} else {
 				chkShowTable.Checked = false;
@@ -378,8 +375,8 @@ namespace CryptoCrack
 
 		private void createKeyedAlphabets(Array userKeywords)
 		{
-			int i = 0;
-			int k = 0;
+			int alphabetIndex = 0;
+			int wordCount = 0;
 			bool dictionaryLoaded = false;
 			string keyword;
 
@@ -390,16 +387,16 @@ namespace CryptoCrack
 			int arraySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
 
 			int userKeyCount = 0;
-			int i1 = 0;
+			int keywordIndex = 0;
 			// Two given keywords need exactly four alphabets: two variants for each. Otherwise
 			// room is made for every dictionary word, plus any given keyword, times two variants.
 			if ((0 <= userKeywords.GetUpperBound(0))) {
 				do {
-					if ((userKeywords.GetValue(i1).ToString().Length > 0)) {
+					if ((userKeywords.GetValue(keywordIndex).ToString().Length > 0)) {
 						userKeyCount += 1;
 					}
-					i1 += 1;
-				} while (i1 <= userKeywords.GetUpperBound(0));
+					keywordIndex += 1;
+				} while (keywordIndex <= userKeywords.GetUpperBound(0));
 				if (userKeyCount == 2) {
 					keyedAlphabets = Array.CreateInstance(typeof(string), 2, 4);
 				} else {
@@ -415,36 +412,36 @@ namespace CryptoCrack
 				if ((keyword.Length > 0)) {
 					keyword = Module1.agpt(keyword);
 					//Create keyed alphabet.
-					string keyedAlp = getKeyedAlphabet(keyword, alphabet);
+					string keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
 
 					//Add keyword and keyed alphabet to array.
-					keyedAlphabets.SetValue(keyword, 0, i);
-					keyedAlphabets.SetValue(keyedAlp + "#", 1, i);
-					i += 1;
+					keyedAlphabets.SetValue(keyword, 0, alphabetIndex);
+					keyedAlphabets.SetValue(keyedAlphabet + "#", 1, alphabetIndex);
+					alphabetIndex += 1;
 
 					//Create '#' version of above for row bias.
-					keyedAlp = getKeyedAlphabet(keyword + "#", alphabet);
+					keyedAlphabet = getKeyedAlphabet(keyword + "#", alphabet);
 
 					//Add keyword and keyed alphabet to array.
-					keyedAlphabets.SetValue(keyword, 0, i);
-					keyedAlphabets.SetValue(keyedAlp, 1, i);
-					i += 1;
+					keyedAlphabets.SetValue(keyword, 0, alphabetIndex);
+					keyedAlphabets.SetValue(keyedAlphabet, 1, alphabetIndex);
+					alphabetIndex += 1;
 				} else {
 					//Load words from file only for unknown key search.
 					if (!dictionaryLoaded) {
 						Module1.agob(arraySize);
 						string dictPath = Options.getDefaultDictionaryPath();
-						string selCat = Module1.agnm();
+						string language = Module1.agnm();
 
 						// For each key length in the configured range, both the "Patt" and
 						// "NonPat" files are read when present.
-						for (int ii = minKeyLength; ii <= maxKeyLength; ii++) {
+						for (int keyLength = minKeyLength; keyLength <= maxKeyLength; keyLength++) {
 							for (int jj = 0; jj <= 1; jj++) {
 								string pathName;
 								if (jj == 1) {
-									pathName = dictPath + @"\" + selCat + @"\Patt" + Convert.ToString(ii) + ".txt";
+									pathName = dictPath + @"\" + language + @"\Patt" + Convert.ToString(keyLength) + ".txt";
 								} else {
-									pathName = dictPath + @"\" + selCat + @"\NonPat" + Convert.ToString(ii) + ".txt";
+									pathName = dictPath + @"\" + language + @"\NonPat" + Convert.ToString(keyLength) + ".txt";
 								}
 								Module1.agoe(pathName);
 								if ((File.Exists(pathName))) {
@@ -454,26 +451,26 @@ namespace CryptoCrack
 											keyword = lines[j];
 											//Filter keyword.
 											keyword = Module1.agpt(keyword);
-											string keyedAlp = getKeyedAlphabet(keyword, alphabet);
+											string keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
 
 											//Add keyword and keyed alphabet to array.
-											keyedAlphabets.SetValue(keyword, 0, i);
-											keyedAlphabets.SetValue(keyedAlp + "#", 1, i);
-											i += 1;
+											keyedAlphabets.SetValue(keyword, 0, alphabetIndex);
+											keyedAlphabets.SetValue(keyedAlphabet + "#", 1, alphabetIndex);
+											alphabetIndex += 1;
 
 											//Create '#' version of above for row bias.
-											keyedAlp = getKeyedAlphabet(keyword + "#", alphabet);
+											keyedAlphabet = getKeyedAlphabet(keyword + "#", alphabet);
 
 											//Add keyword and keyed alphabet to array.
-											keyedAlphabets.SetValue(keyword, 0, i);
-											keyedAlphabets.SetValue(keyedAlp, 1, i);
-											i += 1;
+											keyedAlphabets.SetValue(keyword, 0, alphabetIndex);
+											keyedAlphabets.SetValue(keyedAlphabet, 1, alphabetIndex);
+											alphabetIndex += 1;
 
-											k += 1;
+											wordCount += 1;
 
 											// Reports progress every 800 words.
-											if ((k - k / 800 * 800 == 0)) {
-												Module1.agnf(k);
+											if ((wordCount - wordCount / 800 * 800 == 0)) {
+												Module1.agnf(wordCount);
 												Application.DoEvents();
 											}
 										}
@@ -487,7 +484,7 @@ namespace CryptoCrack
 				}
 			}
 			Module1.agoe("");
-			Module1.agnf(k);
+			Module1.agnf(wordCount);
 			Application.DoEvents();
 		}
 
@@ -508,13 +505,13 @@ namespace CryptoCrack
 			}
 
 			//Get same rows.
-			int sameCount = 0;
-			int sameCount1 = 0;
+			int horzSetCount = 0;
+			int vertSetCount = 0;
 			for (int i = 0; i < nextTableRow; i++) {
-				int g1Ctr = 0;
-				int g2Ctr = 0;
-				string g1Tmp = "";
-				string g2Tmp = "";
+				int horzSetIndex = 0;
+				int vertSetIndex = 0;
+				string horzLetters = "";
+				string vertLetters = "";
 				if ((table.GetValue(1, i).ToString().Length > 0)) {
 					//Create temporary 1st and 2nd group string containing all letters in same columns in table.
 					int ctr = 0;
@@ -522,97 +519,97 @@ namespace CryptoCrack
 						do {
 							// Middle cells are pairs. The first letter goes to the horizontal set
 							// and the second to the vertical set, without duplicates.
-							if (g1Tmp.IndexOf(table.GetValue(1, i).ToString().Substring(ctr, 1)) == -1) {
-								g1Tmp += table.GetValue(1, i).ToString().Substring(ctr, 1);
+							if (horzLetters.IndexOf(table.GetValue(1, i).ToString().Substring(ctr, 1)) == -1) {
+								horzLetters += table.GetValue(1, i).ToString().Substring(ctr, 1);
 							}
-							if (g2Tmp.IndexOf(table.GetValue(1, i).ToString().Substring(ctr + 1, 1)) == -1) {
-								g2Tmp += table.GetValue(1, i).ToString().Substring(ctr + 1, 1);
+							if (vertLetters.IndexOf(table.GetValue(1, i).ToString().Substring(ctr + 1, 1)) == -1) {
+								vertLetters += table.GetValue(1, i).ToString().Substring(ctr + 1, 1);
 							}
 							ctr += 2;
 						} while (ctr < table.GetValue(1, i).ToString().Length);
 					}
 
 					//Populate same rows array.
-					if (g1Tmp.Length > 1) {
-						g1Ctr = -1;
+					if (horzLetters.Length > 1) {
+						horzSetIndex = -1;
 						// If any letter already appears in a stored same-row set, the new letters
 						// join that set. Otherwise a new set is started.
-						if ((0 < sameCount)) {
+						if ((0 < horzSetCount)) {
 							int j1 = 0;
 							do {
 								int jj1 = 0;
-								if ((0 < g1Tmp.Length)) {
+								if ((0 < horzLetters.Length)) {
 									do {
-										if (sameRows.GetValue(0, j1).ToString().IndexOf(g1Tmp.Substring(jj1, 1)) > -1) {
-											g1Ctr = j1;
+										if (sameRows.GetValue(0, j1).ToString().IndexOf(horzLetters.Substring(jj1, 1)) > -1) {
+											horzSetIndex = j1;
 											break;
 										}
 										jj1 += 1;
-									} while (jj1 < g1Tmp.Length);
+									} while (jj1 < horzLetters.Length);
 								}
-								if ((g1Ctr > -1))
+								if ((horzSetIndex > -1))
 									break;
 								j1 += 1;
-							} while (j1 < sameCount);
+							} while (j1 < horzSetCount);
 						}
 					}
 
-					if (g2Tmp.Length > 1) {
-						g2Ctr = -1;
-						if ((0 < sameCount1)) {
+					if (vertLetters.Length > 1) {
+						vertSetIndex = -1;
+						if ((0 < vertSetCount)) {
 							int k = 0;
 							do {
 								int jj2 = 0;
-								if ((0 < g2Tmp.Length)) {
+								if ((0 < vertLetters.Length)) {
 									do {
-										if (sameRows.GetValue(1, k).ToString().IndexOf(g2Tmp.Substring(jj2, 1)) > -1) {
-											g2Ctr = k;
+										if (sameRows.GetValue(1, k).ToString().IndexOf(vertLetters.Substring(jj2, 1)) > -1) {
+											vertSetIndex = k;
 											break;
 										}
 										jj2 += 1;
-									} while (jj2 < g2Tmp.Length);
+									} while (jj2 < vertLetters.Length);
 								}
-								if ((g2Ctr > -1))
+								if ((vertSetIndex > -1))
 									break;
 								k += 1;
 
-							} while (k < sameCount1);
+							} while (k < vertSetCount);
 						}
 					}
 				}
 
-				if (g1Tmp.Length > 1) {
-					if ((g1Ctr == -1)) {
-						sameRows.SetValue(g1Tmp, 0, sameCount);
-						sameCount += 1;
+				if (horzLetters.Length > 1) {
+					if ((horzSetIndex == -1)) {
+						sameRows.SetValue(horzLetters, 0, horzSetCount);
+						horzSetCount += 1;
 					} else {
 						//Add letter to existing row.
 						int x = 0;
-						if ((0 < g1Tmp.Length)) {
+						if ((0 < horzLetters.Length)) {
 							do {
-								if (sameRows.GetValue(0, g1Ctr).ToString().IndexOf(g1Tmp.Substring(x, 1)) == -1) {
-									sameRows.SetValue(sameRows.GetValue(0, g1Ctr).ToString() + g1Tmp.Substring(x, 1), 0, g1Ctr);
+								if (sameRows.GetValue(0, horzSetIndex).ToString().IndexOf(horzLetters.Substring(x, 1)) == -1) {
+									sameRows.SetValue(sameRows.GetValue(0, horzSetIndex).ToString() + horzLetters.Substring(x, 1), 0, horzSetIndex);
 								}
 								x += 1;
-							} while (x < g1Tmp.Length);
+							} while (x < horzLetters.Length);
 						}
 					}
 				}
 
-				if (g2Tmp.Length > 1) {
-					if ((g2Ctr == -1)) {
-						sameRows.SetValue(g2Tmp, 1, sameCount1);
-						sameCount1 += 1;
+				if (vertLetters.Length > 1) {
+					if ((vertSetIndex == -1)) {
+						sameRows.SetValue(vertLetters, 1, vertSetCount);
+						vertSetCount += 1;
 					} else {
 						//Add letter to existing row.
 						int t = 0;
-						if ((0 < g2Tmp.Length)) {
+						if ((0 < vertLetters.Length)) {
 							do {
-								if (sameRows.GetValue(1, g2Ctr).ToString().IndexOf(g2Tmp.Substring(t, 1)) == -1) {
-									sameRows.SetValue(sameRows.GetValue(1, g2Ctr).ToString() + g2Tmp.Substring(t, 1), 1, g2Ctr);
+								if (sameRows.GetValue(1, vertSetIndex).ToString().IndexOf(vertLetters.Substring(t, 1)) == -1) {
+									sameRows.SetValue(sameRows.GetValue(1, vertSetIndex).ToString() + vertLetters.Substring(t, 1), 1, vertSetIndex);
 								}
 								t += 1;
-							} while (t < g2Tmp.Length);
+							} while (t < vertLetters.Length);
 						}
 					}
 				}
@@ -620,8 +617,8 @@ namespace CryptoCrack
 
 			// A set added early may overlap with one found later, so a final pass merges
 			// overlapping sets per side.
-			compressSameRows(0, sameCount);
-			compressSameRows(1, sameCount1);
+			compressSameRows(0, horzSetCount);
+			compressSameRows(1, vertSetCount);
 		}
 
 		/// <summary>
@@ -646,8 +643,8 @@ namespace CryptoCrack
 					if ((cipherGroup.Length == 2)) {
 						//Determine if cipher is a '2*3' or '3*3' group.
 						divResult = horzSqr.IndexOf(cipherGroup.Substring(0, 1)) / gridSizeRow * 3;
-						int i1 = vertSqr.IndexOf(cipherGroup.Substring(1, 1).ToUpper()) / gridSizeRow;
-						cipherCharPosn.SetValue(i1 + divResult, j);
+						int vertRow = vertSqr.IndexOf(cipherGroup.Substring(1, 1).ToUpper()) / gridSizeRow;
+						cipherCharPosn.SetValue(vertRow + divResult, j);
 					} else {
 						//Determine if cipher is in upper/lower grid.
 						if (isHorizontalCell(j, i / 2)) {
@@ -688,7 +685,7 @@ namespace CryptoCrack
 			}
 
 			//Add end of text charater.
-			plainPtr[plainPtrPosn] = (sbyte)0x0;
+			plainPtr[plainPtrPosn] = 0x0;
 		}
 
 		/// <summary>
@@ -910,13 +907,13 @@ namespace CryptoCrack
 		private void showTable(int parentLeft, int parentTop, int tipLocation)
 		{
 			//Instantiate new form.
-			Form2 showTableHoriz = new Form2();
-			showTableHoriz.Size = new Size(400, 600);
-			showTableHoriz.Text = "Digrafid Table and Possible Keys";
-			showTableHoriz.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-			showTableHoriz.Left = parentLeft + 30;
-			showTableHoriz.Top = parentTop + 30;
-			showTableHoriz.Form2TextBox.Visible = true;
+			Form2 tableForm = new Form2();
+			tableForm.Size = new Size(400, 600);
+			tableForm.Text = "Digrafid Table and Possible Keys";
+			tableForm.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+			tableForm.Left = parentLeft + 30;
+			tableForm.Top = parentTop + 30;
+			tableForm.Form2TextBox.Visible = true;
 
 			//Get maximum length of various strings.
 			int maxStringLen = 12;
@@ -982,13 +979,13 @@ namespace CryptoCrack
 				sb = sb.AppendLine(" / 789");
 				for (int i = 0; i < 9; i++) {
 					sb = sb.Append(' ', 12);
-					int iCtr = i;
-					int jCtr = 3;
+					int vertPosn = i;
+					int cellsLeft = 3;
 					do {
-						sb = sb.Append(bestKeyVertical.Substring(iCtr, 1).ToLower());
-						iCtr += 9;
-						jCtr -= 1;
-					} while (jCtr > 0);
+						sb = sb.Append(bestKeyVertical.Substring(vertPosn, 1).ToLower());
+						vertPosn += 9;
+						cellsLeft -= 1;
+					} while (cellsLeft > 0);
 					sb = sb.Append(' ');
 					sb = sb.Append(System.Convert.ToString(i + 1));
 					sb = sb.AppendLine();
@@ -1062,9 +1059,9 @@ namespace CryptoCrack
 			}
 
 			//Show Form2.
-			showTableHoriz.Form2TextBox.Text = sb.ToString();
-			showTableHoriz.Show();
-			showTableHoriz.Form2TextBox.DeselectAll();
+			tableForm.Form2TextBox.Text = sb.ToString();
+			tableForm.Show();
+			tableForm.Form2TextBox.DeselectAll();
 		}
 
 		/// <summary>
@@ -1108,9 +1105,9 @@ namespace CryptoCrack
 			iState = 0;
 			// The final partial period gives each row half of the leftover letters. For example, a
 			// length of 50 with period 8 leaves 2, so each row gets 1 cell.
-			int iQuo = (cipherLength % period) / 2;
+			int partialCells = (cipherLength % period) / 2;
 			for (int row = 0; row <= 2; row++) {
-				for (int j = 0; j < iQuo; j++) {
+				for (int j = 0; j < partialCells; j++) {
 					if ((iState == 0)) {
 						cipherRows.SetValue(cipherRows.GetValue(row).ToString() + cipherText[cipherPosn] + " ", row);
 					} else if ((iState == 1)) {
@@ -1181,12 +1178,12 @@ namespace CryptoCrack
 				//Break up tip.
 				int tipCtr = tipCharPosn;
 				if ((tipCharPosn < tipText.Length)) {
-					int tMaxCtr = tipText.Length - 1;
+					int lastTipIndex = tipText.Length - 1;
 					do {
 						tipRows.SetValue(tipRows.GetValue(i, 0).ToString() + tipText[tipCharPosn] + " ", i, 0);
 						// Without a following letter, only the upper row gets a cell, so a
 						// trailing odd letter is not paired.
-						if (tipCtr < tMaxCtr) {
+						if (tipCtr < lastTipIndex) {
 							tipRows.SetValue(tipRows.GetValue(i, 1).ToString() + tipText[tipCharPosn] + char.ToLower(tipText[tipCharPosn + 1]), i, 1);
 							tipRows.SetValue(tipRows.GetValue(i, 2).ToString() + char.ToLower(tipText[tipCharPosn + 1]) + " ", i, 2);
 							tipCharPosn += 2;
@@ -1206,7 +1203,7 @@ namespace CryptoCrack
 			//Compress table.
 
 			int maxTableRow = nextTableRow;
-			string s;
+			string rowGroups;
 			for (int j = table.GetLowerBound(0); j <= table.GetUpperBound(0); j++) {
 				// The middle grid stores pairs, so shared groups are tested two characters at a
 				// time there.
@@ -1214,23 +1211,23 @@ namespace CryptoCrack
 
 				//Find if a row shares a letter group with a prior row.
 				for (int i = maxTableRow - 1; i >= 0; i += -1) {
-					s = table.GetValue(j, i).ToString();
-					if ((s.Length > 0)) {
-						for (int i0 = i - 1; i0 >= 0; i0 += -1) {
-							if (table.GetValue(j, i0).ToString().Length > 0) {
+					rowGroups = table.GetValue(j, i).ToString();
+					if ((rowGroups.Length > 0)) {
+						for (int priorRow = i - 1; priorRow >= 0; priorRow += -1) {
+							if (table.GetValue(j, priorRow).ToString().Length > 0) {
 								bool isShared = false;
-								for (int k = 0; k < s.Length; k += charBlkSize) {
-									if ((table.GetValue(j, i0).ToString().Contains(s.Substring(k, charBlkSize)))) {
+								for (int k = 0; k < rowGroups.Length; k += charBlkSize) {
+									if ((table.GetValue(j, priorRow).ToString().Contains(rowGroups.Substring(k, charBlkSize)))) {
 										isShared = true;
 										break;
 									}
 								}
 								if (isShared) {
-									combineRows(i, i0, maxTableRow);
+									combineRows(i, priorRow, maxTableRow);
 									maxTableRow -= 1;
-									// Setting i0 to 0 ends the inner scan after one merge for this
+									// Setting priorRow to 0 ends the inner scan after one merge for this
 									// row.
-									i0 = 0;
+									priorRow = 0;
 								}
 							}
 						}
@@ -1261,20 +1258,20 @@ namespace CryptoCrack
 					// group.
 					if (!(table.GetValue(i, target).ToString()).Contains(charGroup.Substring(j, k))) {
 						table.SetValue(table.GetValue(i, target).ToString() + charGroup.Substring(j, k), i, target);
-						int x = usedTableGroups.GetValue(i).ToString().IndexOf(charGroup.Substring(j, k));
+						int slot = usedTableGroups.GetValue(i).ToString().IndexOf(charGroup.Substring(j, k));
 						if ((i == 1)) {
-							x = x / 2;
+							slot = slot / 2;
 						}
 						// Points the tracker slot for the moved group at the target row.
-						usedTableGroupRows.SetValue(target, i, x);
+						usedTableGroupRows.SetValue(target, i, slot);
 					}
 				}
 			}
 
 			//Copy bottom row to source.
-			for (int tctr = 0; tctr <= table.GetUpperBound(0); tctr++) {
-				table.SetValue(table.GetValue(tctr, nextTableRow - 1).ToString(), tctr, source);
-				table.SetValue("", tctr, nextTableRow - 1);
+			for (int tableColumn = 0; tableColumn <= table.GetUpperBound(0); tableColumn++) {
+				table.SetValue(table.GetValue(tableColumn, nextTableRow - 1).ToString(), tableColumn, source);
+				table.SetValue("", tableColumn, nextTableRow - 1);
 			}
 
 			//Parse through existing keys replacing bottom row numbers with current row #.
@@ -1311,30 +1308,30 @@ namespace CryptoCrack
 		{
 
 			//Compress 'sameRow' attribute.
-			int maxResultingRow1 = maxRow;
-			string s1;
-			for (int j1 = maxRow - 1; j1 >= 0; j1 += -1) {
-				s1 = sameRows.GetValue(column, j1).ToString();
-				if ((s1.Length > 0)) {
-					for (int j0 = j1 - 1; j0 >= 0; j0 += -1) {
+			int remainingRows = maxRow;
+			string letters;
+			for (int row = maxRow - 1; row >= 0; row += -1) {
+				letters = sameRows.GetValue(column, row).ToString();
+				if ((letters.Length > 0)) {
+					for (int priorRow = row - 1; priorRow >= 0; priorRow += -1) {
 						bool isShared = false;
-						for (int n = 0; n < s1.Length; ++n) {
-							if ((sameRows.GetValue(column, j0).ToString()).Contains(s1.Substring(n, 1))) {
+						for (int n = 0; n < letters.Length; ++n) {
+							if ((sameRows.GetValue(column, priorRow).ToString()).Contains(letters.Substring(n, 1))) {
 								isShared = true;
 								break;
 							}
 						}
 						if (isShared) {
 							//Add missing letters to the prior row.
-							for (int k = 0; k < s1.Length; k++) {
-								int tmpInt = sameRows.GetValue(column, j0).ToString().IndexOf(s1.Substring(k, 1));
+							for (int k = 0; k < letters.Length; k++) {
+								int tmpInt = sameRows.GetValue(column, priorRow).ToString().IndexOf(letters.Substring(k, 1));
 								if (tmpInt == -1) {
-									sameRows.SetValue(sameRows.GetValue(column, j0).ToString() + s1.Substring(k, 1), column, j0);
+									sameRows.SetValue(sameRows.GetValue(column, priorRow).ToString() + letters.Substring(k, 1), column, priorRow);
 								}
 							}
-							maxResultingRow1 -= 1;
-							sameRows.SetValue(sameRows.GetValue(column, maxResultingRow1).ToString(), column, j1);
-							sameRows.SetValue("", column, maxResultingRow1);
+							remainingRows -= 1;
+							sameRows.SetValue(sameRows.GetValue(column, remainingRows).ToString(), column, row);
+							sameRows.SetValue("", column, remainingRows);
 							// Only one merge per row per pass. Letters are copied into the earlier
 							// row before the slot is reused.
 							break;
@@ -1356,8 +1353,8 @@ namespace CryptoCrack
 		{
 			//Searches dictionary.
 
-			int j = 0;
-			int k = 0;
+			int storedCount = 0;
+			int testedCount = 0;
 			// Two alphabets are stored per word, so the progress size is the alphabet count, not
 			// the word count.
 			Module1.agob(keyedAlphabets.GetUpperBound(1));
@@ -1383,17 +1380,17 @@ namespace CryptoCrack
 				if ((square.GetUpperBound(1) > 0)) {
 					square.SetValue(givenKeyword, 0, 0);
 					square.SetValue(uKeyedAlphabet, 1, 0);
-					j = 1;
+					storedCount = 1;
 					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 
 				//Create normal version of the keyed alphabet.
 				sKeyedAlphabet = getKeyedAlphabet(givenKeyword + "#", "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
 				//Add keyword and keyed alphabet to array.
-				if ((j < square.GetUpperBound(1))) {
-					square.SetValue(givenKeyword, 0, j);
-					square.SetValue(sKeyedAlphabet, 1, j);
-					j += 1;
+				if ((storedCount < square.GetUpperBound(1))) {
+					square.SetValue(givenKeyword, 0, storedCount);
+					square.SetValue(sKeyedAlphabet, 1, storedCount);
+					storedCount += 1;
 					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 			} else {
@@ -1405,17 +1402,17 @@ namespace CryptoCrack
 						// A candidate is kept only if it agrees with both the same-row sets and
 						// the table. Once the array is full, later matches are counted but not
 						// stored.
-						if ((testKeyedAlphabet(sKeyedAlphabet, 9, column) && (j < square.GetUpperBound(1)))) {
-							square.SetValue(keyedAlphabets.GetValue(0, i), 0, j);
-							square.SetValue(sKeyedAlphabet, 1, j);
-							j += 1;
+						if ((testKeyedAlphabet(sKeyedAlphabet, 9, column) && (storedCount < square.GetUpperBound(1)))) {
+							square.SetValue(keyedAlphabets.GetValue(0, i), 0, storedCount);
+							square.SetValue(sKeyedAlphabet, 1, storedCount);
+							storedCount += 1;
 							Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
 						}
-						k += 1;
-						// Equivalent to k % 800 == 0. Progress is reported and the UI is pumped
+						testedCount += 1;
+						// Equivalent to testedCount % 800 == 0. Progress is reported and the UI is pumped
 						// every 800 alphabets.
-						if ((k - k / 800 * 800 == 0)) {
-							Module1.agnf(k);
+						if ((testedCount - testedCount / 800 * 800 == 0)) {
+							Module1.agnf(testedCount);
 							Application.DoEvents();
 						}
 					}
@@ -1423,10 +1420,10 @@ namespace CryptoCrack
 			}
 
 			Module1.agoe("");
-			Module1.agnf(k);
+			Module1.agnf(testedCount);
 			Application.DoEvents();
 			// Returns the number of stored keys, which is also the next free slot.
-			return j;
+			return storedCount;
 		}
 
 		/// <summary>
@@ -1439,16 +1436,16 @@ namespace CryptoCrack
 		{
 			// Counts entries up to the first null. The result is the last used index, and -1 when
 			// the array is empty.
-			int resName = 0;
+			int keyCount = 0;
 			//Calculates number of possible keys.
 			if (square.GetValue(0, 0) != null) {
 				do {
-					resName += 1;
-					if ((square.GetValue(0, resName) == null))
+					keyCount += 1;
+					if ((square.GetValue(0, keyCount) == null))
 						break;
-				} while (resName < square.GetUpperBound(1));
+				} while (keyCount < square.GetUpperBound(1));
 			}
-			return resName - 1;
+			return keyCount - 1;
 		}
 
 		/// <summary>
@@ -1462,18 +1459,18 @@ namespace CryptoCrack
 		private bool testKeyedAlphabet(string keyedAlphabet, int gridSizeRow, int side)
 		{
 			//Tests the key for collision.
-			bool resName = true;
+			bool fits = true;
 
 			//Check 'sameRows'.
-			for (int rowNo = 0; rowNo < sameRows.GetUpperBound(1) && resName; rowNo++) {
+			for (int rowNo = 0; rowNo < sameRows.GetUpperBound(1) && fits; rowNo++) {
 				if ((sameRows.GetValue(side, rowNo).ToString().Length > 1)) {
 					string tmpStr = sameRows.GetValue(side, rowNo).ToString();
 					// Division by the row size gives the row of a letter in the 9-wide square. All
 					// letters of a same-row set must share it.
-					int aPosnInit = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1).ToUpper())) / gridSizeRow;
+					int firstLine = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1).ToUpper())) / gridSizeRow;
 					for (int jj = 1; jj < tmpStr.Length; jj++) {
-						if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1).ToUpper())) / gridSizeRow) != aPosnInit) {
-							resName = false;
+						if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1).ToUpper())) / gridSizeRow) != firstLine) {
+							fits = false;
 							break;
 						}
 					}
@@ -1483,17 +1480,17 @@ namespace CryptoCrack
 			//Check 'table'.
 			if (0 < table.GetUpperBound(1)) {
 				int rowNo = 0;
-				while (resName) {
+				while (fits) {
 					// side * 2 picks table column 0 for the horizontal square or 2 for the
 					// vertical square. Those letters must share a column, hence the modulo.
 					if ((table.GetValue(side * 2, rowNo).ToString().Length > 1)) {
 						string tmpStr = table.GetValue(side * 2, rowNo).ToString();
 						// The table holds lowercase for the vertical grid, while the alphabets are
 						// uppercase.
-						int aPosnInit = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1).ToUpper())) % gridSizeRow;
+						int firstLine = (keyedAlphabet.IndexOf(tmpStr.Substring(0, 1).ToUpper())) % gridSizeRow;
 						for (int jj = 1; jj < tmpStr.Length; jj++) {
-							if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1).ToUpper())) % gridSizeRow) != aPosnInit) {
-								resName = false;
+							if (((keyedAlphabet.IndexOf(tmpStr.Substring(jj, 1).ToUpper())) % gridSizeRow) != firstLine) {
+								fits = false;
 								break;
 							}
 						}
@@ -1505,7 +1502,7 @@ namespace CryptoCrack
 				}
 			}
 
-			return resName;
+			return fits;
 		}
 
 		/// <summary>
@@ -1521,11 +1518,11 @@ namespace CryptoCrack
 
 			//Create no-space tip.
 			tipText = "";
-			string chkTip = txtTip.Text.ToUpper();
+			string upperTip = txtTip.Text.ToUpper();
 			// Only A–Z are kept, so spaces and punctuation in the tip are ignored.
-			for (int i = 0; i < chkTip.Length; i++) {
-				if ((chkTip[i] >= 65) && (chkTip[i] <= 90)) {
-					tipText += chkTip[i];
+			for (int i = 0; i < upperTip.Length; i++) {
+				if ((upperTip[i] >= 65) && (upperTip[i] <= 90)) {
+					tipText += upperTip[i];
 				}
 			}
 
@@ -1563,11 +1560,11 @@ namespace CryptoCrack
 			//Tests if tip location is possible, if squares are not going to collide later on.
 
 			int rowElementCount;
-			bool res = true;
-			string isTipLocationValidButNotAmongIndividualLettersReadFromTip = string.Copy((tipText));
+			bool isValid = true;
+			string tipLetters = string.Copy((tipText));
 
 			//Advance tip.
-			int cipherRowCount = (startCipherPosn % 2 != 0) ? 1 : 0;
+			int tipLayout = (startCipherPosn % 2 != 0) ? 1 : 0;
 
 			//Check if cipher letters do not contradict tip letters.
 			initialiseTable(); //Clears the 'table' var.
@@ -1578,21 +1575,21 @@ namespace CryptoCrack
 			rowElementCount = (startCipherPosn / 2) * 2;
 			// Walks cipher and tip cells side by side, two characters at a time, until the cipher
 			// offset passes the end of the tip. The tip string is only read here, never changed.
-			for (int tipElementCount = 0; rowElementCount < (isTipLocationValidButNotAmongIndividualLettersReadFromTip.Length + startCipherPosn); rowElementCount += 2, tipElementCount += 2) {
+			for (int tipElementCount = 0; rowElementCount < (tipLetters.Length + startCipherPosn); rowElementCount += 2, tipElementCount += 2) {
 
 				// Each step compares the three cipher rows (upper, split, lower) with the matching
 				// three tip rows.
-				for (int digrafidCounter = 0; digrafidCounter <= cipherRows.GetUpperBound(0); digrafidCounter++) { // Goes through the 3 sets
-					cipherGroup = cipherRows.GetValue(digrafidCounter).ToString().Substring(rowElementCount, 2);
+				for (int row = 0; row <= cipherRows.GetUpperBound(0); row++) { // Goes through the 3 sets
+					cipherGroup = cipherRows.GetValue(row).ToString().Substring(rowElementCount, 2);
 					// Stops one character short so the two-character Substring of the tip row
 					// stays in range.
-					if ((tipElementCount < (isTipLocationValidButNotAmongIndividualLettersReadFromTip.Length - 1))) {
-						tipGroup = tipRows.GetValue(cipherRowCount, digrafidCounter).ToString().Substring(tipElementCount, 2);
+					if ((tipElementCount < (tipLetters.Length - 1))) {
+						tipGroup = tipRows.GetValue(tipLayout, row).ToString().Substring(tipElementCount, 2);
 						// A blank tip cell is padding from the shifted layout and carries no
 						// letter. Identical cells add nothing to the table.
 						if ((tipGroup != "  " && string.Compare(cipherGroup, tipGroup) != 0)) {
 							//Add letters to table.
-							addLettersToTable(cipherGroup.Trim(), tipGroup.Trim(), isHorizontalCell(digrafidCounter, rowElementCount / 2));
+							addLettersToTable(cipherGroup.Trim(), tipGroup.Trim(), isHorizontalCell(row, rowElementCount / 2));
 						}
 					}
 				}
@@ -1603,11 +1600,11 @@ namespace CryptoCrack
 
 			//Mark as false to not add tip location if square will not fit later.
 			if (isTablePossible()) {
-				res = true;
+				isValid = true;
 			} else {
-				res = false;
+				isValid = false;
 			}
-			return res;
+			return isValid;
 		}
 
 		/// <summary>
@@ -1620,16 +1617,16 @@ namespace CryptoCrack
 			//Checks if table is compliant with 5*3 digrafid, by checking all rows for at least three columns.
 
 			//Result.
-			bool res = true;
+			bool isPossible = true;
 			// Each outer-grid row represents one line of a square, which holds at most three
 			// letters. Any row with more than three letters rules the location out.
 			for (int ctr = nextTableRow - 1; ctr >= 0; ctr += -1) {
 				if ((table.GetValue(table.GetLowerBound(0), ctr).ToString().Length > 3 || table.GetValue(table.GetUpperBound(0), ctr).ToString().Length > 3)) {
-					res = false;
+					isPossible = false;
 					break;
 				}
 			}
-			return res;
+			return isPossible;
 		}
 
 		/// <summary>
@@ -1897,13 +1894,13 @@ namespace CryptoCrack
 				int tipPosn = 0;
 				// Indents the tip line so the tip sits under its cipher letters. The first chunk
 				// is shortened to finish the current block.
-				int blkLen = selectedTipPosn % period;
-				if ((blkLen != 0)) {
-					sb = sb.Append(System.Convert.ToChar(spaceChr), blkLen);
-					int iCtr = Math.Min(period - blkLen, tipText.Length);
-					sb = sb.Append(tipText.ToLower().Substring(0, iCtr));
+				int blockOffset = selectedTipPosn % period;
+				if ((blockOffset != 0)) {
+					sb = sb.Append(System.Convert.ToChar(spaceChr), blockOffset);
+					int firstChunkLength = Math.Min(period - blockOffset, tipText.Length);
+					sb = sb.Append(tipText.ToLower().Substring(0, firstChunkLength));
 					sb = sb.Append(spaceChr);
-					tipPosn = iCtr;
+					tipPosn = firstChunkLength;
 				}
 
 				for (i = tipPosn; i < ((tipText.Length - tipPosn) / period) * period; i += period) {
