@@ -52,12 +52,12 @@ namespace CryptoCrack
 		public static void  keyWordSearch(string searchRowText, string searchColText, int gridType)
 		{
 			int i;
-			IEnumerator lineEnumerator;
-			char[] lineDelim;
-			int rowNum;
-			IEnumerator lineEnumerator1;
-			char[] lineDelim1;
-			string line;
+			IEnumerator rowGroupEnumerator;
+			char[] rowDelimiters;
+			int slot;
+			IEnumerator colGroupEnumerator;
+			char[] colDelimiters;
+			string colGroup;
 			// The groups are looked up in upper-case grids, and the 5x5 grid holds the missing
 			// letter's partner in its place.
 			searchRowText = searchRowText.ToUpper();
@@ -75,19 +75,19 @@ namespace CryptoCrack
 			}
 			if (searchRowText.Length > 0)
 			{
-				lineDelim = new char[]{' ', ','};
-				lineEnumerator = searchRowText.Split(lineDelim).GetEnumerator();
-				rowNum = 0;
-				while (lineEnumerator.MoveNext())
+				rowDelimiters = new char[]{' ', ','};
+				rowGroupEnumerator = searchRowText.Split(rowDelimiters).GetEnumerator();
+				slot = 0;
+				while (rowGroupEnumerator.MoveNext())
 				{
-					string line1 = (string) lineEnumerator.Current;
-					if (!line1.Trim().Equals(""))
+					string rowGroup = (string) rowGroupEnumerator.Current;
+					if (!rowGroup.Trim().Equals(""))
 					{
 						
 						// The store holds ten groups per direction; an eleventh non-empty group
 						// throws IndexOutOfRangeException.
-						alignedText.SetValue(line1, 0, rowNum);
-						rowNum++;
+						alignedText.SetValue(rowGroup, 0, slot);
+						slot++;
 					}
 				}
 			}
@@ -95,16 +95,16 @@ namespace CryptoCrack
 			if (searchColText.Length > 0)
 			{
 				
-				lineDelim1 = new char[]{' ', ','};
-				lineEnumerator1 = searchColText.Split(lineDelim1).GetEnumerator();
-				rowNum = 0;
-				while (lineEnumerator1.MoveNext())
+				colDelimiters = new char[]{' ', ','};
+				colGroupEnumerator = searchColText.Split(colDelimiters).GetEnumerator();
+				slot = 0;
+				while (colGroupEnumerator.MoveNext())
 				{
-					line = (string) lineEnumerator1.Current;
-					if (!line.Trim().Equals(""))
+					colGroup = (string) colGroupEnumerator.Current;
+					if (!colGroup.Trim().Equals(""))
 					{
-						alignedText.SetValue(line, 1, rowNum);
-						rowNum++;
+						alignedText.SetValue(colGroup, 1, slot);
+						slot++;
 					}
 				}
 			}
@@ -113,17 +113,17 @@ namespace CryptoCrack
 		public static void  searchDictionary(int gridType)
 		{
 			int gridSizeRow = 0;
-			string path = null;
-			int subFile;
-			int boardCount = 0;
+			string dictionaryPath = null;
+			int filePass;
+			int keywordCount = 0;
 			string line;
-			bool match1 = false;
-			int maxSizeTotal = 0;
+			bool isPatternFile = false;
+			int keyLength = 0;
 			int maxKeyLen;
-			string outTemp;
-			string outTemp3 = null;
+			string baseAlphabet;
+			string keyedAlphabet = null;
 			System.Text.StringBuilder outputText = new System.Text.StringBuilder();
-			int rowCount;
+			int routeCount;
 			int row;
 			int cellPos;
 			int mtrxPos;
@@ -131,24 +131,24 @@ namespace CryptoCrack
 			int minKeyLen;
 			string missingLetter;
 			string pairedLetter;
-			string[] fileName2 = new string[3];
-			string patternSubDir;
+			string[] alphabets = new string[3];
+			string language;
 			int keySquaresSize = 0;
 			System.Array matrix6Row = null;
 			System.Array workingMatrixRow = null;
-			System.Text.Encoding encUTF;
-			string path2;
-			encUTF = Encoding.Default;
+			System.Text.Encoding encoding;
+			string filePath;
+			encoding = Encoding.Default;
 			minKeyLen = Options.getDefaultMinDictKeyLen();
 			maxKeyLen = Options.getDefaultMaxDictKeyLen();
 			missingLetter = Options.getDefaultMissingGridLetter();
 			pairedLetter = Options.getDefaultPairedGridLetter();
 			Module1.agob(Module1.agow(minKeyLen, maxKeyLen, true, true));
-			rowCount = Module1.agno();
+			routeCount = Module1.agno();
 			outputText = new System.Text.StringBuilder();
-			fileName2 = new string[3];
-			workingMatrixRow = System.Array.CreateInstance(typeof(int), new int[]{rowCount, 25});
-			matrix6Row = System.Array.CreateInstance(typeof(int), new int[]{rowCount, 36});
+			alphabets = new string[3];
+			workingMatrixRow = System.Array.CreateInstance(typeof(int), new int[]{routeCount, 25});
+			matrix6Row = System.Array.CreateInstance(typeof(int), new int[]{routeCount, 36});
 			if (gridType == 0)
 			{
 				//5x5
@@ -163,33 +163,33 @@ namespace CryptoCrack
 				keySquaresSize = 36;
 				matrix6Row = Module1.agox(36);
 			}
-			path = Options.getDefaultDictionaryPath();
-			patternSubDir = Module1.agnm();
-			fileName2[0] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Replace(missingLetter, "");
-			fileName2[1] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-			fileName2[2] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+			dictionaryPath = Options.getDefaultDictionaryPath();
+			language = Module1.agnm();
+			alphabets[0] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Replace(missingLetter, "");
+			alphabets[1] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+			alphabets[2] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
 			
 
 			keySquaresSearchResult = "";
-			for (maxSizeTotal = minKeyLen; maxSizeTotal <= maxKeyLen; maxSizeTotal++)
+			for (keyLength = minKeyLen; keyLength <= maxKeyLen; keyLength++)
 			{
-				for (subFile = 0; subFile < 2; subFile++)
+				for (filePass = 0; filePass < 2; filePass++)
 				{
-					// Each key length alternates between a NonPat file and a Patt file; match1
+					// Each key length alternates between a NonPat file and a Patt file; isPatternFile
 					// flips after every pass, starting with NonPat.
-					if (match1)
+					if (isPatternFile)
 					{
-						path2 = path + "\\" + patternSubDir + "\\" + "Patt" + System.Convert.ToString(maxSizeTotal) + ".txt";
+						filePath = dictionaryPath + "\\" + language + "\\" + "Patt" + System.Convert.ToString(keyLength) + ".txt";
 					}
 					else
 					{
-						path2 = path + "\\" + patternSubDir + "\\" + "NonPat" + System.Convert.ToString(maxSizeTotal) + ".txt";
+						filePath = dictionaryPath + "\\" + language + "\\" + "NonPat" + System.Convert.ToString(keyLength) + ".txt";
 					}
-					Module1.agoe(path2);
-					if (System.IO.File.Exists(path2)) {
-						using (System.IO.FileStream sr3 = System.IO.File.OpenRead(path2)) {
-							string[] all = System.IO.File.ReadAllLines(path2, encUTF);
+					Module1.agoe(filePath);
+					if (System.IO.File.Exists(filePath)) {
+						using (System.IO.FileStream sr3 = System.IO.File.OpenRead(filePath)) {
+							string[] all = System.IO.File.ReadAllLines(filePath, encoding);
 							foreach (string eachLine in all) {
 
 								line = eachLine;
@@ -238,48 +238,48 @@ namespace CryptoCrack
 											// otherwise the keyword would add a 26th cell.
 											line = line.Replace(missingLetter, pairedLetter);
 										}
-										outTemp3 = getKeyedAlphabet(line, (string) fileName2.GetValue(0));
+										keyedAlphabet = getKeyedAlphabet(line, (string) alphabets.GetValue(0));
 										break;
 									case 1:
 										//6x6
-										outTemp3 = getKeyedAlphabet6(line, (string) fileName2.GetValue(1));
+										keyedAlphabet = getKeyedAlphabet6(line, (string) alphabets.GetValue(1));
 										break;
 									case 2:
 										//9x3
-										outTemp3 = getKeyedAlphabet(line + "#", (string) fileName2.GetValue(2));
+										keyedAlphabet = getKeyedAlphabet(line + "#", (string) alphabets.GetValue(2));
 										gridSizeRow = 9;
-										if (testKeyedAlphabet(outTemp3, 9))
+										if (testKeyedAlphabet(keyedAlphabet, 9))
 										{
 											outputText = outputText.AppendLine(line);
-											for (mtrxPos = 0; mtrxPos < outTemp3.Length; mtrxPos += gridSizeRow)
+											for (mtrxPos = 0; mtrxPos < keyedAlphabet.Length; mtrxPos += gridSizeRow)
 											{
-												outputText = outputText.AppendLine(outTemp3.Substring(mtrxPos, gridSizeRow));
+												outputText = outputText.AppendLine(keyedAlphabet.Substring(mtrxPos, gridSizeRow));
 											}
 											outputText = outputText.AppendLine();
 											matchCount++;
 										}
-										outTemp3 = getKeyedAlphabet(line, (string) fileName2.GetValue(gridType)) + "#";
+										keyedAlphabet = getKeyedAlphabet(line, (string) alphabets.GetValue(gridType)) + "#";
 										break;
 								}
 
-								if (testKeyedAlphabet(outTemp3, gridSizeRow))
+								if (testKeyedAlphabet(keyedAlphabet, gridSizeRow))
 								{
 									outputText = outputText.AppendLine(line);
-									for (mtrxPos = 0; mtrxPos < outTemp3.Length; mtrxPos += gridSizeRow)
+									for (mtrxPos = 0; mtrxPos < keyedAlphabet.Length; mtrxPos += gridSizeRow)
 									{
-										outputText = outputText.AppendLine(outTemp3.Substring(mtrxPos, gridSizeRow));
+										outputText = outputText.AppendLine(keyedAlphabet.Substring(mtrxPos, gridSizeRow));
 									}
 									outputText = outputText.AppendLine();
 									matchCount++;
 								}
 								if (gridType < 2)
 								{
-									outTemp = outTemp3;
+									baseAlphabet = keyedAlphabet;
 									// The permuted layouts run only for 5x5 and 6x6; 9x3 tests its
 									// two fixed variants inside the switch instead.
-									for (row = 1; row < rowCount; row++)
+									for (row = 1; row < routeCount; row++)
 									{
-										outTemp3 = "";
+										keyedAlphabet = "";
 										if (gridType == 0)
 										{
 											for (cellPos = 0; cellPos < keySquaresSize; cellPos++)
@@ -289,35 +289,35 @@ namespace CryptoCrack
 												// that order so the same row and column test runs on
 												// each rearranged layout. Row 0 is skipped because
 												// the unpermuted grid was already tested above.
-												outTemp3 = outTemp3 + outTemp.Substring((int) workingMatrixRow.GetValue(row, cellPos), 1);
+												keyedAlphabet = keyedAlphabet + baseAlphabet.Substring((int) workingMatrixRow.GetValue(row, cellPos), 1);
 											}
 										}
 										else
 										{
 											for (cellPos = 0; cellPos < keySquaresSize; cellPos++)
 											{
-												outTemp3 = outTemp3 + outTemp.Substring((int) matrix6Row.GetValue(row, cellPos), 1);
+												keyedAlphabet = keyedAlphabet + baseAlphabet.Substring((int) matrix6Row.GetValue(row, cellPos), 1);
 											}
 										}
-										if (testKeyedAlphabet(outTemp3, gridSizeRow))
+										if (testKeyedAlphabet(keyedAlphabet, gridSizeRow))
 										{
 											outputText = outputText.AppendLine(line);
-											for (cellPos = 0; cellPos < outTemp3.Length; cellPos += gridSizeRow)
+											for (cellPos = 0; cellPos < keyedAlphabet.Length; cellPos += gridSizeRow)
 											{
-												outputText = outputText.AppendLine(outTemp3.Substring(cellPos, gridSizeRow));
+												outputText = outputText.AppendLine(keyedAlphabet.Substring(cellPos, gridSizeRow));
 											}
 											outputText = outputText.AppendLine();
 											matchCount++;
 										}
 									}
 								}
-								boardCount++;
+								keywordCount++;
 								// Every 200 keywords the count is reported and DoEvents lets the
 								// dialog repaint and take input, so a long search stays
 								// responsive; checking every keyword would slow the scan.
-								if ((boardCount - ((int) (((int) ((boardCount/200))) * 200))) == 0)
+								if ((keywordCount - ((keywordCount/200) * 200)) == 0)
 								{
-									Module1.agnf(boardCount);
+									Module1.agnf(keywordCount);
 									System.Windows.Forms.Application.DoEvents();
 								}
 								// The checks after each keyword, after each file and after each
@@ -336,7 +336,7 @@ namespace CryptoCrack
 						}
 					}
 
-					match1 = !match1;
+					isPatternFile = !isPatternFile;
 					if (!(Module1.agop()))
 					{
 						break;
@@ -352,7 +352,7 @@ namespace CryptoCrack
 			// Clearing the file name and posting the final count runs whether the search finished
 			// or was stopped.
 			Module1.agoe("");
-			Module1.agnf(boardCount);
+			Module1.agnf(keywordCount);
 			System.Windows.Forms.Application.DoEvents();
 			
 			outputText = outputText.AppendLine();
@@ -450,10 +450,10 @@ namespace CryptoCrack
 		{
 			int i;
 			int j;
-			string txtCell;
+			string group;
 			bool match;
-			int matrixPosFirstChar;
-			int matrixPosNextChar;
+			int firstLine;
+			int nextLine;
 			// A grid matches only when every row group lies in one row and every column group lies
 			// in one column; groups of one letter are ignored, and with no groups at all every
 			// grid matches.
@@ -463,17 +463,17 @@ namespace CryptoCrack
 			{
 				if (alignedText.GetValue(0, i) != "")
 				{
-					txtCell = (string) alignedText.GetValue(0, i);
-					if (txtCell.Length > 1)
+					group = (string) alignedText.GetValue(0, i);
+					if (group.Length > 1)
 					{
 						// Integer division of the letter's position by the row width gives its
 						// row: in a 5x5 grid position 12 is row 2. A letter missing from the grid
 						// gives IndexOf -1, which truncates to row 0.
-						matrixPosFirstChar = ((int) (System.Convert.ToDouble(keyedAlphabet.IndexOf(txtCell.Substring(0, 1))) / gridSizeRow));
-						for (j = 1; j < txtCell.Length; j++)
+						firstLine = ((int) (System.Convert.ToDouble(keyedAlphabet.IndexOf(group.Substring(0, 1))) / gridSizeRow));
+						for (j = 1; j < group.Length; j++)
 						{
-							matrixPosNextChar = ((int) ((System.Convert.ToDouble(keyedAlphabet.IndexOf(txtCell.Substring(j, 1))) / gridSizeRow)));
-							if (matrixPosNextChar != matrixPosFirstChar)
+							nextLine = ((int) ((System.Convert.ToDouble(keyedAlphabet.IndexOf(group.Substring(j, 1))) / gridSizeRow)));
+							if (nextLine != firstLine)
 							{
 								match = false;
 								break;
@@ -489,16 +489,16 @@ namespace CryptoCrack
 				{
 					if (alignedText.GetValue(1, i) != "")
 					{
-						txtCell = (string) alignedText.GetValue(1, i);
-						if (txtCell.Length > 1)
+						group = (string) alignedText.GetValue(1, i);
+						if (group.Length > 1)
 						{
 							// The remainder gives the column: position 12 in a 5x5 grid is column
 							// 2. A missing letter gives -1 % 5 = -1, which matches no real column.
-							matrixPosFirstChar = keyedAlphabet.IndexOf(txtCell.Substring(0, 1)) % gridSizeRow;
-							for (j = 1; j < txtCell.Length; j++)
+							firstLine = keyedAlphabet.IndexOf(group.Substring(0, 1)) % gridSizeRow;
+							for (j = 1; j < group.Length; j++)
 							{
-								matrixPosNextChar = keyedAlphabet.IndexOf(txtCell.Substring(j, 1)) % gridSizeRow;
-								if (matrixPosNextChar != matrixPosFirstChar)
+								nextLine = keyedAlphabet.IndexOf(group.Substring(j, 1)) % gridSizeRow;
+								if (nextLine != firstLine)
 								{
 									match = false;
 									break;
@@ -514,9 +514,9 @@ namespace CryptoCrack
 		//System.Windows.Forms.Form overrides dispose to clean up the component list.
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
 		protected override void  Dispose([MarshalAs(UnmanagedType.U1)]
-			bool A_0)
+			bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{
