@@ -194,14 +194,14 @@ namespace CryptoCrack
 
 		//*************** CALCULATE FREQUENCY ***************
 
-        private static unsafe void calculateFrequency(sbyte* sourceFile, Int16 flags)
+        private static unsafe void calculateFrequency(sbyte* sourceBuffer, Int16 flags)
 		{
 			// initialize first 5 chars
-			byte firstChar = (byte)sourceFile[0];
-			byte secondChar = (byte)sourceFile[1];
-			byte thirdChar = (byte)sourceFile[2];
-			byte fourthChar = (byte)sourceFile[3];
-			byte fifthChar = (byte)sourceFile[4];
+			byte firstChar = (byte)sourceBuffer[0];
+			byte secondChar = (byte)sourceBuffer[1];
+			byte thirdChar = (byte)sourceBuffer[2];
+			byte fourthChar = (byte)sourceBuffer[3];
+			byte fifthChar = (byte)sourceBuffer[4];
 
             // The first two letters are counted here because the loop counts singles from
             // thirdChar onward; with 'HELLO' the loop adds E? no, H and E here, then L, L, O
@@ -234,7 +234,7 @@ namespace CryptoCrack
 				fourthChar = fifthChar;
 				// Near the end the window fills with the terminator 0, and no byte past it is read;
 				// the n-grams that would reach past the end are not counted.
-				fifthChar = (fifthChar == 0) ? (byte)0 : (byte)sourceFile[pos];
+				fifthChar = (fifthChar == 0) ? (byte)0 : (byte)sourceBuffer[pos];
 
 				pos++;                                         // next char in source file
 
@@ -324,8 +324,8 @@ namespace CryptoCrack
 			int highestValue = 0;
 			for (int i1 = digraphFreq.GetLowerBound(0); i1 <= digraphFreq.GetUpperBound(0); i1++) {
 				for (int i2 = digraphFreq.GetLowerBound(1); i2 <= digraphFreq.GetUpperBound(1); i2++) {
-					int irec = (int)digraphFreq.GetValue(i1, i2);
-					highestValue = (irec > highestValue) ? irec : highestValue;
+					int count = (int)digraphFreq.GetValue(i1, i2);
+					highestValue = (count > highestValue) ? count : highestValue;
 				}
 			}
 
@@ -351,8 +351,8 @@ namespace CryptoCrack
 			for (int i1 = trigraphFreq.GetLowerBound(0); i1 <= trigraphFreq.GetUpperBound(0); i1++) {
 				for (int i2 = trigraphFreq.GetLowerBound(1); i2 <= trigraphFreq.GetUpperBound(1); i2++) {
 					for (int i3 = trigraphFreq.GetLowerBound(2); i3 <= trigraphFreq.GetUpperBound(2); i3++) {
-						Int32 ival = (int)trigraphFreq.GetValue(i1, i2, i3);
-						highestValue = (ival > highestValue) ? ival : highestValue;
+						Int32 count = (int)trigraphFreq.GetValue(i1, i2, i3);
+						highestValue = (count > highestValue) ? count : highestValue;
 					}
 				}
 			}
@@ -377,22 +377,22 @@ namespace CryptoCrack
 		/// </summary>
 		private static void convertTetragraphs()
 		{
-            int[] level;
+            int[] indices;
 
 			for (int i1 = tetragraphFreq.GetLowerBound(0); i1 <= tetragraphFreq.GetUpperBound(0); i1++) {
 				for (int i2 = tetragraphFreq.GetLowerBound(1); i2 <= tetragraphFreq.GetUpperBound(1); i2++) {
 					for (int i3 = tetragraphFreq.GetLowerBound(2); i3 <= tetragraphFreq.GetUpperBound(2); i3++) {
 						for (int i4 = tetragraphFreq.GetLowerBound(3); i4 <= tetragraphFreq.GetUpperBound(3); i4++) {
 							// get log 2 of result
-							double c1 = Math.Log(2);
-                            level = new int[4] { i1, i2, i3, i4};
+							double ln2 = Math.Log(2);
+                            indices = new int[4] { i1, i2, i3, i4};
                             // A count of 0 gives Log(0) = negative infinity, and converting that
                             // to int is not defined by a fixed value in C#, so empty cells take
                             // whatever the runtime produces.
-                            double alevel = Math.Log(((int)tetragraphFreq.GetValue(level)) * 1.3) / c1;
-                            var level2 = (short)(int)alevel;
-                            level = new int[4] {i1, i2, i3, i4};
-                            tetragraphResultFreq.SetValue(level2, level);
+                            double log2Value = Math.Log(((int)tetragraphFreq.GetValue(indices)) * 1.3) / ln2;
+                            var storedValue = (short)(int)log2Value;
+                            indices = new int[4] {i1, i2, i3, i4};
+                            tetragraphResultFreq.SetValue(storedValue, indices);
 						}
 					}
 				}
@@ -404,7 +404,7 @@ namespace CryptoCrack
 		/// </summary>
 		private static void convertPentagraphs()
 		{
-            int[] level;
+            int[] indices;
 
 			for (int i1 = pentagraphFreq.GetLowerBound(0); i1 <= pentagraphFreq.GetUpperBound(0); i1++) {
 				for (int i2 = pentagraphFreq.GetLowerBound(1); i2 <= pentagraphFreq.GetUpperBound(1); i2++) {
@@ -412,12 +412,12 @@ namespace CryptoCrack
 						for (int i4 = pentagraphFreq.GetLowerBound(3); i4 <= pentagraphFreq.GetUpperBound(3); i4++) {
 							for (int i5 = pentagraphFreq.GetLowerBound(4); i5 <= pentagraphFreq.GetUpperBound(4); i5++) {
 								// get log 2 of result
-								double c1 = Math.Log(2);
-                                level = new int[5] {i1, i2, i3, i4, i5 };
-                                double alevel = Math.Log(((int)pentagraphFreq.GetValue(level)) * 1.3) / c1;
-                                var level2 = (short)(int)alevel;
-                                level = new int[5] {i1, i2, i3, i4, i5};
-                                pentagraphResultFreq.SetValue(level2, level);
+								double ln2 = Math.Log(2);
+                                indices = new int[5] {i1, i2, i3, i4, i5 };
+                                double log2Value = Math.Log(((int)pentagraphFreq.GetValue(indices)) * 1.3) / ln2;
+                                var storedValue = (short)(int)log2Value;
+                                indices = new int[5] {i1, i2, i3, i4, i5};
+                                pentagraphResultFreq.SetValue(storedValue, indices);
 							}
 						}
 					}
@@ -485,25 +485,25 @@ namespace CryptoCrack
 				}
 			}
 
-            var ff = new FileStream(targetFile, FileMode.Create);
-            BinaryWriter tgFile = new BinaryWriter(ff);
+            var fileStream = new FileStream(targetFile, FileMode.Create);
+            BinaryWriter writer = new BinaryWriter(fileStream);
 			try {
 				// Counts are written row by row as little-endian Int32, first letter outer, so a
 				// reader must use the same 29 x 29 order.
 				for (int i1 = digraphFreq.GetLowerBound(0); i1 <= digraphFreq.GetUpperBound(0); i1++) {
 					for (int i2 = digraphFreq.GetLowerBound(1); i2 <= digraphFreq.GetUpperBound(1); i2++) {
-						tgFile.Write((Int32)digraphFreq.GetValue(i1, i2));
+						writer.Write((Int32)digraphFreq.GetValue(i1, i2));
 					}
 				}
 			}
 			catch (System.Exception) {
-				ff.Close();
-				tgFile.Close();
+				fileStream.Close();
+				writer.Close();
 				MessageBox.Show("Digraph data could not be saved", "Creating Digraph Data File", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return false;
 			}
-			ff.Close();
-			tgFile.Close();
+			fileStream.Close();
+			writer.Close();
 
 			return true;
 		}
@@ -527,25 +527,25 @@ namespace CryptoCrack
 				}
 			}
 
-			FileStream ff = new FileStream(targetFile, FileMode.Create);
-			BinaryWriter tgFile = new BinaryWriter(ff);
+			FileStream fileStream = new FileStream(targetFile, FileMode.Create);
+			BinaryWriter writer = new BinaryWriter(fileStream);
 			try {
 				for (int i1 = trigraphFreq.GetLowerBound(0); i1 <= trigraphFreq.GetUpperBound(0); i1++) {
 					for (int i2 = trigraphFreq.GetLowerBound(1); i2 <= trigraphFreq.GetUpperBound(1); i2++) {
 						for (int i3 = trigraphFreq.GetLowerBound(2); i3 <= trigraphFreq.GetUpperBound(2); i3++) {
-							tgFile.Write((Int32)trigraphFreq.GetValue(i1, i2, i3));
+							writer.Write((Int32)trigraphFreq.GetValue(i1, i2, i3));
 						}
 					}
 				}
 			}
 			catch (System.Exception) {
-				ff.Close();
-				tgFile.Close();
+				fileStream.Close();
+				writer.Close();
 				MessageBox.Show("Trigraph data could not be saved", "Creating Trigraph Data File", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return false;
 			}
-			ff.Close();
-			tgFile.Close();
+			fileStream.Close();
+			writer.Close();
 
 			return true;
 		}
@@ -569,31 +569,31 @@ namespace CryptoCrack
 				}
 			}
 
-			FileStream ff = new FileStream(targetFile, FileMode.Create);
-			BinaryWriter tgFile = new BinaryWriter(ff);
+			FileStream fileStream = new FileStream(targetFile, FileMode.Create);
+			BinaryWriter writer = new BinaryWriter(fileStream);
 			try {
-                int[] level;
+                int[] indices;
 				// Written as Int16 in index order i1 outermost; a reader must use this exact
 				// layout of 29^4 values.
 				for (int i1 = tetragraphResultFreq.GetLowerBound(0); i1 <= tetragraphResultFreq.GetUpperBound(0); i1++) {
 					for (int i2 = tetragraphResultFreq.GetLowerBound(1); i2 <= tetragraphResultFreq.GetUpperBound(1); i2++) {
 						for (int i3 = tetragraphResultFreq.GetLowerBound(2); i3 <= tetragraphResultFreq.GetUpperBound(2); i3++) {
 							for (int i4 = tetragraphResultFreq.GetLowerBound(3); i4 <= tetragraphResultFreq.GetUpperBound(3); i4++) {
-                                level = new int[4] {i1, i2, i3, i4};
-                                tgFile.Write((Int16)tetragraphResultFreq.GetValue(level));
+                                indices = new int[4] {i1, i2, i3, i4};
+                                writer.Write((Int16)tetragraphResultFreq.GetValue(indices));
 							}
 						}
 					}
 				}
 			}
 			catch (System.Exception) {
-				ff.Close();
-				tgFile.Close();
+				fileStream.Close();
+				writer.Close();
 				MessageBox.Show("Tetragraph data could not be saved", "Creating Tetragraph Data File", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return false;
 			}
-			ff.Close();
-			tgFile.Close();
+			fileStream.Close();
+			writer.Close();
 
 			return true;
 		}
@@ -617,18 +617,18 @@ namespace CryptoCrack
 				}
 			}
 
-			FileStream ff = new FileStream(targetFile, FileMode.Create);
-			BinaryWriter tgFile = new BinaryWriter(ff);
+			FileStream fileStream = new FileStream(targetFile, FileMode.Create);
+			BinaryWriter writer = new BinaryWriter(fileStream);
 			try {
-                int[] level;
+                int[] indices;
                 // Written as Int16, 29^5 values, i1 outermost.
                 for (int i1 = pentagraphResultFreq.GetLowerBound(0); i1 <= pentagraphResultFreq.GetUpperBound(0); i1++) {
 					for (int i2 = pentagraphResultFreq.GetLowerBound(1); i2 <= pentagraphResultFreq.GetUpperBound(1); i2++) {
 						for (int i3 = pentagraphResultFreq.GetLowerBound(2); i3 <= pentagraphResultFreq.GetUpperBound(2); i3++) {
 							for (int i4 = pentagraphResultFreq.GetLowerBound(3); i4 <= pentagraphResultFreq.GetUpperBound(3); i4++) {
 								for (int i5 = pentagraphResultFreq.GetLowerBound(4); i5 <= pentagraphResultFreq.GetUpperBound(4); i5++) {
-                                    level = new int[5] {i1, i2, i3, i4, i5};
-                                    tgFile.Write((Int16)pentagraphResultFreq.GetValue(level));
+                                    indices = new int[5] {i1, i2, i3, i4, i5};
+                                    writer.Write((Int16)pentagraphResultFreq.GetValue(indices));
 								}
 							}
 						}
@@ -636,13 +636,13 @@ namespace CryptoCrack
 				}
 			}
 			catch (System.Exception) {
-				ff.Close();
-				tgFile.Close();
+				fileStream.Close();
+				writer.Close();
 				MessageBox.Show("Pentagraph data could not be saved", "Creating Pentagraph Data File", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return false;
 			}
-			ff.Close();
-			tgFile.Close();
+			fileStream.Close();
+			writer.Close();
 
 			return true;
 		}
@@ -677,31 +677,31 @@ namespace CryptoCrack
 
 		private static void countQuadLetters(byte chr1, byte chr2, byte chr3, byte chr4)
 		{
-            int[] level;
+            int[] indices;
 
 			int letter = languageAlphabet.IndexOf((char)chr1);		// get index
             int letter2 = languageAlphabet.IndexOf((char)chr2);
 			int letter3 = languageAlphabet.IndexOf((char)chr3);
 			int letter4 = languageAlphabet.IndexOf((char)chr4);
-            level = new int[4] {letter, letter2, letter3, letter4};
-            var frequency = (int)tetragraphFreq.GetValue(level);
-            level = new int[4] {letter, letter2, letter3, letter4};
-            tetragraphFreq.SetValue(frequency + 1, level);
+            indices = new int[4] {letter, letter2, letter3, letter4};
+            var frequency = (int)tetragraphFreq.GetValue(indices);
+            indices = new int[4] {letter, letter2, letter3, letter4};
+            tetragraphFreq.SetValue(frequency + 1, indices);
 		}
 
 		private static void countFiveLetters(byte chr1, byte chr2, byte chr3, byte chr4, byte chr5)
 		{
-            int[] level;
+            int[] indices;
 
 			int letter = languageAlphabet.IndexOf((char)chr1);		// get index
 			int letter2 = languageAlphabet.IndexOf((char)chr2);
 			int letter3 = languageAlphabet.IndexOf((char)chr3);
 			int letter4 = languageAlphabet.IndexOf((char)chr4);
 			int letter5 = languageAlphabet.IndexOf((char)chr5);
-            level = new int[5] {letter, letter2, letter3, letter4, letter5};
-            var frequency = (int)pentagraphFreq.GetValue(level);
-            level = new int[5] {letter, letter2, letter3, letter4, letter5};
-            pentagraphFreq.SetValue(frequency + 1, level);
+            indices = new int[5] {letter, letter2, letter3, letter4, letter5};
+            var frequency = (int)pentagraphFreq.GetValue(indices);
+            indices = new int[5] {letter, letter2, letter3, letter4, letter5};
+            pentagraphFreq.SetValue(frequency + 1, indices);
 		}
 
 		private static void setProgressBarLimit(int maxFileLength)
@@ -1065,24 +1065,23 @@ namespace CryptoCrack
 		private void createFilesButton_Click(object sender, EventArgs e)
 		{
 
-			bool trueVal = true;
 			int options = 0;
 
 			String sourceFile = sourceFileTextBox.Text;
-			String targetFile = targetFolderTextBox.Text;
+			String targetFolder = targetFolderTextBox.Text;
 			// Appending the separator lets the save methods join folder and file name directly; an
 			// empty folder leaves only the separator.
-			targetFile += @"\";			// complete path of destination directory
+			targetFolder += @"\";			// complete path of destination directory
 
 			int selectedLanguage = languageDataFilesComboBox.SelectedIndex;
 
 			// calculate flags
-			options += (single.Checked == trueVal) ? 1 : 0;
-			if (Digraph.Checked == trueVal) {options += 2;}
-			if (Trigraph.Checked == trueVal) {options += 4;}
-			if (Tetragraph.Checked == trueVal) {options += 8;}
-			if (Pentagraph.Checked == trueVal) {options += 16;}
-			if (standardAlphabet.Checked == trueVal) {options += 32;}
+			options += (single.Checked) ? 1 : 0;
+			if (Digraph.Checked) {options += 2;}
+			if (Trigraph.Checked) {options += 4;}
+			if (Tetragraph.Checked) {options += 8;}
+			if (Pentagraph.Checked) {options += 16;}
+			if (standardAlphabet.Checked) {options += 32;}
 
 			// Only the source and target are checked, and they must exist; with no language chosen
 			// SelectedIndex is -1 and the plain 26 letters are used.
@@ -1090,15 +1089,14 @@ namespace CryptoCrack
 				// The work runs synchronously on the UI thread between these calls; buttons are
 				// disabled so the handlers cannot start a second run during DoEvents.
 				preCreateFiles();
-				createLanguageDataFiles(sourceFile, targetFile, selectedLanguage, (short)options);
+				createLanguageDataFiles(sourceFile, targetFolder, selectedLanguage, (short)options);
 				postCreateFiles();
 			}
 		}
 
 		private void timer1_Tick(object sender, EventArgs e)
 		{
-			bool trueVal = true;
-			if (progressBar1.Visible == trueVal) {
+			if (progressBar1.Visible) {
 				
 				// Maximum is set before Value so the value never exceeds the limit.
 				progressBar1.Maximum = getProgressBarLimit();
@@ -1131,9 +1129,9 @@ namespace CryptoCrack
 			isCreating = false;
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
