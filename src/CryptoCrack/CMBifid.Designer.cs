@@ -167,9 +167,9 @@ namespace CryptoCrack
 
             // Allocate memory for the plain text to be used.
             cipherPtr = originalCipherPtr;
-            plainBuffer = (sbyte*)(Module1.anpp((uint)(cipherLength + 1)));
+            plainBuffer = (sbyte*)(Module1.allocateMemory((uint)(cipherLength + 1)));
 
-            Module1.agoa();
+            Module1.beginSolve();
 
             // Set up the plain text properly
             plainPtr = plainBuffer;
@@ -190,30 +190,30 @@ namespace CryptoCrack
             }
             else if (isTipLocationValid(tipLocation))
             {
-                if (Module1.agop())
+                if (Module1.isSolverRunning())
                 {
-                    Module1.agoe("Searching for cipher text keys");
+                    Module1.setStatusText("Searching for cipher text keys");
                     possibleLeftKeyCount = searchDictionary(possibleKeysLeft, userKeys[0], 0);
                 }
 
-                if (Module1.agop())
+                if (Module1.isSolverRunning())
                 {
-                    Module1.agoe("Searching for plain text keys");
+                    Module1.setStatusText("Searching for plain text keys");
                     possibleRightKeyCount = searchDictionary(possibleKeysRight, userKeys[1], 1);
                 }
             }
 
-            if (Module1.agop())
+            if (Module1.isSolverRunning())
             {
-                Module1.agoe("Searching for best matches");
+                Module1.setStatusText("Searching for best matches");
                 testPossibleKeywords(possibleLeftKeyCount, possibleRightKeyCount, userKeys[1]);
             }
 
-            Module1.agoi();
+            Module1.endSolve();
 
             // Clean up any used memory.
             System.Runtime.InteropServices.Marshal.FreeHGlobal(new System.IntPtr(originalCipherPtr));
-            Module1.amfn(plainBuffer);
+            Module1.freeMemory(plainBuffer);
             #endregion
 
             #region Show CM Bifid Table
@@ -625,7 +625,7 @@ namespace CryptoCrack
             maxKeyLength = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            dictionarySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
+            dictionarySize = Module1.countDictionaryWords(minKeyLength, maxKeyLength, true, true);
 
             #endregion
 
@@ -671,12 +671,12 @@ namespace CryptoCrack
                 //Check for base keywords
                 if (testKeyword.Length > 0)
                 {
-                    int savedRouteCount = Module1.agno();
-                    Module1.agnn(48);
+                    int savedRouteCount = Module1.getRouteCount();
+                    Module1.setRouteCount(48);
                     Array gridAddition = Array.CreateInstance(typeof(System.Int32), 48, 25);
-                    Module1.agox(gridSizeRow * gridSizeRow);
+                    Module1.getRoutes(gridSizeRow * gridSizeRow);
                     altCount = defaultAlpha.Length;
-                    testKeyword = Module1.agpt(testKeyword);
+                    testKeyword = Module1.foldAccents(testKeyword);
 
                     if (testKeyword.Contains(missingLetter))
                         testKeyword = testKeyword.Replace(missingLetter, pairedLetter);
@@ -685,19 +685,19 @@ namespace CryptoCrack
                     keyedAlphabets.SetValue(testKeyword, 0, goodKeyCounter);
                     keyedAlphabets.SetValue(userKeyedAlphabet, 1, goodKeyCounter);
                     goodKeyCounter = goodKeyCounter + 1;
-                    Module1.agnn(savedRouteCount);
+                    Module1.setRouteCount(savedRouteCount);
                 }
                 else
                 {
                     if (!dictionaryLoaded)
                     { 
                         // Generate dictionary based words
-                        Module1.agob(dictionarySize);
-                        caseInt = Module1.agno();
+                        Module1.setProgressMaximum(dictionarySize);
+                        caseInt = Module1.getRouteCount();
                         Array gridMod = Array.CreateInstance(typeof(System.Int32), caseInt, 25);
-                        Module1.agox(gridSizeRow * gridSizeRow);
+                        Module1.getRoutes(gridSizeRow * gridSizeRow);
                         dictionaryPath = Options.getDefaultDictionaryPath();
-                        language = Module1.agnm();
+                        language = Module1.getKeywordLanguage();
                         altCount = defaultAlpha.Length;
                         caseInt = minKeyLength;
                         while (caseInt <= maxKeyLength)
@@ -717,7 +717,7 @@ namespace CryptoCrack
                                         Convert.ToString(caseInt) + ".txt";
                                 }
 
-                                Module1.agoe(filePath);
+                                Module1.setStatusText(filePath);
 
                                 if (File.Exists(filePath))
                                 {
@@ -729,7 +729,7 @@ namespace CryptoCrack
                                         while (dictIndex <= patternDictionary.GetUpperBound(0))
                                         {
                                             testKeyword = patternDictionary[dictIndex];
-                                            testKeyword = Module1.agpt(testKeyword);
+                                            testKeyword = Module1.foldAccents(testKeyword);
                                             if (testKeyword.Contains(missingLetter))
                                                 testKeyword = testKeyword.Replace(missingLetter, pairedLetter);
 
@@ -742,7 +742,7 @@ namespace CryptoCrack
                                             wordCount++;
                                             if ((wordCount - ((wordCount / 800) * 800)) == 0)
                                             {
-                                                Module1.agnf(wordCount);
+                                                Module1.setProgressValue(wordCount);
                                                 System.Windows.Forms.Application.DoEvents();
                                             }
 
@@ -764,9 +764,9 @@ namespace CryptoCrack
                 keyIndex += 1;
             }
 
-            Module1.agoe("");
+            Module1.setStatusText("");
 
-            Module1.agnf(wordCount);
+            Module1.setProgressValue(wordCount);
 
             System.Windows.Forms.Application.DoEvents();
             #endregion
@@ -846,17 +846,17 @@ namespace CryptoCrack
 
             lowerCase = Options.getDefaultLowerCasePlaintext();
             isSucceeded = false;
-            Module1.afmq(Module1.agnk());
-            Module1.agob(leftCount);
+            Module1.loadWordTrie(Module1.getPlaintextLanguage());
+            Module1.setProgressMaximum(leftCount);
 
             leftIndex = 0;
-            while (leftIndex < leftCount && Module1.agop())
+            while (leftIndex < leftCount && Module1.isSolverRunning())
             {
                 rightIndex = 0;
                 while (rightIndex < rightCount)
                 {
                     decrypt(possibleKeysLeft.GetValue(1, leftIndex).ToString(), possibleKeysRight.GetValue(1, rightIndex).ToString(), 5);
-                    score = Module1.afms(plainPtr);
+                    score = Module1.scorePlaintext(plainPtr);
                     if (score > bestScore)
                     {
                         bestScore = score;
@@ -871,7 +871,7 @@ namespace CryptoCrack
                 }
 
                 leftIndex += 1;
-                Module1.agnf(leftIndex);
+                Module1.setProgressValue(leftIndex);
                 System.Windows.Forms.Application.DoEvents();
             }
 
@@ -1545,8 +1545,8 @@ namespace CryptoCrack
             maxKeyLength = Options.getDefaultMaxDictKeyLen(); 
 
             // Generate the required length based on basis cipher square size.
-            Module1.agob(Module1.agow(minKeyLength, maxKeyLength, true, true));
-            savedRouteCount = Module1.agno();
+            Module1.setProgressMaximum(Module1.countDictionaryWords(minKeyLength, maxKeyLength, true, true));
+            savedRouteCount = Module1.getRouteCount();
 
                 #endregion
 
@@ -1556,11 +1556,11 @@ namespace CryptoCrack
                 if (givenKeyword.Length > 0)
                 {
                     routeCount = 48;
-                    Module1.agnn(48);
+                    Module1.setRouteCount(48);
                 }
                 else
                 {
-                    routeCount = Module1.agno();
+                    routeCount = Module1.getRouteCount();
                 }
                 Array gridAddition = Array.CreateInstance(typeof(System.Int32), routeCount, 25);
                 altCount = square.GetUpperBound(1) + 1;
@@ -1568,11 +1568,11 @@ namespace CryptoCrack
 
                 #endregion
 
-                routes = Module1.agox(5 * 5);
+                routes = Module1.getRoutes(5 * 5);
 
                 //Get dictionary path in the path
                 buildKeyWord = Options.getDefaultDictionaryPath(); //Use buildKeyWord temporarily
-                language = Module1.agnm();
+                language = Module1.getKeywordLanguage();
 
                 string squareName;
                
@@ -1584,14 +1584,14 @@ namespace CryptoCrack
                 // Process based upon whether base keyword was given.
                 if (givenKeyword.Length > 0)
                 {
-                    givenKeyword = Module1.agpt(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
+                    givenKeyword = Module1.foldAccents(givenKeyword).Replace(Options.getDefaultMissingGridLetter(), Options.getDefaultPairedGridLetter());
                     keyWord2 = getKeyedAlphabet(givenKeyword, "ABCDEFGHIKLMNOPQRSTUVWXYZ");
                     if ((0 < square.GetUpperBound(1)))
                     {
                         square.SetValue(givenKeyword, 0, 0);
                         square.SetValue(keyWord2, 1, 0);
                         possibleKeyCount = 1;    //The first entry holds the keyed alphabet itself
-                        Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+                        Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
                     }
 
                     // Perform transpositions to give all rotations of digrams.
@@ -1613,20 +1613,20 @@ namespace CryptoCrack
                                 square.SetValue(givenKeyword, 0, possibleKeyCount);
                                 square.SetValue(keyWord2, 1, possibleKeyCount);
                                 possibleKeyCount++;
-                               Module1.agoe("Possible keyword: " + givenKeyword);
+                               Module1.setStatusText("Possible keyword: " + givenKeyword);
                             }
                             route++;
                         } while (route < routeCount);
                     }
 
-                    Module1.agnn(savedRouteCount);
+                    Module1.setRouteCount(savedRouteCount);
                 }
                 else
                 {
                     // test the keyed alphabets built from the dictionary words
                     for (i = 0; i <= keyedAlphabets.GetUpperBound(1); i++)
                     {
-                        if (Module1.agop())
+                        if (Module1.isSolverRunning())
                         {
                             backupkeyWord = keyedAlphabets.GetValue(1, i).ToString();
                             if (testKeyedAlphabet(backupkeyWord, 5, side))
@@ -1636,7 +1636,7 @@ namespace CryptoCrack
                                     square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                     square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                     possibleKeyCount++;
-                                    Module1.agoe("Possible " + squareName + " keyword: " + 
+                                    Module1.setStatusText("Possible " + squareName + " keyword: " + 
                                     keyedAlphabets.GetValue(0, i).ToString());
                                 }
                             }
@@ -1661,7 +1661,7 @@ namespace CryptoCrack
                                             square.SetValue(keyedAlphabets.GetValue(0, i), 0, possibleKeyCount);
                                             square.SetValue(backupkeyWord, 1, possibleKeyCount);
                                             possibleKeyCount = possibleKeyCount + 1;
-                                            Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+                                            Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
                                         }
                                     }
                                     route = route + 1;
@@ -1672,17 +1672,17 @@ namespace CryptoCrack
                             testedCount = testedCount + 1;
                             if ((testedCount - ((testedCount / 100) * 100)) == 0)
                             {
-                                Module1.agnf(testedCount);
+                                Module1.setProgressValue(testedCount);
                                 System.Windows.Forms.Application.DoEvents(); //Code to display increments of testedCount.
                             }
                         }
                     }
                 }
 
-            Module1.agoe("");
+            Module1.setStatusText("");
 
             // Update the progress count.
-            Module1.agnf(testedCount);
+            Module1.setProgressValue(testedCount);
             System.Windows.Forms.Application.DoEvents();
 
             return possibleKeyCount;

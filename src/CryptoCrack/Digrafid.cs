@@ -103,8 +103,8 @@ namespace CryptoCrack
 			cipherLength = (int)(cipherChrPtr - cipherPtr);
 
 			//Allocate memory to plainPtr.
-			plainPtr = (sbyte*)Module1.anpp((uint)(cipherLength + 1));
-			Module1.agoa();
+			plainPtr = (sbyte*)Module1.allocateMemory((uint)(cipherLength + 1));
+			Module1.beginSolve();
 
 			//Perform preliminary procedures: get same rows/columns; get possible squares keys.
 			if ((usrKeysArray[0].Length > 0) && (usrKeysArray[1].Length > 0)) {
@@ -115,7 +115,7 @@ namespace CryptoCrack
 				horizontalKeyCount = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 				verticalKeyCount = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 				testPossibleKeywords(horizontalKeyCount, verticalKeyCount, usrKeysArray[1]);
-			} else if ((Module1.agor() == false)) {
+			} else if ((Module1.isDictionarySearch() == false)) {
 				//No dictionary words. Proceed with brute force attack like Bifid.
 				bruteForce(cipherPtr, period);
 			} else {
@@ -129,31 +129,31 @@ namespace CryptoCrack
 				// below depends on.
 				if (isTipLocationValid(tipLocation)) {
 					getSameRows();
-					if ((Module1.agop())) {
-						Module1.agoe("Searching for horizontal keys");
+					if ((Module1.isSolverRunning())) {
+						Module1.setStatusText("Searching for horizontal keys");
 						horizontalKeyCount = searchDictionary(possibleKeysHorz, usrKeysArray[0], 0);
 					}
-					if ((Module1.agop())) {
-						Module1.agoe("Searching for vertical keys");
+					if ((Module1.isSolverRunning())) {
+						Module1.setStatusText("Searching for vertical keys");
 						verticalKeyCount = searchDictionary(possibleKeysVert, usrKeysArray[1], 1);
 					}
 				}
 
 				//Finished dictionary search. Test possible square key combinations.
-				if ((Module1.agop())) {
-					Module1.agoe("Searching for best matches");
+				if ((Module1.isSolverRunning())) {
+					Module1.setStatusText("Searching for best matches");
 					testPossibleKeywords(horizontalKeyCount, verticalKeyCount, usrKeysArray[1]);
 				}
 			}
 
-			Module1.agoi();
+			Module1.endSolve();
 
 			//Free allocated memory.
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(new System.IntPtr(cipherPtr));
-			Module1.amfn(plainPtr);
+			Module1.freeMemory(plainPtr);
 
 			// The table is shown only when the option is on, after cleanup has been done.
-			if (getLastUsedShowTable() && Module1.agor()) {
+			if (getLastUsedShowTable() && Module1.isDictionarySearch()) {
 				showTable(parentLeft, parentTop, tipLocation);
 			}
 		}
@@ -384,7 +384,7 @@ namespace CryptoCrack
 			string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			int minKeyLength = Options.getDefaultMinDictKeyLen();
 			int maxKeyLength = Options.getDefaultMaxDictKeyLen();
-			int arraySize = Module1.agow(minKeyLength, maxKeyLength, true, true);
+			int arraySize = Module1.countDictionaryWords(minKeyLength, maxKeyLength, true, true);
 
 			int userKeyCount = 0;
 			int keywordIndex = 0;
@@ -410,7 +410,7 @@ namespace CryptoCrack
 				//Process user entered keywords first.
 				keyword = userKeywords.GetValue(t).ToString();
 				if ((keyword.Length > 0)) {
-					keyword = Module1.agpt(keyword);
+					keyword = Module1.foldAccents(keyword);
 					//Create keyed alphabet.
 					string keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
 
@@ -429,9 +429,9 @@ namespace CryptoCrack
 				} else {
 					//Load words from file only for unknown key search.
 					if (!dictionaryLoaded) {
-						Module1.agob(arraySize);
+						Module1.setProgressMaximum(arraySize);
 						string dictPath = Options.getDefaultDictionaryPath();
-						string language = Module1.agnm();
+						string language = Module1.getKeywordLanguage();
 
 						// For each key length in the configured range, both the "Patt" and
 						// "NonPat" files are read when present.
@@ -443,14 +443,14 @@ namespace CryptoCrack
 								} else {
 									pathName = dictPath + @"\" + language + @"\NonPat" + Convert.ToString(keyLength) + ".txt";
 								}
-								Module1.agoe(pathName);
+								Module1.setStatusText(pathName);
 								if ((File.Exists(pathName))) {
 									using (FileStream fs_use = File.OpenRead(pathName)) {
 										var lines = File.ReadAllLines(pathName, Encoding.Default);
 										for (int j = lines.GetLowerBound(0); j <= lines.GetUpperBound(0); j++) {
 											keyword = lines[j];
 											//Filter keyword.
-											keyword = Module1.agpt(keyword);
+											keyword = Module1.foldAccents(keyword);
 											string keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
 
 											//Add keyword and keyed alphabet to array.
@@ -470,7 +470,7 @@ namespace CryptoCrack
 
 											// Reports progress every 800 words.
 											if ((wordCount - wordCount / 800 * 800 == 0)) {
-												Module1.agnf(wordCount);
+												Module1.setProgressValue(wordCount);
 												Application.DoEvents();
 											}
 										}
@@ -483,8 +483,8 @@ namespace CryptoCrack
 					dictionaryLoaded = true;
 				}
 			}
-			Module1.agoe("");
-			Module1.agnf(wordCount);
+			Module1.setStatusText("");
+			Module1.setProgressValue(wordCount);
 			Application.DoEvents();
 		}
 
@@ -703,14 +703,14 @@ namespace CryptoCrack
 			string bestKeys = "";
 
 			isSucceeded = false;
-			Module1.afmq(Module1.agnk());
-			Module1.agob(horizontalCount * verticalCount);
-			for (int i = 0; i < horizontalCount && Module1.agop(); i++) {
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
+			Module1.setProgressMaximum(horizontalCount * verticalCount);
+			for (int i = 0; i < horizontalCount && Module1.isSolverRunning(); i++) {
 				for (int j = 0; j < verticalCount; j++) {
 					string horzSqr = possibleKeysHorz.GetValue(1, i).ToString();
 					string vertSqr = possibleKeysVert.GetValue(1, j).ToString();
 					decrypt(horzSqr, vertSqr, 9);
-					int score = Module1.afms(plainPtr);
+					int score = Module1.scorePlaintext(plainPtr);
 					if (score > bestScore) {
 						bestScore = score;
 						bestKeyHorizontal = horzSqr;
@@ -720,7 +720,7 @@ namespace CryptoCrack
 						isSucceeded = true;
 					}
 				}
-				Module1.agnf((i + 1) * verticalCount);
+				Module1.setProgressValue((i + 1) * verticalCount);
 				Application.DoEvents();
 			}
 
@@ -762,11 +762,11 @@ namespace CryptoCrack
 			bool[] bestHashAfter = null;
 			int lastBetterRound = 0;
 
-			Module1.agoe("Brute force search");
-			Module1.afmq(Module1.agnk());
+			Module1.setStatusText("Brute force search");
+			Module1.loadWordTrie(Module1.getPlaintextLanguage());
 			Module1.loadBruteForceDigraphs();
-			Module1.agob(maxRounds * steps);
-			for (int round = 0; round < maxRounds && Module1.agop(); round++) {
+			Module1.setProgressMaximum(maxRounds * steps);
+			for (int round = 0; round < maxRounds && Module1.isSolverRunning(); round++) {
 				bool readable = bestWords >= 3 * cipherLength;
 				if (readable && round - lastBetterRound > 4) {
 					break;
@@ -791,7 +791,7 @@ namespace CryptoCrack
 				double temperature = fromBest ? firstTemperature / 4 : firstTemperature;
 				double cooling = Math.Pow(0.02, 1.0 / steps);
 
-				for (int step = 0; step < steps && Module1.agop(); step++) {
+				for (int step = 0; step < steps && Module1.isSolverRunning(); step++) {
 					temperature *= cooling;
 					//Change one square.
 					int side = random.Next(2);
@@ -825,7 +825,7 @@ namespace CryptoCrack
 						hashAfterKeyword[side] = hashAfter;
 						if (score > bestScore) {
 							bestScore = score;
-							bestWords = Module1.afms(plainPtr);
+							bestWords = Module1.scorePlaintext(plainPtr);
 							bestKeywords = (string[])keywords.Clone();
 							bestHashAfter = (bool[])hashAfterKeyword.Clone();
 							lastBetterRound = round;
@@ -839,23 +839,23 @@ namespace CryptoCrack
 					}
 
 					if (((step + 1) % 800 == 0)) {
-						Module1.agnf(round * steps + step + 1);
+						Module1.setProgressValue(round * steps + step + 1);
 						Application.DoEvents();
 					}
 				}
 			}
 
 			//The best keys are polished.
-			if (isSucceeded && Module1.agop()) {
+			if (isSucceeded && Module1.isSolverRunning()) {
 				Func<string[], int> scoreKeys = keys => {
 					bestKeyHorizontal = keyedSquare(keys[0]);
 					bestKeyVertical = keyedSquare(keys[1]);
 					decryptCipher(cipher, period, bestKeyHorizontal, bestKeyVertical);
-					return Module1.afms(plainPtr);
+					return Module1.scorePlaintext(plainPtr);
 				};
 				string[] polished = Module1.polishKeywords(new string[] {bestKeywords[0] + (bestHashAfter[0] ? "#" : ""), bestKeywords[1] + (bestHashAfter[1] ? "#" : "")}, alphabet, maxKeyLength, true, scoreKeys);
 				scoreKeys(polished);
-				Module1.agnf(maxRounds * steps);
+				Module1.setProgressValue(maxRounds * steps);
 				Module1.publishSolution(new string(plainPtr), "Horizontal key: " + polished[0].TrimEnd('#') + " " + bestKeyHorizontal + "\r\nVertical key: " + polished[1].TrimEnd('#') + " " + bestKeyVertical);
 			}
 		}
@@ -1357,7 +1357,7 @@ namespace CryptoCrack
 			int testedCount = 0;
 			// Two alphabets are stored per word, so the progress size is the alphabet count, not
 			// the word count.
-			Module1.agob(keyedAlphabets.GetUpperBound(1));
+			Module1.setProgressMaximum(keyedAlphabets.GetUpperBound(1));
 			int maxSquareRow = square.GetUpperBound(1) + 1;
 			Array.Clear(square, 0, (square.GetUpperBound(0) + 1) * maxSquareRow);
 
@@ -1381,7 +1381,7 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, 0);
 					square.SetValue(uKeyedAlphabet, 1, 0);
 					storedCount = 1;
-					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 
 				//Create normal version of the keyed alphabet.
@@ -1391,12 +1391,12 @@ namespace CryptoCrack
 					square.SetValue(givenKeyword, 0, storedCount);
 					square.SetValue(sKeyedAlphabet, 1, storedCount);
 					storedCount += 1;
-					Module1.agoe("Possible " + squareName + " keyword: " + givenKeyword);
+					Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
 				}
 			} else {
 				//Search dictionary for keys.
 				for (int i = 0; i <= keyedAlphabets.GetUpperBound(1); i++) {
-					if ((Module1.agop())) {
+					if ((Module1.isSolverRunning())) {
 						//Extract two alphabets, one with normal letter order and another with '#' separating the two 3*3 squares.
 						sKeyedAlphabet = keyedAlphabets.GetValue(1, i).ToString();
 						// A candidate is kept only if it agrees with both the same-row sets and
@@ -1406,21 +1406,21 @@ namespace CryptoCrack
 							square.SetValue(keyedAlphabets.GetValue(0, i), 0, storedCount);
 							square.SetValue(sKeyedAlphabet, 1, storedCount);
 							storedCount += 1;
-							Module1.agoe("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
+							Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, i).ToString());
 						}
 						testedCount += 1;
 						// Equivalent to testedCount % 800 == 0. Progress is reported and the UI is pumped
 						// every 800 alphabets.
 						if ((testedCount - testedCount / 800 * 800 == 0)) {
-							Module1.agnf(testedCount);
+							Module1.setProgressValue(testedCount);
 							Application.DoEvents();
 						}
 					}
 				}
 			}
 
-			Module1.agoe("");
-			Module1.agnf(testedCount);
+			Module1.setStatusText("");
+			Module1.setProgressValue(testedCount);
 			Application.DoEvents();
 			// Returns the number of stored keys, which is also the next free slot.
 			return storedCount;

@@ -143,8 +143,8 @@ namespace CryptoCrack
 			maxKeyLen = Options.getDefaultMaxDictKeyLen();
 			missingLetter = Options.getDefaultMissingGridLetter();
 			pairedLetter = Options.getDefaultPairedGridLetter();
-			Module1.agob(Module1.agow(minKeyLen, maxKeyLen, true, true));
-			routeCount = Module1.agno();
+			Module1.setProgressMaximum(Module1.countDictionaryWords(minKeyLen, maxKeyLen, true, true));
+			routeCount = Module1.getRouteCount();
 			outputText = new System.Text.StringBuilder();
 			alphabets = new string[3];
 			workingMatrixRow = System.Array.CreateInstance(typeof(int), new int[]{routeCount, 25});
@@ -154,17 +154,17 @@ namespace CryptoCrack
 				//5x5
 				gridSizeRow = 5;
 				keySquaresSize = 25;
-				workingMatrixRow = Module1.agox(25);
+				workingMatrixRow = Module1.getRoutes(25);
 			}
 			else if (gridType == 1)
 			{
 				//6x6
 				gridSizeRow = 6;
 				keySquaresSize = 36;
-				matrix6Row = Module1.agox(36);
+				matrix6Row = Module1.getRoutes(36);
 			}
 			dictionaryPath = Options.getDefaultDictionaryPath();
-			language = Module1.agnm();
+			language = Module1.getKeywordLanguage();
 			alphabets[0] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Replace(missingLetter, "");
 			alphabets[1] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			alphabets[2] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
@@ -186,7 +186,7 @@ namespace CryptoCrack
 					{
 						filePath = dictionaryPath + "\\" + language + "\\" + "NonPat" + System.Convert.ToString(keyLength) + ".txt";
 					}
-					Module1.agoe(filePath);
+					Module1.setStatusText(filePath);
 					if (System.IO.File.Exists(filePath)) {
 						using (System.IO.FileStream sr3 = System.IO.File.OpenRead(filePath)) {
 							string[] all = System.IO.File.ReadAllLines(filePath, encoding);
@@ -317,32 +317,32 @@ namespace CryptoCrack
 								// responsive; checking every keyword would slow the scan.
 								if ((keywordCount - ((keywordCount/200) * 200)) == 0)
 								{
-									Module1.agnf(keywordCount);
+									Module1.setProgressValue(keywordCount);
 									System.Windows.Forms.Application.DoEvents();
 								}
 								// The checks after each keyword, after each file and after each
 								// pass let a stop request end the search early; results found so
 								// far are still reported.
-								if (!(Module1.agop()))
+								if (!(Module1.isSolverRunning()))
 								{
 									break;
 								}
 							}
 						}
 
-						if (!(Module1.agop()))
+						if (!(Module1.isSolverRunning()))
 						{
 							break;
 						}
 					}
 
 					isPatternFile = !isPatternFile;
-					if (!(Module1.agop()))
+					if (!(Module1.isSolverRunning()))
 					{
 						break;
 					}
 				}
-				if (!(Module1.agop()))
+				if (!(Module1.isSolverRunning()))
 				{
 					break;
 				}
@@ -351,8 +351,8 @@ namespace CryptoCrack
 			
 			// Clearing the file name and posting the final count runs whether the search finished
 			// or was stopped.
-			Module1.agoe("");
-			Module1.agnf(keywordCount);
+			Module1.setStatusText("");
+			Module1.setProgressValue(keywordCount);
 			System.Windows.Forms.Application.DoEvents();
 			
 			outputText = outputText.AppendLine();

@@ -10,34 +10,34 @@ namespace CryptoCrack
 		/// three when more than 40 elements are present. _Pred is not used; plain &lt; on signed
 		/// bytes decides the order.
 		/// </summary>
-		internal static unsafe void adyg(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void _Median(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 40)
 			{
 				int step = (count + 1) / 8;
-				adyn(_First, _First + step, _First + step * 2, _Pred);
-				adyn(_Mid - step, _Mid, _Mid + step, _Pred);
+				_Med3(_First, _First + step, _First + step * 2, _Pred);
+				_Med3(_Mid - step, _Mid, _Mid + step, _Pred);
 				sbyte* upper = _Last - step;
-				adyn(_Last - step * 2, upper, _Last, _Pred);
-				adyn(_First + step, _Mid, upper, _Pred);
+				_Med3(_Last - step * 2, upper, _Last, _Pred);
+				_Med3(_First + step, _Mid, upper, _Pred);
 			}
 			else
 			{
-				adyn(_First, _Mid, _Last, _Pred);
+				_Med3(_First, _Mid, _Last, _Pred);
 			}
 		}
-		internal static unsafe std.od* adyh(std.od* c, sbyte** _Val1, sbyte** _Val2)
+		internal static unsafe std.pair* pair(std.pair* c, sbyte** _Val1, sbyte** _Val2)
 		{
 			*(int*)c = *(int*)_Val1;
 			*(int*)((byte*)c + 4) = *(int*)_Val2;
 			return c;
 		}
-		internal static unsafe int* adyi(sbyte* value)
+		internal static unsafe int* _Dist_type(sbyte* value)
 		{
 			return null;
 		}
-		internal static unsafe sbyte* adyj(sbyte* value)
+		internal static unsafe sbyte* _Val_type(sbyte* value)
 		{
 			return null;
 		}
@@ -45,7 +45,7 @@ namespace CryptoCrack
 		/// Repeatedly moves the heap maximum to the end and shrinks the range, leaving the range
 		/// sorted ascending.
 		/// </summary>
-		internal static unsafe void adyl(sbyte* _First, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void _Sort_heap(sbyte* _First, sbyte* _Last, std.less _Pred)
 		{
 			int count = (int)(_Last - _First);
 			if (count > 1)
@@ -53,7 +53,7 @@ namespace CryptoCrack
 				int remaining = count;
 				do
 				{
-					adyp(_First, _Last, _Pred);
+					pop_heap(_First, _Last, _Pred);
 					_Last--;
 					remaining--;
 				}
@@ -64,7 +64,7 @@ namespace CryptoCrack
 		/// Insertion sort. An element smaller than the first is placed by shifting the whole prefix
 		/// up one with memmove, which allows the overlap.
 		/// </summary>
-		internal static unsafe void adym(sbyte* _First, sbyte* _Last, std.ie _Pred, sbyte* valueType)
+		internal static unsafe void _Insertion_sort1(sbyte* _First, sbyte* _Last, std.less _Pred, sbyte* valueType)
 		{
 			if (_First == _Last)
 			{
@@ -101,7 +101,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Sorts the three pointed-to bytes so that *_First &lt;= *_Mid &lt;= *_Last.
 		/// </summary>
-		internal static unsafe void adyn(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.ie _Pred)
+		internal static unsafe void _Med3(sbyte* _First, sbyte* _Mid, sbyte* _Last, std.less _Pred)
 		{
 			sbyte middle = *_Mid;
 			sbyte first = *_First;
@@ -128,7 +128,7 @@ namespace CryptoCrack
 		/// higher than the starting hole. With an even _Bottom, the last node has only a left
 		/// child, handled separately.
 		/// </summary>
-		internal static unsafe void adyo(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.ie _Pred)
+		internal static unsafe void _Adjust_heap(sbyte* _First, int _Hole, int _Bottom, sbyte* _Val, std.less _Pred)
 		{
 			int top = _Hole;
 			int child = _Hole * 2 + 2;
@@ -166,14 +166,14 @@ namespace CryptoCrack
 		/// Copies the range so that it ends just before _Dest and returns its new start. memmove
 		/// keeps overlapping ranges correct.
 		/// </summary>
-		internal static unsafe sbyte* adyq(sbyte* _First, sbyte* _Last, sbyte* _Dest)
+		internal static unsafe sbyte* _Move_backward(sbyte* _First, sbyte* _Last, sbyte* _Dest)
 		{
 			int count = (int)(_Last - _First);
 			sbyte* destination = _Dest - count;
 			memmove((void*)destination, (void*)_First, (uint)count);
 			return destination;
 		}
-		internal static unsafe void adyr(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.ie _Pred)
+		internal static unsafe void _Push_heap(sbyte* _First, int _Hole, int _Top, sbyte* _Val, std.less _Pred)
 		{
 			int parent = (_Hole - 1) / 2;
 			while (_Top < _Hole)
@@ -189,11 +189,11 @@ namespace CryptoCrack
 			}
 			_First[_Hole] = *_Val;
 		}
-		internal static unsafe std._Scalar_ptr_iterator_tag adyt(sbyte* first, sbyte* last)
+		internal static unsafe std._Scalar_ptr_iterator_tag _Ptr_cat(sbyte* first, sbyte* last)
 		{
 			return default(std._Scalar_ptr_iterator_tag);
 		}
-		internal static unsafe sbyte* adyq(sbyte* _First, sbyte* _Last, sbyte* _Dest, std._Scalar_ptr_iterator_tag tag)
+		internal static unsafe sbyte* _Move_backward(sbyte* _First, sbyte* _Last, sbyte* _Dest, std._Scalar_ptr_iterator_tag tag)
 		{
 			int count = (int)(_Last - _First);
 			sbyte* destination = _Dest - count;
@@ -203,48 +203,48 @@ namespace CryptoCrack
 		/// <summary>
 		/// Moves the heap top to *_Dest, then fills the root with *_Val.
 		/// </summary>
-		internal static unsafe void adyu(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.ie _Pred, int* distanceType)
+		internal static unsafe void _Pop_heap(sbyte* _First, sbyte* _Last, sbyte* _Dest, sbyte* _Val, std.less _Pred, int* distanceType)
 		{
 			*_Dest = *_First;
-			adyo(_First, 0, (int)(_Last - _First), _Val, _Pred);
+			_Adjust_heap(_First, 0, (int)(_Last - _First), _Val, _Pred);
 		}
 
-		internal static unsafe void aekb()
+		internal static unsafe void fixupMemoryRouteTransposition()
 		{
-			cvq = double.PositiveInfinity;
+			thisScoreRouteTransposition = double.PositiveInfinity;
 		}
-		internal static unsafe void aekc()
+		internal static unsafe void setBestScoreToInfinityRouteTransposition()
 		{
-			cvo = cvq;
+			bestScoreRouteTransposition = thisScoreRouteTransposition;
 		}
-		internal static unsafe void aekd()
-		{
-		}
-		internal static unsafe void aeke()
+		internal static unsafe void resetRouteTranspositionDefaults()
 		{
 		}
-		internal static unsafe void aekt()
+		internal static unsafe void restoreRouteTranspositionIni()
 		{
-			cvi = false;
 		}
-		internal static unsafe void aeku()
+		internal static unsafe void setRouteTranspositionUseWalls()
 		{
-			cvg = false;
+			useWhiteSpaceBoundariesRouteTransposition = false;
 		}
-		internal static unsafe void aekv()
+		internal static unsafe void setRouteTranspositionKeywordLength()
 		{
-			cve = -1;
+			useKeyWordSearchRouteTransposition = false;
 		}
-		internal static unsafe void aekw()
+		internal static unsafe void setRouteTranspositionKeywordIterations()
 		{
-			cvc = 26;
+			keyWordIterationsRouteTransposition = -1;
+		}
+		internal static unsafe void setRouteTranspositionKeywordCryptographicAlpha()
+		{
+			letterIterationsRouteTransposition = 26;
 		}
 
-		internal static unsafe CRouteTrans* aekx(CRouteTrans* c)
+		internal static unsafe CRouteTrans* initCRouteTrans(CRouteTrans* c)
 		{
 			return c;
 		}
-		internal static unsafe void aeky(CRouteTrans* c)
+		internal static unsafe void freeCRouteTrans(CRouteTrans* c)
 		{
 		}
 
@@ -252,7 +252,7 @@ namespace CryptoCrack
 		/// Sets sixteen ints as consecutive pairs, each pair one 0 and one +1 or -1, read as unit
 		/// step offsets.
 		/// </summary>
-		internal static unsafe void aelb(CRouteTrans* c)
+		internal static unsafe void setRouteStepOffsets(CRouteTrans* c)
 		{
 			*(int*)((byte*)c + 8) = 0;
 			*(int*)((byte*)c + 12) = 1;
@@ -276,7 +276,7 @@ namespace CryptoCrack
 		/// anti-diagonal. When the next start column passes the right edge, it moves down a row and
 		/// starts from the last column.
 		/// </summary>
-		internal static unsafe void aeld(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
+		internal static unsafe void routeDiagonalStepDownLeft(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
 		{
 			if (*(sbyte*)((byte*)c + 373) != 0 && *(sbyte*)((byte*)c + 374) != 0)
 			{
@@ -326,7 +326,7 @@ namespace CryptoCrack
 		/// The mirror of the walk above: moves up-right and restarts from the next row. Once the
 		/// start row passes the bottom, it restarts from the next column.
 		/// </summary>
-		internal static unsafe void aele(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
+		internal static unsafe void routeDiagonalStepUpRight(CRouteTrans* c, int* startRow, int* startCol, int* row, int* col, int* width, int* height)
 		{
 			if (*(sbyte*)((byte*)c + 374) != 0)
 			{
@@ -377,7 +377,7 @@ namespace CryptoCrack
 		/// Order matters: grid baseGrid+3 is built from baseGrid+2, so baseGrid+2 must be produced
 		/// first.
 		/// </summary>
-		internal static unsafe void aelf(CRouteTrans* c, int baseGrid, int width)
+		internal static unsafe void buildRouteGridVariants(CRouteTrans* c, int baseGrid, int width)
 		{
 			aelg(c, baseGrid, baseGrid + 1, width);
 			int secondGrid = baseGrid + 2;
@@ -385,62 +385,62 @@ namespace CryptoCrack
 			aelg(c, secondGrid, baseGrid + 3, width);
 		}
 
-		internal static unsafe void aels()
+		internal static unsafe void initGlobalsRunningKey()
 		{
 			beo = 0;
 		}
-		internal static unsafe void aelt()
+		internal static unsafe void initGlobalsRunningKeyToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void aelu()
+		internal static unsafe void initGlobalsRunningKeyOnThisRun()
 		{
 			bek = 0;
 		}
 
-		internal static unsafe void aexb()
+		internal static unsafe void fixupMemoryRunningKey()
 		{
-			cwh = double.PositiveInfinity;
+			thisScoreRunningKey = double.PositiveInfinity;
 		}
-		internal static unsafe void aexc()
+		internal static unsafe void setBestScoreToInfinityRunningKey()
 		{
-			cwf = cwh;
+			bestScoreRunningKey = thisScoreRunningKey;
 		}
-		internal static unsafe void aexd()
-		{
-		}
-		internal static unsafe void aexe()
+		internal static unsafe void resetRunningKeyDefaults()
 		{
 		}
-		internal static unsafe void aext()
+		internal static unsafe void restoreRunningKeyIni()
 		{
-			cvz = false;
 		}
-		internal static unsafe void aexu()
+		internal static unsafe void setRunningKeyUseWalls()
 		{
-			cvx = false;
+			useWhiteSpaceBoundariesRunningKey = false;
 		}
-		internal static unsafe void aexv()
+		internal static unsafe void setRunningKeyKeywordLength()
 		{
-			cvv = -1;
+			useKeyWordSearchRunningKey = false;
 		}
-		internal static unsafe void aexw()
+		internal static unsafe void setRunningKeyKeywordIterations()
 		{
-			cvt = 26;
+			keyWordIterationsRunningKey = -1;
+		}
+		internal static unsafe void setRunningKeyKeywordCryptographicAlpha()
+		{
+			letterIterationsRunningKey = 26;
 		}
 
-		internal static unsafe CRunningKey* aexx(CRunningKey* c)
+		internal static unsafe CRunningKey* initCRunningKey(CRunningKey* c)
 		{
 			return c;
 		}
-		internal static unsafe void aexy(CRunningKey* c)
+		internal static unsafe void freeCRunningKey(CRunningKey* c)
 		{
 		}
 
 		/// <summary>
 		/// Picks the decoding rule by the mode int at offset 20. Any mode outside 0-3 gives 0.
 		/// </summary>
-		internal static unsafe sbyte aeyd(CRunningKey* c, sbyte cipher, sbyte key)
+		internal static unsafe sbyte runningKeyDecodeLetter(CRunningKey* c, sbyte cipher, sbyte key)
 		{
 			sbyte result = 0;
 			switch (*(int*)((byte*)c + 20))
@@ -461,90 +461,90 @@ namespace CryptoCrack
 			return result;
 		}
 
-		internal static unsafe void aeyq()
+		internal static unsafe void initGlobalsScoring()
 		{
 			beo = 0;
 		}
-		internal static unsafe void aeyr()
+		internal static unsafe void initGlobalsScoringToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void aeys()
+		internal static unsafe void initGlobalsScoringOnThisRun()
 		{
 			bek = 0;
 		}
-		internal static unsafe void aeyt()
+		internal static unsafe void initGlobalsScoringKeyWordSave()
 		{
 			bjw = 0;
 		}
-		internal static unsafe void aeyv()
+		internal static unsafe void initGlobalsScoringKeyWordA()
 		{
 			bjs = 0;
 		}
-		internal static unsafe void aeyx()
+		internal static unsafe void initGlobalsScoringKeyWordN()
 		{
 			bjo = 0;
 		}
-		internal static unsafe void aeyz()
+		internal static unsafe void initGlobalsScoringKeyWordCount()
 		{
 			bjk = 0;
 		}
 
-		internal static unsafe void aflf()
+		internal static unsafe void fixupMemoryScoring()
 		{
-			cxh = double.PositiveInfinity;
+			thisScoreScoring = double.PositiveInfinity;
 		}
-		internal static unsafe void aflg()
+		internal static unsafe void setBestScoreToInfinityScoring()
 		{
-			cxf = cxh;
+			bestScoreScoring = thisScoreScoring;
 		}
-		internal static unsafe void aflh()
-		{
-		}
-		internal static unsafe void afli()
+		internal static unsafe void resetScoringDefaults()
 		{
 		}
-		internal static unsafe void aflx()
+		internal static unsafe void restoreScoringIni()
 		{
-			cwz = false;
 		}
-		internal static unsafe void afly()
+		internal static unsafe void setScoringUseWalls()
 		{
-			cwx = false;
+			useWhiteSpaceBoundariesScoring = false;
 		}
-		internal static unsafe void aflz()
+		internal static unsafe void setScoringKeywordLength()
 		{
-			cwp = -1;
+			useKeyWordSearchScoring = false;
 		}
-		internal static unsafe void afma()
+		internal static unsafe void initTrieNoChild()
 		{
-			cwn = 26;
+			trieNoChild = -1;
 		}
-		internal static unsafe CScoring* afmb(CScoring* c)
+		internal static unsafe void initTrieWordEnd()
+		{
+			trieWordEnd = 26;
+		}
+		internal static unsafe CScoring* initCScoring(CScoring* c)
 		{
 			return c;
 		}
-		internal static unsafe void afmc(CScoring* c)
+		internal static unsafe void freeCScoring(CScoring* c)
 		{
 		}
 
-		internal static unsafe void afmq(string language)
+		internal static unsafe void loadWordTrie(string language)
 		{
 			bool isPattern = false;
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
 			// The trie has 1,000,000 nodes of 27 ints. Columns 0-25 hold child node indexes and
-			// start as cwp, meaning no child. Column cwn is the end-of-word flag and starts at 0.
+			// start as trieNoChild, meaning no child. Column trieWordEnd is the end-of-word flag and starts at 0.
 			Globals.Trie = new int[1000000, 27];
 			for (int i = Globals.Trie.GetLowerBound(0); i <= Globals.Trie.GetUpperBound(0); i++)
 			{
 				for (int j = Globals.Trie.GetLowerBound(1); j <= Globals.Trie.GetUpperBound(1); j++)
 				{
-					Globals.Trie.SetValue(cwp, i, j);
+					Globals.Trie.SetValue(trieNoChild, i, j);
 				}
-				Globals.Trie.SetValue(0, i, cwn);
+				Globals.Trie.SetValue(0, i, trieWordEnd);
 			}
 			// Rows 0-25 are the root nodes, one per first letter, so the first free node is 26.
-			cwr = 26;
+			trieNextFreeNode = 26;
 			// Word lists are read for lengths 3 to 30. For each length the NonPat file is read
 			// before the Patt file, because isPattern starts false and flips after every pass.
 			// Missing files are skipped.
@@ -586,9 +586,9 @@ namespace CryptoCrack
 							{
 								// An empty line holds no word; a word takes at most one new node a letter, so it is added
 								// only while that many nodes are free.
-								if (lines[line].Length > 0 && cwr + lines[line].Length < Globals.Trie.GetUpperBound(0))
+								if (lines[line].Length > 0 && trieNextFreeNode + lines[line].Length < Globals.Trie.GetUpperBound(0))
 								{
-									afmr(lines[line].ToLower());
+									addWordToTrie(lines[line].ToLower());
 								}
 							}
 						}
@@ -600,11 +600,11 @@ namespace CryptoCrack
 
 		/// <summary>
 		/// The first letter selects a root row directly. Each later letter either follows an
-		/// existing child or takes the next free node from cwr. Letters outside a-z are skipped, so
+		/// existing child or takes the next free node from trieNextFreeNode. Letters outside a-z are skipped, so
 		/// "don't" is stored as "dont". A word whose first character is not a-z is not added at
 		/// all.
 		/// </summary>
-		internal static unsafe void afmr(string wrd)
+		internal static unsafe void addWordToTrie(string wrd)
 		{
 			string alphabet = "abcdefghijklmnopqrstuvwxyz";
 			string letter = wrd.Substring(0, 1);
@@ -616,7 +616,7 @@ namespace CryptoCrack
 				{
 					// A one-letter word has no child step, so the root row itself is marked as a
 					// word end.
-					Globals.Trie.SetValue(1, index, cwn);
+					Globals.Trie.SetValue(1, index, trieWordEnd);
 				}
 				else
 				{
@@ -626,17 +626,17 @@ namespace CryptoCrack
 						index = alphabet.IndexOf(letter);
 						if (index != -1)
 						{
-							if ((int)Globals.Trie.GetValue(node, index) == cwp)
+							if ((int)Globals.Trie.GetValue(node, index) == trieNoChild)
 							{
-								Globals.Trie.SetValue(cwr, node, index);
-								cwr = cwr + 1;
+								Globals.Trie.SetValue(trieNextFreeNode, node, index);
+								trieNextFreeNode = trieNextFreeNode + 1;
 							}
 							node = (int)Globals.Trie.GetValue(node, index);
 						}
 					}
 					// Only the final node is flagged, so prefixes of a word do not count as words
 					// unless they were added themselves.
-					Globals.Trie.SetValue(1, node, cwn);
+					Globals.Trie.SetValue(1, node, trieWordEnd);
 				}
 			}
 		}
@@ -647,7 +647,7 @@ namespace CryptoCrack
 		/// previous word. For example, "thecat" gives 9 + 9 = 18. Shorter matches advance one
 		/// character without scoring. A position with no match at all adds one miss.
 		/// </summary>
-		internal static unsafe int afms(sbyte* plain)
+		internal static unsafe int scorePlaintext(sbyte* plain)
 		{
 			sbyte* end = plain;
 			if (*plain != 0)
@@ -664,7 +664,7 @@ namespace CryptoCrack
 			int score = 0;
 			while (position < length)
 			{
-				int wordLength = afmt(length, position, plain);
+				int wordLength = longestWordAt(length, position, plain);
 				if (wordLength > 2)
 				{
 					score = wordLength * wordLength - misses + score;
@@ -689,26 +689,26 @@ namespace CryptoCrack
 		/// starting there, or 0 if none ends on the path. Only lowercase a-z is matched; any other
 		/// byte ends the walk.
 		/// </summary>
-		internal static unsafe int afmt(int buf_len, int n, sbyte* plain)
+		internal static unsafe int longestWordAt(int buf_len, int n, sbyte* plain)
 		{
 			int node = plain[n] - 97;
 			if ((uint)node <= 25u)
 			{
 				// The flag of the root node is the starting answer, so a stored one-letter word
 				// gives 1 even if no longer word follows.
-				int longest = Globals.Trie[node, cwn];
+				int longest = Globals.Trie[node, trieWordEnd];
 				int length = 1;
 				n++;
 				while (n < buf_len)
 				{
 					int letter = plain[n] - 97;
-					if ((uint)letter > 25u || Globals.Trie[node, letter] == cwp)
+					if ((uint)letter > 25u || Globals.Trie[node, letter] == trieNoChild)
 					{
 						break;
 					}
 					length++;
 					node = Globals.Trie[node, letter];
-					if (Globals.Trie[node, cwn] == 1)
+					if (Globals.Trie[node, trieWordEnd] == 1)
 					{
 						longest = length;
 					}
@@ -719,58 +719,58 @@ namespace CryptoCrack
 			return 0;
 		}
 
-		internal static unsafe void afne()
+		internal static unsafe void initGlobalsSeriatedPlayfair()
 		{
 			beo = 0;
 		}
-		internal static unsafe void afnf()
+		internal static unsafe void initGlobalsSeriatedPlayfairToBestKeyFound()
 		{
 			bem = 0;
 		}
-		internal static unsafe void afng()
+		internal static unsafe void initGlobalsSeriatedPlayfairOnThisRun()
 		{
 			bek = 0;
 		}
-		internal static unsafe long afyn(long* _Time)
+		internal static unsafe long timeSeriatedPlayfair(long* _Time)
 		{
 			return _time64(_Time);
 		}
 
-		internal static unsafe void afyo()
+		internal static unsafe void fixupMemorySeriatedPlayfair()
 		{
-			cyb = double.PositiveInfinity;
+			thisScoreSeriatedPlayfair = double.PositiveInfinity;
 		}
-		internal static unsafe void afyp()
+		internal static unsafe void setBestScoreToInfinitySeriatedPlayfair()
 		{
-			cxz = cyb;
+			bestScoreSeriatedPlayfair = thisScoreSeriatedPlayfair;
 		}
-		internal static unsafe void afyq()
-		{
-		}
-		internal static unsafe void afyr()
+		internal static unsafe void resetSeriatedPlayfairDefaults()
 		{
 		}
-		internal static unsafe void afzg()
+		internal static unsafe void restoreSeriatedPlayfairIni()
 		{
-			cxt = false;
 		}
-		internal static unsafe void afzh()
+		internal static unsafe void setSeriatedPlayfairUseWalls()
 		{
-			cxr = false;
+			useWhiteSpaceBoundariesSeriatedPlayfair = false;
 		}
-		internal static unsafe void afzi()
+		internal static unsafe void setSeriatedPlayfairKeywordLength()
 		{
-			cxp = -1;
+			useKeyWordSearchSeriatedPlayfair = false;
 		}
-		internal static unsafe void afzj()
+		internal static unsafe void setSeriatedPlayfairKeywordIterations()
 		{
-			cxn = 26;
+			keyWordIterationsSeriatedPlayfair = -1;
 		}
-		internal static unsafe CSeriatedPlayfair* afzk(CSeriatedPlayfair* c)
+		internal static unsafe void setSeriatedPlayfairKeywordCryptographicAlpha()
+		{
+			letterIterationsSeriatedPlayfair = 26;
+		}
+		internal static unsafe CSeriatedPlayfair* initCSeriatedPlayfair(CSeriatedPlayfair* c)
 		{
 			return c;
 		}
-		internal static unsafe void afzl(CSeriatedPlayfair* c)
+		internal static unsafe void freeCSeriatedPlayfair(CSeriatedPlayfair* c)
 		{
 		}
 
@@ -780,7 +780,7 @@ namespace CryptoCrack
 		/// same column in the bottom half. Returns false at the first equal pair.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal static unsafe bool afzp(sbyte* cipher, int period)
+		internal static unsafe bool isSeriatedPlayfairCipher(sbyte* cipher, int period)
 		{
 			sbyte* current = cipher;
 			sbyte* end = cipher;
@@ -833,7 +833,7 @@ namespace CryptoCrack
 		/// the int at offset 4, into the buffer at offset 56. The output is always null-terminated
 		/// and may be shorter than count.
 		/// </summary>
-		internal static unsafe void afzt(CSeriatedPlayfair* c, sbyte* plain)
+		internal static unsafe void seriatedPlayfairFilterPlaintext(CSeriatedPlayfair* c, sbyte* plain)
 		{
 			sbyte* input = plain;
 			sbyte* output = *(sbyte**)((byte*)c + 56);
@@ -884,15 +884,15 @@ namespace CryptoCrack
 			bjk = 0;
 		}
 
-		internal static unsafe void agmt()
+		internal static unsafe void stopSolving()
 		{
-			cyv = false;
+			solvingFlag = false;
 		}
-		internal static unsafe void agmu()
+		internal static unsafe void clearDictionarySearch()
 		{
-			cyt = false;
+			dictionarySearchFlag = false;
 		}
-		internal static unsafe CSharedLibrary* agmv(CSharedLibrary* c)
+		internal static unsafe CSharedLibrary* initCSharedLibrary(CSharedLibrary* c)
 		{
 			return c;
 		}
@@ -906,13 +906,13 @@ namespace CryptoCrack
 		{
 			return cyx;
 		}
-		internal static void agnf(int trials)
+		internal static void setProgressValue(int trials)
 		{
-			czo = trials;
+			progressValue = trials;
 		}
-		internal static int agng()
+		internal static int getProgressValue()
 		{
-			return czo;
+			return progressValue;
 		}
 		internal static void agnh([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
 		{
@@ -923,31 +923,31 @@ namespace CryptoCrack
 		{
 			return cyr;
 		}
-		internal static unsafe void agnj(string language)
+		internal static unsafe void setPlaintextLanguage(string language)
 		{
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)cze);
-			cze = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)plaintextLanguageAnsi);
+			plaintextLanguageAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
-		internal static unsafe string agnk()
+		internal static unsafe string getPlaintextLanguage()
 		{
-			return new string(cze);
+			return new string(plaintextLanguageAnsi);
 		}
-		internal static unsafe void agnl(string language)
+		internal static unsafe void setKeywordLanguage(string language)
 		{
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czf);
-			czf = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)keywordLanguageAnsi);
+			keywordLanguageAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(language);
 		}
-		internal static unsafe string agnm()
+		internal static unsafe string getKeywordLanguage()
 		{
-			return new string(czf);
+			return new string(keywordLanguageAnsi);
 		}
-		internal static void agnn(int routes)
+		internal static void setRouteCount(int routes)
 		{
-			czn = routes;
+			routeCount = routes;
 		}
-		internal static int agno()
+		internal static int getRouteCount()
 		{
-			return czn;
+			return routeCount;
 		}
 		internal static void agnp([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool routes)
 		{
@@ -989,7 +989,7 @@ namespace CryptoCrack
 		/// Keeps only letters from the tip. The stored pointer refers to an unmanaged ANSI copy,
 		/// not the managed string.
 		/// </summary>
-		internal static unsafe void agnx(string tip)
+		internal static unsafe void setTip(string tip)
 		{
 			string text = "";
 			if (tip.Length > 0)
@@ -1002,42 +1002,42 @@ namespace CryptoCrack
 					}
 				}
 			}
-			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)czd);
-			czd = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)tipAnsi);
+			tipAnsi = (sbyte*)(void*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
 		}
-		internal static unsafe sbyte* agny()
+		internal static unsafe sbyte* getTip()
 		{
-			return czd;
+			return tipAnsi;
 		}
-		internal static void agob(int maximumValue)
+		internal static void setProgressMaximum(int maximumValue)
 		{
-			czm = maximumValue;
+			progressMaximum = maximumValue;
 		}
-		internal static int agoc()
+		internal static int getProgressMaximum()
 		{
-			return czm;
+			return progressMaximum;
 		}
 		internal static int agod()
 		{
 			return czl;
 		}
-		internal static void agoo([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSolving)
+		internal static void setSolving([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSolving)
 		{
-			cyv = isSolving;
+			solvingFlag = isSolving;
 		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-		internal static bool agop()
+		internal static bool isSolverRunning()
 		{
-			return cyv;
+			return solvingFlag;
 		}
-		internal static void agoq([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isDictionary)
+		internal static void setDictionarySearch([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isDictionary)
 		{
-			cyt = isDictionary;
+			dictionarySearchFlag = isDictionary;
 		}
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-		internal static bool agor()
+		internal static bool isDictionarySearch()
 		{
-			return cyt;
+			return dictionarySearchFlag;
 		}
 		internal static void agos([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
 		{
@@ -1049,33 +1049,32 @@ namespace CryptoCrack
 			return cys;
 		}
 
-		// Shared solver state: cyv running, cyt dictionary search; czm/czo progress maximum/value;
-		// czn number of square routes; cwn/cwp/cwr end-of-word column, "no child" value and next free
-		// node of the word trie; cze/czf plaintext/keyword language; czd the tip.
-		internal static bool cyv, cyt, cys, cyr, cyx, cyy;
-		internal static int czm, czn, czo, czl, czp, cwn = 26, cwp = -1, cwr;
-		internal static unsafe sbyte* cze, czf, cyq, cyp, cyo, czd;
+		// Shared solver state; trieWordEnd is the end-of-word column of the word trie, trieNoChild its "no child"
+		// value; the languages and the tip are unmanaged ANSI copies.
+		internal static bool solvingFlag, dictionarySearchFlag, cys, cyr, cyx, cyy;
+		internal static int progressMaximum, routeCount, progressValue, czl, czp, trieWordEnd = 26, trieNoChild = -1, trieNextFreeNode;
+		internal static unsafe sbyte* plaintextLanguageAnsi, keywordLanguageAnsi, cyq, cyp, cyo, tipAnsi;
 		// What the main window shows: the status text while a solve runs, and the best plaintext
 		// with its keys once the solve returns.
 		internal static string statusText = "";
 		internal static string solutionText = "";
 
-		internal static void agoe(string text)
+		internal static void setStatusText(string text)
 		{
 			statusText = text;
 		}
-		internal static void agoa()
+		internal static void beginSolve()
 		{
-			cyv = true;
-			czo = 0;
+			solvingFlag = true;
+			progressValue = 0;
 		}
-		internal static void agoi()
+		internal static void endSolve()
 		{
-			cyv = false;
+			solvingFlag = false;
 			statusText = "";
-			czo = 0;
+			progressValue = 0;
 		}
-		internal static unsafe void* anpp(uint size)
+		internal static unsafe void* allocateMemory(uint size)
 		{
 			byte* buffer = (byte*)Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
 			for (uint i = 0; i < size; i++)
@@ -1084,7 +1083,7 @@ namespace CryptoCrack
 			}
 			return buffer;
 		}
-		internal static unsafe void amfn(void* buffer)
+		internal static unsafe void freeMemory(void* buffer)
 		{
 			Marshal.FreeHGlobal((IntPtr)buffer);
 		}
@@ -1128,7 +1127,7 @@ namespace CryptoCrack
 		internal static void loadBruteForceDigraphs()
 		{
 			bruteForceDigraphs = null;
-			if (CTools.readStatisticsData(agnk()))
+			if (CTools.readStatisticsData(getPlaintextLanguage()))
 			{
 				bruteForceDigraphs = new int[26, 26];
 				for (int first = 0; first < 26; first++)
@@ -1141,7 +1140,7 @@ namespace CryptoCrack
 			}
 		}
 
-		// Scores a step of a brute force search: the word score (afms), and a twentieth of the digraph reference's
+		// Scores a step of a brute force search: the word score (scorePlaintext), and a twentieth of the digraph reference's
 		// value of each pair of neighbouring letters, which leads the search while the plaintext holds too few
 		// words to be scored by them.
 		internal static unsafe int bruteForceScore(sbyte* plain)
@@ -1157,7 +1156,7 @@ namespace CryptoCrack
 					}
 				}
 			}
-			return afms(plain) + digraphs / 20;
+			return scorePlaintext(plain) + digraphs / 20;
 		}
 
 		// Ends a brute force search: from its best keywords, every change of one keyword, then every two changes
@@ -1170,12 +1169,12 @@ namespace CryptoCrack
 			string[] best = (string[])keywords.Clone();
 			int bestScore = scoreKeys(best);
 			bool improved = true;
-			while (improved && agop())
+			while (improved && isSolverRunning())
 			{
 				improved = false;
 				for (int depth = 1; depth <= 2 && !improved; depth++)
 				{
-					for (int side = 0; side < best.Length && !improved && agop(); side++)
+					for (int side = 0; side < best.Length && !improved && isSolverRunning(); side++)
 					{
 						foreach (string first in keywordChanges(best[side], letters, maxKeyLength, hash))
 						{
@@ -1193,7 +1192,7 @@ namespace CryptoCrack
 								}
 							}
 							System.Windows.Forms.Application.DoEvents();
-							if (improved || !agop())
+							if (improved || !isSolverRunning())
 							{
 								break;
 							}
@@ -1237,10 +1236,10 @@ namespace CryptoCrack
 		/// Estimates the number of words in the selected dictionary files. Each line is taken as i
 		/// letters plus a two-byte line break, so a 5000-byte NonPat3 file counts as 1000 words.
 		/// </summary>
-		internal static unsafe int agow(int minKeyLength, int maxKeyLength, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countNonPatt, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countPatt)
+		internal static unsafe int countDictionaryWords(int minKeyLength, int maxKeyLength, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countNonPatt, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool countPatt)
 		{
 			string defaultDictionaryPath = Options.getDefaultDictionaryPath();
-			string language = new string(czf);
+			string language = new string(keywordLanguageAnsi);
 			int total = 0;
 			for (int i = minKeyLength; i <= maxKeyLength; i++)
 			{
@@ -1281,16 +1280,16 @@ namespace CryptoCrack
 			return total;
 		}
 
-		internal static Array agox(int gridSize)
+		internal static Array getRoutes(int gridSize)
 		{
-			return agpb(Array.CreateInstance(typeof(int), czn, gridSize), czn, gridSize);
+			return buildRoutes(Array.CreateInstance(typeof(int), routeCount, gridSize), routeCount, gridSize);
 		}
 
 		/// <summary>
 		/// Copies grid source into grid target flipped top to bottom, so row r of the square grid
 		/// of side width goes to row width-1-r. Both grids are stored row-major in one route row.
 		/// </summary>
-		internal static void agoy(Array routes, int width, int source, int target)
+		internal static void flipRouteTopToBottom(Array routes, int width, int source, int target)
 		{
 			int half = width / 2;
 			if (0 < half)
@@ -1343,7 +1342,7 @@ namespace CryptoCrack
 		/// <summary>
 		/// Copies grid source into target mirrored left to right within each row.
 		/// </summary>
-		internal static void agoz(Array routes, int width, int source, int target)
+		internal static void flipRouteLeftToRight(Array routes, int width, int source, int target)
 		{
 			if (0 < width)
 			{
@@ -1372,7 +1371,7 @@ namespace CryptoCrack
 		/// Copies grid source into target rotated a quarter turn clockwise. Target row c is source
 		/// column c read from bottom to top.
 		/// </summary>
-		internal static void agpa(Array routes, int gridSize, int source, int target)
+		internal static void rotateRouteClockwise(Array routes, int gridSize, int source, int target)
 		{
 			int column = 0;
 			if (0 < gridSize)
