@@ -93,7 +93,7 @@ namespace CryptoCrack
 		internal static bool useKeyWordSearchNihilistSubstitution, useKeyWordSearchNihilistTransposition, useKeyWordSearchNull, useKeyWordSearchPatristocratSubs, useKeyWordSearchPeriodic, useKeyWordSearchPeriodicGromark, useWhiteSpaceBoundaries, useWhiteSpaceBoundariesMyszkowski, useWhiteSpaceBoundariesNicodemus, useWhiteSpaceBoundariesNihilistSubstitution;
 		internal static bool useWhiteSpaceBoundariesNihilistTransposition, useWhiteSpaceBoundariesNull, useWhiteSpaceBoundariesPatristocratSubs, useWhiteSpaceBoundariesPeriodic, useWhiteSpaceBoundariesPeriodicGromark;
 
-		// core search routines of these sections: missing from the first commit
+		// core search routines of these sections: their bodies are not part of the program, so each throws
 		internal static void NihilistSubCheckwhiteSpaceSpread(CNihilistSubs* c, Array bestMatch)
 		{
 			throw new NotSupportedException();
