@@ -1,4 +1,4 @@
-// Stand-in for the C runtime and C++ library that the decompiled code calls as members of Module1.
+// Stand-in for the C runtime and C++ library that the code calls as members of Module1.
 // It is outside code that cannot be had here: a small working replacement with only the called members,
 // each behaving like its C counterpart in the "C" locale.
 using System;
