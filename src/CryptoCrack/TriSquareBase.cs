@@ -120,7 +120,6 @@ namespace CryptoCrack
     //-----------------------------------------------------------------------
     public unsafe void solveTriSquare(string originalCipher, int tipLocation, string userKeyword, int parentLeft, int parentTop)
     {
-      int length;
       int numberOfLeftKeys = 0;
       string rowText;
       string columnText;
@@ -132,14 +131,12 @@ namespace CryptoCrack
       string[] userKeywords;
       rowText = null;
       columnText = null;
-      IntPtr plainTextLocal;
-      IntPtr cipherTextLocal;
+      IntPtr cipherHandle;
       // A tri-square encrypts two plaintext letters into three cipher letters, so the ciphertext
       // length must be a multiple of 3.
       if ((originalCipher.Length % 3) != 0)
       {
-        length = originalCipher.Length;
-        MessageBox.Show("Cipher length must be multiple of three.\nLength is " + length.ToString() + " characters.", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        MessageBox.Show("Cipher length must be multiple of three.\nLength is " + originalCipher.Length.ToString() + " characters.", "Tri-Square Solver", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         return;
       }
       else
@@ -172,8 +169,8 @@ namespace CryptoCrack
         }
         // The ANSI copy is freed after the solve through cipherTextPtr. The plaintext buffer has a
         // byte for the terminator.
-        plainTextLocal = Marshal.StringToHGlobalAnsi(originalCipher);
-        cipherTextPtr = (sbyte*)plainTextLocal.ToPointer();
+        cipherHandle = Marshal.StringToHGlobalAnsi(originalCipher);
+        cipherTextPtr = (sbyte*)cipherHandle.ToPointer();
         cipherEndPtr = cipherTextPtr;
         while (*cipherEndPtr != 0)
         {
@@ -224,8 +221,7 @@ namespace CryptoCrack
           getPossibleBaseKeywords(numberOfLeftKeys, numberOfTopKeys, userKeywords[2]);
         }
         Module1.endSolve();
-        cipherTextLocal = new IntPtr((void*)cipherTextPtr);
-        Marshal.FreeHGlobal(cipherTextLocal);
+        Marshal.FreeHGlobal(new IntPtr((void*)cipherTextPtr));
         Module1.freeMemory((void*)plainTextPtr);
         if (getLastUsedShowTable() == true)
         {
@@ -295,13 +291,13 @@ namespace CryptoCrack
       int tipLength;
       string sourceTipText;
       string unusedGridChar;
-      string inchar_Info;
+      string pairedGridChar;
       tipText = "";
       unusedGridChar = Options.getDefaultMissingGridLetter();
-      inchar_Info = Options.getDefaultPairedGridLetter();
+      pairedGridChar = Options.getDefaultPairedGridLetter();
       // Letters are mapped onto the paired grid letter so the tip matches the 25-letter alphabet.
       // Only A to Z are then kept, which drops spaces and punctuation.
-      sourceTipText = txtTip.Text.ToUpper().Replace(unusedGridChar, inchar_Info);
+      sourceTipText = txtTip.Text.ToUpper().Replace(unusedGridChar, pairedGridChar);
       for (tipPosn = 0; tipPosn < sourceTipText.Length; tipPosn++)
       {
         if ((sourceTipText[tipPosn] >= 65) && (sourceTipText[tipPosn] <= 90))
@@ -311,7 +307,7 @@ namespace CryptoCrack
       }
       if (tipText.Contains(unusedGridChar))
       {
-        tipText = tipText.Replace(unusedGridChar, inchar_Info);
+        tipText = tipText.Replace(unusedGridChar, pairedGridChar);
       }
       // tipLength is computed and never read; the loop bound below repeats the same expression.
       tipLength = (tipText.Length / 2) * 3;
@@ -353,7 +349,7 @@ namespace CryptoCrack
       string paddedTipText;
       int cipherPosn;
       int plainPosn;
-      int cipherBase_0;
+      int trigramStart;
       bool isLocationValid;
       nextLeftRow = 0;
       nextLeftColumn = 0;
@@ -362,8 +358,8 @@ namespace CryptoCrack
       isLocationValid = true;
       // Rounds the start down to the first character of its cipher trigram, so for a start of 7
       // the trigram begins at 6.
-      cipherBase_0 = (startCipherPosn / 3) * 3;
-      cipherPosn = cipherBase_0;
+      trigramStart = (startCipherPosn / 3) * 3;
+      cipherPosn = trigramStart;
       paddedTipText = String.Copy(tipText);
       // The trailing space makes the padded length even, so the text always splits into whole
       // two-letter plaintext groups. A space in either slot means that slot adds nothing to the
@@ -372,7 +368,7 @@ namespace CryptoCrack
       // A start that is not on a trigram boundary means the tip begins in the second plaintext
       // slot, so a leading space fills the first slot. For a start of 7 and tip "AB", the padded
       // text is " AB " and covers two trigrams.
-      if ((startCipherPosn - cipherBase_0) != 0)
+      if ((startCipherPosn - trigramStart) != 0)
       {
         paddedTipText = " " + paddedTipText;
       }
@@ -380,7 +376,7 @@ namespace CryptoCrack
       // placed for an earlier location.
       initialiseTriSquareGrids();
       plainPosn = 0;
-      for (cipherPosn = cipherBase_0; cipherPosn < (paddedTipText.Length / 2) * 3 + cipherBase_0; cipherPosn += 3)
+      for (cipherPosn = trigramStart; cipherPosn < (paddedTipText.Length / 2) * 3 + trigramStart; cipherPosn += 3)
       {
         // Every group holds a tip letter, so a group that would run past the end of the
         // ciphertext means the tip does not fit at this location.
@@ -1023,8 +1019,8 @@ namespace CryptoCrack
     private void getPossibleKeywords(string searchRowText, string searchColText)
     {
       int i;
-      int pattern = 0;
-      int colPattern = 0;
+      int rowGroupNum = 0;
+      int colGroupNum = 0;
       // GetUpperBound(1) of alignedText is 9, so this loop clears slots 0 to 8 and leaves slot 9
       // as it was.
       for (i = 0; i < alignedText.GetUpperBound(1); i++)
@@ -1040,8 +1036,8 @@ namespace CryptoCrack
         {
           if (!s.Trim().Equals(""))
           {
-            alignedText.SetValue(s, 0, pattern);
-            pattern++;
+            alignedText.SetValue(s, 0, rowGroupNum);
+            rowGroupNum++;
           }
         }
 
@@ -1052,8 +1048,8 @@ namespace CryptoCrack
         {
           if (!s.Trim().Equals(""))
           {
-            alignedText.SetValue(s, 1, colPattern);
-            colPattern++;
+            alignedText.SetValue(s, 1, colGroupNum);
+            colGroupNum++;
           }
         }
       }
@@ -1066,15 +1062,15 @@ namespace CryptoCrack
     ///   The number of possible keywords.</returns>
     private int searchDictionary(System.Array square, string givenKeyword, string squareName)
     {
-      int tempWordCount = 0;
+      int storedKeyCount = 0;
       int keywordPosn = 0;
       string keywordAlphabet;
       string altKeywordAlphabet;
       int totalWords = 0;
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
-      Module1.setProgressMaximum(keyLength);
+      int dictionaryWordCount = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
+      Module1.setProgressMaximum(dictionaryWordCount);
       int patternCount = Module1.getRouteCount();
       // Dimension 0 holds the keyword and dimension 1 its 25-letter keyed alphabet. Only
       // GetUpperBound(1) entries are filled, so the last slot stays null and acts as the end
@@ -1092,24 +1088,24 @@ namespace CryptoCrack
         {
           square.SetValue(givenKeyword, 0, 0);
           square.SetValue(keywordAlphabet, 1, 0);
-          tempWordCount = 1;
+          storedKeyCount = 1;
           Module1.setStatusText("Possible " + squareName + " keyword: " + givenKeyword);
         }
         altKeywordAlphabet = keywordAlphabet;
         // Pattern 0 is the keyed alphabet as it stands. Patterns 1 and up re-order its 25 letters
         // by the runtime's grid patterns.
-        for (int getPattern = 1; getPattern < patternCount; getPattern++)
+        for (int patternNum = 1; patternNum < patternCount; patternNum++)
         {
           keywordAlphabet = "";
           for (keywordPosn = 0; keywordPosn < 25; keywordPosn++)
           {
-            keywordAlphabet += altKeywordAlphabet.Substring((int)patternList.GetValue(getPattern, keywordPosn), 1);
+            keywordAlphabet += altKeywordAlphabet.Substring((int)patternList.GetValue(patternNum, keywordPosn), 1);
           }
-          if (tempWordCount < square.GetUpperBound(1))
+          if (storedKeyCount < square.GetUpperBound(1))
           {
-            square.SetValue(givenKeyword, 0, tempWordCount);
-            square.SetValue(keywordAlphabet, 1, tempWordCount);
-            tempWordCount++;
+            square.SetValue(givenKeyword, 0, storedKeyCount);
+            square.SetValue(keywordAlphabet, 1, storedKeyCount);
+            storedKeyCount++;
             Module1.setStatusText("Possible keyword: " + givenKeyword);
           }
         }
@@ -1124,30 +1120,30 @@ namespace CryptoCrack
             keywordAlphabet = keyedAlphabets.GetValue(1, wordCount).ToString();
             if (testKeyedAlphabet(keywordAlphabet, 5))
             {
-              if (tempWordCount < square.GetUpperBound(1))
+              if (storedKeyCount < square.GetUpperBound(1))
               {
-                square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
-                square.SetValue(keywordAlphabet, 1, tempWordCount);
-                tempWordCount++;
+                square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, storedKeyCount);
+                square.SetValue(keywordAlphabet, 1, storedKeyCount);
+                storedKeyCount++;
                 Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
               }
             }
 
             altKeywordAlphabet = keywordAlphabet;
-            for (int getPattern = 1; getPattern < patternCount; getPattern++)
+            for (int patternNum = 1; patternNum < patternCount; patternNum++)
             {
               keywordAlphabet = "";
               for (keywordPosn = 0; keywordPosn < 25; keywordPosn++)
               {
-                keywordAlphabet += altKeywordAlphabet.Substring((int)patternList.GetValue(getPattern, keywordPosn), 1);
+                keywordAlphabet += altKeywordAlphabet.Substring((int)patternList.GetValue(patternNum, keywordPosn), 1);
               }
               if (testKeyedAlphabet(keywordAlphabet, 5))
               {
-                if (tempWordCount < square.GetUpperBound(1))
+                if (storedKeyCount < square.GetUpperBound(1))
                 {
-                  square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, tempWordCount);
-                  square.SetValue(keywordAlphabet, 1, tempWordCount);
-                  tempWordCount++;
+                  square.SetValue(keyedAlphabets.GetValue(0, wordCount), 0, storedKeyCount);
+                  square.SetValue(keywordAlphabet, 1, storedKeyCount);
+                  storedKeyCount++;
                   Module1.setStatusText("Possible " + squareName + " keyword: " + keyedAlphabets.GetValue(0, wordCount));
                 }
               }
@@ -1165,7 +1161,7 @@ namespace CryptoCrack
       Module1.setStatusText("");
       Module1.setProgressValue(totalWords);
       Application.DoEvents();
-      return tempWordCount;
+      return storedKeyCount;
     }
 
     //-----------------------------------------------------------------------
@@ -1217,7 +1213,7 @@ namespace CryptoCrack
       int leftLoop;
       int topLoop;
       int baseLoop;
-      int cipherBase_0;
+      int trigramStart;
       int gridRowSize;
       int gridColSize;
       int cipherIndex;
@@ -1228,8 +1224,8 @@ namespace CryptoCrack
       int topColRange;
       int topRowRange;
       int colRange;
-      string leftrnd_tempInfo;
-      leftrnd_tempInfo = "";
+      string emptyCell;
+      emptyCell = "";
       initialiseTriSquareGrids();
       int numberOfLeftKeys = getNumberOfKeys(possibleKeysLeft);
       int numberOfTopKeys = getNumberOfKeys(possibleKeysTop);
@@ -1294,11 +1290,11 @@ namespace CryptoCrack
       }
       // The tip placement is redone here over squares that may already be seeded from single keys.
       // If it clashes, an empty string comes back.
-      cipherBase_0 = (tipLocation / 3) * 3;
-      tipPosn = cipherBase_0;
+      trigramStart = (tipLocation / 3) * 3;
+      tipPosn = trigramStart;
       paddedTipText = String.Copy(tipText);
       paddedTipText = paddedTipText + " ";
-      if ((tipLocation - cipherBase_0) != 0)
+      if ((tipLocation - trigramStart) != 0)
       {
         paddedTipText = " " + paddedTipText;
       }
@@ -1309,7 +1305,7 @@ namespace CryptoCrack
         cipherGroup = String.Copy(cipherText.Substring(cipherPosn, 3));
         if (addGroupToTable() == false)
         {
-          return leftrnd_tempInfo;
+          return emptyCell;
         }
         letterIndex += 2;
       }
@@ -1335,7 +1331,7 @@ namespace CryptoCrack
         colRange = 5;
       }
       gridText = new StringBuilder();
-      leftrnd_tempInfo = ". ";
+      emptyCell = ". ";
       gridText = gridText.AppendLine("Table from best match");
       gridText = gridText.AppendLine();
       row = 0;
@@ -1357,7 +1353,7 @@ namespace CryptoCrack
               }
               else
               {
-                gridText = gridText.Append(leftrnd_tempInfo);
+                gridText = gridText.Append(emptyCell);
               }
               column = column + 1;
             } while (column < colRange);
@@ -1383,7 +1379,7 @@ namespace CryptoCrack
             }
             else
             {
-              gridText = gridText.Append(leftrnd_tempInfo);
+              gridText = gridText.Append(emptyCell);
             }
           }
           gridText = gridText.Append("|");
@@ -1397,7 +1393,7 @@ namespace CryptoCrack
             }
             else
             {
-              gridText = gridText.Append(leftrnd_tempInfo);
+              gridText = gridText.Append(emptyCell);
             }
           }
           gridText = gridText.AppendLine();
@@ -1412,12 +1408,12 @@ namespace CryptoCrack
     //-----------------------------------------------------------------------
     private void findBaseKeys(int numberOfLeftKeys, int numberOfTopKeys)
     {
-      int topRow;
+      int topColumn;
       int linkNum;
       int leftPosn;
-      int basePosn;
+      int letterCode;
       int cipherPosn;
-      string passCount;
+      string leftLetter;
       int topPosn;
       int leftRow;
       // Links are rebuilt for each solve. The array is sized back to 30 slots, filled, then cut to
@@ -1425,11 +1421,11 @@ namespace CryptoCrack
       Array.Clear(linkedLetters, 0, linkedLetters.GetUpperBound(0) + 1);
       Array.Resize(ref linkedLetters, 30);
       linkNum = 0;
-      for (basePosn = 65; basePosn <= 90; basePosn++)
+      for (letterCode = 65; letterCode <= 90; letterCode++)
       {
         // Each base letter is linked to the first filled left letter in its row and the first
         // filled top letter in its column, as left + base + top.
-        cipherPosn = System.Array.IndexOf(baseSqr, Convert.ToString(Convert.ToChar(basePosn)));
+        cipherPosn = System.Array.IndexOf(baseSqr, Convert.ToString(Convert.ToChar(letterCode)));
         if (cipherPosn > -1)
         {
           leftRow = cipherPosn / squareGridSize;
@@ -1447,9 +1443,9 @@ namespace CryptoCrack
           // link.
           if (leftPosn < squareGridSize * leftRow + nextLeftColumn)
           {
-            passCount = Convert.ToString(leftSqr.GetValue(leftPosn));
-            topRow = cipherPosn % squareGridSize;
-            topPosn = topRow;
+            leftLetter = Convert.ToString(leftSqr.GetValue(leftPosn));
+            topColumn = cipherPosn % squareGridSize;
+            topPosn = topColumn;
             if (topSqr.GetValue(topPosn) == null)
             {
               while (topPosn < nextTopRow * squareGridSize)
@@ -1461,8 +1457,8 @@ namespace CryptoCrack
             }
             if (topPosn < nextTopRow * squareGridSize)
             {
-              string fileData = Convert.ToString(topSqr.GetValue(topPosn));
-              linkedLetters.SetValue(passCount + Convert.ToString(baseSqr.GetValue(cipherPosn)) + fileData, linkNum);
+              string topLetter = Convert.ToString(topSqr.GetValue(topPosn));
+              linkedLetters.SetValue(leftLetter + Convert.ToString(baseSqr.GetValue(cipherPosn)) + topLetter, linkNum);
               linkNum++;
             }
           }
@@ -1553,26 +1549,26 @@ namespace CryptoCrack
     //-----------------------------------------------------------------------
     private void createKeyedAlphabets(Array userKeywords)
     {
-      string keyAction;
+      string keyword;
       int wordCounter;
       int keyCounter = 0;
       string[] fileEntries;
       string filename;
       int wordTally = 0;
-      bool jSwitch = false;
+      bool usePatternFile = false;
       bool WordListFileLoaded = false;
-      int keyHeight;
+      int lineNum;
       Encoding fileEncoding = Encoding.Default;
-      string padCharacter;
-      string newCharacter;
+      string missingLetter;
+      string pairedLetter;
       string keyedAlphabet;
       string alphabet = "ABCDEFGHIKLMNOPQRSTUVWXYZ";
-      padCharacter = Options.getDefaultMissingGridLetter();
-      newCharacter = Options.getDefaultPairedGridLetter();
+      missingLetter = Options.getDefaultMissingGridLetter();
+      pairedLetter = Options.getDefaultPairedGridLetter();
       int keyMinimum = Options.getDefaultMinDictKeyLen();
       int keyMaximum = Options.getDefaultMaxDictKeyLen();
-      int keyLength = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
-      Module1.setProgressMaximum(keyLength);
+      int dictionaryWordCount = Module1.countDictionaryWords(keyMinimum, keyMaximum, true, true);
+      Module1.setProgressMaximum(dictionaryWordCount);
       int keyCount = 0;
       for (wordCounter = 0; wordCounter <= userKeywords.GetUpperBound(0); wordCounter++)
       {
@@ -1589,20 +1585,20 @@ namespace CryptoCrack
       }
       else
       {
-        keyedAlphabets = System.Array.CreateInstance(typeof(string), 2, keyCount + keyLength);
+        keyedAlphabets = System.Array.CreateInstance(typeof(string), 2, keyCount + dictionaryWordCount);
       }
       for (wordCounter = 0; wordCounter <= userKeywords.GetUpperBound(0); wordCounter++)
       {
-        keyAction = userKeywords.GetValue(wordCounter).ToString();
-        if (keyAction.Length > 0)
+        keyword = userKeywords.GetValue(wordCounter).ToString();
+        if (keyword.Length > 0)
         {
-          keyAction = Module1.foldAccents(keyAction);
-          if (keyAction.Contains(padCharacter))
+          keyword = Module1.foldAccents(keyword);
+          if (keyword.Contains(missingLetter))
           {
-            keyAction = keyAction.Replace(padCharacter, newCharacter);
+            keyword = keyword.Replace(missingLetter, pairedLetter);
           }
-          keyedAlphabet = getKeyedAlphabet(keyAction, alphabet);
-          keyedAlphabets.SetValue(keyAction, 0, keyCounter);
+          keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
+          keyedAlphabets.SetValue(keyword, 0, keyCounter);
           keyedAlphabets.SetValue(keyedAlphabet, 1, keyCounter);
           keyCounter++;
         }
@@ -1611,37 +1607,37 @@ namespace CryptoCrack
           // Only the first blank keyword loads the dictionary; later blanks reuse what it loaded.
           if (!WordListFileLoaded)
           {
-            string keyPath = Options.getDefaultDictionaryPath();
-            string keyFile = Module1.getKeywordLanguage();
-            for (int letterMax = keyMinimum; letterMax <= keyMaximum; letterMax++)
+            string dictionaryPath = Options.getDefaultDictionaryPath();
+            string language = Module1.getKeywordLanguage();
+            for (int wordLength = keyMinimum; wordLength <= keyMaximum; wordLength++)
             {
               for (int sectionCounter = 0; sectionCounter < 2; sectionCounter++)
               {
                 // The inner loop alternates between the "NonPat" and "Patt" files for each length,
-                // starting with NonPat. jSwitch carries over between lengths.
-                if (jSwitch)
+                // starting with NonPat. usePatternFile carries over between lengths.
+                if (usePatternFile)
                 {
-                  filename = keyPath + "\\" + keyFile + "\\" + "Patt" + Convert.ToString(letterMax) + ".txt";
+                  filename = dictionaryPath + "\\" + language + "\\" + "Patt" + Convert.ToString(wordLength) + ".txt";
                 }
                 else
                 {
-                  filename = keyPath + "\\" + keyFile + "\\" + "NonPat" + Convert.ToString(letterMax) + ".txt";
+                  filename = dictionaryPath + "\\" + language + "\\" + "NonPat" + Convert.ToString(wordLength) + ".txt";
                 }
                 Module1.setStatusText(filename);
                 if (File.Exists(filename))
                 using (FileStream wordListFileStream = File.OpenRead(filename))
                 {
                   fileEntries = File.ReadAllLines(filename, fileEncoding);
-                  for (keyHeight = fileEntries.GetLowerBound(0); keyHeight <= fileEntries.GetUpperBound(0); keyHeight++)
+                  for (lineNum = fileEntries.GetLowerBound(0); lineNum <= fileEntries.GetUpperBound(0); lineNum++)
                   {
-                    keyAction = fileEntries[keyHeight];
-                    keyAction = Module1.foldAccents(keyAction);
-                    if (keyAction.Contains(padCharacter))
+                    keyword = fileEntries[lineNum];
+                    keyword = Module1.foldAccents(keyword);
+                    if (keyword.Contains(missingLetter))
                     {
-                      keyAction = keyAction.Replace(padCharacter, newCharacter);
+                      keyword = keyword.Replace(missingLetter, pairedLetter);
                     }
-                    keyedAlphabet = getKeyedAlphabet(keyAction, alphabet);
-                    keyedAlphabets.SetValue(keyAction, 0, keyCounter);
+                    keyedAlphabet = getKeyedAlphabet(keyword, alphabet);
+                    keyedAlphabets.SetValue(keyword, 0, keyCounter);
                     keyedAlphabets.SetValue(keyedAlphabet, 1, keyCounter);
                     keyCounter++;
                     wordTally++;
@@ -1653,7 +1649,7 @@ namespace CryptoCrack
                     }
                   }
                 }
-                jSwitch = !jSwitch;
+                usePatternFile = !usePatternFile;
               }
             }
           }
@@ -1668,39 +1664,39 @@ namespace CryptoCrack
     //-----------------------------------------------------------------------
     /// <summary>
     ///   Decrypt the cipher.</summary>
-    /// <param name="leftSqr">
+    /// <param name="leftKey">
     ///   Left square to use.</param>
-    /// <param name="topSqr">
+    /// <param name="topKey">
     ///   Top square to use.</param>
-    /// <param name="baseSqr">
+    /// <param name="baseKey">
     ///   Base square to use</param>
     /// <param name="gridSizeRow">
     ///   The gridSizeRow.</param>
-    private unsafe void decrypt(string leftSqr, string topSqr, string baseSqr, int gridSizeRow)
+    private unsafe void decrypt(string leftKey, string topKey, string baseKey, int gridSizeRow)
     {
       int plainPosn;
       int cipherPosn;
-      int leftCol_0;
-      int baseCol_0;
-      int topCol_0;
-      char rightChr;
+      int leftIndex;
+      int baseIndex;
+      int topIndex;
+      char topChr;
       char leftChr;
       // Each cipher trigram gives two plaintext letters. The left and base letters give the first,
       // and the base and top letters give the second. Adding 32 turns an uppercase letter into
       // lowercase.
-      char topChr;
+      char baseChr;
       plainPosn = 0;
       for (cipherPosn = 0; cipherPosn < cipherLength; cipherPosn += 3)
       {
-        leftChr = (char)(*(sbyte*)(cipherPtr + cipherPosn));
-        leftCol_0 = leftSqr.IndexOf(leftChr.ToString());
-        topChr = (char)(*(sbyte*)(cipherPtr + cipherPosn + 1));
-        baseCol_0 = baseSqr.IndexOf(topChr.ToString());
-        rightChr = (char)(*(sbyte*)(cipherPtr + cipherPosn + 2));
-        topCol_0 = topSqr.IndexOf(rightChr.ToString());
-        ((byte*)plainPtr)[plainPosn] = (byte)(Convert.ToChar(leftSqr.Substring((baseCol_0 / gridSizeRow) * 5 + (leftCol_0 % gridSizeRow), 1)) + 32);
+        leftChr = (char)(*(cipherPtr + cipherPosn));
+        leftIndex = leftKey.IndexOf(leftChr.ToString());
+        baseChr = (char)(*(cipherPtr + cipherPosn + 1));
+        baseIndex = baseKey.IndexOf(baseChr.ToString());
+        topChr = (char)(*(cipherPtr + cipherPosn + 2));
+        topIndex = topKey.IndexOf(topChr.ToString());
+        ((byte*)plainPtr)[plainPosn] = (byte)(Convert.ToChar(leftKey.Substring((baseIndex / gridSizeRow) * 5 + (leftIndex % gridSizeRow), 1)) + 32);
         plainPosn++;
-        ((byte*)plainPtr)[plainPosn] = (byte)(Convert.ToChar(topSqr.Substring((topCol_0 / gridSizeRow) * 5 + (baseCol_0 % gridSizeRow), 1)) + 32);
+        ((byte*)plainPtr)[plainPosn] = (byte)(Convert.ToChar(topKey.Substring((topIndex / gridSizeRow) * 5 + (baseIndex % gridSizeRow), 1)) + 32);
         plainPosn++;
       }
       ((byte*)plainPtr)[plainPosn] = 0;
@@ -1732,7 +1728,7 @@ namespace CryptoCrack
       int gridRowSize;
       int rowRange;
       int colRange;
-      string leftRnd_rndInfo;
+      string emptyCell;
       StringBuilder tableText;
       Form2 resultForm = new Form2();
       resultForm.Size = new Size(400, 600);
@@ -1762,7 +1758,7 @@ namespace CryptoCrack
         numTopKeys = 5;
       }
       tableText = new StringBuilder();
-      leftRnd_rndInfo = ". ";
+      emptyCell = ". ";
       tableText = tableText.AppendLine("Table from tip");
 
       // Top rows are printed from the last row up, and left columns from right to left.
@@ -1779,7 +1775,7 @@ namespace CryptoCrack
           }
           else
           {
-            tableText = tableText.Append(leftRnd_rndInfo);
+            tableText = tableText.Append(emptyCell);
           }
         }
         tableText = tableText.AppendLine();
@@ -1798,7 +1794,7 @@ namespace CryptoCrack
           }
           else
           {
-            tableText = tableText.Append(leftRnd_rndInfo);
+            tableText = tableText.Append(emptyCell);
           }
         }
         tableText = tableText.Append("|");
@@ -1812,7 +1808,7 @@ namespace CryptoCrack
           }
           else
           {
-            tableText = tableText.Append(leftRnd_rndInfo);
+            tableText = tableText.Append(emptyCell);
           }
         }
         tableText = tableText.AppendLine();
@@ -1837,7 +1833,7 @@ namespace CryptoCrack
             }
             else
             {
-              tableText = tableText.Append(leftRnd_rndInfo);
+              tableText = tableText.Append(emptyCell);
             }
           }
           tableText = tableText.AppendLine();
@@ -1856,7 +1852,7 @@ namespace CryptoCrack
             }
             else
             {
-              tableText = tableText.Append(leftRnd_rndInfo);
+              tableText = tableText.Append(emptyCell);
             }
           }
           tableText = tableText.Append("|");
@@ -1870,7 +1866,7 @@ namespace CryptoCrack
             }
             else
             {
-              tableText = tableText.Append(leftRnd_rndInfo);
+              tableText = tableText.Append(emptyCell);
             }
           }
           tableText = tableText.AppendLine();
@@ -1884,10 +1880,10 @@ namespace CryptoCrack
           tableText = tableText.AppendLine(fillPartialGrid(tipLocation));
         }
       }
-      string baseName = "Left keywords";
-      string leftName = "Top keywords";
-      string topName = "Base keywords";
-      keyWidth = baseName.Length + 3;
+      string leftHeading = "Left keywords";
+      string topHeading = "Top keywords";
+      string baseHeading = "Base keywords";
+      keyWidth = leftHeading.Length + 3;
       // Column widths follow the last key in each list, so keys of different lengths can make the
       // columns uneven.
       if (numLeftKeys >= 0)
@@ -1897,7 +1893,7 @@ namespace CryptoCrack
           keyWidth = possibleKeysLeft.GetValue(0, numLeftKeys).ToString().Length + 3;
         }
       }
-      colRange = leftName.Length + 3;
+      colRange = topHeading.Length + 3;
       if (numTopKeys >= 0)
       {
         if (possibleKeysTop.GetValue(0, numTopKeys).ToString().Length + 3 > colRange)
@@ -1905,7 +1901,7 @@ namespace CryptoCrack
           colRange = possibleKeysTop.GetValue(0, numTopKeys).ToString().Length + 3;
         }
       }
-      rowRange = topName.Length + 3;
+      rowRange = baseHeading.Length + 3;
       if (numBaseKeys >= 0)
       {
         if (possibleKeysBase.GetValue(0, numBaseKeys).ToString().Length + 3 > rowRange)
@@ -1913,11 +1909,11 @@ namespace CryptoCrack
           rowRange = possibleKeysBase.GetValue(0, numBaseKeys).ToString().Length + 3;
         }
       }
-      tableText = tableText.Append(baseName);
-      tableText = tableText.Append(' ', keyWidth - baseName.Length);
-      tableText = tableText.Append(leftName);
-      tableText = tableText.Append(' ', colRange - leftName.Length);
-      tableText = tableText.Append(topName);
+      tableText = tableText.Append(leftHeading);
+      tableText = tableText.Append(' ', keyWidth - leftHeading.Length);
+      tableText = tableText.Append(topHeading);
+      tableText = tableText.Append(' ', colRange - topHeading.Length);
+      tableText = tableText.Append(baseHeading);
       tableText = tableText.AppendLine();
       tableText = tableText.AppendLine();
       // The loop runs to the longest of the three key lists; a list that has run out gets blank
@@ -2071,9 +2067,9 @@ namespace CryptoCrack
               System.Math.DivRem(keyedAlphabet.IndexOf(colText.Substring(0, 1)), gridSizeRow, out colGrid);
               for (colPosn = 1; colPosn < colText.Length; colPosn++)
               {
-                int topCol_0;
-                System.Math.DivRem(keyedAlphabet.IndexOf(colText.Substring(colPosn, 1)), gridSizeRow, out topCol_0);
-                if (topCol_0 != colGrid)
+                int letterColumn;
+                System.Math.DivRem(keyedAlphabet.IndexOf(colText.Substring(colPosn, 1)), gridSizeRow, out letterColumn);
+                if (letterColumn != colGrid)
                 {
                   isKeywordSuitable = false;
                   break;
@@ -2306,10 +2302,10 @@ namespace CryptoCrack
       separator = " ";
       int startPosn = Convert.ToInt32(cmbTriSquareTipLocation.SelectedItem);
       int pad;
-      // index is the remainder of the 1-based start divided by 3. A remainder of 0 marks a
-      // third-character start, where the first tip letter takes the second slot of its trigram.
-      int index = startPosn - (startPosn / 3) * 3;
-      pad = index == 0 ? 1 : 0;
+      // startRemainder is the remainder of the 1-based start divided by 3. A remainder of 0 marks
+      // a third-character start, where the first tip letter takes the second slot of its trigram.
+      int startRemainder = startPosn - (startPosn / 3) * 3;
+      pad = startRemainder == 0 ? 1 : 0;
       // The display starts at the beginning of the trigram that holds the tip's first letter. For
       // 1-based start 3, the trigram starts at index 0.
       cipherPosn = startPosn - (pad << 1) - 1;
@@ -2320,7 +2316,7 @@ namespace CryptoCrack
         locationInfo = locationInfo.Append(separator);
       }
       locationInfo = locationInfo.Append("\r\n");
-      if (index == 0)
+      if (startRemainder == 0)
       {
         locationInfo = locationInfo.Append(separator);
         locationInfo = locationInfo.Append(separator);
