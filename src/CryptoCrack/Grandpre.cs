@@ -62,19 +62,16 @@ namespace CryptoCrack
 
         public  void  solveGrandpre(string  originalCipher,  int  tipLocation,  string  userKeyword,  int  parentLeft,  int  parentTop)
 		{
-			uint  uiSize;
 			char [] delimChars = new char[6]{' ', ',', ':', '-', '/', '\\'};
 			string [] keywordArray=null;
-			int max;
-			IntPtr ptr1;
+			IntPtr cipherHandle;
              unsafe
              {
-                 sbyte* point;
+                 sbyte* cipherStart;
                  //Determine length of cipherText
                  if (originalCipher.Length % 2 != 0)
                  {
-                     max = originalCipher.Length;
-                     MessageBox.Show("Cipher length must be multiple of two.\nLength is " + max.ToString() + " characters."  , "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                     MessageBox.Show("Cipher length must be multiple of two.\nLength is " + originalCipher.Length.ToString() + " characters."  , "Grandpre Solver",MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     
 
                      return;
@@ -129,21 +126,19 @@ namespace CryptoCrack
                  
                  // The ANSI copy is used only to measure length up to its terminating null. It is
                  // freed after the solve.
-                 ptr1 = Marshal.StringToHGlobalAnsi(originalCipher);
-                 //point is now a pointer to the first character (as SByte)
-                 point = (sbyte*)ptr1.ToPointer();
-                 sbyte* p = point;
-                 //loop through to set p to the null byte at the end of the string
-                 while (*p != 0)
+                 cipherHandle = Marshal.StringToHGlobalAnsi(originalCipher);
+                 //cipherStart is now a pointer to the first character (as SByte)
+                 cipherStart = (sbyte*)cipherHandle.ToPointer();
+                 sbyte* cipherEnd = cipherStart;
+                 //loop through to set cipherEnd to the null byte at the end of the string
+                 while (*cipherEnd != 0)
                  {
-                     p++;
+                     cipherEnd++;
                  }
-                 //the size of the string will be the difference between the p and point pointers
-                 int ulTemp = (int)(p - point);
-                 cipherLength = ulTemp;
+                 //the size of the string will be the difference between the cipherEnd and cipherStart pointers
+                 cipherLength = (int)(cipherEnd - cipherStart);
                 
-                 uiSize = (uint)(cipherLength + 1);
-                 void* ptr = Module1.allocateMemory(uiSize);
+                 void* plainBuffer = Module1.allocateMemory((uint)(cipherLength + 1));
              
                  Module1.beginSolve();
                  lowerCase = Options.getDefaultLowerCasePlaintext();
@@ -162,8 +157,8 @@ namespace CryptoCrack
                      if (!initialiseKeywordGrid(tipLocation))
                      {
                          Module1.endSolve();
-                         Marshal.FreeHGlobal(ptr1);
-                         Module1.freeMemory(ptr);
+                         Marshal.FreeHGlobal(cipherHandle);
+                         Module1.freeMemory(plainBuffer);
                          return;
                      }
                      readKeywords();
@@ -172,9 +167,8 @@ namespace CryptoCrack
                  readCipherPairs(originalCipher);
                  findKeywords();
                  Module1.endSolve();
-                 IntPtr ptr2 = new IntPtr(point);
-                 Marshal.FreeHGlobal(ptr2);
-                 Module1.freeMemory(ptr);
+                 Marshal.FreeHGlobal(new IntPtr(cipherStart));
+                 Module1.freeMemory(plainBuffer);
              }
 		}
 
@@ -275,20 +269,20 @@ namespace CryptoCrack
 			//if not function returns false
 			
 			i = 0;
-			string TipLocation = (string) txtTip.Text.ToUpper();
-			if (0 < TipLocation.Length)
+			string upperTip = txtTip.Text.ToUpper();
+			if (0 < upperTip.Length)
 			{
 				do 
 				{
 					// Only A-Z are kept, so spaces, digits and punctuation in the tip are dropped
 					// before matching.
-					if (TipLocation[i] >= 65 && TipLocation[i] <= 90)
+					if (upperTip[i] >= 65 && upperTip[i] <= 90)
 					{
-						tipText = tipText + TipLocation[i];
+						tipText = tipText + upperTip[i];
 					}
 					i++;
 				}
-				while(i < TipLocation.Length);
+				while(i < upperTip.Length);
 			}
 			setLastUsedShowRepeatedPairs(chkShowRepeatedPairs.Checked);
 			cmbGrandpreTipLocation.Items.Clear();
@@ -411,9 +405,9 @@ namespace CryptoCrack
 			lastUsedListCount = listCount;
 		}
 		
-		private void  setLastUsedShowRepeatedPairs(bool  ShowRepeatedPairs)
+		private void  setLastUsedShowRepeatedPairs(bool  showRepeatedPairs)
 		{
-			lastUsedShowRepeatedPairs = ShowRepeatedPairs;
+			lastUsedShowRepeatedPairs = showRepeatedPairs;
 		}
 
 		private void  readKeywords()
@@ -421,11 +415,9 @@ namespace CryptoCrack
 			
 			
 			int  maxWords;
-			int  col;
 			
 			//Initialise variables
-			col = gridWidth;
-			maxWords = Module1.countDictionaryWords(col, col, true, true);
+			maxWords = Module1.countDictionaryWords(gridWidth, gridWidth, true, true);
 			maxKeywords = Array.CreateInstance(typeof(int), gridWidth);
 			keyedAlphabets = Array.CreateInstance(typeof(string), gridWidth, maxWords);
 			
@@ -514,14 +506,14 @@ namespace CryptoCrack
 			//Retrieve words that match the pattern for row or column
 			
 			FileStream  srcFile;
-			bool  regFlag;
+			bool  usePatternFile;
 			string  fileName;
 			int  fileType;
-			int  cnt2;
+			int  col;
 			int  rowIndex;
 			int  maxWords;
-			int  maxWords2;
-			int  cnt1;
+			int  entryNum;
+			int  lineNum;
 			Regex  regEx;
 			System.Text.StringBuilder searchWord = new System.Text.StringBuilder();
 			string [] dictArrayNP= null;
@@ -529,11 +521,11 @@ namespace CryptoCrack
 			string  word = "";
 			string  notFoundWords = "";
 			bool  noPattFound = false;
-			string  dictDIR;
-			string  currUnit;
+			string  dictionaryPath;
+			string  language;
 			string inputWord;
 			
-				regFlag = false;
+				usePatternFile = false;
 				
 				rowIndex = 0;
 				while (rowIndex < gridWidth)
@@ -542,37 +534,36 @@ namespace CryptoCrack
 					maxWords = 0;
 					
 					searchWord.Length = 0;
-					int Limit = gridWidth;
-					if (0 < Limit)
+					if (0 < gridWidth)
 					{
-						for (cnt2 = 0; cnt2 < gridWidth; cnt2++)
+						for (col = 0; col < gridWidth; col++)
 						{
 							// Each grid row becomes a pattern such as "-A--E---", where '-' is an
 							// unknown letter.
-							searchWord.Append(keywordGrid.GetValue(rowIndex, cnt2));
+							searchWord.Append(keywordGrid.GetValue(rowIndex, col));
 						}
 					}
 					
 					//Create search pattern
 					regEx = new Regex(getSearchExpression(searchWord.ToString()), RegexOptions.Compiled | RegexOptions.IgnoreCase);
 					
-					dictDIR = Options.getDefaultDictionaryPath();
-					currUnit = Module1.getKeywordLanguage();
+					dictionaryPath = Options.getDefaultDictionaryPath();
+					language = Module1.getKeywordLanguage();
 					
 					//First phase: get words matching required search
 					//If none found in this phase then everything is tested
 					for (fileType = 0; fileType < 2; fileType++)
 					{
-						// regFlag starts false and flips after each file, so the first pass reads
-						// NonPat then Patt. The flag is not reset per row, so the file order
+						// usePatternFile starts false and flips after each file, so the first pass
+						// reads NonPat then Patt. The flag is not reset per row, so the file order
 						// alternates from row to row.
-						if (regFlag)
+						if (usePatternFile)
 						{
-							fileName = dictDIR + "\\" + currUnit + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
+							fileName = dictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
 						}
 						else
 						{
-							fileName = dictDIR + "\\" + currUnit + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
+							fileName = dictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
 						}
 						
 						if (File.Exists(fileName))
@@ -583,17 +574,17 @@ namespace CryptoCrack
 							{
 								fileArray = File.ReadAllLines(fileName);
 								//Get words matching search word
-								for (cnt1 = fileArray.GetLowerBound(0); cnt1 <= fileArray.GetUpperBound(0); cnt1++)
+								for (lineNum = fileArray.GetLowerBound(0); lineNum <= fileArray.GetUpperBound(0); lineNum++)
 								{
-									if (regEx.Match(fileArray[cnt1]).Success)
+									if (regEx.Match(fileArray[lineNum]).Success)
 									{
-										word = (string) fileArray[cnt1];
+										word = fileArray[lineNum];
 										word = Module1.foldAccents(word);
 										keyedAlphabets.SetValue(word, rowIndex, maxWords);
 										maxWords++;
 									}
 									//allow other applications to continue to run after every 500 words
-									if (cnt1 - (cnt1 / 500 * 500) == 0)
+									if (lineNum - (lineNum / 500 * 500) == 0)
 									{
 										Application.DoEvents();
 									}
@@ -601,7 +592,7 @@ namespace CryptoCrack
 							}
 						}
 						
-						regFlag = (! regFlag);
+						usePatternFile = (! usePatternFile);
 					}
 					
 					//If no matching words found then test all words
@@ -615,11 +606,11 @@ namespace CryptoCrack
 							
 							if (fileType == 0)
 							{
-								fileName = dictDIR + "\\" + currUnit + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
+								fileName = dictionaryPath + "\\" + language + "\\Patt" + Convert.ToString(gridWidth) + ".txt";
 							}
 							else
 							{
-								fileName = dictDIR + "\\" + currUnit + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
+								fileName = dictionaryPath + "\\" + language + "\\NonPat" + Convert.ToString(gridWidth) + ".txt";
 							}
 							
 							if (File.Exists(fileName))
@@ -628,20 +619,20 @@ namespace CryptoCrack
 								{
 									//Read in whole file
 									dictArrayNP = File.ReadAllLines(fileName, Encoding.Default);
-									maxWords2 = dictArrayNP.GetLowerBound(0);
-									while (maxWords2 <= dictArrayNP.GetUpperBound(0))
+									entryNum = dictArrayNP.GetLowerBound(0);
+									while (entryNum <= dictArrayNP.GetUpperBound(0))
 									{
-										inputWord = dictArrayNP[maxWords2];
+										inputWord = dictArrayNP[entryNum];
 										inputWord = Module1.foldAccents(inputWord);
 										keyedAlphabets.SetValue(inputWord, rowIndex, maxWords);
 										maxWords++;
 										
 										//allow other applications to continue to run after every 500 words
-										if (maxWords2 - (maxWords2 / 500 * 500) == 0)
+										if (entryNum - (entryNum / 500 * 500) == 0)
 										{
 											Application.DoEvents();
 										}
-										maxWords2++;
+										entryNum++;
 									}
 								}
 							}
@@ -728,10 +719,10 @@ namespace CryptoCrack
                     row = (int)cipherPairs.GetValue(0, cipherPos) - 1;
                     col = (int)cipherPairs.GetValue(1, cipherPos) - 1;
 				}
-				string alphabet = (string) keywordTable.GetValue(row);
+				string rowKeyword = (string) keywordTable.GetValue(row);
 				// Each row alphabet must be at least gridWidth letters long, or Substring throws
 				// for high column numbers.
-				clearWord.Append(alphabet.Substring(col, 1));
+				clearWord.Append(rowKeyword.Substring(col, 1));
 			}
 			
 			return clearWord.ToString().ToLower();
@@ -1290,16 +1281,16 @@ namespace CryptoCrack
 			
 			//Sure word begins at start of line and last letter at the end!
 			string  modText;
-			string  redirectOut;
+			string  expression;
 			
 			// Anchoring makes the pattern match whole dictionary lines only, so a word must be
 			// exactly gridWidth letters.
 			modText = "^" + searchText + "$";
 			
 			//Unknown letters match any letter
-			redirectOut = modText.Replace("-", "[A-Z]");
+			expression = modText.Replace("-", "[A-Z]");
 			
-			return redirectOut;
+			return expression;
             }
 
         /// <summary>
