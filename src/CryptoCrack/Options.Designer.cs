@@ -224,13 +224,13 @@ namespace CryptoCrack
 		
         private static bool readINIFileEntries()
         {
-			string iniEntry = null;
+			string iniSection = null;
 
-		    string iniEntryValue;
+		    string iniLine;
 			
 			string iniFilePath;
 			int iEntry;
-			int ePosn;
+			int equalsPosn;
 			
 			iEntry = 0;
 			
@@ -250,40 +250,40 @@ namespace CryptoCrack
                 using (FileStream fsSource = new FileStream(iniFilePath, FileMode.Open, FileAccess.Read))
                 {
 						// Try to open the file.
-						using ( StreamReader sw = new StreamReader(fsSource, Encoding.Default))
+						using ( StreamReader reader = new StreamReader(fsSource, Encoding.Default))
 						{
-							while (sw.Peek() >= 0)
+							while (reader.Peek() >= 0)
 							{
 								// read all the lines
-								iniEntryValue = sw.ReadLine();
+								iniLine = reader.ReadLine();
 								
-								if (iniEntryValue.Length > 0)
+								if (iniLine.Length > 0)
 								{
 									// [xyz]
-									if (iniEntryValue.StartsWith("[")) 
+									if (iniLine.StartsWith("[")) 
 									{
-										iniEntry = iniEntryValue.Trim(bracket.ToCharArray());
+										iniSection = iniLine.Trim(bracket.ToCharArray());
 										
 									}
 									else
 									{
 										//[ xyz = abc ]
-										ePosn = iniEntryValue.IndexOf("=");
+										equalsPosn = iniLine.IndexOf("=");
 										// xyz
 										
 										
-										defaultSettings[iEntry].section = iniEntry;
-										defaultSettings[iEntry].key = iniEntryValue.Substring(0, ePosn);
+										defaultSettings[iEntry].section = iniSection;
+										defaultSettings[iEntry].key = iniLine.Substring(0, equalsPosn);
 
 										// abc
 										
-										defaultSettings[iEntry].value = iniEntryValue.Substring(ePosn + 1);
+										defaultSettings[iEntry].value = iniLine.Substring(equalsPosn + 1);
 										
 										iEntry += 1;
 									}
 								}
 							}
-							sw.Close();
+							reader.Close();
 						}
 					fsSource.Close();
 					
@@ -319,8 +319,8 @@ namespace CryptoCrack
                     string languagePath = getDefaultValue("LanguagePath");
                     string dictionaryPath = getDefaultValue("DictionaryPath");
                     string cipherPath = getDefaultValue("CipherPath"); 
-                    string defaultParserSourceFile = getDefaultValue("ParserSourceFile");
-                    string defaultParserTargetPath = getDefaultValue("ParserTargetPath");;
+                    string parserSourceFile = getDefaultValue("ParserSourceFile");
+                    string parserTargetPath = getDefaultValue("ParserTargetPath");
 
 					// restore initial default values
 					
@@ -337,8 +337,8 @@ namespace CryptoCrack
                     updateDefaultValue("Language", "LanguagePath", languagePath);
                     updateDefaultValue("Language", "DictionaryPath", dictionaryPath);
                     updateDefaultValue("Cipher", "CipherPath", cipherPath);
-                    updateDefaultValue("Parser", "ParserSourceFile", defaultParserSourceFile);
-                    updateDefaultValue("Parser", "ParserTargetPath", defaultParserTargetPath);
+                    updateDefaultValue("Parser", "ParserSourceFile", parserSourceFile);
+                    updateDefaultValue("Parser", "ParserTargetPath", parserTargetPath);
 					
 					// recopy array into main default array
                     Array.Copy(tempDefaultSettings, defaultSettings, iEntry);
@@ -1177,8 +1177,7 @@ namespace CryptoCrack
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MaxMRU") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudMaximumMRU.Value = compareVal;
+								nudMaximumMRU.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MRUactive") == 0)
 							{
@@ -1727,28 +1726,23 @@ namespace CryptoCrack
 						{
 							if (string.Compare(tempDefaultSettings[index].key, "MinKeywordLength") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudMinimumKeywordLength.Value = compareVal;
+								nudMinimumKeywordLength.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MaxKeywordLength") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudMaximumKeywordLength.Value = compareVal;
+								nudMaximumKeywordLength.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MinDictKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudMinimumDictionaryKeywordLength.Value = compareVal;
+								nudMinimumDictionaryKeywordLength.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MaxDictKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudMaximumDictionaryKeywordLength.Value = compareVal;
+								nudMaximumDictionaryKeywordLength.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "MaxBruteForceKeyLen") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudBruteForceLimitLength.Value = compareVal;
+								nudBruteForceLimitLength.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 						}
 					}
@@ -2094,8 +2088,7 @@ namespace CryptoCrack
 							}
 							else if (string.Compare(tempDefaultSettings[index].key, "TipScoreIncrease") == 0)
 							{
-								decimal compareVal = Convert.ToInt32(tempDefaultSettings[index].value);
-								nudTipScoreIncrease.Value = compareVal;
+								nudTipScoreIncrease.Value = Convert.ToInt32(tempDefaultSettings[index].value);
 							}
 						}
 					}
@@ -2341,8 +2334,7 @@ namespace CryptoCrack
 
 		private void nudMaximumMRU_Leave(object sender, System.EventArgs e)
 		{
-			decimal compareVal = nudMaximumMRU.Value;
-			updateDefaultValue("Cipher", "MaxMRU", Convert.ToString(compareVal));
+			updateDefaultValue("Cipher", "MaxMRU", Convert.ToString(nudMaximumMRU.Value));
 		}
 		
 
